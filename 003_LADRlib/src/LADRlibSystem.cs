@@ -1,4 +1,3 @@
-using LADRlib.DataCalculation;
 using LADRlib;
 using System;
 using System.IO;

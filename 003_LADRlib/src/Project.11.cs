@@ -14,28 +14,13 @@ using LADRlib.ActionLog;
 using LADRlib.Processing.Spikes;
 using LADRlib.SRM;
 using LADRlib.Analysis;
-using LADRlib.ActionLog.Actions;
 using LADRlib.Processing.CleanUp;
 using LADRlib.Processing.Overlaps;
 
 namespace LADRlib
 {
-    [Serializable]
     public partial class Project
     {
-        public ProjectBackgrounds Backgrounds;
-        public ProjectCalibrations Calibrations;
-        public DataSet ProjectData;
-        public ModularOptions Options;
-        public ProjectSpikes SpikeRemoval;
-        public ProjectSRMs StandardReferenceMaterials;
-        public ProjectLogBook LogBookLedger;
-        [XmlIgnore]
-        public ActionLog.ActionLog ProjectActionLog;
-
-        // caching
-        private CachingStore_NormalisedData NormDataCache;
-
         public List<NormDataPoint> GetNormDataList(Isotope ElementA, Isotope ElementB, TimePeriod Span, 
             CleanUpRatioOptions CleanUpOptions,
             ProxyRatio Proxies, QuantOverlaps Interferences,

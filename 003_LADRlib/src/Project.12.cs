@@ -9,33 +9,19 @@ using LADRlib.Chem;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.SRM;
-using LADRlib.Output;
 using LADRlib.Util;
 using LADRlib.Calibration;
-using LADRlib.Instrument;
 using LADRlib.Processing;
 using LADRlib.Processing.CleanUp;
 using LADRlib.Processing.DownHoleFract;
 using LADRlib.Processing.Overlaps;
-using LADRlib.Processing.ProjectOperations;
 using LADRlib.Analysis;
 
 
 namespace LADRlib
 {
-	[Serializable]
-	public class Project
+	public partial class Project
 	{
-        [XmlIgnore]
-		public Profile CurrentWorkingProfile = null;
-
-		public DataSet ProjectData = null;
-        public ModularOptions Options = null;
-        public ProjectQuantSetups QuantificationSetups = null;
-		public ProjectSRMs StandardReferenceMaterials = null;
-        public ProjectAnalysis AnalysisLog = null;
-		public ProjectLogBook LogBookLedger = null;
-
 		public void GenerateCalibrationEquations(CalibrationObject TheCalibration, bool ComputeUncertainties)
 		{
 			CurveFitStyle useThisFittingStyle;

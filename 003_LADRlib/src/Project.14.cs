@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using LADRlib.Units;
-using LADRlib.Interact;
 using LADRlib.Processing;
 using LADRlib.Data;
 using LADRlib.MathLib;

@@ -11,14 +11,12 @@ using LADRlib.Chem;
 using LADRlib.Processing.Spikes;
 using LADRlib.MathLib;
 using LADRlib.Util;
-using LADRlib.IO;
 using LADRlib.Analysis;
 using LADRlib.SRM;
 using LADRlib.Calibration;
 using LADRlib.Background;
 using LADRlib.Plotting;
 using LADRlib.Processing;
-using LADRlib.Processing.ChartRowConverters;
 
 
 
@@ -438,17 +436,6 @@ namespace LADRlib
         
 
 
-        public enum AnalysisFillDownTypes
-        {
-            QuantSetup,
-            Comment,
-            IntegrationPeriods, // All integration periods taken, regardless of duration.
-            IntegrationDuration, // Only the durations of integration periods are copied over, leaving starting points the same.
-            IS_Composition,
-            AnalysisName,
-            Everything
-        }
-
         public void ANLYS_FillDown( AnalysisFillDownTypes FillDown, AnalysisLogEntry BaseItem, List<AnalysisLogEntry> AOs, List<LogBook.SampleType> ProhibitedTypes)
         {
             if (BaseItem == null) return;
@@ -727,9 +714,9 @@ namespace LADRlib
 
             // v0 always detects at Level 3 (all spikes), whatever level the options select. The
             // spikes found here are not added to SpikeHistory, so they cannot be undone.
-            List<Spikes.Spike> Spikes = Processing.Spikes.SpikeProcessing.DetectSpikes(Processing.Spikes.SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes, SourceDataInCounts, this.Options, false, false, out SpikeList);
+            List<Processing.Spikes.Spike> Spikes = Processing.Spikes.SpikeProcessing.DetectSpikes(Processing.Spikes.SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes, SourceDataInCounts, this.Options, false, false, out SpikeList);
 
-            foreach (Spikes.Spike spk in Spikes)
+            foreach (Processing.Spikes.Spike spk in Spikes)
             {
                 Processing.Spikes.SpikeProcessing.RemoveSpike(spk, SourceDataInCounts);
             }
@@ -748,7 +735,7 @@ namespace LADRlib
         /// The order runs backgrounds, then calibrations, then the analysis log. Backgrounds are
         /// the only periods detected with the background flag set.
         /// </summary>
-        public void DetectAndRemoveAllSpikes(Spikes.SpikeRemovalLevel Level)
+        public void DetectAndRemoveAllSpikes(Processing.Spikes.SpikeRemovalLevel Level)
         {
             DetectAndRemoveSpike_Backgrounds(Level);
             DetectAndRemoveSpikes_Calibrations(Level);
@@ -756,22 +743,22 @@ namespace LADRlib
         }
         
 
-        public void DetectAndRemoveSpike_Backgrounds(Spikes.SpikeRemovalLevel Level)
+        public void DetectAndRemoveSpike_Backgrounds(Processing.Spikes.SpikeRemovalLevel Level)
         {
             DetectAndRemoveSpikes(Backgrounds.WorkingTimeSpans, true, Level);
         }
 
-        public void DetectAndRemoveSpikes_Calibrations(Spikes.SpikeRemovalLevel Level)
+        public void DetectAndRemoveSpikes_Calibrations(Processing.Spikes.SpikeRemovalLevel Level)
         {
             DetectAndRemoveSpikes(Calibrations.WorkingTimeSpans, false, Level);
         }
 
-        public void DetectAndRemoveSpikes_AnalysisLog(Spikes.SpikeRemovalLevel Level)
+        public void DetectAndRemoveSpikes_AnalysisLog(Processing.Spikes.SpikeRemovalLevel Level)
         {
             DetectAndRemoveSpikes(AnalysisLog.GetAllIntegrationperiods(), false, Level);
         }
 
-        public void DetectAndRemoveSpikes_AnalysisLogReview(Spikes.SpikeRemovalLevel Level)
+        public void DetectAndRemoveSpikes_AnalysisLogReview(Processing.Spikes.SpikeRemovalLevel Level)
         {
             // Get a list of all the data segments to remove.
             List<MathLib.TimePeriod> TimeSpans = new List<TimePeriod>();
@@ -796,7 +783,7 @@ namespace LADRlib
         /// level. Each removed spike is logged in SpikeHistory so that it can be undone later.
         /// IsBackgroundPeriod is passed through to detection.
         /// </summary>
-        public void DetectAndRemoveSpikes(List<MathLib.TimePeriod> TimeIntervals, bool IsBackgroundPeriod, Spikes.SpikeRemovalLevel SpikeRemovalLevel)
+        public void DetectAndRemoveSpikes(List<MathLib.TimePeriod> TimeIntervals, bool IsBackgroundPeriod, Processing.Spikes.SpikeRemovalLevel SpikeRemovalLevel)
         {
             Util.TaskControl.StartTrackingProgress(TimeIntervals.Count + ProjectData.Masses.Count);
 
@@ -824,11 +811,11 @@ namespace LADRlib
                     TotalTimeSearchedForSpikesInSeconds += TP.TotalTimeSpan;
 
                     // Get all the items that fit in this time frame from all masses.
-                    List<Spikes.Spike> spikesToBeDeleted = new List<Spike>();
+                    List<Processing.Spikes.Spike> spikesToBeDeleted = new List<Spike>();
 
                     // Spikes already recorded inside this span are undone first, so detection runs
                     // on the restored signal and the same spike is not removed twice.
-                    foreach (Spikes.Spike spk in SpikeRemoval.SpikeHistory)
+                    foreach (Processing.Spikes.Spike spk in SpikeRemoval.SpikeHistory)
                     {
                         // Delete and log all the spikes in this time span.
                         if (TP.Contains(spk.OriginalSpikeData.TimeSpan))
@@ -842,7 +829,7 @@ namespace LADRlib
 
                     // Spikes are dropped from the history in a second loop because removing them
                     // while iterating SpikeHistory would alter the collection being enumerated.
-                    foreach (Spikes.Spike spk in spikesToBeDeleted)
+                    foreach (Processing.Spikes.Spike spk in spikesToBeDeleted)
                     {
                         SpikeRemoval.RemoveSpikeFromHistory(spk);
                     }
@@ -861,7 +848,7 @@ namespace LADRlib
                 Util.TaskControl.IncrementProgress();
                 if (Util.TaskControl.Abort) break;
 
-                List<Spikes.Spike> spikesToBeAdded = new List<Spike>();
+                List<Processing.Spikes.Spike> spikesToBeAdded = new List<Spike>();
 
                 // For each time interval...
                 foreach (MathLib.TimePeriod TP in TimesFromWhichWeAreActuallyRemovingSpikes)
@@ -877,7 +864,7 @@ namespace LADRlib
 
                     List<Processing.Spikes.SpikeDebugRow> SpikeList;
                     
-                    List<Spikes.Spike> newspike = Processing.Spikes.SpikeProcessing.DetectSpikes(SpikeRemovalLevel, datList, Options, IsBackgroundPeriod, false, out SpikeList);
+                    List<Processing.Spikes.Spike> newspike = Processing.Spikes.SpikeProcessing.DetectSpikes(SpikeRemovalLevel, datList, Options, IsBackgroundPeriod, false, out SpikeList);
 
                     spikesToBeAdded.AddRange(newspike);
 
@@ -887,7 +874,7 @@ namespace LADRlib
 
                 // Only Level 1 applies the frequency cutoff. For a mass with more spikes than the
                 // cutoff allows, none are removed and none enter the history.
-                if (SpikeRemovalLevel == Spikes.SpikeRemovalLevel.Level1_ImproveNoisySignal_Regular)
+                if (SpikeRemovalLevel == Processing.Spikes.SpikeRemovalLevel.Level1_ImproveNoisySignal_Regular)
                 {
                     // The total is zero when every interval was already checked at this level, so
                     // the division below is skipped rather than dividing by zero.
@@ -907,7 +894,7 @@ namespace LADRlib
                 }
 
 
-                foreach (Spikes.Spike spk in spikesToBeAdded)
+                foreach (Processing.Spikes.Spike spk in spikesToBeAdded)
                 {
                     RemoveSpike(spk);
                     SpikeRemoval.AddSpikeToHistory(spk);
@@ -933,13 +920,13 @@ namespace LADRlib
             
         }
 
-        public void RemoveSpike(Spikes.Spike aSpike)
+        public void RemoveSpike(Processing.Spikes.Spike aSpike)
         {
             Processing.Spikes.SpikeProcessing.RemoveSpike(aSpike, ProjectData.GetMassDataList(aSpike.Element));
             AddToActionLog(ActionLog.ErrorLevel.Lv0_Info, "Spike removed: " + aSpike.ToString());
         }
 
-        public void UndoIndividualSpikeRemoval(Spikes.Spike aSpike)
+        public void UndoIndividualSpikeRemoval(Processing.Spikes.Spike aSpike)
         {
             LADRlib.Processing.Spikes.SpikeProcessing.UndoSpikeRemoval(aSpike, ProjectData.GetMassDataList(aSpike.Element));
             

@@ -12,8 +12,6 @@ using LADRlib.ActionLog;
 using LADRlib.Util;
 using System.IO.Pipes;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;
-using LADRlib.Prefs;
-using LADRlib.IO;
 using LADRlib.SRM;
 using LADRlib.Data;
 using System.Linq.Expressions;

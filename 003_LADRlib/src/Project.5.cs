@@ -10,19 +10,12 @@ using System.Linq;
 using LADRlib.Analysis;
 using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.Data;
-using LADRlib.Data.FileReaders;
-using LADRlib.Data.LaserComputer;
-using LADRlib.Elements;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
-using LADRlib.Options;
-using LADRlib.Plots;
-using LADRlib.Plots.PlotItems;
 using LADRlib.Calibration;
 using LADRlib.Chem;
 using LADRlib.SRM;
 using LADRlib.Util;
-using LADRlib.Analysis.FormulaParsing;
 
 namespace LADRlib
 {

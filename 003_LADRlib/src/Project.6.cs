@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 //
 using LADRlib;
-using LADRlib.mcs;
 using LADRlib.Misc;
-using LADRlib.Math;
 using LADRlib.MathLib;
-using LADRlib.Settings;
 using LADRlib.DataIO;
 using LADRlib.ActionLog;
 using LADRlib.Analysis;

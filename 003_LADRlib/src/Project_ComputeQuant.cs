@@ -2,6 +2,7 @@ using LADRlib.Analysis;
 using LADRlib.Analysis.QuantComputations;
 using LADRlib.Background;
 using LADRlib.Calibration;
+using CurveFitStyle = LADRlib.Calibration.CurveFitStyle;
 using LADRlib.MathLib;
 using LADRlib.Processing;
 using LADRlib.Processing.DownHoleFract;
@@ -86,7 +87,7 @@ public partial class Project
 		// in the loop and is reported after the stats summary has been stored.
 		Tuple<int, string> ValueFinder = AnalysisCalibration.GetYieldCurveErrorCode(Mass);
 
-		CleanUp.CleanUpRatioOptions CleanUpSettings = GetNormCleanUpOptionsForQuantification(thisQuantSetup, Mass, ISMass, AnalysisCalibration.QuantPurpose, analysisTimePeriods);
+		Processing.CleanUp.CleanUpRatioOptions CleanUpSettings = GetNormCleanUpOptionsForQuantification(thisQuantSetup, Mass, ISMass, AnalysisCalibration.QuantPurpose, analysisTimePeriods);
 
 		// This is our estimate of how many sweeps there are. Efficiency thing.
 		int totalSweeps = 200;

@@ -7,9 +7,7 @@ using System.Web.Script.Serialization;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using ZenvotecCFDlib;
 
-using Zenvotec7Zip;
 
 using System.Globalization;
 using System.Windows.Forms.VisualStyles;

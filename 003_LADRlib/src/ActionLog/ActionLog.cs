@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
 using LADRlib.MathLib;
-using LADRlib.Processing.ThreadPooling;
 
 namespace LADRlib.ActionLog
 {

@@ -1,7 +1,6 @@
 using LADRlib.Analysis;
 using LADRlib.Chem;
 using LADRlib.LogBook;
-using LADRlib.Quantification;
 using LADRlib.Util;
 using System.Collections.Generic;
 using System.Text;

@@ -8,9 +8,7 @@ using System.Xml.Serialization;
 using LADRlib.Misc;
 using LADRlib.MathLib;
 using LADRlib.SRM;
-using LADRlib.Databases;
 using LADRlib.Chem;
-using LADRlib.Files;
 using LADRlib.Data;
 using LADRlib.Calibration;
 

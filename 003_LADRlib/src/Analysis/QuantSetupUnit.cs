@@ -7,8 +7,6 @@ using LADRlib.Chem;
 using LADRlib.SRM;
 using LADRlib.MathLib;
 using System.Xml.Serialization;
-using LADRlib.OsInterface;
-using LADRlib.InstrumentLayer;
 
 //This file contains all of the classes surrounding Quantification setup
 // QuantSetups contains a collection of QuantSetupUnits
@@ -106,7 +104,7 @@ namespace LADRlib.Analysis
         //Stores what down hole model to use to correct for any down hole trends present during this element's
         //measurement.  This is usually selected such that it moves the easily down hole fractionated data into
         //the SG codomain that we desire.
-        public DownHoleFract.FractCorrModel DownHoleModel;
+        public Processing.DownHoleFract.FractCorrModel DownHoleModel;
 
         //The formula that will be displayed to the user when requesting set QSUs from the ColumnPicker
         [XmlIgnore]
@@ -539,7 +537,7 @@ namespace LADRlib.Analysis
             // Down hole correction on a mass used as its own internal standard is rejected. Mass
             // and InternalStandard are compared with ==, which matches only when the comparison
             // finds them equal.
-            if(DownHoleModel != DownHoleFract.FractCorrModel.NoCorrection && Mass == InternalStandard)
+            if(DownHoleModel != Processing.DownHoleFract.FractCorrModel.NoCorrection && Mass == InternalStandard)
             {
                 Misc.ValidationResult w = Misc.ValidationResult.Error;                
                 issues.Add("Cannot have down hole enabled when IS matches Mass: " + Mass.ToString());

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using LADRlib.Chem;
 using LADRlib.LogBook;
-using LADRlib.Managers;
 using LADRlib.Misc;
 using LADRlib.Processing.DownHoleFract;
 

@@ -104,7 +104,7 @@ namespace LADRlib.Analysis
             return (null);
         }
 
-        public ValidationResult Validate(Profile WorkingProfile, LADRlib.Managers.Project WorkingProject, out String HelpfulMessage)
+        public ValidationResult Validate(Profile WorkingProfile, LADRlib.Project WorkingProject, out String HelpfulMessage)
         {
             HelpfulMessage = null;
             List<String> MessageStrings = new List<string>();

@@ -1,7 +1,6 @@
 using LADRlib;
 using LADRlib.Chem;
 using LADRlib.MathLib;
-using LADRlib.IO;
 using LADRlib.Util;
 
 using System;

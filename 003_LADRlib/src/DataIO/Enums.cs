@@ -120,20 +120,6 @@ namespace LADRlib.DataIO
         Additive = 2
     }
 
-    /// <summary>
-    /// Where the values of a timing template come from
-    /// </summary>
-    [Serializable]
-    public enum TimingTemplateValueType
-    {
-        /// <summary>
-        /// Guess is 0, the default for a template whose values were never loaded.
-        /// </summary>
-        Guess = 0,
-        Guidance = 1,
-        Loaded = 2,
-        Mixed = 3
-    }
 
     /// <summary>
     /// How the acquisition is triggered

@@ -4,7 +4,7 @@ using System.Linq;
 using LADRlib.Chem;
 using LADRlib.Misc;
 
-namespace LADRlib.DataIO
+namespace LADRlib.DataIO.Importers
 {
     /// <summary>
     /// Provides universal header importing functions

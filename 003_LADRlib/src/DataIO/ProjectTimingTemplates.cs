@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.IO.Compression;
 using LADRlib.Chem;
-using LADRlib.Inst;
 
 namespace LADRlib.DataIO
 {

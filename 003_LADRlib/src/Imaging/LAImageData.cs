@@ -4,10 +4,8 @@ using System.Linq;
 
 using LADRlib.Misc;
 using LADRlib.LogBook;
-using LADRlib.Maps;
 using LADRlib.Analysis;
 using LADRlib.Chem;
-using LADRlib.Logging;
 
 namespace LADRlib.Imaging
 {

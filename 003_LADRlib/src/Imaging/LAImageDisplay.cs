@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LADRlib.Analysis;
-using LADRlib.Maps;
 using LADRlib.LogBook;
 using LADRlib.Misc;
 

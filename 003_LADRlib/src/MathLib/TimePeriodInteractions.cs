@@ -9,7 +9,6 @@ namespace LADRlib.MathLib
     /// ON is when the value is True and OFF is when the
     /// value is False.
     /// </summary>
-    public enum EventType { On, Off }
 
     /// <summary>
     /// Static core functions for set interaction theory (SIT).
@@ -336,7 +335,6 @@ namespace LADRlib.MathLib
     }
 
 
-    public enum WhichList { ListA, ListB }
     public class TimePeriodEvent : IComparable<TimePeriodEvent>
     {
         public WhichList List;

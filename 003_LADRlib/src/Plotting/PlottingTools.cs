@@ -8,7 +8,6 @@ using LADRlib.Chem;
 using LADRlib.Analysis;
 using System.Windows.Forms;
 using System.Windows;
-using LADRlibSystem;
 using System.Xml.Serialization;
 
 namespace LADRlib.Plotting

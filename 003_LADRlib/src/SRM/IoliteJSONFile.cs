@@ -1,5 +1,4 @@
 using System;
-using Newtonsoft.Json;
 using LADRlib.Misc;
 
 namespace LADRlib.SRM

@@ -1,4 +1,3 @@
-using LADRlibSystem;
 using System;
 using System.Collections.Specialized;
 using System.Net;

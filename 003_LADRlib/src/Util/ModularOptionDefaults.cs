@@ -371,7 +371,7 @@ namespace LADRlib.Util
             options.AddOption(ModularOptionFactory.ModularOptionDbl(ModularOptionStatus.Enabled, ModularOptionBehaviour.Profile, "Profile.MassFiltering.001.U235U238DefaultU238ThresholdCPS", 1e6, 0, null, "When creating new Quant Setups: use this U238 CPS threshold by default."));
             // Both the value and the cited source come from Constants.GetNaturalRatioU238U235, so
             // the help text always names the source of the value used.
-            options.AddOption(ModularOptionFactory.ModularOptionValue(ModularOptionStatus.Enabled, ModularOptionBehaviour.ProfileIsModuleDefault, "QSQuant.MassFiltering.DefaultRatioOfU238/U235", Constants.GetNaturalRatioU238U235().PreciseRatio, "Used when converting U235<=>U238. The default value provided is taken from: " + Constants.GetNaturalRatioU238U235().Comment));
+            options.AddOption(ModularOptionFactory.ModularOptionValue(ModularOptionStatus.Enabled, ModularOptionBehaviour.ProfileIsModuleDefault, "QSQuant.MassFiltering.DefaultRatioOfU238/U235", Analysis.RadiogenicDating.Constants.GetNaturalRatioU238U235().PreciseRatio, "Used when converting U235<=>U238. The default value provided is taken from: " + Analysis.RadiogenicDating.Constants.GetNaturalRatioU238U235().Comment));
             // Entered as relative percent, so 0 adds no extra uncertainty.
             options.AddOption(ModularOptionFactory.ModularOptionDbl(ModularOptionStatus.Enabled, ModularOptionBehaviour.ProfileIsModuleDefault, "QSQuant.MassFiltering.AdditionalMassBiasUncertainty", 0, 0, null, "Added to the signal uncertainty when converting U235<=>U238 on unknown samples. Enter as relative percent."));
 

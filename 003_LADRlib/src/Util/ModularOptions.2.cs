@@ -1,4 +1,3 @@
-using LADRlib.Projects;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

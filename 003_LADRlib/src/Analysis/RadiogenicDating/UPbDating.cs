@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using LADRlib.BestValue;
 using System.Windows.Forms;
 using LADRlib.Chem;
 using LADRlib.LogBook;

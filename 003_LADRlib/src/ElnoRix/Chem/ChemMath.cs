@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using ElnoRix.Misc;
+using LADRlib.Misc;
 
-namespace ElnoRix.Chem
+namespace LADRlib.Chem
 {
     public static class ChemMath
     {

@@ -1,12 +1,12 @@
-using ElnoRix.Constants;
-using ElnoRix.Misc;
-using ElnoRix.Util;
+using LADRlib.Constants;
+using LADRlib.Misc;
+using LADRlib.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 
-namespace ElnoRix.MathLib
+namespace LADRlib.MathLib
 {
     /// <summary>
     /// One saved snapshot of an Error's values. NodeID and ParentNodeID link snapshots into a tree.
@@ -40,7 +40,7 @@ namespace ElnoRix.MathLib
         }
 
         [XmlElement(ElementName = "ID")]
-        public string NodeID = ElnoRix.Util.Rand.GenerateHashCode();
+        public string NodeID = LADRlib.Util.Rand.GenerateHashCode();
 
         [XmlElement(ElementName = "PID")]
         public string ParentNodeID = "ROOT";

@@ -2,13 +2,12 @@ using System;
 using System.Numerics;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ElnoRix.Data;
-using ElnoRix.UnitConv;
+using LADRlib.Data;
 
 using MathNet.Numerics;
 using DotMath = MathNet.Numerics.LinearAlgebra.Matrix<double>;
 
-namespace ElnoRix.MathLib
+namespace LADRlib.MathLib
 {
     public static class LinearFit
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ElnoRix.MathLib
+namespace LADRlib.MathLib
 {
     /// <summary>
     /// A span between two double time points. Set and the two-argument constructor reject NaN or

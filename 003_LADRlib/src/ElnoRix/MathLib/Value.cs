@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace ElnoRix.MathLib
+namespace LADRlib.MathLib
 {
     /// <summary>
     /// Represents a number with value and an error. 
@@ -486,11 +486,11 @@ namespace ElnoRix.MathLib
 
             if (this.Error == null | !IncludeError)
             {
-                return ElnoRix.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs);
+                return LADRlib.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs);
             }
             else
             {
-                return ElnoRix.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs) + this.Error.ToAbsoluteString(this.Number, SigFigs, false);
+                return LADRlib.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs) + this.Error.ToAbsoluteString(this.Number, SigFigs, false);
             }
         }
 

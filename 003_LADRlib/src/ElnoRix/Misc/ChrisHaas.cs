@@ -1,7 +1,7 @@
 using System;
 
 
-namespace ElnoRix.Misc
+namespace LADRlib.Misc
 {
 	public static class ChrisHaas
 	{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ElnoRix.Misc
+namespace LADRlib.Misc
 {
 
     /// <summary>

@@ -4,9 +4,8 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Collections.Concurrent;
-using CFDlib;
 
-namespace ElnoRix.Misc
+namespace LADRlib.Misc
 {
     public static class ColourMapHelper
     {

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using ElnoRix.MathLib;
+using LADRlib.MathLib;
 
-namespace ElnoRix.Plotting
+namespace LADRlib.Plotting
 {
     /// <summary>
     /// Maps data coordinates to pixel coordinates inside ChartBounds and back. Y can use a linear,
@@ -100,7 +100,7 @@ namespace ElnoRix.Plotting
             ChartBounds = _ChartBounds;
             YAxis = ChartAxisType.ECDF;
             //Create ECDF lookup tables
-            ElnoRix.MathLib.ValueStats.Histogram Hist = ValueStats.MakeHistogram(YValues, 512);
+            LADRlib.MathLib.ValueStats.Histogram Hist = ValueStats.MakeHistogram(YValues, 512);
             int SoFarCount = 0;
             // Nothing in this branch sets LinFactorY until UpdateChartBounds runs. MapPxYtoY_ECDF
             // checks LinFactorY, so the UpdateChartBounds call at the end is required.

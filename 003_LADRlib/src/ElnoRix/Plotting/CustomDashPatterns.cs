@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Drawing2D;
 
-namespace ElnoRix.Plotting
+namespace LADRlib.Plotting
 {
     /// <summary>
     /// Dash arrays for Pen.DashPattern, with lengths given in multiples of pen width.

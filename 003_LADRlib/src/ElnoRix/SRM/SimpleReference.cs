@@ -2,7 +2,7 @@ using System ;
 using System.Collections.Generic ; 
 using System.Linq ; 
 
-namespace ElnoRix.SRM {
+namespace LADRlib.SRM {
     [System.SerializableAttribute()]
     public class SimpleReference : System.IComparable<SimpleReference> {
                 

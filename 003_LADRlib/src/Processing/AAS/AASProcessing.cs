@@ -12,7 +12,6 @@ using LADRlib.Processing.DownHoleFract;
 using LADRlib.Data;
 using LADRlib.Analysis;
 using LADRlib.MathLib.Searching;
-using LADRlib.MathLib.DimReduce;
 using LADRlib.Util;
 using System.IO;
 using System.Drawing;

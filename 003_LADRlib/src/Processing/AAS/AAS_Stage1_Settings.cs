@@ -6,7 +6,6 @@ using LADRlib;
 using LADRlib.Analysis;
 using LADRlib.Chem;
 using LADRlib.Data;
-using LADRlib.Data.R2RML;
 using LADRlib.MathLib;
 using LADRlib.Processing.CleanUp;
 using LADRlib.Util;

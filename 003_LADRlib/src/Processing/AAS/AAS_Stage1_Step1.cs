@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using LADRlib.Chem;
 using LADRlib.MathLib;
-using LADRlib.IO.FileInfoIO.CF;
 using LADRlib.Processing.CleanUp;
 using LADRlib.Analysis;
-using LADRlib.Processing.MZParser_v2;
-using LADRlib.Processing.BasicStatistics;
-using LADRlib.Processing.RatioData;
-using LADRlib.MathLib.UncertaintyModels;
-using LADRlib.Processing.Signal;
 using LADRlib.Processing.SignalDropOff;
 
 namespace LADRlib.Processing.AAS

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using LADRlib.MathLib;
-using AForge.Math;
 using LADRlib.Plotting;
 
 namespace LADRlib.Processing.AAS

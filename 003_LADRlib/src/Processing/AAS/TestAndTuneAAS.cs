@@ -100,7 +100,7 @@ namespace LADRlib.Processing.AAS
             }
             LADRlib.Util.TaskControl.Message = "Tuning Stage 1 for QS \"" + TargetQS.UniqueName + "\"";
 
-            List<AASTestType> AASTestTypes = new List<AASTestType>() { AASTestType.MajorElements };
+            List<AAS.AASTestType> AASTestTypes = new List<AAS.AASTestType>() { AAS.AASTestType.MajorElements };
             List<AnalysisLogEntry> TargetEntries = GetAllTuningEntries(WorkingProject, TargetQS);
             if (TargetEntries == null || TargetEntries.Count <= 0)
             {
@@ -459,7 +459,7 @@ namespace LADRlib.Processing.AAS
                 return true;
             }
 
-            List<AASTestType> AASTestTypes = new List<AASTestType>() { LADRlib.Processing.AAS.AASTestType.TraceElements };
+            List<AAS.AASTestType> AASTestTypes = new List<AAS.AASTestType>() { AAS.AASTestType.TraceElements };
             // The random subset is taken here before the empty check. This relies on
             // GetAllTuningEntries returning a non-null list, since GetRandomSubset reads its
             // Count.

@@ -5,7 +5,6 @@ using System.Linq;
 using LADRlib.Data;
 using LADRlib.MathLib;
 using LADRlib.Chem;
-using LADRlib.Chem.SpecificIsotopes;
 
 
 namespace LADRlib.Processing.CleanUp

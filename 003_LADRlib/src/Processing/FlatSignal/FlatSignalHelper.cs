@@ -1,7 +1,6 @@
 using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.MathLib;
-using LADRlib.MathLib.Stats;
 using LADRlib.Processing.CleanUp;
 using System;
 using System.Collections.Generic;

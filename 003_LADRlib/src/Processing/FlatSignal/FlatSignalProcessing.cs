@@ -1,8 +1,6 @@
 using LADRlib.MathLib.PDF;
 using LADRlib.MathLib.Searching;
 using LADRlib.MathLib;
-using LADRlib.Settings;
-using LADRlib.System_Settings;
 using MathNet.Numerics.Distributions;
 using System;
 using System.Collections.Generic;
@@ -10,9 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using LADRlib.Processing.Fit.MultiCallFit;
-using LADRlib.InstrumentManagment.Instrument.Sample;
-using LADRlib.Instrumentation.Instrument.Sample;
 using LADRlib.Util;
 
 namespace LADRlib.Processing.FlatSignal
@@ -176,7 +171,7 @@ namespace LADRlib.Processing.FlatSignal
             // Parallel.For treats its upper bound as exclusive, so i runs from StartingIndex to
             // EndingIndex - 1 and the last slot of FlatSignalIntervals is never written. That slot
             // stays null and is skipped when the array is collected.
-            Parallel.For(StartingIndex, EndingIndex, (int i, ParallelLoopState state) =>
+            System.Threading.Tasks.Parallel.For(StartingIndex, EndingIndex, (int i, ParallelLoopState state) =>
             {
                 // Find the start time of this interval
                 double StartTime = TimePoints[i];

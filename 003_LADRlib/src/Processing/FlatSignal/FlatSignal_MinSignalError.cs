@@ -3,6 +3,7 @@ using LADRlib.Chem;
 using LADRlib.MathLib;
 using LADRlib.MathLib.PDF;
 using LADRlib.Processing.CleanUp;
+using LADRlib.Data;
 using System.Collections.Generic;
 using System;
 using System.Text;

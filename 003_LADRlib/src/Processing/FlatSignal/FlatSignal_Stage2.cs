@@ -5,7 +5,6 @@ using LADRlib.Analysis;
 using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.MathLib;
-using LADRlib.MathLib.ExtensionMethods;
 using LADRlib.MathLib.PDF;
 using LADRlib.Processing.CleanUp;
 

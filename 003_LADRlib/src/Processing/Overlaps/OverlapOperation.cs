@@ -6,9 +6,7 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using LADRlib.Misc;
 using LADRlib.MathLib;
-using LADRlib.Structs;
 using LADRlib.Chem;
-using LADRlib.Chem.An;
 namespace LADRlib.Processing.Overlaps
 {
     /// <summary>

@@ -45,7 +45,7 @@ namespace LADRlib.Processing.Overlaps
                 {
                     if (loopIso.Z != loopSrcMass.Z) // Maybe it's the correct one?
                     {
-                        Element NewElement = PeriodicTable.GetElementDataByZ(loopIso.Z); // Get the new periodic elemetn to loop the isotopes in
+                        ElementData NewElement = PeriodicTable.GetElementDataByZ(loopIso.Z); // Get the new periodic elemetn to loop the isotopes in
                         foreach (Isotope loopNewIso in NewElement.Isotopes) // The element of the loopIso is not the same, so it contains an isotope that LOOKS like the same A (but not the same Z) - see if this element has an isotope with the same A as LoopLoop Iso
                         {
                             // This writes ExactA on an isotope object that PeriodicTable hands

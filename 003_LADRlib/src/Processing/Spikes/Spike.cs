@@ -4,7 +4,6 @@ using LADRlib.Chem;
 using LADRlib.MathLib;
 using LADRlib.Data;
 using LADRlib.RuleSet;
-using LADRlib.GeneralSorting;
 
 
 namespace LADRlib.Processing.Spikes

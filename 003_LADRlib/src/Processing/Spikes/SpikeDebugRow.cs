@@ -1,7 +1,6 @@
 using System;
 using LADRlib.Chem;
 using LADRlib.Data;
-using LADRlib.Instrumentation;
 using LADRlib.MathLib;
 using LADRlib.RuleSet;
 

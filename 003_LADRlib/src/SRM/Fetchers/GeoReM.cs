@@ -1,5 +1,4 @@
 using LADRlib.Util;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;

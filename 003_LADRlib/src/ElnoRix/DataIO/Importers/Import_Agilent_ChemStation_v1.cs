@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ElnoRix.DataIO;
-using ElnoRix.Util;
+using LADRlib.DataIO;
+using LADRlib.Util;
 
-namespace ElnoRix.DataIO.Importers
+namespace LADRlib.DataIO.Importers
 {
     public class Import_Agilent_ChemStation_v1
     {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ElnoRix.Processing.Modeling;
-using ElnoRix.Processing.Statistics;
 
-namespace ElnoRix.Processing.CleanUp
+namespace LADRlib.Processing.CleanUp
 {
     /// <summary>
     /// Settings for one raw-signal cleanup method. Hashing and equality cover every field,

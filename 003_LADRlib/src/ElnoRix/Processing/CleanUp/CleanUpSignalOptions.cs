@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ElnoRix.Processing.CleanUp
+namespace LADRlib.Processing.CleanUp
 {
     public enum CleanUpVersion { v0, v1, v2, v0v1 }
     public class CleanUpSignalOptions : IEquatable<CleanUpSignalOptions>
