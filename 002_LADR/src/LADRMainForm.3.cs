@@ -242,7 +242,7 @@ namespace LADR
                     // Errors are logged only when a project is loaded, because the action log
                     // belongs to the project.
                     if (FormProject != null)
-                        FormProject.AddToActionLog(ErrorLevel.Fatal, "Error saving image to desktop: " + EX.Message, true);
+                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "Error saving image to desktop: " + EX.Message, true);
                 }
             }
         }
@@ -318,7 +318,7 @@ namespace LADR
                 if (!ProfileManager.SaveAs(Working, saveFileDialog_ProfileFiles.FileName, out Msg))
                 {
                     if (FormProject != null)
-                        FormProject.AddToActionLog(ErrorLevel.Fatal, "The cloned profile could not be saved to that file." + System.Environment.NewLine + System.Environment.NewLine
+                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "The cloned profile could not be saved to that file." + System.Environment.NewLine + System.Environment.NewLine
                             + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
                             + Msg + System.Environment.NewLine + System.Environment.NewLine + "Nothing has been saved.", true);
                 }
@@ -450,7 +450,7 @@ namespace LADR
             FormProject.UndoAndResetAllSpikes();
             // Detection runs only after the reset above; reversing the two calls would wipe the
             // newly detected spikes.
-            FormProject.DetectAndRemoveAllSpikes(SpikeRemovalLevel.Full);
+            FormProject.DetectAndRemoveAllSpikes(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
 
             RefreshGUIElements();
         }

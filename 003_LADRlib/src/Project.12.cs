@@ -306,7 +306,7 @@ namespace LADRlib
 				TheCalibration.SetYieldCurveErrorCode(1001, "");
 				doConcComp = false;
 			}
-			else if (TheCalibration.QuantPurpose == QuantificationPurpose.TraceElementAndIsotopes)
+			else if (TheCalibration.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
 			{
 				ElementSymbol elementMass = PeriodicTable.GetTraceElementSymbol(TheCalibration.Mass);
 				ElementSymbol elementIS = PeriodicTable.GetTraceElementSymbol(TheCalibration.InternalStandard);
@@ -410,7 +410,7 @@ namespace LADRlib
 					massAComposition.WeightPercent.Error = new Error(0);
 				if (massBComposition.WeightPercent.Error == null)
 					massBComposition.WeightPercent.Error = new Error(0);
-				if (TheCalibration.QuantPurpose == QuantificationPurpose.TraceElementAndIsotopes)
+				if (TheCalibration.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
 				{
 					if (massAComposition != null)
 					{

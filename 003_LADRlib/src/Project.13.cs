@@ -641,7 +641,7 @@ namespace LADRlib
       // from all laser settings are pooled into one calibration.
       LogBook.LaserParamsMask aLaserParamMask = aQS.GetCalibrationsParamsMask(aKey);
       // Depending on how we do downhole processing, the mask needs to change
-      if (UPbRatio.DownHoleModel == Analysis.DownholeFractionationModel.None)
+      if (UPbRatio.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None)
         aLaserParamMask = new LogBook.LaserParamsMask(LogBook.LaserParamsMaskMatching.None);
 
       return GetQSDetails(aQS, aMass1, aMass2,

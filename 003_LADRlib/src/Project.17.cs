@@ -259,7 +259,7 @@ namespace LADRlib
                 foreach (Isotope IS in TheISs)
                 {
                     // Is it totally missing?
-                    if ( TheMatchingSRM.CheckComp(IS) == InclusionChecker.Missing ) return false;
+                    if ( TheMatchingSRM.CheckComp(IS) == SRM.CompositionType.None ) return false;
 
                     // A weight percent of zero or below counts as missing.
                     if (TheMatchingSRM.GetComposition(IS.Symbol).WeightPercent.Number <= 0.00) return false;  // Fail if the composition is zero.
@@ -874,7 +874,7 @@ namespace LADRlib
 
                 // Only Level 1 applies the frequency cutoff. For a mass with more spikes than the
                 // cutoff allows, none are removed and none enter the history.
-                if (SpikeRemovalLevel == Processing.Spikes.SpikeRemovalLevel.Level1_ImproveNoisySignal_Regular)
+                if (SpikeRemovalLevel == Processing.Spikes.SpikeRemovalLevel.Level1_InstrumentSpikesOnly)
                 {
                     // The total is zero when every interval was already checked at this level, so
                     // the division below is skipped rather than dividing by zero.

@@ -36,7 +36,7 @@ namespace LADRlib
 
         public void UndoAndResetSpikes(List<TimePeriod> TimePeriods, List<TimePeriod> ExclusionTimePeriods, SpikeResetAction WhatToDo)
         {
-            if (WhatToDo == SpikeResetAction.NoAction) return;
+            if (WhatToDo == SpikeResetAction.None) return;
             int NumberOfSpikesUndone = 0;
             int NumberOfSpikesRemovedFromHistory = 0;
             if (ExclusionTimePeriods == null) ExclusionTimePeriods = new List<TimePeriod>();

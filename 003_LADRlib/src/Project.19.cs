@@ -567,7 +567,7 @@ namespace LADRlib
                 {
                     foreach (var QSU in QS.QuantSetups)
                     {
-                        if (QSU.DownHoleModel != DownHoleFractModel.ModelType.NoCorrection)
+                        if (QSU.DownHoleModel != FractCorrModel.None)
                         {
                             return true;
                         }
@@ -579,7 +579,7 @@ namespace LADRlib
                     var Ratios = QS.UPbDatingOptions.GetRatiosToQuantify();
                     foreach (RadiogenicRatio RR in Ratios)
                     {
-                        if (RR.Available == true && RR.Enabled == true && RR.DownHoleModel != DownHoleFractModel.ModelType.NoCorrection)
+                        if (RR.Available == true && RR.Enabled == true && RR.DownHoleModel != FractCorrModel.None)
                         {
                             return true;
                         }
@@ -590,7 +590,7 @@ namespace LADRlib
                 {
                     foreach (QuantifiedRatio QR in QS.RatiosToQuantify.Ratios)
                     {
-                        if (QR.DownHoleModel != DownHoleFractModel.ModelType.NoCorrection)
+                        if (QR.DownHoleModel != FractCorrModel.None)
                         {
                             return true;
                         }
@@ -617,7 +617,7 @@ namespace LADRlib
                             var QSU = QS.GetQuantSetupUnit(ElementA);
                             if (QSU is object)
                             {
-                                result = QSU.DownHoleModel != DownHoleFractModel.ModelType.NoCorrection;
+                                result = QSU.DownHoleModel != FractCorrModel.None;
                             }
                             else
                             {
@@ -636,7 +636,7 @@ namespace LADRlib
                             // Zero or several matching radiogenic ratios count as no correction.
                             if (Ratios.Count == 1)
                             {
-                                result = Ratios[0].DownHoleModel != DownHoleFractModel.ModelType.NoCorrection;
+                                result = Ratios[0].DownHoleModel != FractCorrModel.None;
                             }
                         }
 
@@ -650,7 +650,7 @@ namespace LADRlib
                             var QR = QS.RatiosToQuantify.GetRatio(IR);
                             if (QR != null)
                             {
-                                result = QR.DownHoleModel != DownHoleFractModel.ModelType.NoCorrection;
+                                result = QR.DownHoleModel != FractCorrModel.None;
                             }
                         }
 

@@ -29,7 +29,7 @@ namespace LADRlib {
         public class ProjectStatus {
             /// <summary>
             /// Plain flags pair with a problem text. Validation-based items count as OK only below
-            /// MinorAlarm.
+            /// Warning.
             /// </summary>
             public bool Validate;
             public string Validate_Problem;
@@ -43,25 +43,25 @@ namespace LADRlib {
             public LADRlib.Misc.ValidationResult LaserTimes_Validation;
             public string LaserTimes_Message;
             /// <summary>
-            /// OK only when the validation result is below MinorAlarm, so a minor alarm already
+            /// OK only when the validation result is below Warning, so a warning already
             /// blocks computing.
             /// </summary>
-            public bool LaserTimesOK { get { return LaserTimes_Validation < LADRlib.Misc.ValidationResult.MinorAlarm; } }
+            public bool LaserTimesOK { get { return LaserTimes_Validation < LADRlib.Misc.ValidationResult.Warning; } }
 
             public LADRlib.Misc.ValidationResult AnalysisLog_Validation;
             public string AnalysisLog_Message;
-            public bool AnalysisLogOK { get { return AnalysisLog_Validation < LADRlib.Misc.ValidationResult.MinorAlarm; } }
+            public bool AnalysisLogOK { get { return AnalysisLog_Validation < LADRlib.Misc.ValidationResult.Warning; } }
 
             public bool BackgroundsOK;
             public string BackgroundsOK_Problem;
 
             public LADRlib.Misc.ValidationResult QuantificationSetups_Validation;
             public string QuantificationSetups_Message;
-            public bool QuantificationSetupsOK { get { return QuantificationSetups_Validation < LADRlib.Misc.ValidationResult.MinorAlarm; } }
+            public bool QuantificationSetupsOK { get { return QuantificationSetups_Validation < LADRlib.Misc.ValidationResult.Warning; } }
 
             public LADRlib.Misc.ValidationResult Calibrations_Validation;
             public string Calibrations_Message;
-            public bool CalibrationsOK { get { return Calibrations_Validation < LADRlib.Misc.ValidationResult.MinorAlarm; } }
+            public bool CalibrationsOK { get { return Calibrations_Validation < LADRlib.Misc.ValidationResult.Warning; } }
 
             /// <summary>
             /// Every check must pass before computing. ReadyToCompute_Problem lists the messages of

@@ -153,7 +153,7 @@ namespace LADRlib
                     if (forceCount > 0) Parallel.ForceGlobalThreadNumber = forceCount;
                 }
 
-                AddToActionLog(ErrorLevel.Lv0_Comment, "Launching multi-threaded calculation on " + Parallel.GetGlobalNumThreads().ToString() + " threads.");
+                AddToActionLog(ErrorLevel.Lv0_Info, "Launching multi-threaded calculation on " + Parallel.GetGlobalNumThreads().ToString() + " threads.");
                 // Each index handles one analysis entry. Once Abort is set, the remaining
                 // iterations return at once, and the results initialised at 93 stay as they were.
                 Parallel.ParallelFor(0, ALEsToCompute.Count, i =>
@@ -316,7 +316,7 @@ namespace LADRlib
             }
 
 
-            AddToActionLog(ErrorLevel.Lv0_Comment, "Quantified Analysis complete. " + QuantResults.CountResults().ToString() +  " values computed with " + ErrorCollator.NumErrors.ToString() + " non-fatal errors occurring " + ErrorCollator.NumTotalErrors.ToString() + " times.");
+            AddToActionLog(ErrorLevel.Lv0_Info, "Quantified Analysis complete. " + QuantResults.CountResults().ToString() +  " values computed with " + ErrorCollator.NumErrors.ToString() + " non-fatal errors occurring " + ErrorCollator.NumTotalErrors.ToString() + " times.");
 
 
             // Precalculated background data is released only after every step that might read it
@@ -705,11 +705,11 @@ namespace LADRlib
                 QuantResultObject QRO = aQROR.GetResult(QuantRatio.GetRatioResultKey());
 
                 //Check Quantified Masses
-                if (!MassesWithValidBG.Contains(QuantRatio.MassRatio.Mass1)) { QRO.SetError(QuantResultObject.ErrorCode.NoValidBGModel); continue; }
-                if (!MassesWithValidBG.Contains(QuantRatio.MassRatio.Mass2)) { QRO.SetError(QuantResultObject.ErrorCode.NoValidBGModel); continue; }
+                if (!MassesWithValidBG.Contains(QuantRatio.MassRatio.Mass1)) { QRO.SetError((int)ErrorLib.ErrorCode.NoValidBGModel); continue; }
+                if (!MassesWithValidBG.Contains(QuantRatio.MassRatio.Mass2)) { QRO.SetError((int)ErrorLib.ErrorCode.NoValidBGModel); continue; }
 
                 //Check the list of quantifying standards:
-                if (QuantRatio.StandardReferenceMaterials.Count != 1) { QRO.SetError(QuantResultObject.ErrorCode.NumStandards); continue; }
+                if (QuantRatio.StandardReferenceMaterials.Count != 1) { QRO.SetError((int)ErrorLib.ErrorCode.NumStandards); continue; }
                 String RMName = QuantRatio.StandardReferenceMaterials[0];
 
                 //Try to find the matching calibration:
@@ -735,7 +735,7 @@ namespace LADRlib
                     TheCalibration = Cal;
                     break;
                 }
-                if (TheCalibration == null) { QRO.SetError(QuantResultObject.ErrorCode.NoCalibration); continue; }
+                if (TheCalibration == null) { QRO.SetError((int)ErrorLib.ErrorCode.NoCalibration); continue; }
 
                 //This ratio can be quantified. Call the central numeric crunching function:
                 Value AdditionalMassBias = new MathLib.Value(1.0);

@@ -810,7 +810,7 @@ namespace LADRlib
             if (ValidateTraces && QS.EnableTraceElementQuant)
             {
                 //First, check there are some calibrations for this.
-                List<CalibrationObject> ElementCalibrations = Calibrations.GetCalibrationListForQS(QS, QuantificationPurpose.TraceElementAnalysis);
+                List<CalibrationObject> ElementCalibrations = Calibrations.GetCalibrationsForQS(QS, QuantificationPurpose.TraceElementAnalysis);
                 if (ElementCalibrations.Count <= 0)
                 {
                     ValidationResult singleresult = ValidationResult.Error;
@@ -869,7 +869,7 @@ namespace LADRlib
             if (ValidateUPb && QS.EnableUPbDating && QS.UPbDatingOptions.GetRatiosToQuantify().Count > 0)
             {
                 //first we need to get all the calibrations for the desired t-i
-                List<CalibrationObject> AllCalibrations = Calibrations.GetCalibrationListForQS(QS, QuantificationPurpose.UPbDating);
+                List<CalibrationObject> AllCalibrations = Calibrations.GetCalibrationsForQS(QS, QuantificationPurpose.UPbDating);
                 if (AllCalibrations.Count <= 0)
                 {
                     ValidationResult singleresult = ValidationResult.Error;
@@ -918,7 +918,7 @@ namespace LADRlib
             if (ValidateQR && QS.EnableQuantRatios && QS.RatiosToQuantify.Ratios.Count > 0)
             {
                 //first we need to get all the calibrations for the desired t-i
-                List<CalibrationObject> AllCalibrations = Calibrations.GetCalibrationListForQS(QS, QuantificationPurpose.QuantifiedRatios);
+                List<CalibrationObject> AllCalibrations = Calibrations.GetCalibrationsForQS(QS, QuantificationPurpose.QuantifiedRatios);
                 if (AllCalibrations.Count <= 0)
                 {
                     ValidationResult singleresult = ValidationResult.Error;

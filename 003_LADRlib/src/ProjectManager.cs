@@ -308,7 +308,7 @@ namespace LADRlib
                 #region Fix 20181211 - Update DataUncType (Sub-fix 1)
                 foreach (DataList ThisMass in TargetProject.ProjectData.Masses)
                 {
-                    if (ThisMass.DataUncType == DataListUncertaintyType.Unknown)
+                    if (ThisMass.DataUncType == Data.DataPointUncertaintyType.Unknown)
                     {
                         //Assign to first data file template's option
                         List<FileTemplate> AllTemplates = TargetProject.GetAllFileTemplates();
@@ -676,7 +676,7 @@ namespace LADRlib
                         return false;
                     }
                     //Compress with 7zip
-                    if (!SelneNex.SelneNex.CompressSingle7zipFile(DirLayout.BaseFor7zip, TempFilename, CompressionLevel7zip.Fast, out ErrorMessage))
+                    if (!SelneNex.SelneNex.CompressSingle7zipFile(DirLayout.BaseFor7zip, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage))
                         return false;
                     //Move file when done
                     LADRlib.Util.IO.MoveWithOverwrite(TempFilename, Filename);
@@ -719,7 +719,7 @@ namespace LADRlib
                     try
                     {
                         XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(Project) })[0];
-                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out CompressionProcess, TempFilename, CompressionLevel7zip.Fast, out ErrorMessage)) return false;
+                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out CompressionProcess, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage)) return false;
                         if (CompressionProcess == null) throw new Exception("Unable to establish 7z compression process.");
                         long EstimatedSizeBytes = ProjectToSave.EstimateSerializationSizeXML();
                         TaskControl.StartTrackingProgress(100);

@@ -856,7 +856,7 @@ public partial class Project
 		{
 			switch (thisQuantSetup.QuantCalculationType)
 			{
-				case QuantCalcType.ElementMassFraction:
+				case QuantCalcType.IS:
 					{
 						Error ValueError_AnalyteComposition = InternalStandardComposition.GetRelativePercentError();
 						ValueError_AnalyteComposition.Description = "Uncertainty of IS concentration in the sample.";
@@ -864,8 +864,8 @@ public partial class Project
 						addlUnc = ValueError_AnalyteComposition;
 					}
 					break;
-				case QuantCalcType.AbsoluteMassWeighted:
-				case QuantCalcType.AbsoluteMassIsotopic:
+				case QuantCalcType.NORM:
+				case QuantCalcType.NORM_IS:
 					{
 						Error NormalisationError = thisLE.StoichNormalisationTotalValue.GetRelativePercentError();
 						NormalisationError.Description = "Uncertainty of normalisation total.";

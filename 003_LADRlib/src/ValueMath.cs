@@ -51,9 +51,9 @@ namespace LADRlib
             {
                 Value Clone = V.Clone();
                 Clone.Number *= Factor;
-                // Only a symmetric error is scaled here; any other error type keeps its original
+                // Only an absolute error is scaled here; relative errors keep their original
                 // magnitudes. A negative Factor makes both error fields negative.
-                if ((Clone.Error != null) && (Clone.Error.TypeOfError == ErrorTypes.Symmetric))
+                if ((Clone.Error != null) && (Clone.Error.TypeOfError == ErrorType.Absolute))
                 {
                     Clone.Error.PositiveError *= Factor;
                     Clone.Error.NegativeError *= Factor;

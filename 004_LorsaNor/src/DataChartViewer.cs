@@ -563,7 +563,7 @@ namespace LorsaNor
 					}
 				}
 
-				WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Error, "The search term \"" + SearchInput + "\" was not found in any filename or file entry.");
+				WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "The search term \"" + SearchInput + "\" was not found in any filename or file entry.");
 
 			}
 			else if (ControlState_ViewerType == DataChartViewerType.Samples)
@@ -591,7 +591,7 @@ namespace LorsaNor
 					}				
 				}
 
-				WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Error, "The search term \"" + SearchInput + "\" was not found in any sample log entry.");
+				WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "The search term \"" + SearchInput + "\" was not found in any sample log entry.");
 			}
 		}
 

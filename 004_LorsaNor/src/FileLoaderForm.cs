@@ -2524,7 +2524,7 @@ namespace LorsaNor
                 if (MassMappingFromProfile != null)
                 {
                     dl.Element = MassMappingFromProfile.TargetMass.Clone();
-                    FormProject.AddToActionLog(ErrorLevel.Info, "Used mass mapping from profile, mass: " + UnusedMasses.ToString() +
+                    FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "Used mass mapping from profile, mass: " + UnusedMasses.ToString() +
                         " mapped to " + MassMappingFromProfile.TargetMass?.ToString() +
                         ". Edit the mass mapping table if this was undesired.");
                     AtLeastOneMappingPassUsed = true;
@@ -2539,14 +2539,14 @@ namespace LorsaNor
                     if (world.Count == 0) 
                     {
                         //We don't know of this mass, no reaction
-                        FormProject.AddToActionLog(ErrorLevel.Warning, "No known default element for mass " + UnusedMasses.ToString());
+                        FormProject.AddToActionLog(ErrorLevel.Lv1_Warning, "No known default element for mass " + UnusedMasses.ToString());
                         continue;
                     }
                     if (world.Count == 1)
                     {
                         dl.Element.CustomSymbolName = "";
                         dl.Element.Symbol = world[0].Symbol;
-                        FormProject.AddToActionLog(ErrorLevel.Info, "Default element for mass " + UnusedMasses.ToString() + " set to isotope " + dl.Element.ToString() + ".");
+                        FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "Default element for mass " + UnusedMasses.ToString() + " set to isotope " + dl.Element.ToString() + ".");
                         AtLeastOneMappingPassUsed = true;
                         continue;
                     }
@@ -2560,7 +2560,7 @@ namespace LorsaNor
                             ParentheticalForm.ShowDialog();
                             dl.Element.CustomSymbolName = "";
                             dl.Element.Symbol = ParentheticalForm.NewElement;
-                            FormProject.AddToActionLog(ErrorLevel.Info, "User selected isotope " + dl.Element.ToString() + " for mass " + UnusedMasses.ToString() + ".");
+                            FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "User selected isotope " + dl.Element.ToString() + " for mass " + UnusedMasses.ToString() + ".");
                             AtLeastOneMappingPassUsed = true;
                             continue;
                         }
@@ -2580,7 +2580,7 @@ namespace LorsaNor
                         {
                             //Only one mass number, so that must be it
                             dl.Element.ExactA = (decimal)elementdata.Isotopes[0].A;
-                            FormProject.AddToActionLog(ErrorLevel.Info, "Default isotope for element " + UnusedMasses.ToString() + " set to isotope " + dl.Element.ToString() + ".");
+                            FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "Default isotope for element " + UnusedMasses.ToString() + " set to isotope " + dl.Element.ToString() + ".");
                             AtLeastOneMappingPassUsed = true;
                             continue;
                         }
@@ -2596,7 +2596,7 @@ namespace LorsaNor
                         if (ParentheticalForm.NewMassNumber > 0)
                         {
                             dl.Element.ExactA = ParentheticalForm.NewMassNumber;
-                            FormProject.AddToActionLog(ErrorLevel.Info, "User selected mass number " + dl.Element.A.ToString() + " for mass " + UnusedMasses.ToString() + ".");
+                            FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "User selected mass number " + dl.Element.A.ToString() + " for mass " + UnusedMasses.ToString() + ".");
                             FormProfile.MassMappings.AddOrUpdate(UnusedMasses, dl.Element.Clone());
                             AtLeastOneMappingPassUsed = true;
                         }

@@ -101,7 +101,7 @@ namespace LorsaNor
                 // unsaved.
                 if (!FormProject.LogBookLedger.IsLogbookValid())
                 {
-                    FormProject.AddToActionLog(ErrorLevel.Failure, "Log book is not valid."
+                    FormProject.AddToActionLog(ErrorLevel.Lv2_Error, "Log book is not valid."
                          + "\n\n" + "Must contain at least one entry, and one calibration standard.");
                     return;
                 }

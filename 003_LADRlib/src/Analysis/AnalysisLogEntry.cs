@@ -33,7 +33,7 @@ namespace LADRlib.Analysis
         public bool InternalStandardsCompleteFlag = false;
         public string AnalysisComment = "";
 
-        public AnalysisLogEntryProvenance EntryProvenance = null;
+        public AnalysisLogEntryProvenance? EntryProvenance = null;
         #endregion
 
         #region Constructor

@@ -66,7 +66,8 @@ namespace LADRlib.Analysis
     public enum ProxyBackgroundRule
     {
         UseMeasured = 0,
-        UseComputed = 1
+        UseComputed = 1,
+        AllSignal = 2
     }
 
     /// <summary>
@@ -86,7 +87,8 @@ namespace LADRlib.Analysis
     {
         TraceElementAnalysis = 0,
         UPbDating = 1,
-        QuantifiedRatios = 2
+        QuantifiedRatios = 2,
+        Unknown = 3
     }
     
     /// <summary>

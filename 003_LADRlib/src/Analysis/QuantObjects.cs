@@ -97,7 +97,7 @@ namespace LADRlib.Analysis
                 if (v.Value.ConcentrationOK)
                 {
                     // Convert to moles
-                    double exactMass = PeriodicTable.GetElementDataBySymbol(v.Key).ExactA;
+                    double exactMass = (double)PeriodicTable.GetElementDataBySymbol(v.Key).ExactA;
                     // Example: 46 wt% O / 16 = 2.875 mol; 54 wt% Si / 28.09 ≈ 1.922 mol. Total ≈
                     // 4.797, which gives O ≈ 59.9 at% and Si ≈ 40.1 at%.
                     double moles = v.Value.Concentration / exactMass;
@@ -148,7 +148,7 @@ namespace LADRlib.Analysis
                 if (v.Value.ConcentrationOK && IsotopeHelper.IsCation(v.Key))
                 {
                     // Convert to moles
-                    double exactMass = PeriodicTable.GetElementDataBySymbol(v.Key).ExactA;
+                    double exactMass = (double)PeriodicTable.GetElementDataBySymbol(v.Key).ExactA;
                     double moles = v.Value.Concentration / exactMass;
                     Result[v.Key].Concentration = moles;
                     totalMoles += moles;

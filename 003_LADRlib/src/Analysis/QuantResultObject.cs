@@ -319,6 +319,16 @@ namespace LADRlib.Analysis
             DeferredErrorMessage = "";
         }
 
+        public void SetError(QuantNotice Notice)
+        {
+            SetError((int)Notice);
+        }
+
+        public void SetDeferredError(QuantNotice Notice)
+        {
+            SetDeferredError((int)Notice);
+        }
+
         public void SetDeferredError(string _ErrorMessage)
         {
             //Cannot set a deferred error if one is already set.

@@ -278,14 +278,14 @@ namespace LADRlib.Analysis
                     QuantSetupUnit QSU = GetQuantSetupUnit(MassRatioKey.Mass);
                     // A trace mass gets the down-hole mask only if it has a unit, a model, and the
                     // global down-hole switch is on. Otherwise the mask matches nothing.
-                    if (QSU == null || QSU.DownHoleModel == DownHoleModel.None || !ApplyDownHoleFractionationCorrection)
+                    if (QSU == null || QSU.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || !ApplyDownHoleFractionationCorrection)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
                     return this.DownHoleFractLaserParamsMask;               
                 case QuantificationPurpose.UPbDating:
                     RadiogenicRatio UPbRatio = UPbDatingOptions.GetRatio(MassRatioKey);
-                    if (UPbRatio == null || UPbRatio.DownHoleModel == DownHoleModel.None)
+                    if (UPbRatio == null || UPbRatio.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -295,7 +295,7 @@ namespace LADRlib.Analysis
                     // A quantified ratio returns the None mask when ApplyDownHoleCorrections is
                     // true, which is the opposite sense of the trace branch. Keep this in step
                     // with GetCalibrationsParamsMask.
-                    if (QR == null || QR.DownHoleModel == DownHoleModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
+                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -317,7 +317,7 @@ namespace LADRlib.Analysis
                     return new LaserParamsMask(LaserParamsMaskMatching.None);
                 case QuantificationPurpose.TraceElementAnalysis:
                     QuantSetupUnit QSU = GetQuantSetupUnit(MassRatioKey.Mass);
-                    if (QSU == null || QSU.DownHoleModel == DownHoleModel.None || !ApplyDownHoleFractionationCorrection)
+                    if (QSU == null || QSU.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || !ApplyDownHoleFractionationCorrection)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -326,7 +326,7 @@ namespace LADRlib.Analysis
                     return this.CalibrationLaserParamsMask;
                 case QuantificationPurpose.UPbDating:
                     RadiogenicRatio UPbRatio = UPbDatingOptions.GetRatio(MassRatioKey);
-                    if (UPbRatio == null || UPbRatio.DownHoleModel == DownHoleModel.None)
+                    if (UPbRatio == null || UPbRatio.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -335,7 +335,7 @@ namespace LADRlib.Analysis
                     return this.UPbDatingOptions.DownHoleFractLaserParamsMask;                   
                 case QuantificationPurpose.QuantifiedRatios:
                     QuantifiedRatio QR = RatiosToQuantify.GetRatio(MassRatioKey);
-                    if (QR == null || QR.DownHoleModel == DownHoleModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
+                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -1375,7 +1375,7 @@ namespace LADRlib.Analysis
                 {
                     return false;
                 }
-                if (RM.CheckComp(aMass) == SRM.SRMCompAvailability.NotAvailable)
+                if (RM.CheckComp(aMass) == SRM.CompositionType.None)
                 {
                     return false;
                 }
@@ -2259,7 +2259,7 @@ namespace LADRlib.Analysis
 
             for (int i = 0; i < QuantSetups.Count; i++)
             {
-                if (QuantSetups[i].DownHoleModel != DownHoleModel.None)
+                if (QuantSetups[i].DownHoleModel != Processing.DownHoleFract.FractCorrModel.None)
                 {
                     return true;
                 }

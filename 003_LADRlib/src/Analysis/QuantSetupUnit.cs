@@ -537,7 +537,7 @@ namespace LADRlib.Analysis
             // Down hole correction on a mass used as its own internal standard is rejected. Mass
             // and InternalStandard are compared with ==, which matches only when the comparison
             // finds them equal.
-            if(DownHoleModel != Processing.DownHoleFract.FractCorrModel.NoCorrection && Mass == InternalStandard)
+            if(DownHoleModel != Processing.DownHoleFract.FractCorrModel.None && Mass == InternalStandard)
             {
                 Misc.ValidationResult w = Misc.ValidationResult.Error;                
                 issues.Add("Cannot have down hole enabled when IS matches Mass: " + Mass.ToString());

@@ -315,7 +315,7 @@ namespace LADRlib.Analysis
         public void AddContributingResultObject(QuantResultObject Result)
         {
             // Only trace-element results may contribute; others throw.
-            if (Result.QuantPurpose != InstrumentMethod.DataCollectionAndAnalysisType.TraceElement)
+            if (Result.QuantPurpose != QuantificationPurpose.TraceElementAnalysis)
                 throw new Exception("Quant Result Object must have a quant purpose of Trace Element.");
 
             List<QuantResultObject> results = GetOrCreateContributingObjectList(Result.RatioKeyLookup.Mass);
@@ -343,7 +343,7 @@ namespace LADRlib.Analysis
 
         public void RemoveContributingResultObject(QuantResultObject Result)
         {
-            if (Result.QuantPurpose != InstrumentMethod.DataCollectionAndAnalysisType.TraceElement)
+            if (Result.QuantPurpose != QuantificationPurpose.TraceElementAnalysis)
                 throw new Exception("Quant Result Object must have a quant purpose of Trace Element.");
 
             List<QuantResultObject> results = GetOrCreateContributingObjectList(Result.RatioKeyLookup.Mass);

@@ -390,9 +390,9 @@ namespace LADRlib.Data
 			{
                 DataList OldDL = GetMassDataList(DataSet.Masses[i].Element);
                 DataList NewDL = DataSet.GetMassDataList(DataSet.Masses[i].Element);
-                // A list whose type is still None takes the incoming type. Any later differing
+                // A list whose type is still NeverSet takes the incoming type. Any later differing
                 // type is rejected.
-                if (OldDL.DataUncType == DataUncertaintyType.None)
+                if (OldDL.DataUncType == DataPointUncertaintyType.NeverSet)
                 {
                     OldDL.DataUncType = NewDL.DataUncType;
                     continue;

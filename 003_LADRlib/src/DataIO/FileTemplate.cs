@@ -684,7 +684,7 @@ namespace LADRlib.DataIO
         /// <summary>
         /// Sets only the format and position in the file; all other data fields start null.
         /// </summary>
-        public FileTemplate(DataFileFormats _SourceFormat, int IndexInFile)
+        public FileTemplate(DataFileFormats _SourceFormat, int IndexInFile = 0)
         {
             this.IndexInDataFile = IndexInFile;
             this.SourceFormat = _SourceFormat;
@@ -697,7 +697,7 @@ namespace LADRlib.DataIO
         public bool SweepTimesPresent()
         {
             return !(
-                this.SweepTimeType == SweepTimingType.None
+                this.SweepTimeType == SweepTimingType.Absent
                 || this.SweepTimes == null
                 || this.SweepTimes.GetUpperBound(0) < 0
                 );
@@ -706,7 +706,7 @@ namespace LADRlib.DataIO
         public bool DwellTimesPresent()
         {
             return !(
-                this.DwellTimeType == DwellTimingType.None
+                this.DwellTimeType == DwellTimingType.Absent
                 || this.DwellTimes == null
                 || this.DwellTimes.GetUpperBound(0) < 0
                 );
@@ -715,7 +715,7 @@ namespace LADRlib.DataIO
         public bool JumpTimesPresent()
         {
             return !(
-                this.JumpTimeType == JumpTimingType.None
+                this.JumpTimeType == JumpTimingType.Absent
                 || this.JumpTimes == null
                 || this.JumpTimes.GetUpperBound(0) < 0
                 );
@@ -1170,7 +1170,7 @@ namespace LADRlib.DataIO
 
 
             // check and fill in sweep times
-            if (this.SweepTimeType != SweepTimingType.None)
+            if (this.SweepTimeType != SweepTimingType.Absent)
             {
                 // The sweep time count may equal the sweep count, or be one more, which allows a
                 // trailing end time.
@@ -1204,7 +1204,7 @@ namespace LADRlib.DataIO
 
 
             // Check and fill in dwell times
-            if (this.DwellTimeType != DwellTimingType.None)
+            if (this.DwellTimeType != DwellTimingType.Absent)
             {
                 // Dwell and jump times are per mass, so their count has to match the header count
                 // and not the sweep count.
@@ -1238,7 +1238,7 @@ namespace LADRlib.DataIO
 
 
             // Check and fill in jump times
-            if (this.JumpTimeType != JumpTimingType.None)
+            if (this.JumpTimeType != JumpTimingType.Absent)
             {
                 if (this.JumpTimes.GetUpperBound(0) != (this.Headers.GetUpperBound(0)))
                 {

@@ -369,7 +369,7 @@ namespace LADRlib.DataIO.Importers
         /// </summary>
         /// <param name="Value"></param>
         /// <returns></returns>
-        public static Isotope StandardElementMassStringSplit( string Value, HeaderMassElementOrder Order, bool RoundOff ) {
+        public static Isotope StandardElementMassStringSplit( string Value, HeaderMassElementOrder Order, bool RoundOff = true ) {
 
             // Get the numerical and character componenents of the input by using the simple parser method already built
             int Z = GetZFromStandardHeader( Value, Order );

@@ -70,7 +70,7 @@ namespace LADRlib.InterferenceTable
                     // Results already in error or below detection are skipped and keep their flags
                     // unchanged.
                     if (MassResult.ContainsError() || MassResult.IsBelowDetection()) continue;
-                    if (MassResult.QuantPurpose != LogBook.AnalysisQuantPurpose.Analysis) continue;
+                    if (MassResult.QuantPurpose != Analysis.QuantificationPurpose.TraceElementAnalysis) continue;
 
                     double InterferingCountRate = 0;
                     LADRlib.Chem.Isotope DesiredMass = MassResult.RatioKeyLookup.Mass;

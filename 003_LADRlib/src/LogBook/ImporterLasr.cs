@@ -170,7 +170,7 @@ namespace LADRlib.LogBook
         public string StartTime;
 
         /// <summary>This ablation’s start-time is based on this type of time-capture</summary>
-        public StartTimeType TypeOfStartTime = StartTimeType.Unknown;
+        public StartTimeType TypeOfStartTime = StartTimeType.Guess;
 
         /// <summary>
         /// This ablation ended at this time - not necessarilly when the laser stopped, just when PART II or III of
@@ -180,7 +180,7 @@ namespace LADRlib.LogBook
         public string EndTime;
 
         /// <summary>This ablation’s end-time is based on this type of time-capture</summary>
-        public EndTimeType TypeOfEndTime = EndTimeType.Unknown;
+        public EndTimeType TypeOfEndTime = EndTimeType.Guess;
 
         /// <summary>
         /// This ablation event was described with this comment.

@@ -15,7 +15,8 @@ namespace LADRlib.MathLib
         ConfidenceInterval=1,
         StandardError=2,
         CustomCalc=3,
-        Combined=4
+        Combined=4,
+        Unknown=5
     }
 
     /// <summary>

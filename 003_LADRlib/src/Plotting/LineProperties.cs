@@ -117,7 +117,7 @@ namespace LADRlib.Plotting
         }
         private void ResetCustomDashStyle()
         {
-            this.CustomDashStyle = CustomDashPatterns.GetDashPattern(CustomDashPatterns.DashPattern.Courier);
+            this.CustomDashStyle = CustomDashPatterns.GetDashPattern(0);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using LADRlib.Data;
 using LADRlib.Chem;
 using LADRlib.Analysis;
 using System.Windows.Forms;
-using System.Windows;
 using System.Xml.Serialization;
 
 namespace LADRlib.Plotting
@@ -553,17 +552,17 @@ namespace LADRlib.Plotting
         }
 
         /// <summary>
-        /// Mass-based keys look up by mass; IsotopeRatio and SRB keys look up by ratio. Any other
+        /// Trace-element keys look up by mass; ratio and U-Pb keys look up by ratio. Any other
         /// purpose throws, so a new QuantificationPurpose needs a case here.
         /// </summary>
         public PlotProperties GetPlotProperties(MassRatioResultKey RatioKey)
         {
             switch (RatioKey.QuantPurpose)
             {
-                case QuantificationPurpose.MassBased:
+                case QuantificationPurpose.TraceElementAnalysis:
                     return GetPlotProperties(RatioKey.Mass);                    
-                case QuantificationPurpose.IsotopeRatio:
-                case QuantificationPurpose.SRB:
+                case QuantificationPurpose.QuantifiedRatios:
+                case QuantificationPurpose.UPbDating:
                     return GetPlotProperties(RatioKey.Ratio);
                 default:
                     throw new Exception("Unsupported quant purpose");

@@ -247,6 +247,7 @@ namespace LADRlib.Plotting
                     if(Histo.Bins != null)
                     {
                         Int32 iMaxBins = 0;
+                        Double VectorSize = 1;
                         foreach(ValueStats.HistogramBin Bin in Histo.Bins)
                         {
                             if(Bin.Count > iMaxBins) { iMaxBins = Bin.Count;}
@@ -271,7 +272,7 @@ namespace LADRlib.Plotting
                             // Adding 1 makes the axis reach past the largest count; a peak of 340
                             // gives 4 steps and an axis of 400, so no bar fills the whole length.
                             Int32 NoLines = (Int32)(iMaxBins / StepSize) + 1;
-                            Double VectorSize = (StepSize * NoLines);
+                            VectorSize = (StepSize * NoLines);
 
                             // Labels run from 1 to NoLines-1, so neither zero nor the axis end
                             // gets a label.

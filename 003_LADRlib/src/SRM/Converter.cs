@@ -116,9 +116,9 @@ namespace LADRlib.SRM
                         return CompositionWeightPercent;
                     }
 
-                    double ChemCompoundMass = StoichCompound.ExactMass;
+                    double ChemCompoundMass = (double)StoichCompound.ExactMass;
                     double OxideMultiplier = StoichRatio;
-                    double TargetElementMass = element.ExactA;
+                    double TargetElementMass = (double)element.ExactA;
                     // Adds the mass of the compound carried per unit of element: value / element
                     // mass / ratio * compound mass, plus the element's own share. For example 10
                     // wt% with element mass 27, ratio 0.667 and compound mass 16 gives

@@ -421,7 +421,7 @@ namespace LADRlib.Util
             ModularOptions DefaultOpts = ModularOptionDefaults.GetAllDefaults();
             for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
             {
-                if (DefaultOpts.Options[ii].Behaviour == ModularOptionBehaviour.ProgramDefault)
+                if (DefaultOpts.Options[ii].Behaviour == ModularOptionBehaviour.Program)
                 {
                     this.AddOption(DefaultOpts.Options[ii]);
                 }
@@ -440,7 +440,7 @@ namespace LADRlib.Util
             for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
             {
                 ModularOptionBehaviour optBehavior = DefaultOpts.Options[ii].Behaviour;
-                if (optBehavior == ModularOptionBehaviour.ProfileDefault || 
+                if (optBehavior == ModularOptionBehaviour.Profile || 
                     optBehavior == ModularOptionBehaviour.ProfileIsDefault || 
                     optBehavior == ModularOptionBehaviour.ProfileIsModuleDefault)
                 {

@@ -722,7 +722,7 @@ namespace LorsaNor.AnalysisLog
                     }
                     else
                     {
-                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warnings, "The sample number \"" + txt + "\" is not of a navigable type.");
+                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "The sample number \"" + txt + "\" is not of a navigable type.");
                         return;
                     }
                 }
@@ -841,7 +841,7 @@ namespace LorsaNor.AnalysisLog
             }
 
             // Not found if it hasn't returned yet.
-            WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warnings, "The search term \"" + txt +"\" was not found in any sample log entry.");
+            WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "The search term \"" + txt +"\" was not found in any sample log entry.");
 
         }
 

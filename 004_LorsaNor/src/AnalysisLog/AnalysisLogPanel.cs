@@ -514,9 +514,9 @@ namespace LorsaNor.AnalysisLog
         private void CopyToAllSamples(List<SampleType> CopyToTypes)
         {
             if (CopyToTypes is null || CopyToTypes.Count <= 0)
-                WorkingProject.AddToActionLog(ErrorLevel.Error, "CopyToAllSamples() must be passed a list of sample types to copy to.");
+                WorkingProject.AddToActionLog(ErrorLevel.Lv2_Error, "CopyToAllSamples() must be passed a list of sample types to copy to.");
             else if (PanelState_CurrentlySelectedObjects.Count != 1)
-                WorkingProject.AddToActionLog(ErrorLevel.Warning, "A single analysis log entry must be selected.");
+                WorkingProject.AddToActionLog(ErrorLevel.Lv1_Warning, "A single analysis log entry must be selected.");
             else
             {
                 AnalysisLogEntry EntryToCopy = PanelState_CurrentlySelectedObjects[0];
@@ -533,7 +533,7 @@ namespace LorsaNor.AnalysisLog
         {
             if (PanelState_CurrentlySelectedObjects.Count <= 1)
             {
-                WorkingProject.AddToActionLog(ErrorLevel.Error, "FillDownAnalyisLog() only works with two or more selected rows.");
+                WorkingProject.AddToActionLog(ErrorLevel.Lv2_Error, "FillDownAnalyisLog() only works with two or more selected rows.");
                 return;
             }
             else
@@ -755,17 +755,17 @@ namespace LorsaNor.AnalysisLog
 
         private void tsbSpikes_RemoveLvl1_Click(object sender, EventArgs e)
         {
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1_InstrumentSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl2_Click(object sender, EventArgs e)
         {
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl3_Click(object sender, EventArgs e)
         {
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
         }
 
         private void RemoveSpikesAtLevelAsync(SpikeRemovalLevel SpikeLevel)
@@ -807,17 +807,17 @@ namespace LorsaNor.AnalysisLog
         }
         private void tsbSpikes_RemoveLvl1_Click_Selection(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level1);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level1_InstrumentSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl2_Click_Selection(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level2);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl3_Click_Selection(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level3);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
         }
 
         /// <summary>
@@ -934,7 +934,7 @@ namespace LorsaNor.AnalysisLog
                 SystemConfig.PrevPaths.SetLastLogBookFolder(openImportFileDialog.FileName);
 
                 if (!WorkingProject.ImportAnalysisListFromFile(openImportFileDialog.FileName, out string errormsg))
-                    WorkingProject.ErrorCollator.Add(ErrorLevel.Error, errormsg);
+                    WorkingProject.ErrorCollator.Add(ErrorLevel.Lv2_Error, errormsg);
 
                 // The panel refreshes even when the import reports an error.
                 this.OnWasEdited();
@@ -951,9 +951,9 @@ namespace LorsaNor.AnalysisLog
                 SystemConfig.PrevPaths.SetLastLogBookFolder(saveFileDialog1.FileName);
 
                 if (!WorkingProject.ExportAnalysisListToFile(saveFileDialog1.FileName, out string errormsg))
-                    WorkingProject.ErrorCollator.Add(ErrorLevel.Error, errormsg);
+                    WorkingProject.ErrorCollator.Add(ErrorLevel.Lv2_Error, errormsg);
                 else
-                    WorkingProject.ErrorCollator.Add(ErrorLevel.Information, "Analysis Log exported to file \"" + saveFileDialog1.FileName + "\".");
+                    WorkingProject.ErrorCollator.Add(ErrorLevel.Lv0_Info, "Analysis Log exported to file \"" + saveFileDialog1.FileName + "\".");
             }
         }
 

@@ -514,12 +514,12 @@ namespace LorsaNor.AnalysisLog
         {
             if (CopyToTypes == null || CopyToTypes.Count <= 0)
             {
-                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Critical, "CopyToAllSamples() must be passed a list of sample types to copy to.");
+                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv3_CriticalError, "CopyToAllSamples() must be passed a list of sample types to copy to.");
                 return;
             }
             else if (PanelState_CurrentlySelectedObjects.Count != 1)
             {
-                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warning, "A single analysis log entry must be selected.");
+                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "A single analysis log entry must be selected.");
                 return;
             }
             
@@ -687,17 +687,17 @@ namespace LorsaNor.AnalysisLog
 
         private void tsbSpikes_RemoveLvl1_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1);
+            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1_InstrumentSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl2_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2);
+            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl3_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3);
+            RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
         }
         private void RemoveSpikesAtLevelAsync(SpikeRemovalLevel SpikeLevel)
         {
@@ -737,17 +737,17 @@ namespace LorsaNor.AnalysisLog
 
         private void tsbSpikes_RemoveLvl1_Selection_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level1);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level1_InstrumentSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl2_Selection_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level2);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl3_Selection_Click(object sender, EventArgs e)
         {
-            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level3);
+            RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
         }
         private void RemoveSpikesAtLevel_SelectionAsync(SpikeRemovalLevel SpikeLevel)
         {
@@ -831,7 +831,7 @@ namespace LorsaNor.AnalysisLog
         {
             if (PanelState_CurrentlySelectedObjects.Count <= 1)
             {
-                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Critical, "FillDownAnalyisLog() only works with two or more selected rows.");
+                WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv3_CriticalError, "FillDownAnalyisLog() only works with two or more selected rows.");
                 return;
             }
 

@@ -492,17 +492,17 @@ namespace LorsaNor.Backgrounds
 
         private void tsbSpikes_RemoveLvl1_Click( object sender, EventArgs e )
         {
-            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level1 );
+            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level1_InstrumentSpikesOnly );
         }
 
         private void tsbSpikes_RemoveLvl2_Click( object sender, EventArgs e )
         {
-            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level2 );
+            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly );
         }
 
         private void tsbSpikes_RemoveLvl3_Click( object sender, EventArgs e )
         {
-            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level3 );
+            RemoveSpikesAtLevelAsync( SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes );
         }
 
         private void RemoveSpikesAtLevelAsync( SpikeRemovalLevel SpikeLevel )

@@ -878,7 +878,7 @@ namespace LorsaNor.Calibrations
                 }
                 // A failed rebuild is only logged as a warning, and OnWasEdited still runs.
                 if (!success)
-                    LADRlib.LADRlibSystem.AddToSystemLog(ErrorLevel.Warning, "Unable to regenerate separate calibration curves for " + CurrentlySelectedMassRatioKey.ToString() + ". Error:" + errorString);
+                    LADRlib.LADRlibSystem.AddToSystemLog(ErrorLevel.Lv1_Warning, "Unable to regenerate separate calibration curves for " + CurrentlySelectedMassRatioKey.ToString() + ". Error:" + errorString);
             }
 
             OnWasEdited();
@@ -907,7 +907,7 @@ namespace LorsaNor.Calibrations
             {
                 case QuantificationPurpose.TraceElements:
                     if (CurrentlySelectedMass == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ":Set trace element calibration curve to Auto: " + CurrentlySelectedMass.ToString(), false, false);
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ":Set trace element calibration curve to Auto: " + CurrentlySelectedMass.ToString(), false, false);
                     WorkingProject.CreateAutoCalibration_Traces(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, CurrentlySelectedLaserParams, true, out ErrorMessage);
                     break;
                 case QuantificationPurpose.URanRatio:
@@ -916,20 +916,20 @@ namespace LorsaNor.Calibrations
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
                     foreach (var ratio in ratios)
                     {
-                        WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to auto: " + ratio.ToString());
+                        WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to auto: " + ratio.ToString());
                         WorkingProject.CreateAutoCalibration_UPb(quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedLaserParams, true, out ErrorMessage);
                     }
                     break;
                 case QuantificationPurpose.QuantRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to auto: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to auto: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreateAutoCalibration_QuantRatio(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedLaserParams, true, out ErrorMessage);
                     break;
                 default:
                     break;
             }
             if (!string.IsNullOrEmpty(ErrorMessage))
-                WorkingProject.AddToActionLog(ErrorLevel.Warning, ErrorMessage);
+                WorkingProject.AddToActionLog(ErrorLevel.Lv1_Warning, ErrorMessage);
 
             OnWasEdited();
         }
@@ -945,7 +945,7 @@ namespace LorsaNor.Calibrations
             {
                 case QuantificationPurpose.TraceElements:
                     if (CurrentlySelectedMass == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to separate segments: " + CurrentlySelectedMass.ToString());
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to separate segments: " + CurrentlySelectedMass.ToString());
                     // Trace curves take empty laser params, matching what
                     // CurrentlySelectedLaserParams returns for traces.
                     WorkingProject.CreateSeparateCalibrationCurves_Traces(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, new LaserParams(), true, out ErrorMessage);
@@ -955,20 +955,20 @@ namespace LorsaNor.Calibrations
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
                     foreach (var ratio in ratios)
                     {
-                        WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to separate segments: " + ratio.ToString());
+                        WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to separate segments: " + ratio.ToString());
                         WorkingProject.CreateSeparateCalibrationCurves_UPb(quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedUPbRatio.Params, true, out ErrorMessage);
                     }
                     break;
                 case QuantificationPurpose.QuantRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to separate segments: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to separate segments: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreateSeparateCalibrationCurves_QuantRatios(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedQuantRatio.Params, true, out ErrorMessage);
                     break;
                 default:
                     break;
             }
             if (!string.IsNullOrEmpty(ErrorMessage))
-                WorkingProject.AddToActionLog(ErrorLevel.Warning, ErrorMessage);
+                WorkingProject.AddToActionLog(ErrorLevel.Lv1_Warning, ErrorMessage);
 
             OnWasEdited();
         }
@@ -989,7 +989,7 @@ namespace LorsaNor.Calibrations
             {
                 case QuantificationPurpose.TraceElements:
                     if (CurrentlySelectedMass == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to poly order " + order + ": " + CurrentlySelectedMass.ToString());
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to poly order " + order + ": " + CurrentlySelectedMass.ToString());
                     WorkingProject.CreatePolyCalibration_Traces(order, quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, new LaserParams(), true, out ErrorMessage);
                     break;
                 case QuantificationPurpose.URanRatio:
@@ -997,20 +997,20 @@ namespace LorsaNor.Calibrations
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
                     foreach (var ratio in ratios)
                     {
-                        WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to poly order " + order + ": " + ratio.ToString());
+                        WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set UPb calibration curve to poly order " + order + ": " + ratio.ToString());
                         WorkingProject.CreatePolyCalibration_UPb(order, quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedUPbRatio.Params, true, out ErrorMessage);
                     }
                     break;
                 case QuantificationPurpose.QuantRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
-                    WorkingProject.AddToActionLog(ErrorLevel.Report, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to poly order " + order + ": " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
+                    WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to poly order " + order + ": " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreatePolyCalibration_QuantRatios(order, quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedQuantRatio.Params, true, out ErrorMessage);
                     break;
                 default:
                     break;
             }
             if (!string.IsNullOrEmpty(ErrorMessage))
-                WorkingProject.AddToActionLog(ErrorLevel.Warning, ErrorMessage);
+                WorkingProject.AddToActionLog(ErrorLevel.Lv1_Warning, ErrorMessage);
 
             OnWasEdited();
         }

@@ -533,7 +533,7 @@ namespace LorsaNor.FileLoading
                     // An empty result is logged and leaves the template untouched.
                     if (DwellTimes.Count == 0)
                     {
-                        LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Important, "No dwell times loaded from the AcqMethod.xml file.");
+                        LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "No dwell times loaded from the AcqMethod.xml file.");
                         return;
                     }
 
@@ -543,7 +543,7 @@ namespace LorsaNor.FileLoading
                         // is logged and the whole import stops before any entry is written.
                         if (WorkingTT.GetEntry(entry.Mass) == null)
                         {
-                            LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Important, "Unable to load XML file. " + Environment.NewLine + Environment.NewLine + "Mass " + entry.Mass.ToString() + " from the AcqMethod.xml file is not present in the timing template.");
+                            LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + Environment.NewLine + Environment.NewLine + "Mass " + entry.Mass.ToString() + " from the AcqMethod.xml file is not present in the timing template.");
                             return;
                         }
                     }
@@ -566,7 +566,7 @@ namespace LorsaNor.FileLoading
                 }
                 catch (Exception ex)
                 {
-                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Important, "Unable to load XML file. " + ex.Message);
+                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + ex.Message);
                 }
             }
         }
@@ -596,7 +596,7 @@ namespace LorsaNor.FileLoading
                 }
                 catch (Exception ex)
                 {
-                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Important, "Unable to load FIN file. " + ex.Message);
+                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load FIN file. " + ex.Message);
                 }
             }
         }

@@ -68,7 +68,7 @@ namespace LorsaNor.Imaging
                 // left open.
                 if (!FormProject.LogBookLedger.IsLogbookValid())
                 {
-                    FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Error, "Log book is not valid.\n\nMust contain at least one entry, and one calibration standard.");
+                    FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Log book is not valid.\n\nMust contain at least one entry, and one calibration standard.");
                     return;
                 }
             }

@@ -1121,7 +1121,7 @@ namespace LorsaNor.LogBook
                                     // uses up one of NumRepeats.
                                     if (aCurrentTimeperiodToCheck.StartTime > WorkingProject.ProjectData.MaximumTimepoint)
                                     {
-                                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Info, "Modify Log Book: Stopping on repeat " + (aFirstIndex + 1).ToString() + " due to reaching end of project data.");
+                                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv0_Info, "Modify Log Book: Stopping on repeat " + (aFirstIndex + 1).ToString() + " due to reaching end of project data.");
                                         break;
                                     }
                                     if (WorkingProject.LogBookLedger.IntersectsAnySample(aCurrentTimeperiodToCheck) == false)
@@ -1134,7 +1134,7 @@ namespace LorsaNor.LogBook
                                     }
                                     else
                                     {
-                                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warning, "Modify Log Book: Skipping repeat " + (aFirstIndex + 1).ToString() + " due to collision with existing log book entry.");
+                                        WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Modify Log Book: Skipping repeat " + (aFirstIndex + 1).ToString() + " due to collision with existing log book entry.");
                                     }
                                     //Increment some stuff
                                     aCurrentTimeperiodToCheck = aCurrentTimeperiodToCheck.Shift(aCurrentTimeperiodToCheck.TotalTimeSpan + aGap);

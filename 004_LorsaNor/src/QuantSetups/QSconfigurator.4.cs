@@ -139,7 +139,7 @@ namespace LorsaNor.QuantSetups
         {
           // Text that cannot be parsed into a Value is logged to the project action log, and the
           // previous factor is kept.
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
       #endregion
@@ -311,7 +311,7 @@ namespace LorsaNor.QuantSetups
         }
         catch
         {
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
 
@@ -336,7 +336,7 @@ namespace LorsaNor.QuantSetups
         }
         catch
         {
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
 

@@ -587,7 +587,7 @@ namespace LorsaNor.RMs
                 // import ends with nothing added.
                 if (!GeoReM.GetStandards(out NewSRMs, out Error))
                 {
-                    FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warning, "Unable to download list of RMs. " + Error);
+                    FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to download list of RMs. " + Error);
                     return;
                 }
                 if (TaskControl.Abort) return;
@@ -616,7 +616,7 @@ namespace LorsaNor.RMs
                     // the rest still import.
                     if (!GeoReM.GetStandardCompositionFile(item.Key, out TempFile, out Error))
                     {
-                        FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Warning, "Unable to import \"" + item.Key + "\". " + Error);
+                        FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to import \"" + item.Key + "\". " + Error);
                         continue;
                     }
                     if (!String.IsNullOrEmpty(TempFile))
@@ -669,7 +669,7 @@ namespace LorsaNor.RMs
                     LADRlib.ProfileManager.CurrentWorkingFilename = CurrentWorkingProfileFile;
                     if (!TaskControl.Abort)
                     {
-                        LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Error, "That profile could not be opened." + Environment.NewLine + Environment.NewLine + "The error message was:" + Environment.NewLine + Environment.NewLine + errMsg + Environment.NewLine + Environment.NewLine + "Nothing has been loaded.");
+                        LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "That profile could not be opened." + Environment.NewLine + Environment.NewLine + "The error message was:" + Environment.NewLine + Environment.NewLine + errMsg + Environment.NewLine + Environment.NewLine + "Nothing has been loaded.");
                     }
                     return;
                 }
@@ -733,7 +733,7 @@ namespace LorsaNor.RMs
                     LADRlib.ProjectManager.CurrentWorkingFilename = CurrentWorkingProjectFile;
                     if (!TaskControl.Abort)
                     {
-                        LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Error, "That project could not be opened." + Environment.NewLine + Environment.NewLine + "The error message was:" + Environment.NewLine + Environment.NewLine + errMsg + Environment.NewLine + Environment.NewLine + "Nothing has been loaded.");
+                        LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "That project could not be opened." + Environment.NewLine + Environment.NewLine + "The error message was:" + Environment.NewLine + Environment.NewLine + errMsg + Environment.NewLine + Environment.NewLine + "Nothing has been loaded.");
                     }
                     return;
                 }

@@ -392,10 +392,10 @@ namespace LorsaNor.Results
 
                     switch (aQRO.QuantPurpose)
                     {
-                        case QuantificationPurpose.QuantifyMass:
+                        case QuantificationPurpose.TraceElementAnalysis:
                             sb += Environment.NewLine + "Mass: " + aQRO.RatioKeyLookup.Mass;
                             break;
-                        case QuantificationPurpose.Geochronology:
+                        case QuantificationPurpose.UPbDating:
                             sb += Environment.NewLine + "Ratio: " + aQRO.RatioKeyLookup.Ratio;
                             // The measured ratio is listed only when it differs from the reported
                             // ratio.
@@ -404,7 +404,7 @@ namespace LorsaNor.Results
                                 sb += Environment.NewLine + "Measured Ratio: " + aQRO.RatioKeyLookup.MeasuredRatio;
                             }
                             break;
-                        case QuantificationPurpose.QuantifyRatio:
+                        case QuantificationPurpose.QuantifiedRatios:
                             sb += Environment.NewLine + "Ratio: " + aQRO.RatioKeyLookup.Ratio;
                             break;
                     }
@@ -814,7 +814,7 @@ namespace LorsaNor.Results
                 return "";
             }
             // A top-level mass quantification error on the row replaces the compound value.
-            List<string> Errors = theRow.GetTopLevelErrors(QuantificationPurpose.QuantifyMass);
+            List<string> Errors = theRow.GetTopLevelErrors(QuantificationPurpose.TraceElementAnalysis);
             if (Errors.Count > 0)
             {
                 return "ERROR: " + string.Join("|", Errors);
@@ -941,7 +941,7 @@ namespace LorsaNor.Results
             AnalysisLogEntry AnalEntry = TheRow.TheAnalysisObject;
 
             //Get errors once up front from the QRO and the internal standard QRO
-            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifyMass);
+            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.TraceElementAnalysis);
             if (Errors.Count > 0)
             {
                 //If showing from low to high, if the error is at any level present the error
@@ -992,7 +992,7 @@ namespace LorsaNor.Results
             AnalysisLogEntry AnalEntry = TheRow.TheAnalysisObject;
 
             //Get errors once up front from the QRO and the internal standard QRO
-            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.Geochronology);
+            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.UPbDating);
             if (Errors.Count > 0)
             {
                 //If showing from low to high, if the error is at any level present the error
@@ -1043,7 +1043,7 @@ namespace LorsaNor.Results
             AnalysisLogEntry AnalEntry = TheRow.TheAnalysisObject;
 
             //Get errors once up front from the QRO and the internal standard QRO
-            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.Geochronology);
+            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.UPbDating);
             // Age cells are blocked by any top-level geochronology error in every display mode,
             // unlike the ratio cells, which let core-value displays through.
             if (Errors.Count > 0)
@@ -1170,7 +1170,7 @@ namespace LorsaNor.Results
             AnalysisLogEntry AnalEntry = TheRow.TheAnalysisObject;
 
             //Get errors once up front from the QRO and the internal standard QRO
-            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifyRatio);
+            List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifiedRatios);
             if (Errors.Count > 0)
             {
                 //If showing from low to high, if the error is at any level present the error
@@ -1214,11 +1214,11 @@ namespace LorsaNor.Results
             {
                 // Geochronology and quant ratio results show their absolute error unchanged. Mass
                 // results go through ToDisplayStringErrorAbsolute so the chosen units apply.
-                if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                 {
                     return aQRO.GetConcentrationWithUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier).GetAbsoluteError().ToString(CurrentViewOptions.DisplayPrecision, true);
                 }
-                else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                 {
                     return aQRO.GetConcentrationWithUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier).GetAbsoluteError().ToString(CurrentViewOptions.DisplayPrecision, true);
                 }
@@ -1264,7 +1264,7 @@ namespace LorsaNor.Results
                     }
                     else
                     {
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             //If it's a discrete result, we must check if the result is acceptable
                             if (aQRO.IsBelowDetection())
@@ -1277,7 +1277,7 @@ namespace LorsaNor.Results
                             }
 
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             //If it's a discrete result, we must check if the result is acceptable
                             if (aQRO.IsBelowDetection())
@@ -1313,11 +1313,11 @@ namespace LorsaNor.Results
                     }
                     else
                     {
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             return aQRO.GetConcentrationWithUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier).ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             return aQRO.GetConcentrationWithUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier).ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
@@ -1340,7 +1340,7 @@ namespace LorsaNor.Results
                     {
                         return GetErrorString(aQRO, AnalEntry);
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                     {
                         return aQRO.GetConcentrationWithUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier).GetRelativePercentError().ToString(CurrentViewOptions.DisplayPrecision, true, CurrentViewOptions.ShowPercentSignsOnUncertainty);
                     }
@@ -1359,11 +1359,11 @@ namespace LorsaNor.Results
                     }
                     else
                     {
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             return "";
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             return "";
                         }
@@ -1386,11 +1386,11 @@ namespace LorsaNor.Results
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                     {
                         return aQRO.KnownComposition.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                     {
                         return aQRO.KnownComposition.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                     }
@@ -1433,7 +1433,7 @@ namespace LorsaNor.Results
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose != QuantificationPurpose.QuantifyMass)
+                    else if (aQRO.QuantPurpose != QuantificationPurpose.TraceElementAnalysis)
                     {
                         return "";
                     }
@@ -1457,11 +1457,11 @@ namespace LorsaNor.Results
                     {
                         return GetErrorString(aQRO, AnalEntry);
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                     {
                         return "";
                     }
@@ -1486,15 +1486,15 @@ namespace LorsaNor.Results
                     {
                         switch (aQRO.QuantPurpose)
                         {
-                            case QuantificationPurpose.QuantifyMass:
+                            case QuantificationPurpose.TraceElementAnalysis:
                                 // The normalising mass depends on the purpose. It is the internal
                                 // standard for mass quantification, the denominator of the
                                 // measured ratio for geochronology, and the denominator of the
                                 // quantified ratio for quant ratios.
                                 return TheQuantSetup.GetInternalStandard(aQRO.RatioKeyLookup.Mass).ToString();
-                            case QuantificationPurpose.Geochronology:
+                            case QuantificationPurpose.UPbDating:
                                 return aQRO.RatioKeyLookup.MeasuredRatio.Mass2.ToString();
-                            case QuantificationPurpose.QuantifyRatio:
+                            case QuantificationPurpose.QuantifiedRatios:
                                 return aQRO.RatioKeyLookup.Ratio.Mass2.ToString();
                             default:
                                 return "--";
@@ -1507,11 +1507,11 @@ namespace LorsaNor.Results
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                     {
                         return "";
                     }
@@ -1538,11 +1538,11 @@ namespace LorsaNor.Results
                         // The raw sweep result is paired with the uncertainty type and multiplier
                         // currently selected.
                         var TempVal = new Value(aQRO.Result_Sweeps, aQRO.GetUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier));
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
@@ -1562,11 +1562,11 @@ namespace LorsaNor.Results
                         // The ratio-of-means result is paired with the current uncertainty, as in
                         // case 12.
                         var TempVal = new Value(aQRO.Result_RatioOfMeans, aQRO.GetUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier));
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
@@ -1586,11 +1586,11 @@ namespace LorsaNor.Results
                         // The mean-ratio result is paired with the current uncertainty, as in case
                         // 12.
                         var TempVal = new Value(aQRO.Result_MeanRatio, aQRO.GetUncertainty(CurrentViewOptions.CurrentUncertaintyType, CurrentViewOptions.DisplayErrorMultiplier));
-                        if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                        if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
-                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                        else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                         {
                             return TempVal.ToString(CurrentViewOptions.DisplayPrecision, CurrentViewOptions.ShowErrors);
                         }
@@ -1745,7 +1745,7 @@ namespace LorsaNor.Results
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyMass)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                     {
                         // Only mass quantification has a calibration yield value.
                         return aQRO.Calibration_YieldValue.ToString(CurrentViewOptions.DisplayPrecisionFormatString);
@@ -1770,15 +1770,15 @@ namespace LorsaNor.Results
                 case 28:
                     // Only mass results have a compound to show. The cell holds the quant setup
                     // unit's formula, or the isotope symbol when the mass has no unit.
-                    if (aQRO.QuantPurpose == QuantificationPurpose.Geochronology)
+                    if (aQRO.QuantPurpose == QuantificationPurpose.UPbDating)
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyRatio)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                     {
                         return "";
                     }
-                    else if (aQRO.QuantPurpose == QuantificationPurpose.QuantifyMass)
+                    else if (aQRO.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                     {
                         if (TheQuantSetup != null)
                         {
@@ -1974,7 +1974,7 @@ namespace LorsaNor.Results
                         }
 
                         //Get errors once up front from the QRO and the internal standard QRO
-                        List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifyMass);
+                        List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.TraceElementAnalysis);
                         if (Errors.Count > 0)
                         {
                             return "ERROR: " + string.Join("|", Errors);
@@ -2085,7 +2085,7 @@ namespace LorsaNor.Results
                     }
 
                     //Get errors once up front from the QRO and the internal standard QRO
-                    List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.Geochronology);
+                    List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.UPbDating);
                     if (Errors.Count > 0)
                     {
                         return "ERROR: " + string.Join("|", Errors);
@@ -2165,7 +2165,7 @@ namespace LorsaNor.Results
                         }
 
                         //Get errors once up front from the QRO and the internal standard QRO
-                        List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.Geochronology);
+                        List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.UPbDating);
                         if (Errors.Count > 0)
                         {
                             return "ERROR: " + string.Join("|", Errors);
@@ -2280,7 +2280,7 @@ namespace LorsaNor.Results
                     }
 
                     //Get errors once up front from the QRO and the internal standard QRO
-                    List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifyRatio);
+                    List<string> Errors = TheRow.GetTopLevelErrors(QuantificationPurpose.QuantifiedRatios);
                     if (Errors.Count > 0)
                     {
                         return "ERROR: " + string.Join("|", Errors);
@@ -3510,7 +3510,7 @@ namespace LorsaNor.Results
                         else
                         //Get top level errors only - everything else is reported by the top check
                         {
-                            List<string> Errors = theRow.GetTopLevelErrors(QuantificationPurpose.QuantifyMass);
+                            List<string> Errors = theRow.GetTopLevelErrors(QuantificationPurpose.TraceElementAnalysis);
                             if (Errors.Count > 0)
                             {
                                 TableData.Add("ERROR: " + string.Join("|", Errors));

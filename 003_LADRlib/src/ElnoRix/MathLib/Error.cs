@@ -962,9 +962,9 @@ namespace LADRlib.MathLib
                 return "";
 
             if (IsSymmetric)
-                return Strings.PlusMinus + SignificantDigits.OBVOROFormat(SymmetricError, SigFigs) + TypeSuffix();
+                return Strings.PlusMinus + SignificantDigits.LADRFormat(SymmetricError, SigFigs) + TypeSuffix();
             else
-                return "+" + SignificantDigits.OBVOROFormat(PositiveError, SigFigs) + TypeSuffix() + " -" + SignificantDigits.OBVOROFormat(NegativeError, SigFigs) + TypeSuffix();
+                return "+" + SignificantDigits.LADRFormat(PositiveError, SigFigs) + TypeSuffix() + " -" + SignificantDigits.LADRFormat(NegativeError, SigFigs) + TypeSuffix();
         }
 
         public override string ToString()

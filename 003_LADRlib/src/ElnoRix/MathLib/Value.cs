@@ -486,11 +486,11 @@ namespace LADRlib.MathLib
 
             if (this.Error == null | !IncludeError)
             {
-                return LADRlib.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs);
+                return LADRlib.Util.SignificantDigits.LADRFormat(this.Number, SigFigs);
             }
             else
             {
-                return LADRlib.Util.SignificantDigits.OBVOROFormat(this.Number, SigFigs) + this.Error.ToAbsoluteString(this.Number, SigFigs, false);
+                return LADRlib.Util.SignificantDigits.LADRFormat(this.Number, SigFigs) + this.Error.ToAbsoluteString(this.Number, SigFigs, false);
             }
         }
 

@@ -339,7 +339,7 @@ namespace LADRlib.Processing.CleanUp
       CleanUpRawData_v2(SourceDataInCounts, Options.v2_NumPasses, Options.v2_SignalCleanUpThreshold, Options.v2_MinSignalError, Options.SmoothingBreakPoints);
     }
 
-    public static void CleanUpRawData_v2(DataList SourceDataInCounts, int NumPasses, double SignalCleanUpThreshold, double MinSignalError, List<double> SmoothingBreakPoints)
+    public static void CleanUpRawData_v2(DataList SourceDataInCounts, int NumPasses, double SignalCleanUpThreshold, double MinSignalError, List<double> SmoothingBreakPoints = null)
     {
       // The PSD list is built over all points before segmentation, so it is indexed by absolute
       // position and not by position within a segment.

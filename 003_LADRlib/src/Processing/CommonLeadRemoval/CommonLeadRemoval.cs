@@ -586,7 +586,7 @@ namespace LADRlib.Processing.CommonLeadRemoval
             if (MyRMIsNotIncluded)
             {
                 // -- We need to make sure we have or create the calibrations
-                if (my7_6.DownHoleModel != DownHoleModelType.None)
+                if (my7_6.DownHoleModel != FractCorrModel.None)
                 {
                     //Ensure that down hole models are created
                     if (!DownHoleFract.DownHoleFract.ModelDownHoleFract(aQS.UniqueName, WorkingProject))
@@ -599,7 +599,7 @@ namespace LADRlib.Processing.CommonLeadRemoval
                 LaserParamsMask Mask = aQS.GetCalibrationsParamsMask(my7_6.GetRatioResultKey());
                 // Without a down-hole model, no models are built and laser params are matched with
                 // a None mask.
-                if (my7_6.DownHoleModel == DownHoleModelType.None)
+                if (my7_6.DownHoleModel == FractCorrModel.None)
                 {
                     Mask = new LaserParamsMask(LaserParamsMaskMatching.None);
                 }

@@ -481,7 +481,7 @@ namespace LADRlib.Processing.FlatSignal
 
 
             // Using the number of standard deviations, build populations
-            if (!MathLib.PDF.Processing.FlatSignalPopulations(PDF, Components, SourceData.ToArray(), SourceUnc.ToArray(), Settings.NumStdDevToAccept, out List<MathLib.PDF.Processing.Population> Populations))
+            if (!MathLib.PDF.Processing.AASPopulations(PDF, Components, SourceData.ToArray(), SourceUnc.ToArray(), Settings.NumStdDevToAccept, out List<MathLib.PDF.Processing.Population> Populations))
             {
                 return OutputRanges;
             }

@@ -19,9 +19,9 @@ namespace LADRlib.Processing.Spikes
             }
             foreach (DataPoint OriginalDataPoint in aSpike.OriginalSpikeData.MassData)
             {
-                // Each original count is written back by project sweep. ForceEdit and the reset
+                // Each original count is written back by project sweep. SuppressCacheClear and the reset
                 // flag are passed so the edit is applied as a spike reset.
-                SourceData.EditDataPoint(Sweep: OriginalDataPoint.ProjectSweepNumber, CountsNumber: OriginalDataPoint.Counts.Number, DataType: DataPointDataType.Counts, ForceEdit: true, FlagAsSpikeReset: true);
+                SourceData.EditDataPoint(ProjectSweepNumber: OriginalDataPoint.ProjectSweepNumber, NewCountValue: OriginalDataPoint.Counts.Number, DataType: DataPointDataType.Counts, SuppressCacheClear: true, ResetUserEditFlag: true);
             }
             // Caches are cleared after all edits so that derived values are rebuilt from the
             // restored counts.
@@ -74,8 +74,8 @@ namespace LADRlib.Processing.Spikes
             foreach (DataPoint OriginalDataPoint in aSpike.OriginalSpikeData.MassData)
             {
                 // Every point of the spike, one or two, gets the same replacement value.
-                SourceData.EditDataPoint(Sweep: OriginalDataPoint.ProjectSweepNumber, CountsNumber: NearestValue, 
-                    DataType: DataPointDataType.Counts, ForceEdit: true, FlagAsSpikeReset: false);
+                SourceData.EditDataPoint(ProjectSweepNumber: OriginalDataPoint.ProjectSweepNumber, NewCountValue: NearestValue, 
+                    DataType: DataPointDataType.Counts, SuppressCacheClear: true, ResetUserEditFlag: false);
             }
             // Clearing caches here keeps derived results in step with the edited counts.
             SourceData.ClearCaches();
