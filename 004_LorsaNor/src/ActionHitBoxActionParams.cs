@@ -1,7 +1,6 @@
 using LADRlib.Chem;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
-using LorsaNor.CommonDialogBoxes;
 using System;
 
 namespace LorsaNor

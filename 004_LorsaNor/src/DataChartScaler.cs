@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using LADRlib.Plotting;
 using LorsaNor.Helpers;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 
 namespace LorsaNor
 {

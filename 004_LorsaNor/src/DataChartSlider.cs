@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using LADRlib;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 
 namespace LorsaNor
 {

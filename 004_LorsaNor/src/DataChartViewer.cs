@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LADRlib;
 using LADRlib.Data;
-using LADRlib.DataProcessing;
-using LADRlib.Instruments;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Misc;

@@ -1,5 +1,4 @@
 using LorsaNor.Controls;
-using LorsaNor.Forms;
 using LADRlib;
 using System.Windows.Forms;
 

@@ -8,7 +8,6 @@ using LADRlib.Chem;
 using LADRlib.Plotting;
 using System.Windows.Forms;
 using LADRlib.LogBook;
-using LorsaNor.Forms;
 
 namespace LorsaNor
 {

@@ -5,7 +5,7 @@ using BrightIdeasSoftware;
 using LADRlib;
 using LADRlib.Chem;
 using LADRlib.Plotting;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LorsaNor.Imaging;
 using System.Collections.Generic;
 using System.Drawing;

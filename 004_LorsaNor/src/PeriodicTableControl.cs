@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using LADRlib.Chem;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 
 namespace LorsaNor {
    public class PeriodicTableControl : UserControl {

@@ -10,7 +10,7 @@ namespace LorsaNor
     using System.Windows.Forms;
 
     using LorsaNor.Helpers;
-    using LorsaNor.Helpers.GUIEvents;
+    using static LorsaNor.Helpers.GUIEvents;
 
     using LADRlib.Analysis;
     using LADRlib.Chem;

@@ -6,7 +6,6 @@ using BrightIdeasSoftware;
 using LADRlib;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
-using LorsaNor.Forms;
 
 namespace LorsaNor
 {

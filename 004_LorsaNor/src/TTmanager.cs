@@ -7,10 +7,9 @@ using System.Linq;
 using System.Windows.Forms;
 
 using LorsaNor;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LorsaNor.Helpers;
 using BrightIdeasSoftware;
-using LADRlib.Chemistry;
 using LADRlib.DataIO;
 using LADRlib.Misc;
 

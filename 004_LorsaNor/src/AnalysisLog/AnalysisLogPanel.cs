@@ -13,10 +13,10 @@ using LADRlib.Processing.AutoTimePeriods;
 using BrightIdeasSoftware;
 using System.Runtime.InteropServices;
 using LorsaNor.Helpers;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using static LADRlib.LADRlibSystem;
 using LADRlib.Processing.Spikes;
-using LADRlib.Processing.Spikes.SpikeProcessing;
+using static LADRlib.Processing.Spikes.SpikeProcessing;
 
 
 

@@ -5,7 +5,7 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
 using LADRlib.Plotting.Series;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -11,7 +11,7 @@ using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.MathLib;
 using LADRlib.Chem;
 using LADRlib.SRM;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LorsaNor.Helpers;
 using LorsaNor.RadiogenicDating;
 

@@ -7,9 +7,8 @@ using LADRlib.Background;
 using LADRlib.Chem;
 using LADRlib.Misc;
 
-using LorsaNor.Common;
 using LorsaNor.Helpers;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LADRlib.Plotting;
 
 namespace LorsaNor.Backgrounds

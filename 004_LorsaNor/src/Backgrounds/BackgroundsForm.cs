@@ -12,7 +12,7 @@ namespace LorsaNor.Backgrounds
             InitializeComponent();
 
             // FormProject is set here and read by the check below.
-            this.EstablishProfileAndProject(WorkingProfile, WorkingProject, LorsaNor.Helpers.FormCloningLevel.Project_ProfileNone);
+            this.EstablishProfileAndProject(WorkingProfile, WorkingProject, FormCloningLevel.Project_ProfileNone);
 
             // display the time intervals tab initially if there is no background model loaded
             if (this.FormProject.Backgrounds.BackgroundList.Count <= 0)

@@ -8,7 +8,6 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Misc;
 using LADRlib.Processing.Spikes;
-using LorsaNor.Forms;
 using LorsaNor.Helpers;
 
 

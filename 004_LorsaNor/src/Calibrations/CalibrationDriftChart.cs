@@ -5,7 +5,7 @@ using LADRlib;
 using LADRlib.Analysis;
 using LADRlib.Misc;
 using System.Drawing;
-using LorsaNor.Helpers.ThrowAwayObjects;
+using static LorsaNor.Helpers.ThrowAwayObjects;
 using System.Linq;
 using System.Drawing.Drawing2D;
 

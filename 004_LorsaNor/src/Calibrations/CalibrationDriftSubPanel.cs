@@ -4,7 +4,7 @@ using LADRlib.Analysis;
 using LADRlib.Calibration;
 using LADRlib.Chem;
 using LADRlib.LogBook;
-using LorsaNor.Helpers.ThrowAwayObjects;
+using static LorsaNor.Helpers.ThrowAwayObjects;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using LorsaNor.Helpers;
-using LorsaNor.Helpers.ThrowAwayObjects;
+using static LorsaNor.Helpers.ThrowAwayObjects;
 using System.Windows.Forms;
 using LADRlib;
 using BrightIdeasSoftware;
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LADRlib.Chem;
 using System.Drawing;
 using LADRlib.Misc;

@@ -10,7 +10,7 @@ using LADRlib.MathLib;
 using LADRlib.LogBook;
 using LADRlib.Misc;
 
-using LorsaNor.Helpers.GUIEvents;
+using static LorsaNor.Helpers.GUIEvents;
 using LorsaNor.Helpers;
 using LADRlib.Processing.Spikes;
 

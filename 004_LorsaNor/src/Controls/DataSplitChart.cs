@@ -1,8 +1,7 @@
 using LADRlib.Analysis;
-using LADRlib.Data.RawDatafiles;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
-using LADRlib.Plotting.CustomFillStyles;
+using static LADRlib.Plotting.CustomFillStyles;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -10,11 +10,8 @@ using BrightIdeasSoftware;
 using System.IO;
 using LorsaNor.Helpers;
 using System.Xml.XPath;
-using LADRlib.LADRlibSystem;
+using static LADRlib.LADRlibSystem;
 using OfficeOpenXml;
-using LorsaNor.ReportingTools.Plots;
-using LADRlib.DataIO.ReportWriter.Entries;
-using LorsaNor.LADRlibHost.Helpers;
 
 
 namespace LorsaNor.FileLoading

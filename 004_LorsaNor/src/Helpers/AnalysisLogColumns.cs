@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BrightIdeasSoftware;
 using System.Windows.Forms;
-using LADRlib.Ledgers;
 using LADRlib.LogBook;
 using LADRlib.Analysis;
 using LADRlib.MathLib;

@@ -5,7 +5,6 @@ using LADRlib.Misc;
 
 using System.Windows.Forms;
 using System.Drawing;
-using LADRlib.FEModels;
 using LADRlib.MathLib;
 
 namespace LorsaNor.Helpers

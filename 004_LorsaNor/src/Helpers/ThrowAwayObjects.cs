@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using LADRlib.LogBook;
-using LADRlib.LogBook.Templates;
 using LADRlib.Analysis;
 using LADRlib.Analysis.RadiogenicDating;
 using LADRlib;
 using LADRlib.MathLib;
-using LADRlib.IO;
 
 using System.Drawing;
 

@@ -1,5 +1,4 @@
 using LADRlib.MathLib;
-using LADRlib.SpectralData;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

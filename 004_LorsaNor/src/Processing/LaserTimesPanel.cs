@@ -8,8 +8,6 @@ using LADRlib.LogBook;
 using LADRlib.Processing;
 using LADRlib.Processing.AutoTimePeriods;
 using LADRlib.Processing.LaserTimes;
-using LADRlib.Processing.UHMA.StartEndProtocol;
-using static LADRlib.Helpers.Helpers;
 
 using LorsaNor.Helpers;
 using LorsaNor.SettingsAndOptions;

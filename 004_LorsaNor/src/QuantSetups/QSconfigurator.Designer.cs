@@ -2,11 +2,6 @@ namespace LorsaNor.QuantSetups
 {
     partial class QSconfigurator
     {
-        /// <summary> 
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
-
         private void toolStripMenuItem13_Click(object sender, System.EventArgs e)
         {
             if (olvRatioTable_DownHole.SelectedIndices.Count != 1)
@@ -419,18 +414,5 @@ namespace LorsaNor.QuantSetups
             }
             base.Dispose(disposing);
         }
-
-        public LADRlib.Analysis.QuantSetup WorkingQS = null;
-        public LADRlib.Project WorkingProject = null;
-        public LADRlib.Profile WorkingProfile = null;
-
-        private BrightIdeasSoftware.ObjectListView olvQSTable_ElStoich;
-        private BrightIdeasSoftware.OLVColumn olvCol_SecStds_Mass;
-        private BrightIdeasSoftware.ObjectListView olvUPb_Standards;
-        private BrightIdeasSoftware.ObjectListView olvRatioTable_DownHole;
-        private System.Windows.Forms.ComboBox cboCPbModel;
-        private System.Windows.Forms.ComboBox cboCPbComposition;
-        private System.Windows.Forms.TextBox tbCPbCustomAge;
-        private System.Windows.Forms.TextBox textBox1;
     }
 }

@@ -7,8 +7,6 @@ using LADRlib;
 using LADRlib.Analysis;
 using LADRlib.Misc;
 using BrightIdeasSoftware;
-using LADRlib.Isotopes;
-using LADRlib.MatrixStreams;
 using LorsaNor.Helpers;
 using LorsaNor.Processing.AAS;
 
@@ -260,11 +258,6 @@ namespace LorsaNor.QuantSetups
 
         #region
         // component code
-        public QSconfigurator()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Returns the setup collection of either the profile or the project, depending on
         /// EditingTarget. Any other target throws, and the matching Working object has to be

@@ -5,7 +5,6 @@ using LADRlib.Analysis;
 using LADRlib.LogBook;
 using LADRlib.Processing.AAS;
 using LorsaNor.Helpers;
-using LorsaNor.Processing.Analyse;
 using System;
 using System.Linq;
 using System.Collections.Generic;
