@@ -24,7 +24,7 @@ namespace LorsaNor
             // The recovery-file timer covers the analysis log review part of the project. The two
             // handlers below show the "Saving Recovery File..." label while an autosave is
             // running.
-            this.SetUpAutoSaveTimer(ProjectParts.AnalysisLogReviewPanel);
+            this.SetUpAutoSaveTimer(ProjectParts.AnalysisLog | ProjectParts.Spikes);
             this.AutoSaveStarted += AnalysisLogReviewForm_AutoSaveStarted;
             this.AutoSaveEnded += AnalysisLogReviewForm_AutoSaveEnded;
         }
@@ -137,8 +137,8 @@ namespace LorsaNor
 
             if (targetTabIndex >= 0)
             {
-                Helpers.IAllFormSettings saveSettings = Helpers.AllFormSettingsBootstrap.Get(LorsaNor_Settings.Default);
-                Helpers.IFormSettings thisFormSettings = saveSettings.Get(this);
+                Helpers.AllFormSettings saveSettings = Helpers.AllFormSettingsBootstrap.Get(LorsaNor_Settings.Default);
+                Helpers.FormRestoreHelper thisFormSettings = saveSettings.Get(this);
                 // The stored last-tab entry is changed as well as the live selection, so the saved
                 // tab setting and the visible tab agree on index 0.
                 thisFormSettings.ModifyLastTab(this.analysisLogReviewPanel1.tabControl1, targetTabIndex);

@@ -153,7 +153,7 @@ namespace LorsaNor
                             var backingGraphicAdded = false;
 
                             var points = new List<PointF>();
-                            var MassTrace = new PlotTrace(points, mass.ToString());
+                            var MassTrace = new PlotTrace(points, mass.ToString(), mass);
                             
                             foreach (var timePeriod in ChartProject.Backgrounds.WorkingTimeSpans)
                             {
@@ -263,7 +263,7 @@ namespace LorsaNor
                                 MassTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                 MassTrace.IsHighlightedTrace = true;
 
-                                var BgTrace = new PlotTrace(points, mass + "_BACKING");
+                                var BgTrace = new PlotTrace(points, mass + "_BACKING", mass);
                                 BgTrace.Appearance = MassPlottingParams().GetPlotProperties(mass).Clone();
                                 BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                 BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -388,7 +388,7 @@ namespace LorsaNor
                                     }
 
                                     // Trace 
-                                    var tempTrace = new PlotTrace(PlotPoints, SelectedMass.ToString());
+                                    var tempTrace = new PlotTrace(PlotPoints, SelectedMass.ToString(), SelectedMass);
                                     tempTrace.Appearance = new PlotProperties();
                                     tempTrace.Appearance.DisplayColour = bg.DisplayColour.Clone();
 
@@ -934,7 +934,7 @@ namespace LorsaNor
                                                 ThisTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                                 ThisTrace.IsHighlightedTrace = true;
 
-                                                var BgTrace = new PlotTrace(points, radiogenicRatio.Name + "_BACKING");
+                                                var BgTrace = new PlotTrace(points, radiogenicRatio.Name + "_BACKING", null);
                                                 BgTrace.Appearance = MassPlottingParams().GetPlotProperties(radiogenicRatio.Ratio.Mass1).Clone();
                                                 BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                                 BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -1088,7 +1088,7 @@ namespace LorsaNor
                                             ThisTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                             ThisTrace.IsHighlightedTrace = true;
 
-                                            var BgTrace = new PlotTrace(points, quantRatio.Name + "_BACKING");
+                                            var BgTrace = new PlotTrace(points, quantRatio.Name + "_BACKING", null);
                                             BgTrace.Appearance = MassPlottingParams().GetPlotProperties(quantRatio.MassRatio.Mass1).Clone();
                                             BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                             BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -1136,7 +1136,7 @@ namespace LorsaNor
                                     var backingGraphicAdded = false;
 
                                     var points = new List<PointF>();
-                                    var Trace = new PlotTrace(points, mass.ToString());
+                                    var Trace = new PlotTrace(points, mass.ToString(), mass);
                                     
                                     foreach (var timePeriod in ChartProject.Calibrations.WorkingTimeSpans)
                                     {
@@ -1247,7 +1247,7 @@ namespace LorsaNor
                                         Trace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                         Trace.IsHighlightedTrace = true;
 
-                                        var BgTrace = new PlotTrace(points, mass + "_BACKING");
+                                        var BgTrace = new PlotTrace(points, mass + "_BACKING", mass);
                                         BgTrace.Appearance = MassPlottingParams().GetPlotProperties(mass).Clone();
                                         BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                         BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -1599,7 +1599,7 @@ namespace LorsaNor
                                     }
 
                                     // Trace 
-                                    var tempTrace = new PlotTrace(PlotPoints, VisibleMass.ToString());
+                                    var tempTrace = new PlotTrace(PlotPoints, VisibleMass.ToString(), VisibleMass);
                                     tempTrace.Appearance = new PlotProperties();
                                     tempTrace.Appearance.DisplayColour = cal.DisplayColour.Clone();
 
@@ -2041,13 +2041,13 @@ namespace LorsaNor
                         {
                             // The ratio is drawn as a solid denominator-coloured trace with a
                             // dashed numerator-coloured trace over it.
-                            PlotTrace BackingTrace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.Ratio.ToString());
+                            PlotTrace BackingTrace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.Ratio.ToString(), null);
                             BackingTrace.Appearance = MassPlottingParams().GetPlotProperties(MassRatioKey.Ratio.Mass2).Clone();
                             BackingTrace.Appearance.StrokeWidth = BackingTrace.Appearance.StrokeWidth * this.LineWidth;
 
                             PlotTraceCache.Add(BackingTrace);
 
-                            var Trace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.ToString());
+                            var Trace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.ToString(), null);
                             Trace.Appearance = MassPlottingParams().GetPlotProperties(MassRatioKey.Ratio.Mass1).Clone();
                             Trace.Appearance.DashStyle = Drawing2D.DashStyle.Custom;
                             Trace.Appearance.CustomDashStyle = new float[]{
@@ -2407,7 +2407,7 @@ namespace LorsaNor
                                         if (after != null)
                                             newSpike.Add(MapDataPointToChart(after));
 
-                                        var NewTrace = new PlotTrace(newSpike, dataList.Element.ToString());
+                                        var NewTrace = new PlotTrace(newSpike, dataList.Element.ToString(), dataList.Element);
                                         NewTrace.Appearance = dataList.PlottingProperties.Clone();
                                         NewTrace.Appearance.StrokeWidth = NewTrace.Appearance.StrokeWidth * this.LineWidth;
                                         NewTrace.Appearance.DashStyle = Drawing2D.DashStyle.Dash;
@@ -2559,7 +2559,7 @@ namespace LorsaNor
                             {
                                 if (set.Count > 1)
                                 {
-                                    PlotTrace NewTrace = new PlotTrace(set, dataList.Element.ToString());
+                                    PlotTrace NewTrace = new PlotTrace(set, dataList.Element.ToString(), dataList.Element);
                                     NewTrace.Appearance = dataList.PlottingProperties.Clone();
                                     NewTrace.Appearance.StrokeWidth = NewTrace.Appearance.StrokeWidth * this.LineWidth;
                                     // Overlaid traces are drawn at alpha 128 so that stacked
@@ -2728,7 +2728,7 @@ namespace LorsaNor
                         {
                             if (set.Count > 1)
                             {
-                                PlotTrace NewTrace = new PlotTrace(set, currentList.Label);
+                                PlotTrace NewTrace = new PlotTrace(set, currentList.Label, null);
                                 NewTrace.Appearance = CurrentPP;
                                 // The stroke is multiplied by LineWidth each time it is applied to
                                 // this shared object, so each segment beyond the first multiplies

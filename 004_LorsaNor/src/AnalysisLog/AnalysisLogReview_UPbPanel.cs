@@ -948,11 +948,11 @@ namespace LorsaNor.AnalysisLog
         {
             this.components = new System.ComponentModel.Container();
             this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
-            this.sdcUPb_208_206 = new LorsaNor.AnalysisLog.SimpleDataChart();
-            this.sdcUPb_235_238 = new LorsaNor.AnalysisLog.SimpleDataChart();
-            this.sdcUPb_207_206 = new LorsaNor.AnalysisLog.SimpleDataChart();
-            this.sdcUPb_206_238 = new LorsaNor.AnalysisLog.SimpleDataChart();
-            this.sdcUPb_208_232 = new LorsaNor.AnalysisLog.SimpleDataChart();
+            this.sdcUPb_208_206 = new LorsaNor.SimpleDataChart();
+            this.sdcUPb_235_238 = new LorsaNor.SimpleDataChart();
+            this.sdcUPb_207_206 = new LorsaNor.SimpleDataChart();
+            this.sdcUPb_206_238 = new LorsaNor.SimpleDataChart();
+            this.sdcUPb_208_232 = new LorsaNor.SimpleDataChart();
             this.concordiaPlot1 = new LorsaNor.RadiogenicDating.ConcordiaPlot();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.showAllSweepsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();

@@ -50,7 +50,7 @@ namespace LorsaNor.AnalysisLog
         {
             this.InitializeComponent();
 
-            this.olvAnalysisLog.InitialiseTracker(4);
+            this.olvAnalysisLog.InitialiseTracker(4, -1);
 
             this.tscbDisplayType.Items.Clear();
             this.tscbDisplayType.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.Percent));

@@ -33,7 +33,7 @@ namespace LorsaNor.Calibrations
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
             this.tabControl1 = new LorsaNor.Helpers.EnhancedTabControl();
             this.tpTraceElementsMassList = new System.Windows.Forms.TabPage();
-            this.massList1 = new LorsaNor.Calibrations.MassList();
+            this.massList1 = new LorsaNor.MassList();
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
             this.tslMassList_MassName = new System.Windows.Forms.ToolStripLabel();
             this.tslMassList_ShowAllMasses = new System.Windows.Forms.ToolStripButton();
@@ -61,7 +61,7 @@ namespace LorsaNor.Calibrations
             this.toolStrip4 = new System.Windows.Forms.ToolStrip();
             this.tslQuantRatioList_Ratio = new System.Windows.Forms.ToolStripLabel();
             this.toolStripButton5 = new System.Windows.Forms.ToolStripButton();
-            this.simpleDataChart1 = new LorsaNor.Calibrations.SimpleDataChart();
+            this.simpleDataChart1 = new LorsaNor.SimpleDataChart();
             this.tsSingleMass = new System.Windows.Forms.ToolStrip();
             this.tsbUpdateAll = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton6 = new System.Windows.Forms.ToolStripButton();
@@ -80,7 +80,7 @@ namespace LorsaNor.Calibrations
             this.tsbMassCurve_Constant = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator5 = new System.Windows.Forms.ToolStripSeparator();
             this.tsbMassCurve_Auto = new System.Windows.Forms.ToolStripButton();
-            this.quantSetupChooser1 = new LorsaNor.Calibrations.QuantSetupChooser();
+            this.quantSetupChooser1 = new LorsaNor.QuantSetupChooser();
             this.tsMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();

@@ -19,7 +19,7 @@ namespace LorsaNor.LogBook
             // Every edit turns global drag off, including edits caused by a global drag itself.
             // The toolbar button then shows unchecked on the next refresh. With no subscriber, the
             // panel refreshes itself directly.
-            WorkingDataChart.simpleDataChart.AllowGlobalDrag = false;
+            WorkingDataChart.AllowGlobalDrag = false;
             if (WasEdited != null) WasEdited(this, EventArgs.Empty);
             else UpdateGUI();
         }

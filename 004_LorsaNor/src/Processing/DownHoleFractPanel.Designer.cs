@@ -52,7 +52,7 @@ namespace LorsaNor.Processing
             this.flpUPb = new System.Windows.Forms.FlowLayoutPanel();
             this.tpQuantRatios = new System.Windows.Forms.TabPage();
             this.flpQuantRatios = new System.Windows.Forms.FlowLayoutPanel();
-            this.quantSetupChooser1 = new LorsaNor.Processing.QuantSetupChooser();
+            this.quantSetupChooser1 = new LorsaNor.QuantSetupChooser();
             this.toolStrip1.SuspendLayout();
             this.tabControl1.SuspendLayout();
             this.tpTraceElements.SuspendLayout();

@@ -559,12 +559,12 @@ namespace LorsaNor.Processing
                 TimePeriod SampleSpan = FormProject.LogBookLedger.GetContainingSample(analysisLogNavigator1.CurrentAnalysisObject.IntegrationPeriods).SampleSpan;
                 // The chart is moved only when its current view misses the sample, so a view that
                 // already overlaps it is kept.
-                if (!dataChart1.simpleDataChart.GetCurrentTimeperiod().Intersects(SampleSpan)) dataChart1.SetTimeRange(SampleSpan);
+                if (!dataChart1.simpleDataChart.GetCurrentTimeperiod().Intersects(SampleSpan)) dataChart1.SetTimeRange(SampleSpan, analysisLogNavigator1.AutomaticZoom);
             }
             else if (analysisLogNavigator1.CurrentLogBookObject != null)
             {
                 TimePeriod SampleSpan = analysisLogNavigator1.CurrentLogBookObject.SampleSpan;
-                if (!dataChart1.simpleDataChart.GetCurrentTimeperiod().Intersects(SampleSpan)) dataChart1.SetTimeRange(SampleSpan);
+                if (!dataChart1.simpleDataChart.GetCurrentTimeperiod().Intersects(SampleSpan)) dataChart1.SetTimeRange(SampleSpan, analysisLogNavigator1.AutomaticZoom);
             }
 
             List<TimePeriod> Highlights = new List<TimePeriod>();

@@ -79,7 +79,7 @@ namespace LorsaNor.QuantSetups
         QuantSetupUnit tQUnit = rowObject as QuantSetupUnit;
         // The icon index is the ValidationCode cast to int. This relies on GetValidationImageList
         // ordering its images to match the enum.
-        LorsaNor.Helpers.ValidationCode tVCode = tQUnit.ValidateCalibration(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        ValidationResult tVCode = tQUnit.ValidateCalibration(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return (int)tVCode;
       });
       olvQSTable_CalStds.CellToolTipGetter = ((OLVObject, x) =>
@@ -167,7 +167,7 @@ namespace LorsaNor.QuantSetups
           return BLANK_IMAGE_KEY;
 
         string vMessage;
-        LorsaNor.Helpers.ValidationCode tVCode = tQUnit.ValidateStoichiometry(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        ValidationResult tVCode = tQUnit.ValidateStoichiometry(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
 
         return (int)tVCode;
       });
@@ -197,7 +197,7 @@ namespace LorsaNor.QuantSetups
           return BLANK_IMAGE_KEY;
 
         string vMessage;
-        LorsaNor.Helpers.ValidationCode tVCode = tQUnit.ValidateSecStdCorrection(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        ValidationResult tVCode = tQUnit.ValidateSecStdCorrection(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
 
         return (int)tVCode;
       });
@@ -227,7 +227,7 @@ namespace LorsaNor.QuantSetups
           return BLANK_IMAGE_KEY;
 
         string vMessage;
-        ValidationCode tVCode = tQUnit.ValidateDownHole(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        ValidationResult tVCode = tQUnit.ValidateDownHole(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
 
         return (int)tVCode;
       });
@@ -274,7 +274,7 @@ namespace LorsaNor.QuantSetups
       {
         string vMessage;
         OverlapOperation ovOp = (OverlapOperation)rowObject;
-        LorsaNor.Helpers.ValidationCode tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS.Interferences, out vMessage);
+        ValidationResult tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS.Interferences, out vMessage);
         return (int)tVCode;
       });
       olvQSTable_IntFnc.CellToolTipGetter = ((OLVObject, x) =>
@@ -356,7 +356,7 @@ namespace LorsaNor.QuantSetups
       {
         string vMessage;
         QuantSetupElementMappingUnit ovOp = (QuantSetupElementMappingUnit)rowObject;
-        LorsaNor.Helpers.ValidationCode tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        ValidationResult tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return (int)tVCode;
       });
       olvElementMapping.CellToolTipGetter = ((OLVObject, x) =>
@@ -382,7 +382,7 @@ namespace LorsaNor.QuantSetups
           return (int)ValidationCode.Blank;
 
         string vMessage;
-        LorsaNor.Helpers.ValidationCode tVCode = rcRatio.Validate(WorkingProfile, WorkingProject, out vMessage);
+        ValidationResult tVCode = rcRatio.Validate(WorkingProfile, WorkingProject, out vMessage);
         return (int)tVCode;
       });
       olvUPb_Standards.CellToolTipGetter = ((OLVObject, x) =>
@@ -538,7 +538,7 @@ namespace LorsaNor.QuantSetups
       olvCol_QuantRatios_Ratios_MassRatio.ImageGetter = ((rowObject) =>
       {
         string vMessage;
-        LorsaNor.Helpers.ValidationCode tVCode = ((QuantifiedRatio)rowObject).Validate(WorkingProfile, WorkingProject, out vMessage);
+        ValidationResult tVCode = ((QuantifiedRatio)rowObject).Validate(WorkingProfile, WorkingProject, out vMessage);
         return (int)tVCode;
       });
       olvRatioTable_Ratios.CellToolTipGetter = ((OLVObject, x) =>

@@ -781,7 +781,7 @@ namespace LorsaNor.QuantSetups
 
         private void btnIncreasePrecision_Click(object sender, EventArgs e)
         {
-            if (this.Interferences_Precision < this.Interferences_MaxPrecision)
+            if (this.Interferences_Precision < Interferences_MaxPrecision)
             {
                 this.Interferences_Precision++;
                 this.UpdateGUI();

@@ -77,7 +77,7 @@ namespace LorsaNor.Results
             this.btnToggle_ShowElements = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
             this.saveFileDialog_XLSX = new System.Windows.Forms.SaveFileDialog();
-            this.quantSetupChooser1 = new LorsaNor.Results.QuantSetupChooser();
+            this.quantSetupChooser1 = new LorsaNor.QuantSetupChooser();
             ((System.ComponentModel.ISupportInitialize)(this.olvResultsTable)).BeginInit();
             this.statCellDropDown.SuspendLayout();
             this.toolStrip1.SuspendLayout();
