@@ -5,7 +5,6 @@ using LADRlib.Plotting;
 using LADRlib.Processing;
 using LADRlib.Processing.Spikes;
 using LADRlib.Util;
-using LADRlib.Util.Delegates;
 using static LADRlib.Util.IO;
 using LorsaNor;
 using LorsaNor.Helpers;

@@ -50,7 +50,7 @@ namespace LorsaNor
 
             // A stored integer is applied only if it names a defined member. A missing,
             // unparseable or out-of-range value leaves the control's default in place.
-            if (Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ConcordiaType"), out idata))
+            if (LADRlib.Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ConcordiaType"), out idata))
             {
                 if (Enum.IsDefined(typeof(AnalysisLog.AnalysisLogReview_UPbPanel.ConcordiaOptions), idata))
                 {
@@ -59,7 +59,7 @@ namespace LorsaNor
                 }
             }
 
-            if (Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ErrorDisplayType"), out idata))
+            if (LADRlib.Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ErrorDisplayType"), out idata))
             {
                 if (Enum.IsDefined(typeof(RadiogenicDating.ConcordiaPlot.ErrorDisplayType), idata))
                 {
@@ -68,7 +68,7 @@ namespace LorsaNor
                 }
             }
 
-            if (Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ErrorCalcType"), out idata))
+            if (LADRlib.Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ErrorCalcType"), out idata))
             {
                 if (Enum.IsDefined(typeof(RadiogenicDating.ConcordiaPlot.ErrorCalcType), idata))
                 {
@@ -79,7 +79,7 @@ namespace LorsaNor
 
             double ddata;//only used in the following lines
 
-            if (Misc.Parsing.TryParseDouble(CustomFormFields.Get("SingleConPlot_ErrorMultiplier"), out ddata))
+            if (LADRlib.Misc.Parsing.TryParseDouble(CustomFormFields.Get("SingleConPlot_ErrorMultiplier"), out ddata))
             {
                 this.analysisLogReviewPanel1.analysisLogReview_UPbPanel1.concordiaPlot1.ErrorMultiplier = ddata;
             }
@@ -106,12 +106,12 @@ namespace LorsaNor
 
             // Unlike the enum fields, any parsed integer is applied here without a range check,
             // including zero or negatives.
-            if (Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_NumRatioBins"), out idata))
+            if (LADRlib.Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_NumRatioBins"), out idata))
             {
                 this.analysisLogReviewPanel1.analysisLogReview_UPbPanel1.concordiaPlot1.NumRatioBins = idata;
             }
 
-            if (Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ShowAgeStandards"), out idata))
+            if (LADRlib.Misc.Parsing.TryParseInt(CustomFormFields.Get("SingleConPlot_ShowAgeStandards"), out idata))
             {
                 if (Enum.IsDefined(typeof(RadiogenicDating.ConcordiaPlot.AgeStandardDisplay), idata))
                 {

@@ -147,7 +147,7 @@ namespace LorsaNor
                     if (BGCustomPanelConstant != null)
                         BGCustomPanelConstant.Update(WorkingBackground);
                     break;
-                case LADRlib.Background.BackgroundComputationType.Averaging:
+                case LADRlib.Background.BackgroundComputationType.Linear:
                     break;
             }
         }
@@ -167,7 +167,7 @@ namespace LorsaNor
                     gbSpecialOptions.Height = 300;
                     BGCustomPanelConstant.Dock = DockStyle.Fill;
                     break;
-                case LADRlib.Background.BackgroundComputationType.Averaging:
+                case LADRlib.Background.BackgroundComputationType.Linear:
                     gbSpecialOptions.Controls.Clear();
                     // Clear also removed label4, so it is added back.
                     gbSpecialOptions.Controls.Add(label4);

@@ -74,10 +74,10 @@ namespace LorsaNor
                 // Any purpose not listed here adds no Mass or Ratio row.
                 switch (TheResultsObject.QuantPurpose)
                 {
-                    case QuantificationPurpose.IntermediateQuant:
+                    case QuantificationPurpose.TraceElementAnalysis:
                         TheList.Add(new ValueListStatistic("Mass", TheResultsObject.RatioKeyLookup.Mass.ToString()));
                         break;
-                    case QuantificationPurpose.RatioForAge:
+                    case QuantificationPurpose.UPbDating:
                         TheList.Add(new ValueListStatistic("Ratio", TheResultsObject.RatioKeyLookup.Ratio.MassRatioString));
                         // The measured ratio row is shown only when it differs from the ratio the
                         // result is keyed on.
@@ -86,7 +86,7 @@ namespace LorsaNor
                             TheList.Add(new ValueListStatistic("Measured Ratio", TheResultsObject.RatioKeyLookup.MeasuredRatio.MassRatioString));
                         }
                         break;
-                    case QuantificationPurpose.RatioForInitial:
+                    case QuantificationPurpose.QuantifiedRatios:
                         TheList.Add(new ValueListStatistic("Ratio", TheResultsObject.RatioKeyLookup.Ratio.MassRatioString));
                         break;
                 }
@@ -107,9 +107,9 @@ namespace LorsaNor
                     TheList.Add(new ValueListStatistic("Internal Standard Composition (wt%)", TheResultsObject.InternalStandardComposition.ToString(12, true)));
                 }
 
-                if (TheResultsObject.QuantPurpose == QuantificationPurpose.IntermediateQuant)
+                if (TheResultsObject.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                 {
-                    TheList.Add(new ValueListStatistic("Concentration (wt%)", TheResultsObject.GetConcentrationWithUncertainty(UncertaintyType.FullAnalyticalUncertaintyWithSSC, 1).ToString(12, false)));                    
+                    TheList.Add(new ValueListStatistic("Concentration (wt%)", TheResultsObject.GetConcentrationWithUncertainty(UncertaintyType.U4b, 1).ToString(12, false)));                    
                     if (MyQuantSetup != null)
                     {
                         TheList.Add(new ValueListStatistic("Internal Standard", MyQuantSetup.GetInternalStandard(TheResultsObject.RatioKeyLookup.Mass).ToString()));
@@ -117,7 +117,7 @@ namespace LorsaNor
 
                         // Included in Total is shown only for the two calculation types that
                         // subtract the other elements from a total.
-                        if ((MyQuantSetup.QuantCalculationType == QuantCalcType._100PercentMinusOthers) || (MyQuantSetup.QuantCalculationType == QuantCalcType._MeasuredPercMinusOthers))
+                        if ((MyQuantSetup.QuantCalculationType == QuantCalcType.NORM_IS) || (MyQuantSetup.QuantCalculationType == QuantCalcType.NORM))
                         {
                             if (MyQuantSetup.GetQuantSetupUnit(TheResultsObject.RatioKeyLookup.Mass).ExcludeFromTotal)
                             {
@@ -140,7 +140,7 @@ namespace LorsaNor
                         TheList.Add(new ValueListStatistic("Stoichiometry Ratio", MyQuantSetup.GetQuantSetupUnit(TheResultsObject.RatioKeyLookup.Mass).StoichiometryRatio.ToString("F12")));
                         TheList.Add(new ValueListStatistic("Downhole Correction", MyQuantSetup.GetQuantSetupUnit(TheResultsObject.RatioKeyLookup.Mass).DownHoleModel.ToString()));
                     }
-                    TheList.Add(new ValueListStatistic("Uncorrected Concentration (wt%)", TheResultsObject.GetUncorrectedConcentrationWithUncertainty(UncertaintyType.FullAnalyticalUncertaintyWithSSC, 1).ToString(12, false)));
+                    TheList.Add(new ValueListStatistic("Uncorrected Concentration (wt%)", TheResultsObject.GetUncorrectedConcentrationWithUncertainty(UncertaintyType.U4b, 1).ToString(12, false)));
                     TheList.Add(new ValueListStatistic("Uncorrected Concentration - Sweeps (wt%)", TheResultsObject.Result_Sweeps.ToString("F12")));
                     TheList.Add(new ValueListStatistic("Uncorrected Concentration - Ratio of Means (wt%)", TheResultsObject.Result_RatioOfMeans.ToString("F12")));
                     TheList.Add(new ValueListStatistic("Uncorrected Concentration - Mean Ratio (wt%)", TheResultsObject.Result_MeanRatio.ToString("F12")));
@@ -158,15 +158,15 @@ namespace LorsaNor
                 {
                     // For ratio purposes the same uncorrected-value accessor and Result_ fields
                     // are shown under ratio labels, without the wt% unit.
-                    TheList.Add(new ValueListStatistic("Ratio", TheResultsObject.GetUncorrectedConcentrationWithUncertainty(UncertaintyType.FullAnalyticalUncertaintyWithSSC, 1).ToString(12, false)));
+                    TheList.Add(new ValueListStatistic("Ratio", TheResultsObject.GetUncorrectedConcentrationWithUncertainty(UncertaintyType.U4b, 1).ToString(12, false)));
                     TheList.Add(new ValueListStatistic("Ratio - Sweeps", TheResultsObject.Result_Sweeps.ToString("F12")));
                     TheList.Add(new ValueListStatistic("Ratio - Ratio of Means", TheResultsObject.Result_RatioOfMeans.ToString("F12")));
                     TheList.Add(new ValueListStatistic("Ratio - Mean Ratio", TheResultsObject.Result_MeanRatio.ToString("F12")));
                 }
 
-                if (TheResultsObject.QuantPurpose == QuantificationPurpose.RatioForAge)
+                if (TheResultsObject.QuantPurpose == QuantificationPurpose.UPbDating)
                 {
-                    TheList.Add(new ValueListStatistic("Age (Ma)", TheResultsObject.GetAgeWithUncertainty(FormProfile, UncertaintyType.FullAnalyticalUncertaintyWithSSC, 1).ToString(12, false)));
+                    TheList.Add(new ValueListStatistic("Age (Ma)", TheResultsObject.GetAgeWithUncertainty(FormProfile, UncertaintyType.U4b, 1).ToString(12, false)));
                 }
 
                 if (TheResultsObject.NDSS != null)
@@ -192,7 +192,7 @@ namespace LorsaNor
                 TheList.Add(new ValueListStatistic("Calibration Curve Value", TheResultsObject.Calibration_CurveValue.ToString("F12")));
                 // Ratio purposes get a "---" placeholder, so the Calibration Yield row is present
                 // for every purpose.
-                if (TheResultsObject.QuantPurpose == QuantificationPurpose.IntermediateQuant)
+                if (TheResultsObject.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                 {
                     TheList.Add(new ValueListStatistic("Calibration Yield Value", TheResultsObject.Calibration_YieldValue.ToString("F12")));
                 }
@@ -275,7 +275,7 @@ namespace LorsaNor
 
                 // The secondary standard correction rows apply only to intermediate
                 // quantification. The "---" row separates them from the rows above.
-                if (TheResultsObject.QuantPurpose == QuantificationPurpose.IntermediateQuant)
+                if (TheResultsObject.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                 {
                     TheList.Add(new ValueListStatistic("---", "---"));
                     TheList.Add(new ValueListStatistic("Secondary Standard Correction Failed", TheResultsObject.SecStdCorrectionFailed.ToString()));
@@ -330,11 +330,11 @@ namespace LorsaNor
                     // leaves ISMass null and adds no overlap rows.
                     switch (TheResultsObject.QuantPurpose)
                     {
-                        case QuantificationPurpose.IntermediateQuant:
+                        case QuantificationPurpose.TraceElementAnalysis:
                             ISMass = TheResultsObject.RatioKeyLookup.Mass;
                             break;
-                        case QuantificationPurpose.RatioForAge:
-                        case QuantificationPurpose.RatioForInitial:
+                        case QuantificationPurpose.UPbDating:
+                        case QuantificationPurpose.QuantifiedRatios:
                             ISMass = TheResultsObject.RatioKeyLookup.MeasuredRatio.Mass1;
                             break;
                     }
@@ -363,11 +363,11 @@ namespace LorsaNor
                     // of the measured ratio.
                     switch (TheResultsObject.QuantPurpose)
                     {
-                        case QuantificationPurpose.IntermediateQuant:
+                        case QuantificationPurpose.TraceElementAnalysis:
                             ISMass2 = MyQuantSetup.GetInternalStandard(TheResultsObject.RatioKeyLookup.Mass);
                             break;
-                        case QuantificationPurpose.RatioForAge:
-                        case QuantificationPurpose.RatioForInitial:
+                        case QuantificationPurpose.UPbDating:
+                        case QuantificationPurpose.QuantifiedRatios:
                             ISMass2 = TheResultsObject.RatioKeyLookup.MeasuredRatio.Mass2;
                             break;
                     }

@@ -20,7 +20,7 @@ namespace LorsaNor
 
 		// used to hold current index from the profile and project settings
 		private int _ControlState_CurrentIndex = -1;
-		private List<LADRlib.LogBook.SampleType> ControlState_NavigationTypes = new List<SampleType>() { SampleType.CalibrationStandard, SampleType.SecondaryStandard, SampleType.Unknown };
+		private List<LADRlib.LogBook.SampleType> ControlState_NavigationTypes = new List<SampleType>() { SampleType.CalibrationStandard, SampleType.SecondaryReferenceMaterial, SampleType.Unknown };
 
 		private bool IsFormSavingAndClosing;
 
@@ -246,9 +246,9 @@ namespace LorsaNor
 			{
 				tsddNav_CalibStandard.Visible = ControlState_NavigationTypes.Contains(SampleType.CalibrationStandard);
 				tsddNav_InterferStandards.Visible = ControlState_NavigationTypes.Contains(SampleType.InterferenceStandard);
-				tsddNav_SecStandards.Visible = ControlState_NavigationTypes.Contains(SampleType.SecondaryStandard);
+				tsddNav_SecStandards.Visible = ControlState_NavigationTypes.Contains(SampleType.SecondaryReferenceMaterial);
 				tsddNav_Unknowns.Visible = ControlState_NavigationTypes.Contains(SampleType.Unknown);
-				tsddNav_GasBlank.Visible = ControlState_NavigationTypes.Contains(SampleType.GasBlank);
+				tsddNav_GasBlank.Visible = ControlState_NavigationTypes.Contains(SampleType.Background);
 				tsddNav_Map.Visible = ControlState_NavigationTypes.Contains(SampleType.Map);
 				toolStripSeparator3.Visible = true;
 			}
@@ -353,7 +353,7 @@ namespace LorsaNor
 		}
 		private void toolStripDropDownButton3_DropDownOpening(object sender, EventArgs e)
 		{
-			ActivateSampleNavigatorMenu(SampleType.SecondaryStandard, tsddNav_SecStandards.DropDown);
+			ActivateSampleNavigatorMenu(SampleType.SecondaryReferenceMaterial, tsddNav_SecStandards.DropDown);
 		}
 		private void TsddNav_Unknowns_DropDownOpening(object sender, EventArgs e)
 		{

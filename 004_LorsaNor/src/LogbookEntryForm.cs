@@ -167,14 +167,14 @@ namespace LorsaNor
                     SelectButton(btnInt);
                     break;
 
-                case LADRlib.LogBook.SampleType.SecondaryStandard:
+                case LADRlib.LogBook.SampleType.SecondaryReferenceMaterial:
                     SelectButton(btnSecStd);
                     break;
             }
 
             switch (this.CurrentlySelectedSampleType)
             {
-                case LADRlib.LogBook.SampleType.SecondaryStandard:
+                case LADRlib.LogBook.SampleType.SecondaryReferenceMaterial:
                 case LADRlib.LogBook.SampleType.InterferenceStandard:
                 case LADRlib.LogBook.SampleType.CalibrationStandard:
                     this.cboSRM.Enabled = true;
@@ -240,7 +240,7 @@ namespace LorsaNor
 
         private void btnSecStd_Click(object sender, EventArgs e)
         {
-            CurrentlySelectedSampleType = LADRlib.LogBook.SampleType.SecondaryStandard;
+            CurrentlySelectedSampleType = LADRlib.LogBook.SampleType.SecondaryReferenceMaterial;
             UpdateGUI();
         }
 

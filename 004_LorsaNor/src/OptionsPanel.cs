@@ -188,8 +188,8 @@ namespace LorsaNor
             List<ModularOption> DisplayedOptions = new List<ModularOption>();
             foreach (ModularOption ThisOption in Options)
             {
-                if (ThisOption.Status == ModularOptionStatus.Restricted) continue;
-                if (ThisOption.Status == ModularOptionStatus.Beta)
+                if (ThisOption.Status == ModularOptionStatus.Hidden) continue;
+                if (ThisOption.Status == ModularOptionStatus.DevelOnly)
                     if (LADRlibSystem.DEVELOPMENT_VERSION == false) continue;
                 if (FilterText != null)
                     if (FilterText != "")
@@ -331,17 +331,17 @@ namespace LorsaNor
             //Can't edit Padlocked or restricted rows
             ModularOption OptionInRow = (ModularOption)e.RowObject;
 
-            if (OptionInRow.Status == ModularOptionStatus.ModuleEditable)
+            if (OptionInRow.Status == ModularOptionStatus.Disabled)
             {
                 e.Cancel = true;
                 return;
             }
-            if (OptionInRow.Status == ModularOptionStatus.Restricted)
+            if (OptionInRow.Status == ModularOptionStatus.Hidden)
             {
                 e.Cancel = true;
                 return;
             }
-            if (OptionInRow.Status == ModularOptionStatus.Beta)
+            if (OptionInRow.Status == ModularOptionStatus.DevelOnly)
                 if (LADRlibSystem.DEVELOPMENT_VERSION == false)
                 {
                     e.Cancel = true;
@@ -350,7 +350,7 @@ namespace LorsaNor
 
             if ((EditingTarget == GlobalTarget.Project) && (LockedToProfile == true))
             {
-                if (OptionInRow.Behaviour == ModularOptionBehaviour.Editable_Profile_Default)
+                if (OptionInRow.Behaviour == ModularOptionBehaviour.ProfileIsDefault)
                     if (OptionInRow.LockableInProject == true)
                     {
                         e.Cancel = true;
@@ -551,11 +551,11 @@ namespace LorsaNor
             // italicised to match the rows that CellEditStarting refuses.
             switch (This.Status)
             {
-                case ModularOptionStatus.Beta:
+                case ModularOptionStatus.DevelOnly:
                     ShouldLighten = !LADRlibSystem.DEVELOPMENT_VERSION;
                     break;
-                case ModularOptionStatus.ModuleEditable:
-                case ModularOptionStatus.Restricted:
+                case ModularOptionStatus.Disabled:
+                case ModularOptionStatus.Hidden:
                     ShouldLighten = true;
                     break;
             }
@@ -596,7 +596,7 @@ namespace LorsaNor
 
                 // Profile-default option names are recorded once each. The caller uses this list
                 // to know that the profile must be resaved for projects to read the change.
-                if ((OptionInRow.Behaviour == ModularOptionBehaviour.Editable_Profile_Default) || (OptionInRow.Behaviour == ModularOptionBehaviour.Editable_Profile_Default_MustUpdateProject))
+                if ((OptionInRow.Behaviour == ModularOptionBehaviour.ProfileIsDefault) || (OptionInRow.Behaviour == ModularOptionBehaviour.ProfileIsModuleDefault))
                 {
                     if (!DefaultProfileOptionsEdited.Contains(OptionInRow.Name))
                         DefaultProfileOptionsEdited.Add(OptionInRow.Name);

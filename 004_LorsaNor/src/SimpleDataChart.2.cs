@@ -97,7 +97,7 @@ namespace LorsaNor
                             GDIHelper.DrawLine(g, p, new PointF(ChartBounds.Left, cy), new PointF(ChartBounds.Right, cy));
                         }
                         // Minor horizontal grid lines appear only on log Y axes.
-                        if (YAxisType == ChartAxisType.Log || YAxisType == ChartAxisType.LogWithNeg)
+                        if (YAxisType == ChartAxisType.Log || YAxisType == ChartAxisType.SymLog)
                         {
                             foreach (double y in ChartMapper.GetMinorTicksY())
                             {

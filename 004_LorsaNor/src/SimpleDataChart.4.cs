@@ -262,7 +262,7 @@ namespace LorsaNor
                     double CurrentYMin = MapChartYToDataPointY(SelectedRegion.Top);               //Backwards on the Y axis relative to GDI
                     double CurrentYMax = MapChartYToDataPointY(SelectedRegion.Bottom);
 
-                    CurrentSelection = new SelectionRange(CurrentXMin, CurrentXMax, CurrentYMax, CurrentYMin);
+                    CurrentSelection = new LADRlib.Data.SelectionRange(CurrentXMin, CurrentXMax, CurrentYMax, CurrentYMin);
                     ReDraw = true;
                     break;
                 case ChartDraggingAction.GlobalDrag:

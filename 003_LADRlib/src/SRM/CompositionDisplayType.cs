@@ -15,7 +15,9 @@ namespace LADRlib.SRM
         PPM = 1,
         AutoPPM = 2,
         WeightPercentCompound = 3,
-        PPMCompound = 4
+        PPMCompound = 4,
+        Ratio = 5,
+        Both = 6
     }
 
 }

@@ -465,10 +465,10 @@ namespace LorsaNor.AnalysisLog
             {
                 tsddNav_CalibStandard.Visible = false;
             }
-            if (ControlState_NavigationTypes.Contains(LADRlib.LogBook.SampleType.SecondaryFlowRateStandard))
+            if (ControlState_NavigationTypes.Contains(LADRlib.LogBook.SampleType.SecondaryReferenceMaterial))
             {
                 tsddNav_SecStandards.Visible = true;
-                SetUpSampleNavigatorMenu(LADRlib.LogBook.SampleType.SecondaryFlowRateStandard, tsddNav_SecStandards.DropDown);
+                SetUpSampleNavigatorMenu(LADRlib.LogBook.SampleType.SecondaryReferenceMaterial, tsddNav_SecStandards.DropDown);
             }
             else
             {
@@ -493,10 +493,10 @@ namespace LorsaNor.AnalysisLog
             {
                 tsddNav_Unknowns.Visible = false;
             }
-            if (ControlState_NavigationTypes.Contains(LADRlib.LogBook.SampleType.GasBlank))
+            if (ControlState_NavigationTypes.Contains(LADRlib.LogBook.SampleType.Background))
             {
                 tsddNav_GasBlank.Visible = true;
-                SetUpSampleNavigatorMenu(LADRlib.LogBook.SampleType.GasBlank, tsddNav_GasBlank.DropDown);
+                SetUpSampleNavigatorMenu(LADRlib.LogBook.SampleType.Background, tsddNav_GasBlank.DropDown);
             }
             else
             {
@@ -599,7 +599,7 @@ namespace LorsaNor.AnalysisLog
         }
         private void tsddNav_SecStandards_DropDownOpening(object sender, EventArgs e)
         {
-            UpdateSampleNavigatorMenu(LADRlib.LogBook.SampleType.SecondaryFlowRateStandard, tsddNav_SecStandards.DropDown);
+            UpdateSampleNavigatorMenu(LADRlib.LogBook.SampleType.SecondaryReferenceMaterial, tsddNav_SecStandards.DropDown);
         }
         private void tsddNav_InterferStandards_DropDownOpening(object sender, EventArgs e)
         {
@@ -616,7 +616,7 @@ namespace LorsaNor.AnalysisLog
 
         private void tsddNav_GasBlanks_DropDownOpening(object sender, EventArgs e)
         {
-            UpdateSampleNavigatorMenu(LADRlib.LogBook.SampleType.GasBlank, tsddNav_GasBlank.DropDown);
+            UpdateSampleNavigatorMenu(LADRlib.LogBook.SampleType.Background, tsddNav_GasBlank.DropDown);
         }
 
         private void UpdateSampleNavigatorMenu(LADRlib.LogBook.SampleType Type, ToolStripDropDown DD)

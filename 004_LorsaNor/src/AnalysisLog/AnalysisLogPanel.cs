@@ -489,7 +489,7 @@ namespace LorsaNor.AnalysisLog
             dataChart1.simpleDataChart.AddSelectionAsNewHighlightTimeperiods = true;
             dataChart1.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = true;
             // The Y axis is log10.
-            dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.Log10);
+            dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.SymLog);
             dataChart1.simpleDataChart.SetShowGrid(true);
             dataChart1.simpleDataChart.SetShowScale(true);
 
@@ -551,11 +551,11 @@ namespace LorsaNor.AnalysisLog
         }
         private void iSCompositionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.InternalStandardComposition);
+            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.IS_Composition);
         }
         private void quantificationSetupToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.QuantificationSetup);
+            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.QuantSetup);
         }
         private void analysisNameToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -567,7 +567,7 @@ namespace LorsaNor.AnalysisLog
         }
         private void integrationDurationToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.IntegrationDurations);
+            FillDownAnalyisLog(LADRlib.Project.AnalysisFillDownTypes.IntegrationDuration);
         }
         private void CommentToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -802,7 +802,7 @@ namespace LorsaNor.AnalysisLog
 
             (this.FindForm() as LorsaNorForm).GenericAsync("undoing spikes", () =>
             {
-                WorkingProject.UndoAndResetSpikes(SelectedIntegrationPeriods, null, LADRlib.Project.SpikeResetAction.ReplaceWithUnknown);
+                WorkingProject.UndoAndResetSpikes(SelectedIntegrationPeriods, null, LADRlib.Project.SpikeResetAction.UndoAndReset);
             });
         }
         private void tsbSpikes_RemoveLvl1_Click_Selection(object sender, EventArgs e)

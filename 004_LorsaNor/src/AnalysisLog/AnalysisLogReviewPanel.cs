@@ -281,9 +281,9 @@ namespace LorsaNor.AnalysisLog
                 folvAnalysisLog.EnsureModelVisible(PanelState_CurrentlySelectedObjects[PanelState_CurrentlySelectedObjects.Count - 1]);
 
             //Tabs
-            tabControl1.Set(tpTraces, TabController.ResultMap(true, ValidationResult.Valid), true);
-            tabControl1.Set(tpUPb, TabController.ResultMap(WorkingProject.QuantificationSetups.AnyUPbDating(), ValidationResult.Valid), true);
-            tabControl1.Set(tpQuantRatios, TabController.ResultMap(WorkingProject.QuantificationSetups.AnyQuantRatios(), ValidationResult.Valid), true);
+            tabControl1.Set(tpTraces, TabController.ResultMap(true, ValidationResult.OK), true);
+            tabControl1.Set(tpUPb, TabController.ResultMap(WorkingProject.QuantificationSetups.AnyUPbDating(), ValidationResult.OK), true);
+            tabControl1.Set(tpQuantRatios, TabController.ResultMap(WorkingProject.QuantificationSetups.AnyQuantRatios(), ValidationResult.OK), true);
 
             //Child Panels
             analysisLogReview_UPbPanel1.AddingMultipleTimeperiods = PanelState_AddingMultipleTimeperiods;
@@ -503,7 +503,7 @@ namespace LorsaNor.AnalysisLog
         
         private void copyToAllSamplesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CopyToAllSamples(new List<SampleType>() { SampleType.Standard });
+            CopyToAllSamples(new List<SampleType>() { SampleType.CalibrationStandard, SampleType.SecondaryReferenceMaterial, SampleType.InterferenceStandard });
         }
 
         /// <summary>
@@ -643,13 +643,13 @@ namespace LorsaNor.AnalysisLog
                     LogBookEntry lbe = (LogBookEntry)olvi.RowObject;
                     switch (lbe.Provenance)
                     {
-                        case EntryProvenance.Imported:
+                        case EntryProvenance.LogBookFile:
                             olvi.ForeColor = Color.Red;
                             break;
-                        case EntryProvenance.GUI:
+                        case EntryProvenance.ManualInput:
                             olvi.ForeColor = Color.Green;
                             break;
-                        case EntryProvenance.AutoExport:
+                        case EntryProvenance.DataFile:
                             olvi.ForeColor = Color.Blue;
                             break;
                     }
@@ -731,7 +731,7 @@ namespace LorsaNor.AnalysisLog
 
             ((LorsaNorForm)FindForm()).GenericAsync("undoing spikes", delegate
             {
-                WorkingProject.UndoAndResetSpikes(SelectedIntegrationPeriods, null, Project.SpikeResetAction.AnalysisLogReviewOnly);
+                WorkingProject.UndoAndResetSpikes(SelectedIntegrationPeriods, null, Project.SpikeResetAction.UndoAndReset);
             });
         }
 
@@ -851,22 +851,22 @@ namespace LorsaNor.AnalysisLog
 
         private void iSCompositionToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(Project.AnalysisFillDownTypes.ISComposition);
+            FillDownAnalyisLog(Project.AnalysisFillDownTypes.IS_Composition);
         }
 
         private void quantificationSetupToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(Project.AnalysisFillDownTypes.QS);
+            FillDownAnalyisLog(Project.AnalysisFillDownTypes.QuantSetup);
         }
 
         private void analysisNameToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(Project.AnalysisFillDownTypes.Name);
+            FillDownAnalyisLog(Project.AnalysisFillDownTypes.AnalysisName);
         }
 
         private void relativeIntegrationPeriodToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FillDownAnalyisLog(Project.AnalysisFillDownTypes.IntegrationPeriod);
+            FillDownAnalyisLog(Project.AnalysisFillDownTypes.IntegrationPeriods);
         }
 
         private void integrationDurationToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1038,7 +1038,7 @@ namespace LorsaNor.AnalysisLog
                 ThisAsLorsaNorForm.PauseAutoSaveTimer();
 
                 string Message;
-                WorkingProject.ComputeQuantAnalyses(new List<SampleType>() { SampleType.All }, out Message);
+                WorkingProject.ComputeQuantAnalyses(null, out Message);
             },
             delegate //This goes in the completedAction of the generic async delegate.
             {

@@ -97,7 +97,7 @@ namespace LorsaNor.AnalysisLog {
             if (CurrentQS.EnableQuantRatios == false) { return; }
 
             List<IsotopeRatio> AllRatios = CurrentQS.RatiosToQuantify.GetAllMassRatios();
-            List<TimePeriod> ValidPeriods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.QuantifyingSampleDownholeFractionation);
+            List<TimePeriod> ValidPeriods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.QuantifiedRatios);
 
             foreach (Control ct in flowLayoutPanel1.Controls) {
                 SimpleDataChart SDC = ct as SimpleDataChart;
@@ -106,7 +106,7 @@ namespace LorsaNor.AnalysisLog {
                     SDC.AllowedHighlightTimeperiods = ValidPeriods;
 
                     LogBookEntry CurrentSample = WorkingProject.LogBookLedger.GetContainingSample(CurrentChartSpan);
-                    TimePeriod ValidPeriod = WorkingProject.GetValidDownHoleFractTimeperiod(CurrentSample, ActiveQSName, AllRatios, QuantificationPurpose.QuantifyingSampleDownholeFractionation);
+                    TimePeriod ValidPeriod = WorkingProject.GetValidDownHoleFractTimeperiod(CurrentSample, ActiveQSName, AllRatios, QuantificationPurpose.QuantifiedRatios);
                     // Zoom to the valid downhole fractionation period of the sample containing
                     // CurrentChartSpan. Without one, zoom to the span itself.
                     if (ValidPeriod != null) {
@@ -194,7 +194,7 @@ namespace LorsaNor.AnalysisLog {
             // calibration sample, leaves the analysis log untouched and raises no WasEdited.
             LogBookEntry targetEntry = WorkingProject.LogBookLedger.GetContainingSample(TargetTimePeriod);
             if (targetEntry == null) { return; }
-            if (targetEntry.LogBookEntryType.IsA(SampleType.CAL)) {
+            if (targetEntry.LogBookEntryType.IsA(SampleType.CalibrationStandard)) {
                 return;
             }
 

@@ -90,7 +90,7 @@ namespace LorsaNor.AnalysisLog
             SDC.AddSelectionAsNewHighlightTimeperiods = true;
             SDC.AllowNewHighlightTimeperiodsToOverlap = true;
             SDC.AllowEditedHighlightTimeperiodsToOverlap = false;
-            SDC.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
+            SDC.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
             SDC.SetShowGrid(true);
             SDC.SetShowScale(true);
             SDC.SetPadding(new Padding(120, 70, 85, 70));
@@ -179,23 +179,23 @@ namespace LorsaNor.AnalysisLog
             // VisibleRatios[0], so InitControl must run before the first UpdateGUI.
             sdcUPb_206_238.SetChartFunction(ChartFunction.BrowseRatios);
             IsotopeRatio R = new IsotopeRatio(new Isotope(ElementSymbol.Pb, 206), new Isotope(ElementSymbol.U, 238));
-            sdcUPb_206_238.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.Process, R.Mass1, R.Mass2, R) };
+            sdcUPb_206_238.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.UPbDating, R.Mass1, R.Mass2, R) };
 
             sdcUPb_207_206.SetChartFunction(ChartFunction.BrowseRatios);
             R = new IsotopeRatio(new Isotope(ElementSymbol.Pb, 207), new Isotope(ElementSymbol.Pb, 206));
-            sdcUPb_207_206.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.Process, R.Mass1, R.Mass2, R) };
+            sdcUPb_207_206.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.UPbDating, R.Mass1, R.Mass2, R) };
 
             sdcUPb_208_232.SetChartFunction(ChartFunction.BrowseRatios);
             R = new IsotopeRatio(new Isotope(ElementSymbol.Pb, 208), new Isotope(ElementSymbol.Th, 232));
-            sdcUPb_208_232.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.Process, R.Mass1, R.Mass2, R) };
+            sdcUPb_208_232.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.UPbDating, R.Mass1, R.Mass2, R) };
 
             sdcUPb_208_206.SetChartFunction(ChartFunction.BrowseRatios);
             R = new IsotopeRatio(new Isotope(ElementSymbol.Pb, 208), new Isotope(ElementSymbol.Pb, 206));
-            sdcUPb_208_206.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.Process, R.Mass1, R.Mass2, R) };
+            sdcUPb_208_206.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.UPbDating, R.Mass1, R.Mass2, R) };
 
             sdcUPb_235_238.SetChartFunction(ChartFunction.BrowseRatios);
             R = new IsotopeRatio(new Isotope(ElementSymbol.U, 235), new Isotope(ElementSymbol.U, 238));
-            sdcUPb_235_238.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.Process, R.Mass1, R.Mass2, R) };
+            sdcUPb_235_238.VisibleRatios = new List<MassRatioResultKey> { new MassRatioResultKey(QuantificationPurpose.UPbDating, R.Mass1, R.Mass2, R) };
 
             sdcUPb_208_232.SetStandalonePlottingParams(WorkingProject.MassPlottingParams);
             sdcUPb_208_232.MassPlottingParams().ShowAllMasses();
@@ -215,11 +215,11 @@ namespace LorsaNor.AnalysisLog
             sdcUPb_235_238.InitControl(WorkingProfile, WorkingProject);
             // The Y axis type is set again after each chart's InitControl, matching the setting
             // made in ConfigureChart.
-            sdcUPb_208_232.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_207_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_206_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_208_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_235_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
+            sdcUPb_208_232.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            sdcUPb_207_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            sdcUPb_206_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            sdcUPb_208_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            sdcUPb_235_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
 
             sdcUPb_208_232.UseCustomAxesTitles = true;
             sdcUPb_208_232.ChartAxisTitleY1 = sdcUPb_208_232.VisibleRatios[0].Ratio.MassRatioString;
@@ -354,7 +354,7 @@ namespace LorsaNor.AnalysisLog
             if (AllRatios == null || ValidTimeperiods == null)
             {
                 AllRatios = QS.UPbDatingOptions.GetAllMassRatios();
-                ValidTimeperiods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.Process);
+                ValidTimeperiods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.UPbDating);
             }
             sdcUPb_208_232.AllowedHighlightTimeperiods = ValidTimeperiods;
             sdcUPb_207_206.AllowedHighlightTimeperiods = ValidTimeperiods;
@@ -366,7 +366,7 @@ namespace LorsaNor.AnalysisLog
             // is used when there is one, and the span itself otherwise. The same T also limits the
             // concordia group below.
             var CurrSamp = WorkingProject.LogBookLedger.GetContainingSample(CurrentChartSpan);
-            var T = WorkingProject.GetValidDownHoleFractTimeperiod(CurrSamp, ActiveQSName, AllRatios, QuantificationPurpose.Process);
+            var T = WorkingProject.GetValidDownHoleFractTimeperiod(CurrSamp, ActiveQSName, AllRatios, QuantificationPurpose.UPbDating);
             if (!(T == null))
                 sdcUPb_208_232.SetZoomByRangeX(T.StartTime, T.EndTime, true);
             else
@@ -392,7 +392,7 @@ namespace LorsaNor.AnalysisLog
                 sdcUPb_235_238.SetZoomByRangeX(CurrentChartSpan.StartTime, CurrentChartSpan.EndTime, true);
             // With no containing sample, or a primary standard, the highlights are shown
             // read-only. The change handler ignores those cases for the same reason.
-            if (CurrSamp == null || CurrSamp.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.StandardPrimary))
+            if (CurrSamp == null || CurrSamp.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CalibrationStandard))
             {
                 sdcUPb_208_232.CanEditHighlightTimeperiods = false;
                 sdcUPb_207_206.CanEditHighlightTimeperiods = false;
@@ -514,7 +514,7 @@ namespace LorsaNor.AnalysisLog
             var CurrSamp = WorkingProject.LogBookLedger.GetContainingSample(TP);
             if (CurrSamp == null)
                 return;
-            if (CurrSamp.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.StandardPrimary))
+            if (CurrSamp.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CalibrationStandard))
                 return;
 
             switch (e.Action)
@@ -587,25 +587,25 @@ namespace LorsaNor.AnalysisLog
             {
                 case ConcordiaOptions.Concordia_206_238_vs_207_235:
                     {
-                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.Wetherill);
+                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.Concordia_206_238_vs_207_235);
                         break;
                     }
 
                 case ConcordiaOptions.Concordia_208_232_vs_206_238:
                     {
-                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.U238ThPb);
+                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.Concordia_208_232_vs_206_238);
                         break;
                     }
 
                 case ConcordiaOptions.Concordia_208_232_vs_207_235:
                     {
-                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.U235ThPb);
+                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.Concordia_208_232_vs_207_235);
                         break;
                     }
 
                 case ConcordiaOptions.Concordia_207_206_vs_238_206:
                     {
-                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.TeraWasserberg);
+                        concordiaPlot1.PlotConcordia = ConcordiaFactory.GetConcordia(ConcordiaFactory.ConcordiaType.Concordia_207_206_vs_238_206);
                         break;
                     }
             }

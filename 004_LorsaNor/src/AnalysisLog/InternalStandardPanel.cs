@@ -28,7 +28,7 @@ namespace LorsaNor.AnalysisLog
         private string ImageKeyComplete = "IMAGE_KEY_COMPLETE";
         private string ImageKeyIncomplete = "IMAGE_KEY_INCOMPLETE";
         private int DisplayPrecision = 1;
-        public CompositionDisplayType DisplayType = CompositionDisplayType.Percent;
+        public CompositionDisplayType DisplayType = CompositionDisplayType.WeightPercent;
 
 
         private List<OLVColumn> InternalStandardColumns = new List<OLVColumn>();
@@ -53,13 +53,13 @@ namespace LorsaNor.AnalysisLog
             this.olvAnalysisLog.InitialiseTracker(4, -1);
 
             this.tscbDisplayType.Items.Clear();
-            this.tscbDisplayType.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.Percent));
+            this.tscbDisplayType.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.WeightPercent));
             this.tscbDisplayType.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.Ratio));
             // The combo only offers Percent and Ratio. Both falls back to Percent so the
             // DropDownList text matches an item.
             if (this.DisplayType == CompositionDisplayType.Both)
             {
-                this.DisplayType = CompositionDisplayType.Percent;
+                this.DisplayType = CompositionDisplayType.WeightPercent;
             }
 
             this.tscbDisplayType.Text = StringLiterals.CompositionDisplayTypeToString(this.DisplayType);
@@ -482,7 +482,7 @@ namespace LorsaNor.AnalysisLog
 
                         // Standard sample
                         var _QuantSetup = this.WorkingProject.QuantificationSetups.GetByName(TheAnalysisObject.QuantSetupName);
-                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NoCalculation || _QuantSetup.QuantCalculationType == QuantCalcType.StoichCalculation))
+                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM))
                         {
                             return "N/A";
                         }
@@ -553,7 +553,7 @@ namespace LorsaNor.AnalysisLog
                         var _QuantSetup = this.WorkingProject.QuantificationSetups.GetByName(TheAnalysisObject.QuantSetupName);
                         // Rows whose setup does no calculation or stoichiometric normalisation
                         // take no uncertainty.
-                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NoCalculation || _QuantSetup.QuantCalculationType == QuantCalcType.StoichCalculation))
+                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM))
                         {
                             return;
                         }
@@ -618,7 +618,7 @@ namespace LorsaNor.AnalysisLog
                 return CellValidityState.NoValueAllowed;
             }
 
-            if (_QuantSetup.QuantCalculationType == QuantCalcType.InternalStandardCalculation)
+            if (_QuantSetup.QuantCalculationType == QuantCalcType.IS)
             {
                 return CellValidityState.NoValueAllowed;
             }
@@ -647,7 +647,7 @@ namespace LorsaNor.AnalysisLog
                 return CellValidityState.NoValueAllowed;
             }
 
-            if (_QuantSetup.QuantCalculationType == QuantCalcType.NoCalculation || _QuantSetup.QuantCalculationType == QuantCalcType.StoichCalculation)
+            if (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM)
             {
                 return CellValidityState.NoValueAllowed;
             }

@@ -331,15 +331,15 @@ namespace LorsaNor.Backgrounds
                     Stats.Add(new StatsElementValue(AnElement, aDSS.Stats_Counts.RelativeStandardDeviation));
                     break;
                 case "DEVEL Counts: Robust Standard Deviation - Gas Blank":
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks)));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background)));
                     break;
                 case "DEVEL Counts: Robust Standard Error - Gas Blank":
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardError(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks)));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardError(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background)));
                     break;
                 case "DEVEL Counts: Robust RSD - Gas Blank (%)":
                     // Robust RSD is the robust deviation over the mean times 100. This is double
                     // arithmetic, so a zero mean gives infinity or NaN rather than an exception.
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks) / aDSS.Stats_Counts.Mean * 100));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.Counts, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background) / aDSS.Stats_Counts.Mean * 100));
                     break;
                 case "CPS: Maximum Value":
                     Stats.Add(new StatsElementValue(AnElement, aDSS.Stats_CPS.Max));
@@ -363,13 +363,13 @@ namespace LorsaNor.Backgrounds
                     Stats.Add(new StatsElementValue(AnElement, aDSS.Stats_CPS.Sum));
                     break;
                 case "DEVEL CPS: Robust Standard Deviation - Gas Blank":
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks)));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background)));
                     break;
                 case "DEVEL CPS: Robust Standard Error - Gas Blank":
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardError(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks)));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardError(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background)));
                     break;
                 case "DEVEL CPS: Robust RSD - Gas Blank (%)":
-                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.GasBlanks) / aDSS.Stats_CPS.Mean*100));
+                    Stats.Add(new StatsElementValue(AnElement, aDSS.GetRobustStandardDeviation(LADRlib.Data.DataPointDataType.CPS, MsNoiseGasBlanks, LADRlib.Data.RobustType.Background) / aDSS.Stats_CPS.Mean*100));
                     break;
                 case "Advanced: Time of Max Value":
                     // Advanced values exist only when StatsOptions.ComputeAdvanced was on during

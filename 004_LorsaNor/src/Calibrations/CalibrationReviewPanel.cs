@@ -218,18 +218,18 @@ namespace LorsaNor.Calibrations
             tstripQuantRatioListDropdown.Visible = false;
             switch (GetQuantPurpose())
             {
-                case LADRlib.Analysis.QuantificationPurpose.TraceElements:
+                case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
                     // An index of -1 counts as being at the start, so Prev is off when nothing is
                     // selected. With an empty list, Count - 1 is -1, so Next is off too. With 5
                     // items, index 0 disables Prev and index 4 disables Next.
                     tsbMainStrip_PrevElement.Enabled = !(tstripMassListDropdown.SelectedIndex <= 0);
                     tsbMainStrip_NextElement.Enabled = !(tstripMassListDropdown.SelectedIndex >= (tstripMassListDropdown.Items.Count - 1));
                     break;
-                case LADRlib.Analysis.QuantificationPurpose.URanRatio:
+                case LADRlib.Analysis.QuantificationPurpose.UPbDating:
                     tsbMainStrip_PrevElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex <= 0);
                     tsbMainStrip_NextElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex >= (tstripUPbRatiosDropdown.Items.Count - 1));
                     break;
-                case LADRlib.Analysis.QuantificationPurpose.QuantRatios:
+                case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
                     tsbMainStrip_PrevElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex <= 0);
                     tsbMainStrip_NextElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex >= (tstripQuantRatioListDropdown.Items.Count - 1));
                     break;
@@ -240,7 +240,7 @@ namespace LorsaNor.Calibrations
             //Update labels showing current mass or ratio in tabs
             switch (GetQuantPurpose())
             {
-                case LADRlib.Analysis.QuantificationPurpose.TraceElements:
+                case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
                     tstripMassListDropdown.Visible = true;
 
                     tsbChartView_Mass.Text = "Mass";
@@ -269,7 +269,7 @@ namespace LorsaNor.Calibrations
                             break;
                     }
                     break;
-                case LADRlib.Analysis.QuantificationPurpose.URanRatio:
+                case LADRlib.Analysis.QuantificationPurpose.UPbDating:
                     tstripUPbRatiosDropdown.Visible = true;
 
                     tsbChartView_Mass.Text = "Ratio";
@@ -294,13 +294,13 @@ namespace LorsaNor.Calibrations
                             simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
                             break;
                         case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
-                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), null, QuantificationPurpose.URanRatio);
+                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), null, QuantificationPurpose.UPbDating);
                             break;
                         default:
                             break;
                     }
                     break;
-                case LADRlib.Analysis.QuantificationPurpose.QuantRatios:
+                case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
                     tstripQuantRatioListDropdown.Visible = true;
 
                     tsbChartView_Mass.Text = "Ratio";
@@ -330,7 +330,7 @@ namespace LorsaNor.Calibrations
                             Isotope m = null;
                             if (CurrentlySelectedQuantRatio != null)
                                 m = CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.Mass1;
-                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), m, QuantificationPurpose.QuantRatios);
+                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), m, QuantificationPurpose.QuantifiedRatios);
                             break;
                         default:
                             break;
@@ -369,11 +369,11 @@ namespace LorsaNor.Calibrations
             // here. Any other tab throws, so a new tab needs its own branch here and in each
             // switch on the purpose.
             if (tabControl1.SelectedTab == tpTraceElementsMassList)
-                return QuantificationPurpose.TraceElements;
+                return QuantificationPurpose.TraceElementAnalysis;
             else if (tabControl1.SelectedTab == tpUPbRatioList)
-                return QuantificationPurpose.URanRatio;
+                return QuantificationPurpose.UPbDating;
             else if (tabControl1.SelectedTab == tpQuantRatios)
-                return QuantificationPurpose.QuantRatios;
+                return QuantificationPurpose.QuantifiedRatios;
 
             throw new Exception("Unable to determine quant purpose. Unknown tab on tab control.");
         }
@@ -516,7 +516,7 @@ namespace LorsaNor.Calibrations
                     // The setup's mask for this ratio decides which laser settings count as
                     // distinct, and so how many rows the ratio splits into.
                     LADRlib.LogBook.LaserParamsMask laserMask = quantSetupChooser1.GetCurrentQS().GetCalibrationsParamsMask(ratio.GetRatioResultKey());
-                    var laserParamsTest = WorkingProject.LogBookLedger.GetUniqueLaserParams(new List<SampleType>() { SampleType.Calibration }, laserMask, new List<String>() { ratio.SRMName }, WorkingProject.Calibrations.WorkingTimeSpans);
+                    var laserParamsTest = WorkingProject.LogBookLedger.GetUniqueLaserParams(new List<SampleType>() { SampleType.CalibrationStandard }, laserMask, new List<String>() { ratio.SRMName }, WorkingProject.Calibrations.WorkingTimeSpans);
                     foreach (var lp in laserParamsTest)
                     {
                         RatioLaserParamsRow newRow = new RatioLaserParamsRow(ratio, lp, laserMask, useBackward);
@@ -535,7 +535,7 @@ namespace LorsaNor.Calibrations
                 foreach (var ratio in quantSetupChooser1.GetCurrentQS().RatiosToQuantify.Ratios)
                 {
                     LADRlib.LogBook.LaserParamsMask laserMask = quantSetupChooser1.GetCurrentQS().GetCalibrationsParamsMask(ratio.GetRatioResultKey());
-                    var laserParamsTest = WorkingProject.LogBookLedger.GetUniqueLaserParams(new List<SampleType>() { SampleType.Calibration }, laserMask, ratio.StandardReferenceMaterials, WorkingProject.Calibrations.WorkingTimeSpans);
+                    var laserParamsTest = WorkingProject.LogBookLedger.GetUniqueLaserParams(new List<SampleType>() { SampleType.CalibrationStandard }, laserMask, ratio.StandardReferenceMaterials, WorkingProject.Calibrations.WorkingTimeSpans);
                     foreach (var lp in laserParamsTest)
                     {
                         RatioLaserParamsRow newRow = new RatioLaserParamsRow(ratio, lp, laserMask, useBackward);
@@ -703,15 +703,15 @@ namespace LorsaNor.Calibrations
             QuantificationPurpose purp = GetQuantPurpose();
             switch (purp)
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (tstripMassListDropdown.SelectedIndex < tstripMassListDropdown.Items.Count - 1)
                         tstripMassListDropdown.SelectedIndex++;
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (tstripUPbRatiosDropdown.SelectedIndex < tstripUPbRatiosDropdown.Items.Count - 1)
                         tstripUPbRatiosDropdown.SelectedIndex++;
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
                     if (tstripQuantRatioListDropdown.SelectedIndex < tstripQuantRatioListDropdown.Items.Count - 1)
                         tstripQuantRatioListDropdown.SelectedIndex++;
                     break;
@@ -725,15 +725,15 @@ namespace LorsaNor.Calibrations
             QuantificationPurpose purp = GetQuantPurpose();
             switch (purp)
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (tstripMassListDropdown.SelectedIndex > 0)
                         tstripMassListDropdown.SelectedIndex--;
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (tstripUPbRatiosDropdown.SelectedIndex > 0)
                         tstripUPbRatiosDropdown.SelectedIndex--;
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
                     if (tstripQuantRatioListDropdown.SelectedIndex > 0)
                         tstripQuantRatioListDropdown.SelectedIndex--;
                     break;
@@ -851,7 +851,7 @@ namespace LorsaNor.Calibrations
                         // A span is added only if the log-book sample holding it is a calibration
                         // sample of this calibration's SRM and the span lies inside the
                         // calibration's validity.
-                        if (EntryForPeriod.LogBookEntryType.IsA(SampleType.Calibration) && (cal.StandardReferenceMaterial == EntryForPeriod.SRMName) && cal.TimeValidity.ValidForTimePeriod(WorkingProject.Calibrations.WorkingTimeSpans[i]))
+                        if (EntryForPeriod.LogBookEntryType.IsA(SampleType.CalibrationStandard) && (cal.StandardReferenceMaterial == EntryForPeriod.SRMName) && cal.TimeValidity.ValidForTimePeriod(WorkingProject.Calibrations.WorkingTimeSpans[i]))
                             cal.AddIntegrationPeriod(WorkingProject.Calibrations.WorkingTimeSpans[i]);
                     }
                 }
@@ -864,13 +864,13 @@ namespace LorsaNor.Calibrations
                 bool success = false;
                 switch (GetQuantPurpose())
                 {
-                    case QuantificationPurpose.TraceElements:
+                    case QuantificationPurpose.TraceElementAnalysis:
                         success = WorkingProject.CreateSeparateCalibrationCurves_Traces(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, CurrentlySelectedLaserParams, true, out errorString);
                         break;
-                    case QuantificationPurpose.URanRatio:
+                    case QuantificationPurpose.UPbDating:
                         success = WorkingProject.CreateSeparateCalibrationCurves_UPb(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedUPbRatio.aRadiogenicRatio, CurrentlySelectedLaserParams, true, out errorString);
                         break;
-                    case QuantificationPurpose.QuantRatios:
+                    case QuantificationPurpose.QuantifiedRatios:
                         success = WorkingProject.CreateSeparateCalibrationCurves_QuantRatios(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedLaserParams, true, out errorString);
                         break;
                     default:
@@ -905,12 +905,12 @@ namespace LorsaNor.Calibrations
             QuantificationPurpose purp = GetQuantPurpose();
             switch (purp)
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (CurrentlySelectedMass == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ":Set trace element calibration curve to Auto: " + CurrentlySelectedMass.ToString(), false, false);
                     WorkingProject.CreateAutoCalibration_Traces(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, CurrentlySelectedLaserParams, true, out ErrorMessage);
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (CurrentlySelectedUPbRatio == null) return;
                     // This is a one-element list, so the loop runs exactly once.
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
@@ -920,7 +920,7 @@ namespace LorsaNor.Calibrations
                         WorkingProject.CreateAutoCalibration_UPb(quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedLaserParams, true, out ErrorMessage);
                     }
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to auto: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreateAutoCalibration_QuantRatio(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedLaserParams, true, out ErrorMessage);
@@ -943,14 +943,14 @@ namespace LorsaNor.Calibrations
             QuantificationPurpose purp = GetQuantPurpose();
             switch (purp)
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (CurrentlySelectedMass == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to separate segments: " + CurrentlySelectedMass.ToString());
                     // Trace curves take empty laser params, matching what
                     // CurrentlySelectedLaserParams returns for traces.
                     WorkingProject.CreateSeparateCalibrationCurves_Traces(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, new LaserParams(), true, out ErrorMessage);
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (CurrentlySelectedUPbRatio == null) return;
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
                     foreach (var ratio in ratios)
@@ -959,7 +959,7 @@ namespace LorsaNor.Calibrations
                         WorkingProject.CreateSeparateCalibrationCurves_UPb(quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedUPbRatio.Params, true, out ErrorMessage);
                     }
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to separate segments: " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreateSeparateCalibrationCurves_QuantRatios(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedQuantRatio.Params, true, out ErrorMessage);
@@ -987,12 +987,12 @@ namespace LorsaNor.Calibrations
             QuantificationPurpose purp = GetQuantPurpose();
             switch (purp)
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (CurrentlySelectedMass == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set trace element calibration curve to poly order " + order + ": " + CurrentlySelectedMass.ToString());
                     WorkingProject.CreatePolyCalibration_Traces(order, quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass, new LaserParams(), true, out ErrorMessage);
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (CurrentlySelectedUPbRatio == null) return;
                     List<RadiogenicRatio> ratios = new List<RadiogenicRatio>(new RadiogenicRatio[] { CurrentlySelectedUPbRatio.aRadiogenicRatio });
                     foreach (var ratio in ratios)
@@ -1001,7 +1001,7 @@ namespace LorsaNor.Calibrations
                         WorkingProject.CreatePolyCalibration_UPb(order, quantSetupChooser1.GetCurrentQS(), ratio, CurrentlySelectedUPbRatio.Params, true, out ErrorMessage);
                     }
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
                     if (CurrentlySelectedQuantRatio == null) return;
                     WorkingProject.AddToActionLog(ErrorLevel.Lv0_Info, quantSetupChooser1.GetCurrentQS().UniqueName + ": Set quant ratio calibration curve to poly order " + order + ": " + CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString());
                     WorkingProject.CreatePolyCalibration_QuantRatios(order, quantSetupChooser1.GetCurrentQS(), CurrentlySelectedQuantRatio.aQuantRatio, CurrentlySelectedQuantRatio.Params, true, out ErrorMessage);
@@ -1056,13 +1056,13 @@ namespace LorsaNor.Calibrations
                 QuantificationPurpose purp = GetQuantPurpose();
                 switch (purp)
                 {
-                    case QuantificationPurpose.TraceElements:
+                    case QuantificationPurpose.TraceElementAnalysis:
                         if (CurrentlySelectedMass == null) return null;
                         else return new MassRatioResultKey(CurrentlySelectedMass);
-                    case QuantificationPurpose.URanRatio:
+                    case QuantificationPurpose.UPbDating:
                         if (CurrentlySelectedUPbRatio == null) return null;
                         else return new MassRatioResultKey(CurrentlySelectedUPbRatio.aRadiogenicRatio);
-                    case QuantificationPurpose.QuantRatios:
+                    case QuantificationPurpose.QuantifiedRatios:
                         if (CurrentlySelectedQuantRatio == null) return null;
                         else return new MassRatioResultKey(CurrentlySelectedQuantRatio.aQuantRatio);
                     default:
@@ -1080,12 +1080,12 @@ namespace LorsaNor.Calibrations
                 {
                     // Traces are not split by laser settings. Empty params together with the
                     // Ignore mask below match every calibration for the mass.
-                    case QuantificationPurpose.TraceElements:
+                    case QuantificationPurpose.TraceElementAnalysis:
                         return new LaserParams();
-                    case QuantificationPurpose.URanRatio:
+                    case QuantificationPurpose.UPbDating:
                         if (CurrentlySelectedUPbRatio == null) return new LaserParams();
                         else return CurrentlySelectedUPbRatio.Params;
-                    case QuantificationPurpose.QuantRatios:
+                    case QuantificationPurpose.QuantifiedRatios:
                         if (CurrentlySelectedQuantRatio == null) return new LaserParams();
                         else return CurrentlySelectedQuantRatio.Params;
                     default:
@@ -1100,13 +1100,13 @@ namespace LorsaNor.Calibrations
                 QuantificationPurpose purp = GetQuantPurpose();
                 switch (purp)
                 {
-                    case QuantificationPurpose.TraceElements:
-                        return new LaserParamsMask(LaserParamsMaskMatching.Ignore);
-                    case QuantificationPurpose.URanRatio:
-                        if (CurrentlySelectedUPbRatio == null) return new LaserParamsMask(LaserParamsMaskMatching.Ignore);
+                    case QuantificationPurpose.TraceElementAnalysis:
+                        return new LaserParamsMask(LaserParamsMaskMatching.None);
+                    case QuantificationPurpose.UPbDating:
+                        if (CurrentlySelectedUPbRatio == null) return new LaserParamsMask(LaserParamsMaskMatching.None);
                         else return CurrentlySelectedUPbRatio.ParamsMask;
-                    case QuantificationPurpose.QuantRatios:
-                        if (CurrentlySelectedQuantRatio == null) return new LaserParamsMask(LaserParamsMaskMatching.Ignore);
+                    case QuantificationPurpose.QuantifiedRatios:
+                        if (CurrentlySelectedQuantRatio == null) return new LaserParamsMask(LaserParamsMaskMatching.None);
                         else return CurrentlySelectedQuantRatio.ParamsMask;
                     default:
                         throw new Exception("Unsupported quant purpose.");
@@ -1131,7 +1131,7 @@ namespace LorsaNor.Calibrations
             if (assessedCalibs.Count <= 0) return;
             switch (GetQuantPurpose())
             {
-                case QuantificationPurpose.TraceElements:
+                case QuantificationPurpose.TraceElementAnalysis:
                     if (CurrentlySelectedMass == null) return;
                     List<string> srmsForThisMass = quantSetupChooser1.GetCurrentQS().GetCalibrationSRMsForTraceElements(CurrentlySelectedMass);
                     // Both SRM lists are sorted so that order does not matter. For example,
@@ -1159,7 +1159,7 @@ namespace LorsaNor.Calibrations
                         var existingCalibs = WorkingProject.Calibrations.GetCalibrationsForRatio(quantSetupChooser1.GetCurrentQS(),
                                                                                                  new MassRatioResultKey(isotope),
                                                                                                  new LaserParams(),
-                                                                                                 new LaserParamsMask(LaserParamsMaskMatching.Ignore));
+                                                                                                 new LaserParamsMask(LaserParamsMaskMatching.None));
                         // Old calibrations are removed before the clones are added, so the target
                         // ends up with only the cloned set.
                         foreach (var c in existingCalibs)
@@ -1184,7 +1184,7 @@ namespace LorsaNor.Calibrations
 
                     }
                     break;
-                case QuantificationPurpose.URanRatio:
+                case QuantificationPurpose.UPbDating:
                     if (CurrentlySelectedUPbRatio == null) return;
                     string SRMForRatio = CurrentlySelectedUPbRatio.aRadiogenicRatio.SRMName;
 
@@ -1225,7 +1225,7 @@ namespace LorsaNor.Calibrations
 
                     }
                     break;
-                case QuantificationPurpose.QuantRatios:
+                case QuantificationPurpose.QuantifiedRatios:
 
                     if (CurrentlySelectedQuantRatio == null) return;
                     List<string> SRMsForRatio = CurrentlySelectedQuantRatio.aQuantRatio.StandardReferenceMaterials;

@@ -251,7 +251,7 @@ namespace LorsaNor.Calibrations
             
             this.dataChartViewer1.InitControl(WorkingProfile, WorkingProject);
 
-            this.dataChartViewer1.SetNavigationType(SampleType.Calibration);
+            this.dataChartViewer1.SetNavigationType(SampleType.CalibrationStandard);
             this.dataChartViewer1.dataChart1.simpleDataChart.SelectionType = ChartSelectionType.OnlyX;
 
             this.dataChartViewer1.dataChart1.simpleDataChart.SetShowHighlightTimeperiods(true);
@@ -261,7 +261,7 @@ namespace LorsaNor.Calibrations
             // A window dragged on the chart cannot overlap an existing window.
             this.dataChartViewer1.dataChart1.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = false;
 
-            this.dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.ClusteredDataMinMax);
+            this.dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
             this.dataChartViewer1.dataChart1.simpleDataChart.SetShowGrid(true);
             this.dataChartViewer1.dataChart1.simpleDataChart.SetShowScale(true);
 
@@ -486,18 +486,18 @@ namespace LorsaNor.Calibrations
 
         private void tsbSpikes_RemoveLvl1_Click(object sender, EventArgs e)
         {
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1Conservative);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level1_InstrumentSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl2_Click(object sender, EventArgs e)
         {
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2Medium);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level2_ImproveNoisySignal_ValidSpikesOnly);
         }
 
         private void tsbSpikes_RemoveLvl4_Click(object sender, EventArgs e)
         {
             // The item named Lvl4 is labelled "Remove At Level 3" and uses Level3Maximum.
-            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3Maximum);
+            this.RemoveSpikesAtLevelAsync(SpikeRemovalLevel.Level3_ImproveNoisySignal_AllSpikes);
         }
 
         private void RemoveSpikesAtLevelAsync(SpikeRemovalLevel SpikeLevel)

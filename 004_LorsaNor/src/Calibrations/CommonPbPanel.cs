@@ -166,13 +166,13 @@ namespace LorsaNor.Calibrations
             tsbModelType.SelectedIndexChanged -= TsbModelType_SelectedIndexChanged;
             switch (quantSetupChooser1.GetCurrentQS().UPbDatingOptions.CommonLead.CorrectionModel)
             {
-                case CommonLeadRemovalModel.Stacey_Kramers_207206:
+                case CommonLeadRemovalModel.v1_207206:
                     tsbModelType.SelectedIndex = 0;
                     break;
-                case CommonLeadRemovalModel.Stacey_Kramers_208206:
+                case CommonLeadRemovalModel.v1_208:
                     tsbModelType.SelectedIndex = 1;
                     break;
-                case CommonLeadRemovalModel.Stacey_Kramers_204206:
+                case CommonLeadRemovalModel.v1_204:
                     tsbModelType.SelectedIndex = 2;
                     break;
                 default:
@@ -204,23 +204,23 @@ namespace LorsaNor.Calibrations
             switch (tsbModelType.SelectedIndex)
             {
                 case 0: //207206
-                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.Stacey_Kramers_207206)
+                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.v1_207206)
                     {
-                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.Stacey_Kramers_207206;
+                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.v1_207206;
                         modified = true;
                     }
                     break;
                 case 1: //208206
-                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.Stacey_Kramers_208206)
+                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.v1_208)
                     {
-                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.Stacey_Kramers_208206;
+                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.v1_208;
                         modified = true;
                     }
                     break;
                 case 2: //204206
-                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.Stacey_Kramers_204206)
+                    if (CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel != CommonLeadRemovalModel.v1_204)
                     {
-                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.Stacey_Kramers_204206;
+                        CurrentQS.UPbDatingOptions.CommonLead.CorrectionModel = CommonLeadRemovalModel.v1_204;
                         modified = true;
                     }
                     break;
@@ -289,7 +289,7 @@ namespace LorsaNor.Calibrations
             ValidationResult valRes = WorkingProject.ValidateCommonLead(CurrentQS, out ValErrors);
             // Charts are built only for a valid setup. Otherwise the panel stays empty while the
             // toolbar remains enabled.
-            if (valRes == ValidationResult.Valid)
+            if (valRes == ValidationResult.OK)
             {
                 CreateCharts();
             }

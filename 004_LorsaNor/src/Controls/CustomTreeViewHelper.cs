@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
+using LADRlib;
 using LADRlib.MathLib;
 using LADRlib.Misc;
 
@@ -37,7 +38,7 @@ namespace LorsaNor.Controls
 
             // Only additive errors become nodes; a non-additive child is dropped together with its
             // whole subtree.
-            if (RootError.TypeOfError != LADRlib.MathLib.ErrorType.Additive)
+            if (RootError.TypeOfError != LADRlib.MathLib.ErrorType.Absolute)
                 return null;
 
             TreeViewNode ThisNode = new TreeViewNode();

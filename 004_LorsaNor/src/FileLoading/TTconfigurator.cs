@@ -158,8 +158,8 @@ namespace LorsaNor.FileLoading
             tbFormat.Text = WorkingTT.SourceFormat.ToString();
 
             //show/hide the appropriate menu items for import depending on the file types available.
-            agilentMasshunterAcqMethodxmlFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.Agilent;
-            elementFINFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.ElementFIN || WorkingTT.SourceFormat == DataFileFormats.AttoELAutoCSV;
+            agilentMasshunterAcqMethodxmlFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1;
+            elementFINFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.ThermoFisher_ElementFIN2_v1 || WorkingTT.SourceFormat == DataFileFormats.NuInstruments_AttomTRA_v1;
 
             //update the time areas
             nudFileSweepTime.Value = (decimal)WorkingTT.SweepTime;
@@ -167,12 +167,12 @@ namespace LorsaNor.FileLoading
             // is shown pink. Any other type is a plain white editable box.
             switch (WorkingTT.SweepTimeType)
             {
-                case TimingTemplateValueType.FileEstimated:
+                case TimingTemplateValueType.Loaded:
                     nudFileSweepTime.ReadOnly = true;
                     nudFileSweepTime.BackColor = LockedCellNormal;
                     nudFileSweepTime.Font = new Font(nudFileSweepTime.Font, FontStyle.Italic);
                     break;
-                case TimingTemplateValueType.UserEstimated:
+                case TimingTemplateValueType.Guidance:
                     nudFileSweepTime.ReadOnly = false;
                     nudFileSweepTime.BackColor = LockedCellNormal;
                     nudFileSweepTime.Font = new Font(nudFileSweepTime.Font, FontStyle.Regular);
@@ -200,10 +200,10 @@ namespace LorsaNor.FileLoading
 
             // Dwell times count as fixed only when some are present and they are user-estimated.
             // In that case the compute buttons for that column are hidden.
-            if (WorkingTT.AnyDwellTimesPresent && WorkingTT.DwellTimeType == TimingTemplateValueType.UserEstimated)
+            if (WorkingTT.AnyDwellTimesPresent && WorkingTT.DwellTimeType == TimingTemplateValueType.Guidance)
                 CanUpdateDwellTime = false;
 
-            if (WorkingTT.AnyJumpTimesPresent && WorkingTT.JumpTimeType == TimingTemplateValueType.UserEstimated)
+            if (WorkingTT.AnyJumpTimesPresent && WorkingTT.JumpTimeType == TimingTemplateValueType.Guidance)
                 CanUpdateJumpTime = false;
 
             // The totals button stays visible while at least one of dwell or jump time can still
@@ -377,14 +377,14 @@ namespace LorsaNor.FileLoading
                 {
                     switch (entry.DwellTimeType)
                     {
-                        case TimingTemplateValueType.FileEstimated:
+                        case TimingTemplateValueType.Loaded:
                             if(rowIsHighlighted)
                                 e.SubItem.BackColor = LockedCellHighlight;
                             else
                                 e.SubItem.BackColor = LockedCellNormal;
                             e.SubItem.Font = new Font(e.SubItem.Font, FontStyle.Italic);
                             break;
-                        case TimingTemplateValueType.UserEstimated:
+                        case TimingTemplateValueType.Guidance:
                             if (rowIsHighlighted)
                                 e.SubItem.BackColor = LockedCellHighlight;
                             else
@@ -406,14 +406,14 @@ namespace LorsaNor.FileLoading
                 {
                     switch (entry.JumpTimeType)
                     {
-                        case TimingTemplateValueType.FileEstimated:
+                        case TimingTemplateValueType.Loaded:
                             if (rowIsHighlighted)
                                 e.SubItem.BackColor = LockedCellHighlight;
                             else
                                 e.SubItem.BackColor = LockedCellNormal;
                             e.SubItem.Font = new Font(e.SubItem.Font, FontStyle.Italic);
                             break;
-                        case TimingTemplateValueType.UserEstimated:
+                        case TimingTemplateValueType.Guidance:
                             if (rowIsHighlighted)
                                 e.SubItem.BackColor = LockedCellHighlight;
                             else
@@ -444,8 +444,8 @@ namespace LorsaNor.FileLoading
                 {
                     // Cells with either estimated type refuse editing; this is what makes them
                     // "locked". FormatCell paints exactly these two types pink.
-                    case TimingTemplateValueType.FileEstimated:
-                    case TimingTemplateValueType.UserEstimated:
+                    case TimingTemplateValueType.Loaded:
+                    case TimingTemplateValueType.Guidance:
                         e.Cancel = true;
                         break;
                     default:
@@ -457,8 +457,8 @@ namespace LorsaNor.FileLoading
             {
                 switch (entry.JumpTimeType)
                 {
-                    case TimingTemplateValueType.FileEstimated:
-                    case TimingTemplateValueType.UserEstimated:
+                    case TimingTemplateValueType.Loaded:
+                    case TimingTemplateValueType.Guidance:
                         e.Cancel = true;
                         break;
                     default:
@@ -513,7 +513,7 @@ namespace LorsaNor.FileLoading
 
             // Only templates from these formats accept a method XML import. The menu item itself
             // is enabled only for Agilent.
-            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent || WorkingTT.SourceFormat == DataFileFormats.AgilentCSV || WorkingTT.SourceFormat == DataFileFormats.ASCX))
+            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunterBatch_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_ChemStation_v1))
                 return;
 
             openFileAgilentXML.InitialDirectory = LADRlibSystem.SystemConfig.PrevPaths.GetLastDataFileFolder();
@@ -530,7 +530,7 @@ namespace LorsaNor.FileLoading
                     // An empty result is logged and leaves the template untouched.
                     if (DwellTimes.Count == 0)
                     {
-                        LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "No dwell times loaded from the AcqMethod.xml file.");
+                        LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "No dwell times loaded from the AcqMethod.xml file.");
                         return;
                     }
 
@@ -540,7 +540,7 @@ namespace LorsaNor.FileLoading
                         // is logged and the whole import stops before any entry is written.
                         if (WorkingTT.GetEntry(entry.Mass) == null)
                         {
-                            LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + Environment.NewLine + Environment.NewLine + "Mass " + entry.Mass.ToString() + " from the AcqMethod.xml file is not present in the timing template.");
+                            LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + Environment.NewLine + Environment.NewLine + "Mass " + entry.Mass.ToString() + " from the AcqMethod.xml file is not present in the timing template.");
                             return;
                         }
                     }
@@ -563,7 +563,7 @@ namespace LorsaNor.FileLoading
                 }
                 catch (Exception ex)
                 {
-                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + ex.Message);
+                    LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to load XML file. " + ex.Message);
                 }
             }
         }
@@ -593,7 +593,7 @@ namespace LorsaNor.FileLoading
                 }
                 catch (Exception ex)
                 {
-                    LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Unable to load FIN file. " + ex.Message);
+                    LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to load FIN file. " + ex.Message);
                 }
             }
         }

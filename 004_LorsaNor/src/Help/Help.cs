@@ -130,7 +130,7 @@ namespace LorsaNor.Help
             // A missing file is logged and no viewer process is started.
             if (!File.Exists(TargetFile))
             {
-                LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv2_Error, "Unable to locate PDF document: \"" + TargetFile + "\"");
+                LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Unable to locate PDF document: \"" + TargetFile + "\"");
                 return;
             }
             Process p = new Process();

@@ -9,7 +9,7 @@ namespace LorsaNor.Helpers
         /// <summary>
         /// Copies the indices so the list stays unchanged when the selection changes later.
         /// </summary>
-        public static List<int> ConvertToIntList(ListView.SelectedIndexCollection SelectedIndices)
+        public static List<int> ConvertToIntList(this ListView.SelectedIndexCollection SelectedIndices)
         {
             List<int> Dest = new List<int>();
             foreach (int i in SelectedIndices)

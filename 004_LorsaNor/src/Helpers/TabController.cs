@@ -16,11 +16,11 @@ namespace LorsaNor.Helpers
             {
                 case ValidationResult.OK:
                     return TabPageState.Enabled;
-                case ValidationResult.Prob_Information:
+                case ValidationResult.Information:
                     return TabPageState.Enabled_Information;
-                case ValidationResult.Prob_Warning:
+                case ValidationResult.Warning:
                     return TabPageState.Enabled_Warning;
-                case ValidationResult.Prob_Error:
+                case ValidationResult.Error:
                     return TabPageState.Enabled_Error;
                 default:
                     // Throws for any validation result not covered above, so a new result value

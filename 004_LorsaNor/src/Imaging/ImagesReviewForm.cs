@@ -65,7 +65,7 @@ namespace LorsaNor.Imaging
                 // judged.
                 if (!FormProject.LogBookLedger.IsLogbookValid())
                 {
-                    FormProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Log book is not valid.\n\nMust contain at least one entry, and one calibration standard.");
+                    FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Log book is not valid.\n\nMust contain at least one entry, and one calibration standard.");
                     // An invalid log book aborts the save; caches and summed data stay untouched.
                     return;
                 }

@@ -149,9 +149,9 @@ namespace LorsaNor.LogBook
                 switch (aEntry.Provenance)
                 {
                     default: return "";
-                    case EntryProvenance.LogBookSourceFile: return ("Log Book File");
-                    case EntryProvenance.DataSourceFile: return ("Data File");
-                    case EntryProvenance.Manual: return ("Manual");
+                    case EntryProvenance.LogBookFile: return ("Log Book File");
+                    case EntryProvenance.DataFile: return ("Data File");
+                    case EntryProvenance.ManualInput: return ("Manual");
                 }
 
             };
@@ -294,7 +294,7 @@ namespace LorsaNor.LogBook
 
             switch (WorkingProject.ExpectedLogBookType)
             {
-                case LogBookFormatType.CODES_LogBook:
+                case LogBookFormatType.CODES:
                     cODESLogBookFormatToolStripMenuItem.Checked = true;
                     changeFormatToolStripMenuItem.Image = LorsaNor_Icons_v1.LogBookCODES_32;
                     break;
@@ -329,21 +329,21 @@ namespace LorsaNor.LogBook
             llfChooseFormat_TeledyneChromium.Checked = false;
             switch (WorkingProject.ExpectedLaserLogFileType)
             {
-                case LaserLogFileFormat.Geostar_Verbose:
+                case LaserLogFileFormat.GeoStar_Verbose_v1:
                     llfChooseFormat_GeostarVerbose.Checked = true;
                     llfChangeFormat.Image = LorsaNor_Icons_v1.GeoStar_32;
                     break;
                 // Unrecognised laser log formats are grouped with GeoStar CSV.
                 default:
-                case LaserLogFileFormat.Geostar_CSV:
+                case LaserLogFileFormat.Geostar_CSV_v1:
                     llfChooseFormat_GeostarCSV.Checked = true;
                     llfChangeFormat.Image = LorsaNor_Icons_v1.GeoStar_32;
                     break;
-                case LaserLogFileFormat.ESI_ActiveView2:
+                case LaserLogFileFormat.ESI_v1:
                     llfChooseFormat_ESIActiveView2.Checked = true;
                     llfChangeFormat.Image = LorsaNor_Icons_v1.ESI_32;
                     break;
-                case LaserLogFileFormat.Teledyne_Chromium:
+                case LaserLogFileFormat.Teledyne_v1:
                     llfChooseFormat_TeledyneChromium.Checked = true;
                     llfChangeFormat.Image = LorsaNor_Icons_v1.Teledyne_32;
                     break;
@@ -437,7 +437,7 @@ namespace LorsaNor.LogBook
                     // Chart-made entries are Manual, of type Unknown, and named "New Sample".
                     // Their source file name and span come from the file metadata found for the
                     // new span.
-                    LADRlib.LogBook.LogBookEntry aEntry = new LADRlib.LogBook.LogBookEntry(EntryProvenance.Manual);
+                    LADRlib.LogBook.LogBookEntry aEntry = new LADRlib.LogBook.LogBookEntry(EntryProvenance.ManualInput);
                     aEntry.SampleName = "New Sample";
                     aEntry.SampleSpan = e.NewTimeperiodValue;
                     aEntry.MasterLogBookEntryType = LADRlib.LogBook.SampleType.Unknown;
@@ -701,8 +701,8 @@ namespace LorsaNor.LogBook
 
         private void cODESLogBookFormatToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (WorkingProject.ExpectedLogBookType == LogBookFormatType.CODES_LogBook) return;
-            WorkingProject.ExpectedLogBookType = LogBookFormatType.CODES_LogBook;
+            if (WorkingProject.ExpectedLogBookType == LogBookFormatType.CODES) return;
+            WorkingProject.ExpectedLogBookType = LogBookFormatType.CODES;
             WorkingProfile.DefaultLogBookType = WorkingProject.ExpectedLogBookType;
             WorkingProject.LogBookDataFile = null;
             OnWasEdited();
@@ -752,7 +752,7 @@ namespace LorsaNor.LogBook
             bool aWasAllFromLogBookFile = true;
             foreach (var aEntry in WorkingProject.LogBookLedger.Log)
             {
-                if (aEntry.Provenance != EntryProvenance.LogBookSourceFile)
+                if (aEntry.Provenance != EntryProvenance.LogBookFile)
                 {
                     aWasAllFromLogBookFile = false;
                     break;
@@ -1278,8 +1278,8 @@ namespace LorsaNor.LogBook
 
         private void llfChooseFormat_GeostarCSV_Click(object sender, EventArgs e)
         {
-            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.Geostar_CSV) return;
-            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.Geostar_CSV;
+            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.Geostar_CSV_v1) return;
+            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.Geostar_CSV_v1;
             WorkingProfile.DefaultLaserLogFileType = WorkingProject.ExpectedLaserLogFileType;
             // Choosing the active format does nothing. Any other choice drops the loaded laser log
             // file and makes the format the profile default.
@@ -1289,8 +1289,8 @@ namespace LorsaNor.LogBook
 
         private void llfChooseFormat_GeostarVerbose_Click(object sender, EventArgs e)
         {
-            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.Geostar_Verbose) return;
-            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.Geostar_Verbose;
+            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.GeoStar_Verbose_v1) return;
+            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.GeoStar_Verbose_v1;
             WorkingProfile.DefaultLaserLogFileType = WorkingProject.ExpectedLaserLogFileType;
             WorkingProject.LaserLogFileDataFile = null;
             OnWasEdited();
@@ -1298,8 +1298,8 @@ namespace LorsaNor.LogBook
 
         private void llfChooseFormat_ESIActiveView2_Click(object sender, EventArgs e)
         {
-            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.ESI_ActiveView2) return;
-            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.ESI_ActiveView2;
+            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.ESI_v1) return;
+            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.ESI_v1;
             WorkingProfile.DefaultLaserLogFileType = WorkingProject.ExpectedLaserLogFileType;
             WorkingProject.LaserLogFileDataFile = null;
             OnWasEdited();
@@ -1307,8 +1307,8 @@ namespace LorsaNor.LogBook
 
         private void llfChooseFormat_TeledyneChromium_Click(object sender, EventArgs e)
         {
-            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.Teledyne_Chromium) return;
-            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.Teledyne_Chromium;
+            if (WorkingProject.ExpectedLaserLogFileType == LaserLogFileFormat.Teledyne_v1) return;
+            WorkingProject.ExpectedLaserLogFileType = LaserLogFileFormat.Teledyne_v1;
             WorkingProfile.DefaultLaserLogFileType = WorkingProject.ExpectedLaserLogFileType;
             WorkingProject.LaserLogFileDataFile = null;
             OnWasEdited();

@@ -178,7 +178,7 @@ namespace LorsaNor.Processing
             var logbook = this.WorkingProject.LogBookLedger;
 
             var types = new List<LADRlib.LogBook.SampleType>();
-            types.Add(LADRlib.LogBook.SampleType.StandardMeasurement);
+            types.Add(LADRlib.LogBook.SampleType.CalibrationStandard);
             List<LADRlib.LogBook.LogBookEntry> stdEntries = logbook.GetAllEntries(types, null, null, this.RM.UniqueName);
             foreach (var entry in stdEntries)
             {
@@ -190,7 +190,7 @@ namespace LorsaNor.Processing
                     if (entry.SampleSpan.Contains(ts))
                     {
                         DataList massRaw = this.WorkingProject.ProjectData.GetMassDataList(Mass, ts.StartTime, ts.EndTime);
-                        DataList massProc = this.WorkingProject.ProjectData.GetMassDataList(Mass, ts.StartTime, ts.EndTime, this.QS.GetDataViewKey(QuantificationPurpose.StandardBracket));
+                        DataList massProc = this.WorkingProject.ProjectData.GetMassDataList(Mass, ts.StartTime, ts.EndTime, this.QS.GetDataViewKey(QuantificationPurpose.UPbDating));
 
 
                         var t = new CommonLeadTrace();
@@ -278,7 +278,7 @@ namespace LorsaNor.Processing
             var logbook = this.WorkingProject.LogBookLedger;
 
             var types = new List<LADRlib.LogBook.SampleType>();
-            types.Add(LADRlib.LogBook.SampleType.StandardMeasurement);
+            types.Add(LADRlib.LogBook.SampleType.CalibrationStandard);
             List<LADRlib.LogBook.LogBookEntry> stdEntries = logbook.GetAllEntries(types, null, null, this.RM.UniqueName);
             foreach (var entry in stdEntries)
             {
@@ -289,7 +289,7 @@ namespace LorsaNor.Processing
                     {
 
                         List<NormDataPoint> ratioRaw = this.WorkingProject.GetNormDataList(Ratio.Mass1, Ratio.Mass2, ts, null, null, null, null);
-                        List<NormDataPoint> ratioProc = this.WorkingProject.GetNormDataList(Ratio.Mass1, Ratio.Mass2, ts, null, null, null, this.QS.GetDataViewKey(QuantificationPurpose.StandardBracket));
+                        List<NormDataPoint> ratioProc = this.WorkingProject.GetNormDataList(Ratio.Mass1, Ratio.Mass2, ts, null, null, null, this.QS.GetDataViewKey(QuantificationPurpose.UPbDating));
 
                         var t = new CommonLeadTrace();
                         t.SourceEntry = entry;
@@ -578,7 +578,7 @@ namespace LorsaNor.Processing
                     chartArea = new Rectangle((int)(chartMargin * 1.5), chartMargin, this.Width - chartMargin * 3, this.Height - (chartMargin * 2));
                 }
 
-                ChartMapper map = new ChartMapper(MinX, MaxX, MinY, MaxY, ChartAxisType.CartesianNormalUnit, chartArea, 0.0, 0.0);
+                ChartMapper map = new ChartMapper(MinX, MaxX, MinY, MaxY, ChartAxisType.Linear, chartArea, 0.0, 0.0);
                 int intLinearGridLines = 1;
                 bool doLinearTickMarks = true;
                 bool doStringAxis = true;

@@ -132,7 +132,7 @@ namespace LorsaNor.Processing
             flpTraces.Controls.Clear();
             if (WorkingProject == null) return;
 
-            List<DownHoleFractModel> Models = WorkingProject.DownHoleFractModels.GetModels(quantSetupChooser1.GetCurrentQS().UniqueName, LADRlib.Analysis.QuantificationPurpose.Trace);
+            List<DownHoleFractModel> Models = WorkingProject.DownHoleFractModels.GetModels(quantSetupChooser1.GetCurrentQS().UniqueName, LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis);
             if (Models.Count <= 0)
             {
                 if (quantSetupChooser1.GetCurrentQS().AnyDownHoleForTraceElements()) CreateNoChartMessage(flpTraces);
@@ -152,7 +152,7 @@ namespace LorsaNor.Processing
 
             flpQuantRatios.Controls.Clear();
             if (WorkingProject == null) return;
-            Models = WorkingProject.DownHoleFractModels.GetModels(quantSetupChooser1.GetCurrentQS().UniqueName, LADRlib.Analysis.QuantificationPurpose.QuantRatios);
+            Models = WorkingProject.DownHoleFractModels.GetModels(quantSetupChooser1.GetCurrentQS().UniqueName, LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios);
             if (Models.Count <= 0)
             {
                 if (quantSetupChooser1.GetCurrentQS().RatiosToQuantify.AnyDownHoleForQuantRatios()) CreateNoChartMessage(flpQuantRatios);

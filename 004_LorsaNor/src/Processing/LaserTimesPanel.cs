@@ -395,7 +395,7 @@ namespace LorsaNor.Processing
             {
                 // Both edit kinds refresh the problem list before re-deriving time periods and
                 // then notifying. Other actions are ignored.
-                case SimpleDataChartWasEditedUserAction.AddLaserTime:
+                case SimpleDataChartWasEditedUserAction.LaserTimeAdded:
                     UpdateLaserTimeProblemList();
                     if (LockTimePeriodsToLaserTimes)
                     {
@@ -403,7 +403,7 @@ namespace LorsaNor.Processing
                     }
                     this.OnWasEdited();
                     break;
-                case SimpleDataChartWasEditedUserAction.AddStableSignalTime:
+                case SimpleDataChartWasEditedUserAction.LaserTimeEdited:
                     UpdateLaserTimeProblemList();
                     if (LockTimePeriodsToLaserTimes)
                     {
@@ -537,7 +537,7 @@ namespace LorsaNor.Processing
         {
             // Rebuilt on each opening so it shows the current project's options whose names start
             // with "LaserTimes".
-            OptionsPanel.InitControl(CurrentProject, CurrentProject.Options.FilterStartsWith("LaserTimes")); // filter to just laser time options
+            OptionsPanel.InitControl(CurrentProject, CurrentProject.Options.FilterStartsWith("LaserTimes"), null, null, null); // filter to just laser time options
 
 
             int FormWidth = Width;

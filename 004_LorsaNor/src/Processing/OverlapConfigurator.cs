@@ -113,13 +113,13 @@ namespace LorsaNor.Processing
 
             switch (CurrentOperation.Operation)
             {
-                case Operator.NoOperation:
+                case Operator.None:
                     this.cbOperator.SelectedIndex = 0;
                     break;
-                case Operator.Plus:
+                case Operator.Add:
                     this.cbOperator.SelectedIndex = 1;
                     break;
-                case Operator.Minus:
+                case Operator.Subtract:
                     this.cbOperator.SelectedIndex = 2;
                     break;
                 case Operator.Multiply:
@@ -168,13 +168,13 @@ namespace LorsaNor.Processing
             switch (cbOperator.SelectedIndex)
             {
                 case 0:
-                    this.CurrentOperation.Operation = Operator.NoOperation;
+                    this.CurrentOperation.Operation = Operator.None;
                     break;
                 case 1:
-                    this.CurrentOperation.Operation = Operator.Plus;
+                    this.CurrentOperation.Operation = Operator.Add;
                     break;
                 case 2:
-                    this.CurrentOperation.Operation = Operator.Minus;
+                    this.CurrentOperation.Operation = Operator.Subtract;
                     break;
                 case 3:
                     this.CurrentOperation.Operation = Operator.Multiply;

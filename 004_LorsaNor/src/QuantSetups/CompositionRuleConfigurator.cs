@@ -308,7 +308,7 @@ namespace LorsaNor.QuantSetups
 
         private void btnAddFormula_WtPc_Click(object sender, EventArgs e)
         {
-            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.Weight_Percent, WorkingQS);
+            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.WeightPercent, WorkingQS);
             // HideFormulaPanel calls UpdateGUI, which rebinds the tables to the rules just
             // generated.
             HideFormulaPanel();
@@ -316,13 +316,13 @@ namespace LorsaNor.QuantSetups
 
         private void btnAddFormula_AtPc_Click(object sender, EventArgs e)
         {
-            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.Atomic_Percent, WorkingQS);
+            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.AtomicPercent, WorkingQS);
             HideFormulaPanel();
         }
 
         private void btnAddFormula_CatAtPc_Click(object sender, EventArgs e)
         {
-            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.Cation_Atomic_Percent, WorkingQS);
+            WorkingQS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.CationAtomicPercent, WorkingQS);
             HideFormulaPanel();
         }
 
@@ -451,9 +451,9 @@ namespace LorsaNor.QuantSetups
 
             // Each button is enabled only when the QS reports that rule type.
             List<ApplicabilityRuleType> aCounts = WorkingQS.GetApplicabilityRuleTypes();
-            this.btnAddFormula_WtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.Weight_Percent);
-            this.btnAddFormula_AtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.Atomic_Percent);
-            this.btnAddFormula_CatAtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.Cation_Atomic_Percent);
+            this.btnAddFormula_WtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.WeightPercent);
+            this.btnAddFormula_AtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.AtomicPercent);
+            this.btnAddFormula_CatAtPc.Enabled = aCounts.Contains(ApplicabilityRuleType.CationAtomicPercent);
         }
 
         #endregion

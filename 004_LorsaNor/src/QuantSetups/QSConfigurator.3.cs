@@ -211,7 +211,7 @@ namespace LorsaNor.QuantSetups
 
             if (tcQSMain.SelectedTab == tpTraces)
             {
-                if (WorkingQS.QuantCalculationType != QuantCalcType.NormalBaseline)
+                if (WorkingQS.QuantCalculationType != QuantCalcType.IS)
                 {
                     this.label4.Visible = true;
                     this.textBox1.Visible = true;
@@ -257,7 +257,7 @@ namespace LorsaNor.QuantSetups
                 else // disable the choice and set to NormalBaseline (internal standard)
                 {
                     this.comboBox1.Enabled = false;
-                    this.WorkingQS.QuantCalculationType = QuantCalcType.NormalBaseline;
+                    this.WorkingQS.QuantCalculationType = QuantCalcType.IS;
                 }
 
                 // The combo index must line up with the order of the combo's items: 0 is
@@ -266,13 +266,13 @@ namespace LorsaNor.QuantSetups
                 // selection in place.
                 switch (WorkingQS.QuantCalculationType)
                 {
-                    case QuantCalcType.NormalBaseline:
+                    case QuantCalcType.IS:
                         comboBox1.SelectedIndex = 0;
                         break;
-                    case QuantCalcType.TotalValueNormalization:
+                    case QuantCalcType.NORM_IS:
                         comboBox1.SelectedIndex = 1;
                         break;
-                    case QuantCalcType.FixedIS:
+                    case QuantCalcType.NORM:
                         throw new Exception("Unsupported calculation type.");
                 }
 
@@ -417,7 +417,7 @@ namespace LorsaNor.QuantSetups
                 // caption changes depending on whether a measured Pb207/U235 exists: with one, the
                 // computed value is added alongside it, and without one, the computed value stands
                 // alone.
-                cbUseComputed207235.Checked = WorkingQS.UPbDatingOptions.CalcOptionPb207U235 == MassFilteringOption.UseCalculatedFrom238U;
+                cbUseComputed207235.Checked = WorkingQS.UPbDatingOptions.CalcOptionPb207U235 == MassFilteringOption.Computed;
                 this.cbUseComputed207235.CheckedChanged += new System.EventHandler(this.QSEditValidated_Validated);
                 cbUseComputed207235.Enabled = WorkingQS.UPbDatingOptions.IsCalcPb207U235Available(WorkingProject);
                 if (WorkingQS.UPbDatingOptions.IsMeasuredPb207U235Available(WorkingProject))
@@ -449,16 +449,16 @@ namespace LorsaNor.QuantSetups
                 // leaves the previous selection showing.
                 switch (WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel)
                 {
-                    case CommonLeadRemoval.CommonLeadRemovalModel.Ignore:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.None:
                         this.cboCPbModel.SelectedIndex = 0;
                         break;
-                    case CommonLeadRemoval.CommonLeadRemovalModel.StaceyKramersCalculation:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_207206:
                         this.cboCPbModel.SelectedIndex = 1;
                         break;
-                    case CommonLeadRemoval.CommonLeadRemovalModel.TraceElementM206BeamMethod:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_208:
                         this.cboCPbModel.SelectedIndex = 2;
                         break;
-                    case CommonLeadRemoval.CommonLeadRemovalModel.BusheyEtAl2008ReducedMassCorrection:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_204:
                         this.cboCPbModel.SelectedIndex = 3;
                         break;
                 }
@@ -469,13 +469,13 @@ namespace LorsaNor.QuantSetups
                 // composition. It must stay in step with the items of cboCPbComposition.
                 switch (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition)
                 {
-                    case CommonLeadRemoval.CommonLeadCompositionModel.Amelin_StaceyKramers:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersRMAge:
                         this.cboCPbComposition.SelectedIndex = 0;
                         break;
-                    case CommonLeadRemoval.CommonLeadCompositionModel.UserEnteredAge:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersCustomAge:
                         this.cboCPbComposition.SelectedIndex = 1;
                         break;
-                    case CommonLeadRemoval.CommonLeadCompositionModel.CustomCommonLeadComposition:
+                    case LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.Custom:
                         this.cboCPbComposition.SelectedIndex = 2;
                         break;
                 }
@@ -488,7 +488,7 @@ namespace LorsaNor.QuantSetups
                 // With the Ignore model no composition applies, so every composition input is
                 // disabled. Otherwise only the input that matches the chosen composition model is
                 // enabled.
-                if (WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel == CommonLeadRemoval.CommonLeadRemovalModel.Ignore)
+                if (WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel == LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.None)
                 {
                     this.cboCPbComposition.Enabled = false;
                     this.tbCPbCustomAge.Enabled = false;
@@ -497,12 +497,12 @@ namespace LorsaNor.QuantSetups
                 else
                 {
                     this.cboCPbComposition.Enabled = true;
-                    if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == CommonLeadRemoval.CommonLeadCompositionModel.Amelin_StaceyKramers)
+                    if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersRMAge)
                     {
                         this.tbCPbCustomAge.Enabled = false;
                         this.olvCPbCustomComp.Enabled = false;
                     }
-                    else if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == CommonLeadRemoval.CommonLeadCompositionModel.UserEnteredAge)
+                    else if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersCustomAge)
                     {
                         this.tbCPbCustomAge.Enabled = true;
                         this.olvCPbCustomComp.Enabled = false;
@@ -515,7 +515,7 @@ namespace LorsaNor.QuantSetups
                             tbCPbCustomAge.Text = WorkingQS.UPbDatingOptions.CommonLead.StaceyKramersCustomAge.ToString(3);
                         }
                     }
-                    else if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == CommonLeadRemoval.CommonLeadCompositionModel.CustomCommonLeadComposition)
+                    else if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.Custom)
                     {
                         this.tbCPbCustomAge.Enabled = false;
                         this.olvCPbCustomComp.Enabled = true;
@@ -592,7 +592,7 @@ namespace LorsaNor.QuantSetups
                 cbCompute238from235.CheckedChanged -= new System.EventHandler(this.QSEditValidated_Validated);
                 // The checkbox is ticked only when U238 is computed from U235. Both inputs are
                 // disabled whenever the project offers no such filtering.
-                cbCompute238from235.Checked = WorkingQS.MassFilteringU235U238 == MassFilteringOption.UseCalculatedFrom235U;
+                cbCompute238from235.Checked = WorkingQS.MassFilteringU235U238 == MassFilteringOption.Computed;
                 cbCompute238from235.CheckedChanged += new System.EventHandler(this.QSEditValidated_Validated);
                 cbCompute238from235.Enabled = WorkingQS.IsMassFilteringU235U238Available(WorkingProject);
 
@@ -624,17 +624,17 @@ namespace LorsaNor.QuantSetups
                 // keeps both disabled.
                 switch (WorkingQS.Applicability.AppStyle)
                 {
-                    case QSApplicabilityStyle.AppliesToEverything:
+                    case QSApplicabilityStyle.Always:
                         cboApp_ApplicabilityType.SelectedIndex = 0;
                         gbApp_Formula.Enabled = false;
                         gbApp_Composition.Enabled = false;
                         break;
-                    case QSApplicabilityStyle.UserSpecifiedCompositions:
+                    case QSApplicabilityStyle.Never:
                         cboApp_ApplicabilityType.SelectedIndex = 1;
                         gbApp_Formula.Enabled = false;
                         gbApp_Composition.Enabled = false;
                         break;
-                    case QSApplicabilityStyle.Target:
+                    case QSApplicabilityStyle.Formula:
                         cboApp_ApplicabilityType.SelectedIndex = 2;
                         gbApp_Formula.Enabled = gbApp_General.Enabled;
                         gbApp_Composition.Enabled = false;

@@ -200,7 +200,7 @@ namespace LorsaNor.QuantSetups
 
             if (ShowAllStandards)
             {
-                if (EditingTarget == Target.Samples) //Only includes project cal standards and anything in the working profile.
+                if (EditingTarget == Target.Project) //Only includes project cal standards and anything in the working profile.
                 {
                     var LogbookCalStds = WorkingProject.LogBookLedger.GetAllCalibationStandards();
                     // This sort does not decide the final order, because the whole list is sorted
@@ -222,7 +222,7 @@ namespace LorsaNor.QuantSetups
                     }
 
                 }
-                else if (EditingTarget == Target.Profiles) //Is the full list of standards present in the profile
+                else if (EditingTarget == Target.Profile) //Is the full list of standards present in the profile
                 {
                     foreach (string aStdName in WorkingProfile.StandardReferenceMaterials.GetUniqueNameList()) //Add from profile
                     {
@@ -248,7 +248,7 @@ namespace LorsaNor.QuantSetups
             List<string> PossibleStandardsForSecTab = WorkingQS.GetAllSecondaryRMs();
             if (ShowAllStandards)
             {
-                if (EditingTarget == Target.Samples)
+                if (EditingTarget == Target.Project)
                 {
                     List<string> LogbookSecStds = WorkingProject.LogBookLedger.GetAllSecondaryStandards();
                     LogbookSecStds.Sort();
@@ -267,7 +267,7 @@ namespace LorsaNor.QuantSetups
                     }
 
                 }
-                else if (EditingTarget == Target.Profiles)
+                else if (EditingTarget == Target.Profile)
                 {
                     foreach (string aStdName in WorkingProfile.StandardReferenceMaterials.GetUniqueNameList())
                     {

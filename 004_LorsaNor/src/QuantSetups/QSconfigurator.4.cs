@@ -139,7 +139,7 @@ namespace LorsaNor.QuantSetups
         {
           // Text that cannot be parsed into a Value is logged to the project action log, and the
           // previous factor is kept.
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
       #endregion
@@ -311,7 +311,7 @@ namespace LorsaNor.QuantSetups
         }
         catch
         {
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
 
@@ -336,7 +336,7 @@ namespace LorsaNor.QuantSetups
         }
         catch
         {
-          WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+          WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
         }
       });
 
@@ -591,12 +591,12 @@ namespace LorsaNor.QuantSetups
           {
             // A user-default setup is checked only against the profile. A project setup is checked
             // against both the profile and the project. Any other target is left unchecked.
-            case LADRlib.Misc.Target.IsUserDefault:
+            case LADRlib.Misc.Target.Profile:
               {
                 WorkingQS.CheckAndUpdateQSPropertiesInProfile(WorkingProfile);
               }
               break;
-            case LADRlib.Misc.Target.IsProject:
+            case LADRlib.Misc.Target.Project:
               {
                 WorkingQS.CheckAndUpdateQSPropertiesInProject(WorkingProfile, WorkingProject);
               }
@@ -670,10 +670,10 @@ namespace LorsaNor.QuantSetups
         // collection stays keyed by the new name.
         switch (EditingTarget)
         {
-          case LADRlib.Misc.Target.IsUserDefault:
+          case LADRlib.Misc.Target.Profile:
             WorkingProfile.QuantificationSetups.UpdateName(WorkingQS.UniqueName, tbUniqueName.Text);
             break;
-          case LADRlib.Misc.Target.IsProject:
+          case LADRlib.Misc.Target.Project:
             WorkingProject.RenameQS(WorkingQS.UniqueName, tbUniqueName.Text);
             break;
         }
@@ -695,13 +695,13 @@ namespace LorsaNor.QuantSetups
           switch (comboBox1.SelectedIndex)
           {
             case 0:   // internal standard
-              WorkingQS.QuantCalculationType = QuantCalcType.ByInternalStandard;
+              WorkingQS.QuantCalculationType = QuantCalcType.IS;
               break;
             case 1:   // normalisation
-              WorkingQS.QuantCalculationType = QuantCalcType.ByISNormAndCalib;
+              WorkingQS.QuantCalculationType = QuantCalcType.NORM_IS;
               break;
             case 2:
-              WorkingQS.QuantCalculationType = QuantCalcType.ByOilReservoirRatios;
+              WorkingQS.QuantCalculationType = QuantCalcType.NORM;
               break;
             // When the selection matches no case, the current calculation type is kept.
             default:
@@ -711,7 +711,7 @@ namespace LorsaNor.QuantSetups
         else
         {
           // force internal standard
-          WorkingQS.QuantCalculationType = QuantCalcType.ByInternalStandard;
+          WorkingQS.QuantCalculationType = QuantCalcType.IS;
         }
 
         // The normalisation total is set from the raw text whichever calculation type is in use.
@@ -755,7 +755,7 @@ namespace LorsaNor.QuantSetups
         #region 207/235 Computing
         // When checked, 207/235 is calibrated from the computed value. Otherwise it is calibrated
         // normally.
-        WorkingQS.UPbDatingOptions.CalcOptionPb207U235 = cbUseComputed207235.Checked ? LADRlib.Analysis.MassFilteringOption.CalibrateByComputed : LADRlib.Analysis.MassFilteringOption.Normal;
+        WorkingQS.UPbDatingOptions.CalcOptionPb207U235 = cbUseComputed207235.Checked ? LADRlib.Analysis.MassFilteringOption.Computed : LADRlib.Analysis.MassFilteringOption.Measured;
         #endregion
         #region Down-Hole Fractionation Mask
         WorkingQS.UPbDatingOptions.DownHoleFractLaserParamsMask.CompareSpotSize = cbUPb_DownHole_SpotSize.Checked;
@@ -794,7 +794,7 @@ namespace LorsaNor.QuantSetups
       {
         // 238 is computed from 235 only when checked. The count-rate threshold is stored either
         // way.
-        WorkingQS.MassFilteringU235U238 = cbCompute238from235.Checked ? LADRlib.Analysis.MassFilteringOption.Computed : LADRlib.Analysis.MassFilteringOption.Normal;
+        WorkingQS.MassFilteringU235U238 = cbCompute238from235.Checked ? LADRlib.Analysis.MassFilteringOption.Computed : LADRlib.Analysis.MassFilteringOption.Measured;
         WorkingQS.MassFilteringU235U238_AutoCountRate = (double)nudU238CountRateThreshold.Value;
       }
       #endregion
@@ -806,20 +806,20 @@ namespace LorsaNor.QuantSetups
         switch (cboApp_ApplicabilityType.SelectedIndex)
         {
           case 0: // default        
-            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Default;
+            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Always;
             break;
           case 1: // name only
-            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.ByName;
+            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Never;
             break;
           case 2: // name and formula
-            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.ByFormula;
+            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Formula;
             // The formula and tolerance percentage are stored only for the by-formula style. Other
             // styles keep their earlier values.
             WorkingQS.Applicability.ChemicalFormula = tbApp_ByFormula.Text;
             WorkingQS.Applicability.FormulaTolerance_pc = (double)(double)nudApp_Formula_Tolerance.Value;
             break;
           case 3: // always applies to any sample
-            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.AlwaysApply;
+            WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Composition;
             break;
         }
       }

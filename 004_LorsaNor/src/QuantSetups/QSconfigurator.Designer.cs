@@ -152,7 +152,7 @@ namespace LorsaNor.QuantSetups
                     if (!qsUnit.WillBeQuantified(WorkingProject.StandardReferenceMaterials))
                         continue;
                     LADRlib.Chem.ElementSymbol element = qsUnit.Mass.Symbol;
-                    if (element == LADRlib.Chem.ElementSymbol.None) continue;
+                    if (element == LADRlib.Chem.ElementSymbol.Empty) continue;
                     if (WorkingQS.GetAllStoichCompoundElements().Contains(qsUnit.Mass.Symbol)) continue;
                     LADRlib.Chem.ElementData eData = LADRlib.Chem.PeriodicTable.GetElementDataBySymbol(element);
                     if (eData.DefaultValence > 0)
@@ -188,7 +188,7 @@ namespace LorsaNor.QuantSetups
                     if (!qsUnit.WillBeQuantified(WorkingProject.StandardReferenceMaterials))
                         continue;
                     LADRlib.Chem.ElementSymbol element = qsUnit.Mass.Symbol;
-                    if (element == LADRlib.Chem.ElementSymbol.None) continue;
+                    if (element == LADRlib.Chem.ElementSymbol.Empty) continue;
                     if (WorkingQS.GetAllStoichCompoundElements().Contains(qsUnit.Mass.Symbol)) continue;
                     foreach (System.Tuple<LADRlib.Chem.ElementSymbol, double> strSTCH in listDef)
                     {
@@ -226,7 +226,7 @@ namespace LorsaNor.QuantSetups
                     if (!qsUnit.WillBeQuantified(WorkingProject.StandardReferenceMaterials))
                         continue;
                     LADRlib.Chem.ElementSymbol element = qsUnit.Mass.Symbol;
-                    if (element == LADRlib.Chem.ElementSymbol.None) continue;
+                    if (element == LADRlib.Chem.ElementSymbol.Empty) continue;
                     if (WorkingQS.GetAllStoichCompoundElements().Contains(qsUnit.Mass.Symbol)) continue;
                     foreach (System.Tuple<LADRlib.Chem.ElementSymbol, double> strSTCH in listDef)
                     {
@@ -263,7 +263,7 @@ namespace LorsaNor.QuantSetups
                     if (!qsUnit.WillBeQuantified(WorkingProject.StandardReferenceMaterials))
                         continue;
                     LADRlib.Chem.ElementSymbol element = qsUnit.Mass.Symbol;
-                    if (element == LADRlib.Chem.ElementSymbol.None) continue;
+                    if (element == LADRlib.Chem.ElementSymbol.Empty) continue;
                     if (WorkingQS.GetAllStoichCompoundElements().Contains(qsUnit.Mass.Symbol)) continue;
                     LADRlib.Chem.ElementData eData = LADRlib.Chem.PeriodicTable.GetElementDataBySymbol(element);
                     if (eData.DefaultValence > 0)
@@ -291,7 +291,7 @@ namespace LorsaNor.QuantSetups
                     if(qsUnit.WillBeQuantified(WorkingProject.StandardReferenceMaterials))
                     {
                         LADRlib.Chem.ElementSymbol element = qsUnit.Mass.Symbol;
-                        if (element == LADRlib.Chem.ElementSymbol.None) continue;
+                        if (element == LADRlib.Chem.ElementSymbol.Empty) continue;
                         if (WorkingQS.GetAllStoichCompoundElements().Contains(qsUnit.Mass.Symbol)) continue;
                         LADRlib.Chem.ElementData eData = LADRlib.Chem.PeriodicTable.GetElementDataBySymbol(element);
                         if (eData.DefaultValence > 0)
@@ -349,26 +349,26 @@ namespace LorsaNor.QuantSetups
             switch (cboCPbModel.SelectedIndex)
             {
                 case 0: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.None; break;
-                case 1: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.Hogan; break;
-                case 2: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.Vermeesch; break;
-                case 3: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.Hybrid; break;
+                case 1: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_207206; break;
+                case 2: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_208; break;
+                case 3: WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel = LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.v1_204; break;
             }
             if (WorkingQS.UPbDatingOptions.CommonLead.CorrectionModel != LADRlib.Processing.CommonLeadRemoval.CommonLeadRemovalModel.None)
             {
                 switch (cboCPbComposition.SelectedIndex)
                 {
-                    case 0: WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition = LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.Anchor; break;
-                    case 1: WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition = LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersPbmodel; break;
+                    case 0: WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition = LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersRMAge; break;
+                    case 1: WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition = LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersCustomAge; break;
                     case 2: WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition = LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.Custom; break;
                 }
-                if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersPbmodel
+                if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersCustomAge
                     && !string.IsNullOrEmpty(tbCPbCustomAge.Text))
                 {
                     LADRlib.MathLib.Value age = new LADRlib.MathLib.Value(tbCPbCustomAge.Text);
                     if (WorkingQS.UPbDatingOptions.CommonLead.StaceyKramersCustomAge != age)
                         WorkingQS.UPbDatingOptions.CommonLead.StaceyKramersCustomAge = age;
                 }
-                if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.StaceyKramersPbmodel)
+                if (WorkingQS.UPbDatingOptions.CommonLead.CommonLeadComposition == LADRlib.Processing.CommonLeadRemoval.CommonLeadCompositionModel.Custom)
                 {
                     if (WorkingQS.UPbDatingOptions.CommonLead.CustomCommonLeadComposition == null)
                         WorkingQS.UPbDatingOptions.CommonLead.CustomCommonLeadComposition = new LADRlib.Chem.IsotopeSystem(LADRlib.Chem.ElementSymbol.Pb);

@@ -269,8 +269,8 @@ namespace LorsaNor.QuantSetups
             {
                 switch (EditingTarget)
                 {
-                    case Target.CurrentProfile_Default: return WorkingProfile.QuantificationSetups;
-                    case Target.CurrentProject: return WorkingProject.QuantificationSetups;
+                    case Target.Profile: return WorkingProfile.QuantificationSetups;
+                    case Target.Project: return WorkingProject.QuantificationSetups;
                     default: throw new Exception("Unsupported EditingTarget: " + EditingTarget.ToString());
                 }
             }
@@ -286,8 +286,8 @@ namespace LorsaNor.QuantSetups
             {
                 switch (EditingTarget)
                 {
-                    case Target.CurrentProfile_Default: return WorkingProfile.Pass.Locked;
-                    case Target.CurrentProject: return WorkingProject.Pass.Locked;
+                    case Target.Profile: return WorkingProfile.Pass.Locked;
+                    case Target.Project: return WorkingProject.Pass.Locked;
                     default: throw new Exception("Unsupported EditingTarget: " + EditingTarget.ToString());
                 }
             }

@@ -211,7 +211,7 @@ namespace LorsaNor.QuantSetups
                     LADRlib.Misc.ValidationResult vr = S.Validate(FormProfile, FormProject, out string msg);
                     // Both Warning and Invalid are collected, and any other result passes
                     // silently.
-                    if (vr == LADRlib.Misc.ValidationResult.Warning | vr == LADRlib.Misc.ValidationResult.Invalid)
+                    if (vr == LADRlib.Misc.ValidationResult.Warning | vr == LADRlib.Misc.ValidationResult.Error)
                     {
                         // Each entry adds two line breaks: the quoted name on one line, then the
                         // message.

@@ -787,7 +787,7 @@ namespace LorsaNor.RMs
                 string errMsg;
                 // Failures for the whole set come back as one message, and no refresh is requested
                 // then.
-                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.CSV, out errMsg))
+                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.GenericText, out errMsg))
                 {
                     Helpers.CrossThreadDialogManager.ShowPopUp(this.FindForm(), "Unfortunately an error occured when importing those SRM files. Error message:" + Environment.NewLine + Environment.NewLine + errMsg, "File Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -907,10 +907,10 @@ namespace LorsaNor.RMs
                         newSRM.KnownAliases = new List<string>();
                         newSRM.KnownAliases.AddRange(NewSRMaliases[file.Key].Trim().Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries));
 
-                        LADRlib.SRM.SRM.ImportType itype = LADRlib.SRM.SRM.ImportType.GlitterIsotopicComposition;
+                        LADRlib.SRM.SRM.ImportType itype = LADRlib.SRM.SRM.ImportType.Glitter_Element;
                         // A file listed in alias_ratio.txt is read as ratios, and every other file
                         // as compositions.
-                        if (NewSRMratioAliases.ContainsKey(file.Key)) itype = LADRlib.SRM.SRM.ImportType.GlitterIsotopicCompositionRatios;
+                        if (NewSRMratioAliases.ContainsKey(file.Key)) itype = LADRlib.SRM.SRM.ImportType.Glitter_Ratio;
 
                         string errMsg;
                         // A failed file is collected and skipped. Successful ones are still added,
@@ -976,7 +976,7 @@ namespace LorsaNor.RMs
                 LADRlib.LADRlibSystem.SystemConfig.PrevPaths.SetLastMiscFolder(ofd.FileName);
 
                 string errMsg;
-                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.Iolite_v2_v3_SingleStandard, out errMsg))
+                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.Iolite_v3, out errMsg))
                 {
                     Helpers.CrossThreadDialogManager.ShowPopUp(this.FindForm(), "Unfortunately an error occured when importing those Iolite v2/v3 standard files. Error message:" + Environment.NewLine + Environment.NewLine + errMsg, "File Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -1015,7 +1015,7 @@ namespace LorsaNor.RMs
                 LADRlib.LADRlibSystem.SystemConfig.PrevPaths.SetLastMiscFolder(ofd.FileName);
 
                 string errMsg;
-                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.Iolite_v4_SingleStandard, out errMsg))
+                if (!FormProfile.StandardReferenceMaterials.ImportSRMs(ofd.FileNames, LADRlib.SRM.SRM.ImportType.Iolite_v4, out errMsg))
                 {
                     Helpers.CrossThreadDialogManager.ShowPopUp(this.FindForm(), "Unfortunately an error occured when importing those Iolite v4 standard files. Error message:" + Environment.NewLine + Environment.NewLine + errMsg, "File Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;

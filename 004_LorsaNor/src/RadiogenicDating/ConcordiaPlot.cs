@@ -372,7 +372,7 @@ namespace LorsaNor.RadiogenicDating
 							ValuesOnChart.Add(pointF);
 							PixelsOnChart.Add(item);
 						}
-						else if (Geometry.DistanceBetween(item, PixelsOnChart[PixelsOnChart.Count - 1]) >= 1.0)
+						else if (LADRlib.Util.Geometry.DistanceBetween(item, PixelsOnChart[PixelsOnChart.Count - 1]) >= 1.0)
 						{
 							AgesOnChart.Add(num2);
 							ValuesOnChart.Add(pointF);
@@ -403,12 +403,12 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return list;
 			}
-			double num2 = Geometry.PathLength(PixelsOnChart.ToArray()) / (double)num;
+			double num2 = LADRlib.Util.Geometry.PathLength(PixelsOnChart.ToArray()) / (double)num;
 			list.Add(AgesOnChart[0]);
 			double num3 = 0.0;
 			for (int i = 0; i < PixelsOnChart.Count - 1; i++)
 			{
-				num3 += Geometry.DistanceBetween(PixelsOnChart[i], PixelsOnChart[i + 1]);
+				num3 += LADRlib.Util.Geometry.DistanceBetween(PixelsOnChart[i], PixelsOnChart[i + 1]);
 				if (num3 > num2)
 				{
 					list.Add(AgesOnChart[i + 1]);

@@ -475,11 +475,11 @@ namespace LorsaNor.Results
 
             //Setup the concentration display type list
             tscbDisplayUnits.Items.Clear();
-            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.ConcentrationPPMWtWeightedCompound));
-            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.ConcentrationPPM));
-            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.Percent));
-            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.CompoundWeightPercent));
-            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.CompoundWeightWeightedCompound));
+            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.AutoPPM));
+            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.PPM));
+            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.WeightPercent));
+            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.WeightPercentCompound));
+            tscbDisplayUnits.Items.Add(StringLiterals.CompositionDisplayTypeToString(CompositionDisplayType.PPMCompound));
 
             // An index outside the five items throws here, and the catch then falls back to the
             // first item.
@@ -825,7 +825,7 @@ namespace LorsaNor.Results
             {
                 switch (CurrentViewOptions.DisplayType)
                 {
-                    case CompositionDisplayType.ConcentrationPPMWtWeightedCompound:
+                    case CompositionDisplayType.AutoPPM:
                         //Check if compound total is less than one
                         if (theRow.StoichCompoundTotals_WtPc[theStoich] >= 1)
                         {
@@ -837,15 +837,15 @@ namespace LorsaNor.Results
                             return (theRow.StoichCompoundTotals_WtPc[theStoich] * 10000).ToString(CurrentViewOptions.DisplayPrecisionFormatString);
                         }
 
-                    case CompositionDisplayType.ConcentrationPPM:
+                    case CompositionDisplayType.PPM:
                         return (theRow.StoichCompoundTotals_WtPc[theStoich] * 10000).ToString(CurrentViewOptions.DisplayPrecisionFormatString);
 
-                    case CompositionDisplayType.Percent:
+                    case CompositionDisplayType.WeightPercent:
                         return (theRow.StoichCompoundTotals_WtPc[theStoich]).ToString(CurrentViewOptions.DisplayPrecisionFormatString);
 
                     // Compound-weight units leave stoich compound cells blank.
-                    case CompositionDisplayType.CompoundWeightWeightedCompound:
-                    case CompositionDisplayType.CompoundWeightPercent:
+                    case CompositionDisplayType.PPMCompound:
+                    case CompositionDisplayType.WeightPercentCompound:
                         return "";
 
                     // A new CompositionDisplayType needs a case here and in
@@ -3027,13 +3027,13 @@ namespace LorsaNor.Results
             // clear it.
             switch (CurrentViewOptions.DisplayType)
             {
-                case CompositionDisplayType.ConcentrationPPMWtWeightedCompound:
-                case CompositionDisplayType.ConcentrationPPM:
-                case CompositionDisplayType.Percent:
+                case CompositionDisplayType.AutoPPM:
+                case CompositionDisplayType.PPM:
+                case CompositionDisplayType.WeightPercent:
                     ColumnHeaderIconTag = "";
                     break;
-                case CompositionDisplayType.CompoundWeightWeightedCompound:
-                case CompositionDisplayType.CompoundWeightPercent:
+                case CompositionDisplayType.PPMCompound:
+                case CompositionDisplayType.WeightPercentCompound:
                     ColumnHeaderIconTag = "HEADER_MOLECULE";
                     break;
                 default:
@@ -3503,7 +3503,7 @@ namespace LorsaNor.Results
                         // Standards get blank cells, and so does either compound-weight unit. This
                         // matches the blanks CellGetterStoichCompound returns, so these cells come
                         // out the same as in the table view.
-                        if (theRow.TheLogBookEntry.LogBookEntryType.IsAStandard() | CurrentViewOptions.DisplayType == CompositionDisplayType.CompoundWeightPercent | CurrentViewOptions.DisplayType == CompositionDisplayType.CompoundWeightWeightedCompound)
+                        if (theRow.TheLogBookEntry.LogBookEntryType.IsAStandard() | CurrentViewOptions.DisplayType == CompositionDisplayType.WeightPercentCompound | CurrentViewOptions.DisplayType == CompositionDisplayType.PPMCompound)
                         {
                             TableData.Add("");
                         }
@@ -3609,9 +3609,9 @@ namespace LorsaNor.Results
                         var SaveView = CurView.Clone();
                         // Weighted ppm is switched to plain ppm, so no cell gets the " ᵂᵗ%" suffix
                         // and each column keeps one unit.
-                        if (SaveView.DisplayType == CompositionDisplayType.ConcentrationPPMWtWeightedCompound)
+                        if (SaveView.DisplayType == CompositionDisplayType.AutoPPM)
                         {
-                            SaveView.DisplayType = CompositionDisplayType.ConcentrationPPM;
+                            SaveView.DisplayType = CompositionDisplayType.PPM;
                         }
 
                         // The cell getters read CurrentViewOptions, so the export view is made
@@ -3721,7 +3721,7 @@ namespace LorsaNor.Results
 
                                 // The compound tables are queued last, after the switch to
                                 // compound-weight units.
-                                SaveView.DisplayType = CompositionDisplayType.CompoundWeightWeightedCompound;
+                                SaveView.DisplayType = CompositionDisplayType.PPMCompound;
                                 SaveParameters.Add(new Tuple<string, TableViewOptions>("Compound", SaveView.Clone(28)));
                                 SaveParameters.Add(new Tuple<string, TableViewOptions>("FilteredConcentration_WtPcCompound", SaveView.Clone(0)));
                                 SaveParameters.Add(new Tuple<string, TableViewOptions>("Concentration_WtPcCompound", SaveView.Clone(1)));
@@ -3883,7 +3883,7 @@ namespace LorsaNor.Results
                             SaveParameters.Add(new Tuple<string, TableViewOptions>("GBSub_CPS", SaveView.Clone(19)));
                             SaveParameters.Add(new Tuple<string, TableViewOptions>("GasBlank_CPS", SaveView.Clone(17)));
 
-                            SaveView.DisplayType = CompositionDisplayType.CompoundWeightWeightedCompound;
+                            SaveView.DisplayType = CompositionDisplayType.PPMCompound;
                             SaveParameters.Add(new Tuple<string, TableViewOptions>("Compound", SaveView.Clone(28)));
                             SaveParameters.Add(new Tuple<string, TableViewOptions>("FilteredConcentration_WtPcCompound", SaveView.Clone(0)));
                             SaveParameters.Add(new Tuple<string, TableViewOptions>("Concentration_WtPcCompound", SaveView.Clone(1)));
@@ -4300,15 +4300,15 @@ namespace LorsaNor.Results
                     switch (DisplayUnitsIndex)
                     {
                         case 1:
-                            return CompositionDisplayType.ConcentrationPPM;
+                            return CompositionDisplayType.PPM;
                         case 2:
-                            return CompositionDisplayType.Percent;
+                            return CompositionDisplayType.WeightPercent;
                         case 3:
-                            return CompositionDisplayType.CompoundWeightPercent;
+                            return CompositionDisplayType.WeightPercentCompound;
                         case 4:
-                            return CompositionDisplayType.CompoundWeightWeightedCompound;
+                            return CompositionDisplayType.PPMCompound;
                         default:
-                            return CompositionDisplayType.ConcentrationPPMWtWeightedCompound;
+                            return CompositionDisplayType.AutoPPM;
                     }
                 }
                 set
@@ -4316,16 +4316,16 @@ namespace LorsaNor.Results
                     // The setter mirrors the getter. Any type without a case maps to index 0.
                     switch (value)
                     {
-                        case CompositionDisplayType.ConcentrationPPM:
+                        case CompositionDisplayType.PPM:
                             DisplayUnitsIndex = 1;
                             break;
-                        case CompositionDisplayType.Percent:
+                        case CompositionDisplayType.WeightPercent:
                             DisplayUnitsIndex = 2;
                             break;
-                        case CompositionDisplayType.CompoundWeightPercent:
+                        case CompositionDisplayType.WeightPercentCompound:
                             DisplayUnitsIndex = 3;
                             break;
-                        case CompositionDisplayType.CompoundWeightWeightedCompound:
+                        case CompositionDisplayType.PPMCompound:
                             DisplayUnitsIndex = 4;
                             break;
                         default:
@@ -4408,15 +4408,15 @@ namespace LorsaNor.Results
                             return "Signal Precision";
                         case UncertaintyType.U2:
                             return "Quantification Precision";
-                        case UncertaintyType.U3:
+                        case UncertaintyType.U3a:
                             return "Within-Run Analytical Precision";
-                        case UncertaintyType.U4:
+                        case UncertaintyType.U3b:
                             return "Full Within-Lab Analytical Precision";
-                        case UncertaintyType.U5:
+                        case UncertaintyType.U3c:
                             return "Full Within-Lab Analytical Precision With Secondary Standard Correction";
-                        case UncertaintyType.U6:
+                        case UncertaintyType.U4a:
                             return "Full Analytical Uncertainty Without Secondary Standard Correction";
-                        case UncertaintyType.U7:
+                        case UncertaintyType.U4b:
                             return "Full Analytical Uncertainty With Secondary Standard Correction";
                         default:
                             return "";
@@ -4438,15 +4438,15 @@ namespace LorsaNor.Results
                         case 1:
                             return UncertaintyType.U2;
                         case 2:
-                            return UncertaintyType.U3;
+                            return UncertaintyType.U3a;
                         case 3:
-                            return UncertaintyType.U4;
+                            return UncertaintyType.U3b;
                         case 4:
-                            return UncertaintyType.U5;
+                            return UncertaintyType.U3c;
                         case 5:
-                            return UncertaintyType.U6;
+                            return UncertaintyType.U4a;
                         case 6:
-                            return UncertaintyType.U7;
+                            return UncertaintyType.U4b;
                         default:
                             return UncertaintyType.U1;
                     }
@@ -4516,7 +4516,7 @@ namespace LorsaNor.Results
             public void SetForCombinedFileExport()
             {
                 // The combined export uses ppm and shows all result groups without uncertainties.
-                DisplayType = CompositionDisplayType.ConcentrationPPM;
+                DisplayType = CompositionDisplayType.PPM;
                 ShowAges = true;
                 ShowConcentrations = true;
                 ShowRatios = true;

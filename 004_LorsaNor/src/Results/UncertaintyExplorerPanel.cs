@@ -42,30 +42,30 @@ namespace LorsaNor.Results
         {
             // An index outside 0 to 6, such as -1 with nothing selected, falls back to
             // SignalPrecision.
-            UncertaintyType thistype = UncertaintyType.SignalPrecision;
+            UncertaintyType thistype = UncertaintyType.U1;
 
             switch (tscbUncertainty.SelectedIndex)
             {
                 case 0:
-                    thistype = UncertaintyType.SignalPrecision;
+                    thistype = UncertaintyType.U1;
                     break;
                 case 1:
-                    thistype = UncertaintyType.QuantificationPrecision;
+                    thistype = UncertaintyType.U2;
                     break;
                 case 2:
-                    thistype = UncertaintyType.WithinRunAnalytical;
+                    thistype = UncertaintyType.U3a;
                     break;
                 case 3:
-                    thistype = UncertaintyType.FullWithinLabAnalytical;
+                    thistype = UncertaintyType.U3b;
                     break;
                 case 4:
-                    thistype = UncertaintyType.FullWithinLabAnalyticalWithSecondaryCorrection;
+                    thistype = UncertaintyType.U3c;
                     break;
                 case 5:
-                    thistype = UncertaintyType.FullAnalyticalUncertaintyWithoutSecondary;
+                    thistype = UncertaintyType.U4a;
                     break;
                 case 6:
-                    thistype = UncertaintyType.FullAnalyticalUncertaintyWithSecondary;
+                    thistype = UncertaintyType.U4b;
                     break;
             }
 

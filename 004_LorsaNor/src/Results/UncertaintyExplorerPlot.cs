@@ -333,19 +333,19 @@ namespace LorsaNor.Results
         {
             switch(this.UncertaintyType)
             {
-                case UncertaintyType.SignalPrecision:
+                case UncertaintyType.U1:
                     return "Signal Precision";
-                case UncertaintyType.QuantificationPrecision:
+                case UncertaintyType.U2:
                     return "Quantification Precision";
-                case UncertaintyType.WithinRunAnalytical:
+                case UncertaintyType.U3a:
                     return "Within-Run Analytical Precision";
-                case UncertaintyType.FullWithinLabAnalytical:
+                case UncertaintyType.U3b:
                     return "Full Within-Lab Analytical Precision";
-                case UncertaintyType.FullWithinLabAnalyticalWithSecondaryCorrection:
+                case UncertaintyType.U3c:
                     return "Full Within-Lab Analytical Precision With Secondary Standard Correction";
-                case UncertaintyType.FullAnalyticalUncertaintyWithoutSecondary:
+                case UncertaintyType.U4a:
                     return "Full Analytical Uncertainty Without Secondary Standard Correction";
-                case UncertaintyType.FullAnalyticalUncertaintyWithSecondary:
+                case UncertaintyType.U4b:
                     return "Full Analytical Uncertainty With Secondary Standard Correction";
             }
 

@@ -36,8 +36,8 @@ namespace LorsaNor.SettingsAndOptions
         {
             switch (EditingTarget)
             {
-                case GlobalTarget.System: return LADRlibSystem.SystemConfig.DefaultMassColouration;
-                case GlobalTarget.User: return WorkingProfile.MassPlottingParams;
+                case GlobalTarget.Program: return LADRlibSystem.SystemConfig.DefaultMassColouration;
+                case GlobalTarget.Profile: return WorkingProfile.MassPlottingParams;
                 case GlobalTarget.Project: return WorkingProject.MassPlottingParams;
                 default: throw new Exception("Unsupported editing target.");
             }
@@ -151,7 +151,7 @@ namespace LorsaNor.SettingsAndOptions
                     {
                         ElementSymbol s = PeriodicTable.GetSymbolFromString(form.NewElement);
                         // Text that is not a known element is kept as a custom symbol name.
-                        if (s == ElementSymbol.CustomSymbol) { add.CustomSymbolName = form.NewElement; }
+                        if (s == ElementSymbol.Empty) { add.CustomSymbolName = form.NewElement; }
                         else { add.Symbol = s; }
                     }
                     GetEditingTarget().GetPlotProperties(add).DisplayColour = new Colour(form.DisplayColor);

@@ -42,7 +42,7 @@ namespace LorsaNor.Processing.AAS
         /// All three tests by default. The tuning workers narrow this list and TuningHasFinished
         /// restores it.
         /// </summary>
-        public List<LADRlib.Processing.AAS.AAS.AASTestType> CurrentTests = new List<LADRlib.Processing.AAS.AAS.AASTestType>() { LADRlib.Processing.AAS.AAS.AASTestType.MajorElements, LADRlib.Processing.AAS.AAS.AASTestType.Composition, LADRlib.Processing.AAS.AAS.AASTestType.Trace };
+        public List<LADRlib.Processing.AAS.AAS.AASTestType> CurrentTests = new List<LADRlib.Processing.AAS.AAS.AASTestType>() { LADRlib.Processing.AAS.AAS.AASTestType.MajorElements, LADRlib.Processing.AAS.AAS.AASTestType.Composition, LADRlib.Processing.AAS.AAS.AASTestType.TraceElements };
 
         public AASTuneForm_DEVEL(Profile WorkingProfile, Project WorkingProject)
         {
@@ -486,7 +486,7 @@ namespace LorsaNor.Processing.AAS
             CurrentTests.Clear();
             CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.MajorElements);
             CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.Composition);
-            CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.Trace);
+            CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.TraceElements);
         }
 
         public void SelectMajorElementTest()
@@ -519,7 +519,7 @@ namespace LorsaNor.Processing.AAS
             }
 
             CurrentTests.Clear();
-            CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.Trace);
+            CurrentTests.Add(LADRlib.Processing.AAS.AAS.AASTestType.TraceElements);
         }
 
         public void RunAAS()

@@ -310,7 +310,7 @@ namespace LorsaNor.Processing.AAS
 
             // Warnings still allow saving. Only a Fail across all setups blocks it, and the button
             // tooltip then shows why.
-            if (this.FormProject.ValidateQuantSetupsAAS(this.FormProfile, out failureReason) != ValidationResult.Fail)
+            if (this.FormProject.ValidateQuantSetupsAAS(this.FormProfile, out failureReason) != ValidationResult.Error)
             {
                 this.tsbSaveForm.Enabled = true;
                 this.tsbSaveForm.ToolTipText = "";
