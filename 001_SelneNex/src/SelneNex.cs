@@ -17,11 +17,11 @@ namespace SelneNex
                 String Out = "";
                 if (Check64.Is64)
                 {
-                    Out = @"bin7zip\x64\7za.exe";
+                    Out = Path.Combine("bin7zip", "x64", "7za.exe");
                 }
                 else
                 {
-                    Out = @"bin7zip\x86\7za.exe";
+                    Out = Path.Combine("bin7zip", "x86", "7za.exe");
                 }
                 if (!File.Exists(Out))
                 {

@@ -20,11 +20,11 @@ namespace GartaRel
                 String ResultToReturn = "";
                 if (Check64.Is64)
                 {
-                    ResultToReturn = "binNetCDF\\x64\\ncdump.exe";
+                    ResultToReturn = Path.Combine("binNetCDF", "x64", "ncdump.exe");
                 }
                 else
                 {
-                    ResultToReturn = "binNetCDF\\x86\\ncdump.exe";
+                    ResultToReturn = Path.Combine("binNetCDF", "x86", "ncdump.exe");
                 }
 
                 // The path is relative, so it resolves against the current working directory
