@@ -3,7 +3,6 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build LADR.slnx -c Release -nologo -clp:ErrorsOnly
-export MONO_IOMAP=all
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 XVFB=""
 if [ -z "${DISPLAY:-}" ]; then XVFB="xvfb-run -a"; fi
