@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using LADRlib.Chem;
-using LADRlib.Misc.Logic;
+using static LADRlib.Misc.Logic;
 using MathNet.Numerics;
 
 namespace LADRlib.Analysis

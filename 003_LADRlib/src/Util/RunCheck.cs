@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using LADRlibSystem;
 
 namespace LADRlib.Util
 {

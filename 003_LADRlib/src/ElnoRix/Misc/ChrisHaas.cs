@@ -1,9 +1,9 @@
 using System;
 
 
-namespace ElnoRix.Misc
+namespace LADRlib.Misc
 {
-	public static class ChrisHaas
+	public static partial class ColourHelper
 	{
 		/// <summary>
 		/// Converts RGB to HSL with every component scaled to 0..1, so a hue of 1.0 is a full turn
