@@ -37,23 +37,12 @@ namespace LADRlib.Misc
         /// </summary>
         public Colour(bool Random)
         {
-            if (!Random) return;
-            byte[] Channels = new byte[3];
-            lock (RandomSource)
-            {
-                RandomSource.NextBytes(Channels);
-            }
-            R = Channels[0];
-            G = Channels[1];
-            B = Channels[2];
+            if (Random) this.Random();
         }
 
         public Colour(Color TheColour)
         {
-            A = TheColour.A;
-            R = TheColour.R;
-            G = TheColour.G;
-            B = TheColour.B;
+            Update(TheColour);
         }
 
         /// <summary>
@@ -102,6 +91,33 @@ namespace LADRlib.Misc
         public double Bd { get { return B / 255.0; } }
         #endregion
 
+        /// <summary>
+        /// Makes this a random opaque colour.
+        /// </summary>
+        public void Random()
+        {
+            byte[] Channels = new byte[3];
+            lock (RandomSource)
+            {
+                RandomSource.NextBytes(Channels);
+            }
+            A = 255;
+            R = Channels[0];
+            G = Channels[1];
+            B = Channels[2];
+        }
+
+        /// <summary>
+        /// Takes over the channels of a System.Drawing.Color.
+        /// </summary>
+        public void Update(Color TheColour)
+        {
+            A = TheColour.A;
+            R = TheColour.R;
+            G = TheColour.G;
+            B = TheColour.B;
+        }
+
         public Color ToNativeObject()
         {
             return Color.FromArgb(A, R, G, B);
@@ -123,6 +139,20 @@ namespace LADRlib.Misc
             double dG = G - Other.G;
             double dB = B - Other.B;
             return Math.Sqrt(dA * dA + dR * dR + dG * dG + dB * dB);
+        }
+
+        /// <summary>
+        /// Colours are equal when all four channels are.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            Colour Other = obj as Colour;
+            return Other != null && A == Other.A && R == Other.R && G == Other.G && B == Other.B;
+        }
+
+        public override int GetHashCode()
+        {
+            return (A << 24) | (R << 16) | (G << 8) | B;
         }
 
         /// <summary>

@@ -60,9 +60,9 @@ namespace LADRlib.Misc
         /// <summary>
         /// A colour running from red (0) to blue (1); positions outside 0..1 are held at the ends.
         /// </summary>
-        public static Colour PaletteRedBlue(float Position)
+        public static Colour PaletteRedBlue(double Position)
         {
-            return new Colour(Blend(Color.Red, Color.Blue, Position));
+            return new Colour(Blend(Color.Red, Color.Blue, (float)Position));
         }
     }
 }

@@ -29,8 +29,11 @@ namespace LADRlib.Util
         /// </summary>
         public static FileSaveType FileSaveTypeFromString(string Name)
         {
-            if (!string.IsNullOrWhiteSpace(Name) && Enum.TryParse(Name.Trim(), true, out FileSaveType Result) && Enum.IsDefined(typeof(FileSaveType), Result))
-                return Result;
+            foreach (FileSaveType Type in Enum.GetValues(typeof(FileSaveType)))
+            {
+                if (string.Equals(Type.ToString(), (Name ?? "").Trim(), StringComparison.OrdinalIgnoreCase))
+                    return Type;
+            }
             return FileSaveType.Unknown;
         }
 
@@ -143,6 +146,46 @@ namespace LADRlib.Util
                 fs.CopyTo(ms);
                 return ms.ToArray();
             }
+        }
+
+        /// <summary>
+        /// The path a Windows shortcut (.lnk) file points to, read from the shortcut's link
+        /// information (local base path followed by the common path suffix). "" when the file is
+        /// missing, is not a shortcut or holds no local path.
+        /// </summary>
+        public static string LnkToFile(string ShortcutFilename)
+        {
+            try
+            {
+                if (!File.Exists(ShortcutFilename)) return "";
+                byte[] b = File.ReadAllBytes(ShortcutFilename);
+                // Shell link header: size 0x4C, then the link flags at 0x14.
+                if (b.Length < 0x4E || BitConverter.ToUInt32(b, 0) != 0x4C) return "";
+                uint Flags = BitConverter.ToUInt32(b, 0x14);
+                int Offset = 0x4C;
+                // HasLinkTargetIDList: an ID list, preceded by its size, comes first.
+                if ((Flags & 0x1) != 0) Offset += 2 + BitConverter.ToUInt16(b, Offset);
+                // HasLinkInfo: without it there is no path to read.
+                if ((Flags & 0x2) == 0) return "";
+                int LinkInfo = Offset;
+                uint LinkInfoFlags = BitConverter.ToUInt32(b, LinkInfo + 8);
+                // VolumeIDAndLocalBasePath.
+                if ((LinkInfoFlags & 0x1) == 0) return "";
+                string BasePath = ReadAnsiString(b, LinkInfo + (int)BitConverter.ToUInt32(b, LinkInfo + 16));
+                string Suffix = ReadAnsiString(b, LinkInfo + (int)BitConverter.ToUInt32(b, LinkInfo + 24));
+                return BasePath + Suffix;
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        private static string ReadAnsiString(byte[] b, int Start)
+        {
+            int End = Start;
+            while (End < b.Length && b[End] != 0) End++;
+            return System.Text.Encoding.Default.GetString(b, Start, End - Start);
         }
 
         /// <summary>
