@@ -8,7 +8,7 @@ using LADRlib.Analysis;
 using LADRlib.Processing.MZParser_v2;
 using LADRlib.Processing.BasicStatistics;
 using LADRlib.Processing.RatioData;
-using LADRlib.MathLib.UncertaintyModels;
+using static LADRlib.MathLib.UncertaintyModels;
 using LADRlib.Processing.Signal;
 using LADRlib.Processing.SignalDropOff;
 
