@@ -4,6 +4,7 @@ using LADRlib.Chem;
 using LADRlib.MathLib;
 using LADRlib.Processing.CleanUp;
 using LADRlib.Analysis;
+using static LADRlib.MathLib.UncertaintyModels;
 using LADRlib.Processing.SignalDropOff;
 
 namespace LADRlib.Processing.AAS
