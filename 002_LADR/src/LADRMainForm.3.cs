@@ -525,7 +525,7 @@ namespace LADR
             // The step counter shown in the activity indicator goes up to 9; keep the numbering in
             // step if stages are added or removed.
             TaskControl.Message = "1/9 saving project";
-           if (!ProjectManager.SaveProject(OriginalProject, SaveFilename1, out Message, FileSaveType.SaveAs))
+           if (!ProjectManager.SaveProject(OriginalProject, SaveFilename1, out Message, FileSaveType.XML, false))
            {
                 CrossThreadDialogManager.ShowPopUp(this, "The original project could not be saved to a temporary file." + System.Environment.NewLine + System.Environment.NewLine
                         + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
@@ -537,7 +537,7 @@ namespace LADR
             Project CloneProject = OriginalProject.Clone();
 
             TaskControl.Message = "3/9 saving cloned project";
-            if (!ProjectManager.SaveProject(CloneProject, SaveFilename2, out Message, FileSaveType.SaveAs))
+            if (!ProjectManager.SaveProject(CloneProject, SaveFilename2, out Message, FileSaveType.XML, false))
             {
                 CrossThreadDialogManager.ShowPopUp(this, "The cloned project could not be saved to a temporary file." + System.Environment.NewLine + System.Environment.NewLine
                         + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
@@ -573,7 +573,7 @@ namespace LADR
             }
 
             TaskControl.Message = "7/9 saving project again";
-            if (!ProjectManager.SaveProject(Project1, SaveFilename3, out Message, FileSaveType.SaveAs))
+            if (!ProjectManager.SaveProject(Project1, SaveFilename3, out Message, FileSaveType.XML, false))
             {
                 CrossThreadDialogManager.ShowPopUp(this, "The original project could not be saved to a temporary file." + System.Environment.NewLine + System.Environment.NewLine
                         + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
@@ -582,7 +582,7 @@ namespace LADR
             }
 
             TaskControl.Message = "8/9 saving cloned project again";
-            if (!ProjectManager.SaveProject(Project2, SaveFilename4, out Message, FileSaveType.SaveAs))
+            if (!ProjectManager.SaveProject(Project2, SaveFilename4, out Message, FileSaveType.XML, false))
             {
                 CrossThreadDialogManager.ShowPopUp(this, "The cloned project could not be saved to a temporary file." + System.Environment.NewLine + System.Environment.NewLine
                         + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine

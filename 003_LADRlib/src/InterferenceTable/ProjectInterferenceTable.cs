@@ -10,11 +10,14 @@ namespace LADRlib.InterferenceTable
     {
         public List<InterferenceTableObject> TableOfInterferences = new List<InterferenceTableObject>();
 
+        public ProjectInterferenceTable() { }
+
         /// <summary>
-        /// Starts with two oxide entries by default, for example Ca43 getting 1e-5 of the Al27
-        /// count rate.
+        /// The two oxide entries a new profile starts with, for example Ca43 getting 1e-5 of the
+        /// Al27 count rate. Not done by the constructor, which the XML reader also calls, so the
+        /// entries would come back once more with every load.
         /// </summary>
-        public ProjectInterferenceTable()
+        public void AddDefaultEntries()
         {
             InterferenceTableObject newEntry;
             
@@ -36,8 +39,6 @@ namespace LADRlib.InterferenceTable
         public ProjectInterferenceTable Clone()
         {
             ProjectInterferenceTable ans = new ProjectInterferenceTable();
-            // The default entries from the constructor are cleared first so the copy holds only
-            // this table's rows.
             ans.TableOfInterferences.Clear();
             for (int i = 0; i < TableOfInterferences.Count; i++)
             {
