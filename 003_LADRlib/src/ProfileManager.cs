@@ -168,7 +168,6 @@ namespace LADRlib
             }
             LoadedProfile.QuantificationSetups.SetAllStoichEffectiveNames();
 
-            LoadedProfile.MassPlottingParams.ApplyFix_20180417();
             if (!LoadedProfile.MassPlottingParams.IsComplete())
             {
                 LoadedProfile.MassPlottingParams = LADRlibSystem.SystemConfig.GetDefaultMassColouration().Clone();
