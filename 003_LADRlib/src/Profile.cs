@@ -165,10 +165,15 @@ namespace LADRlib
 
         #region Reference material and timing template management
 
+        /// <summary>
+        /// A new, empty reference material under a unique name; like every RM the program makes,
+        /// it carries the uranium isotope system.
+        /// </summary>
         public SRM.SRM NewSRM()
         {
             SRM.SRM NewRM = new SRM.SRM();
             NewRM.UniqueName = "New RM";
+            NewRM.AddSystem(new IsotopeSystem(ElementSymbol.U));
             StandardReferenceMaterials.LazyAdd(NewRM);
             return NewRM;
         }
