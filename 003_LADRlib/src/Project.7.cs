@@ -138,7 +138,7 @@ namespace LADRlib
 
 
             //more checks before reading: order checks.  Does the file have the same order as the entries linked to it?
-            if (FileTemplateListTimingType == DataIO.FileTemplateListTimingType.FilesOrdered_AbsoluteTiming)
+            if (FileTemplateListTimingType == DataIO.FileTemplateListTimingType.AllAbsolute)
             {
                 List<string> LogBookSampleOrder = new List<string>();
                 List<string> LogBookFileOrder = new List<string>();

@@ -1473,7 +1473,7 @@ namespace LorsaNor
             // 0.
             int SelectedCompany = 0;//start with first company in the list
             int SelectedCompanyDataFormat = 0;//start with first format in the list of that company
-            DataFileFormats DefaultDataFormat = DataFileFormats.None;
+            DataFileFormats DefaultDataFormat = DataFileFormats.Unknown;
             if (FormProject.OriginalDataFiles.Count <= 0)
             {
                 string DefaultFormatSetting = FormProfile.Options.GetOption("Profile.FileLoading.DefaultDataFileFormat").StringValue;
@@ -1481,14 +1481,14 @@ namespace LorsaNor
                 {
                     if (!Enum.TryParse(CustomFormFields.Get("LastUsedDataFileFormat"), out DefaultDataFormat))
                     {
-                        DefaultDataFormat = DataFileFormats.None;//not set yet, so the choice is made when selecting files
+                        DefaultDataFormat = DataFileFormats.Unknown;//not set yet, so the choice is made when selecting files
                     }
                 }
                 else
                 {
                     if (!Enum.TryParse(DefaultFormatSetting, out DefaultDataFormat))
                     {
-                        DefaultDataFormat = DataFileFormats.None;//bad setting, so the choice is made when selecting files
+                        DefaultDataFormat = DataFileFormats.Unknown;//bad setting, so the choice is made when selecting files
                     }
                 }
             }
@@ -1499,7 +1499,7 @@ namespace LorsaNor
                 DefaultDataFormat = FormProject.OriginalDataFiles[0].ExpectedFormat;
             }
             //Now decode the DefaultDataFormat into a selection of ICPCompany and DataFileFormat
-            if (DefaultDataFormat != DataFileFormats.None)
+            if (DefaultDataFormat != DataFileFormats.Unknown)
             {
                 for (int i = 0; i < ICPCompanies.CompanyList.Count; i++)
                 {
@@ -1631,7 +1631,7 @@ namespace LorsaNor
             // The batch export format is picked by folder: the "file" dialog has CheckFileExists
             // off and a placeholder name, and ProcessListOfFilesAsync uses the folder that
             // contains it.
-            if (CurDisplayedDataFileFormat == DataFileFormats.Agilent_MassHunter_Q_TOF_v1_BatchCSVExport)
+            if (CurDisplayedDataFileFormat == DataFileFormats.Agilent_MassHunterBatch_v1)
             {
                 openBatchFolderDialog.Title = "Load: " + DataFileFormatsHelper.GetName(CurDisplayedDataFileFormat); 
                 openBatchFolderDialog.InitialDirectory = SystemConfig.PrevPaths.GetLastDataFileFolder();
@@ -1682,7 +1682,7 @@ namespace LorsaNor
                 int NumBadFiles = 0;
                 string ErrorMessages = "";
 
-                if (FileFormat == DataFileFormats.Agilent_MassHunter_Q_TOF_v1_BatchCSVExport)
+                if (FileFormat == DataFileFormats.Agilent_MassHunterBatch_v1)
                 {
                     //if it's an agilent batch folder format, the list is just the folder - we need to go through and build a list of all the files in it
                     try
@@ -1973,7 +1973,7 @@ namespace LorsaNor
                     gbFormatOptions.Controls.Clear();
                     gbFormatOptions.Visible = false;
                     break;
-                case DataFileFormats.Agilent_MassHunter_Q_TOF_v1_CSVExport:
+                case DataFileFormats.Agilent_MassHunter_v1:
                     gbFormatOptions.Visible = true;
                     if (gbFormatOptions.Controls.Count <= 0 || (!(gbFormatOptions.Controls[0] is FileLoading.OptionsPanels.Agilent_MassHunter_v1)))
                     {
@@ -1989,7 +1989,7 @@ namespace LorsaNor
                         ((FileLoading.OptionsPanels.Agilent_MassHunter_v1)gbFormatOptions.Controls[0]).UpdateGUI();
                     }
                     break;
-                case DataFileFormats.ThermoFisher_iCAPQ_QTegra_IntelliQuant_v1_CSVExport:
+                case DataFileFormats.ThermoFisher_iCAPQ_Qtegra_v1:
                     gbFormatOptions.Visible = true;
                     if (gbFormatOptions.Controls.Count <= 0 || (!(gbFormatOptions.Controls[0] is FileLoading.OptionsPanels.ThermoFisher_iCAPQQtegra_v1)))
                     {
@@ -2005,7 +2005,7 @@ namespace LorsaNor
                         ((FileLoading.OptionsPanels.ThermoFisher_iCAPQQtegra_v1)gbFormatOptions.Controls[0]).UpdateGUI();
                     }
                     break;
-                case DataFileFormats.ThermoFisher_XSeriesIIPlasmaLab2_v1_RunTable:
+                case DataFileFormats.ThermoFisher_XSeriesII_PlasmaLab2_v1:
                     gbFormatOptions.Visible = true;
                     if (gbFormatOptions.Controls.Count <= 0 || (!(gbFormatOptions.Controls[0] is FileLoading.OptionsPanels.ThermoFisher_XSeriesIIPlasmaLab2_v1)))
                     {
@@ -2021,7 +2021,7 @@ namespace LorsaNor
                         ((FileLoading.OptionsPanels.ThermoFisher_XSeriesIIPlasmaLab2_v1)gbFormatOptions.Controls[0]).UpdateGUI();
                     }
                     break;
-                case DataFileFormats.TofWerk_Tofware_V3_TextExport:
+                case DataFileFormats.TOFWERK_Tofware_v3:
                     gbFormatOptions.Visible = true;
                     if (gbFormatOptions.Controls.Count <= 0 || (!(gbFormatOptions.Controls[0] is FileLoading.OptionsPanels.TofWerk_Tofware_v3)))
                     {
@@ -2037,7 +2037,7 @@ namespace LorsaNor
                         ((FileLoading.OptionsPanels.TofWerk_Tofware_v3)gbFormatOptions.Controls[0]).UpdateGUI();
                     }
                     break;
-                case DataFileFormats.NuInstruments_NPRUN_v1_DetailedCSVFormat:
+                case DataFileFormats.NuInstruments_NPRUN_v1:
                     gbFormatOptions.Visible = true;
                     if (gbFormatOptions.Controls.Count <= 0 || (!(gbFormatOptions.Controls[0] is FileLoading.OptionsPanels.NuInstruments_NPRUN_v1)))
                     {
@@ -2076,19 +2076,19 @@ namespace LorsaNor
             bool ColVisibilityChanged = false;
             switch (FormProject.FileTemplateListTimingType)
             {
-                case FileTemplateListTimingType.Both:
+                case FileTemplateListTimingType.Mixed:
                     if (!fileEntryListCol_TimingGap.IsVisible) { ColVisibilityChanged = true; };
                     fileEntryListCol_TimingGap.IsVisible = true;
                     if (!fileEntryListCol_AbsoluteTime.IsVisible) { ColVisibilityChanged = true; };
                     fileEntryListCol_AbsoluteTime.IsVisible = true;
                     break;
-                case FileTemplateListTimingType.Absolute:
+                case FileTemplateListTimingType.AllAbsolute:
                     if (fileEntryListCol_TimingGap.IsVisible) { ColVisibilityChanged = true; };
                     fileEntryListCol_TimingGap.IsVisible = false;
                     if (!fileEntryListCol_AbsoluteTime.IsVisible) { ColVisibilityChanged = true; };
                     fileEntryListCol_AbsoluteTime.IsVisible = true;
                     break;
-                case FileTemplateListTimingType.Relative:
+                case FileTemplateListTimingType.AllAdditive:
                     if (!fileEntryListCol_TimingGap.IsVisible) { ColVisibilityChanged = true; };
                     fileEntryListCol_TimingGap.IsVisible = true;
                     if (fileEntryListCol_AbsoluteTime.IsVisible) { ColVisibilityChanged = true; };
@@ -2143,15 +2143,15 @@ namespace LorsaNor
         {
             switch (FormProject.FileTemplateListTimingType)
             {
-                case FileTemplateListTimingType.Both:
-                case FileTemplateListTimingType.Relative:
+                case FileTemplateListTimingType.Mixed:
+                case FileTemplateListTimingType.AllAdditive:
                     toolStripButton_MoveToTop.Enabled = (olvFileList.SelectedObjects.Count > 0);
                     toolStripButton_MoveUp.Enabled = (olvFileList.SelectedObjects.Count > 0);
                     toolStripButton_MoveDown.Enabled = (olvFileList.SelectedObjects.Count > 0);
                     toolStripButton_MoveToBottom.Enabled = (olvFileList.SelectedObjects.Count > 0);
                     tsddbSortFiles.Enabled = (olvFileList.SelectedObjects.Count > 1);
                     break;
-                case FileTemplateListTimingType.Absolute:
+                case FileTemplateListTimingType.AllAbsolute:
                     toolStripButton_MoveToTop.Enabled = false;
                     toolStripButton_MoveUp.Enabled = false;
                     toolStripButton_MoveDown.Enabled = false;

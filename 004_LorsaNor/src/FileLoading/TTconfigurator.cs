@@ -161,8 +161,8 @@ namespace LorsaNor.FileLoading
             tbFormat.Text = WorkingTT.SourceFormat.ToString();
 
             //show/hide the appropriate menu items for import depending on the file types available.
-            agilentMasshunterAcqMethodxmlFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.Agilent;
-            elementFINFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.ElementFIN || WorkingTT.SourceFormat == DataFileFormats.AttoELAutoCSV;
+            agilentMasshunterAcqMethodxmlFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1;
+            elementFINFileToolStripMenuItem.Enabled = WorkingTT.SourceFormat == DataFileFormats.ThermoFisher_ElementFIN2_v1 || WorkingTT.SourceFormat == DataFileFormats.NuInstruments_AttomTRA_v1;
 
             //update the time areas
             nudFileSweepTime.Value = (decimal)WorkingTT.SweepTime;
@@ -516,7 +516,7 @@ namespace LorsaNor.FileLoading
 
             // Only templates from these formats accept a method XML import. The menu item itself
             // is enabled only for Agilent.
-            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent || WorkingTT.SourceFormat == DataFileFormats.AgilentCSV || WorkingTT.SourceFormat == DataFileFormats.ASCX))
+            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_ChemStation_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunterBatch_v1))
                 return;
 
             openFileAgilentXML.InitialDirectory = LADRlibSystem.SystemConfig.PrevPaths.GetLastDataFileFolder();

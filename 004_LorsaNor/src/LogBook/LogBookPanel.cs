@@ -714,7 +714,7 @@ namespace LorsaNor.LogBook
             {
                 // Only a loaded, non-empty file is reloaded. If the reload fails, the log book is
                 // rebuilt from the source files, as the message says.
-                if (WorkingProject.LogBookDataFile.FileSize > 0)
+                if (WorkingProject.LogBookDataFile.FileContentsLength > 0)
                 {
                     string aErrorMessage;
                     if (WorkingProject.ReloadAlreadyLoadedLogBookFile(WorkingProfile, out aErrorMessage) == false)
@@ -1323,7 +1323,7 @@ namespace LorsaNor.LogBook
         {
             if (WorkingProject.LaserLogFileDataFile != null)
             {
-                if (WorkingProject.LaserLogFileDataFile.FileSize > 0)
+                if (WorkingProject.LaserLogFileDataFile.FileContentsLength > 0)
                 {
                     string aErrorMessage;
                     // ShowPopup is passed so the project can ask the user questions during the

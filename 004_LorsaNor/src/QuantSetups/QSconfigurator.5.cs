@@ -813,7 +813,7 @@ namespace LorsaNor.QuantSetups
 
             // Only the first data file's format is checked, to warn that automatic suggestions may
             // not suit triple-quad data.
-            if ((WorkingProject.OriginalDataFiles.Count>0)&&(WorkingProject.OriginalDataFiles[0].ExpectedFormat == LADRlib.DataIO.DataFileFormats.TripleQuad6500Txt))
+            if ((WorkingProject.OriginalDataFiles.Count>0)&&(WorkingProject.OriginalDataFiles[0].ExpectedFormat == LADRlib.DataIO.DataFileFormats.ThermoFisher_iCAPTQ_Qtegra_v1))
             {
                 System.Windows.Forms.MessageBox.Show(this.FindForm(), "When working with triple-quad data files the automatic interferences routine may not suggest useful corrections." + Environment.NewLine + Environment.NewLine + "Please check them before using.");
             }

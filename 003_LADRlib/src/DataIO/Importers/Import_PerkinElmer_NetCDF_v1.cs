@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GartaRel;
 
 namespace LADRlib.DataIO.Importers
@@ -73,6 +74,9 @@ namespace LADRlib.DataIO.Importers
             string scan_acquisition_time_String = "scan_acquisition_time =";
             string intensity_values_String = "intensity_values =";
             string group_masses_String = "group_masses =";
+            // ncdump writes a variable's first value on its "name =" line; that value is moved to a line of its own.
+            string[] VariableStarts = new string[] { group_sampling_times_String, scan_acquisition_time_String, intensity_values_String, group_masses_String };
+            Lines = Lines.SelectMany(l => VariableStarts.Any(v => l.Trim().StartsWith(v)) && l.Substring(l.IndexOf('=') + 1).Trim().Length > 0 ? new[] { l.Substring(0, l.IndexOf('=') + 1), l.Substring(l.IndexOf('=') + 1) } : new[] { l }).ToArray();
 
             List<string> Data = new List<string>();
             bool ParsingDwellTimes = false;
