@@ -359,6 +359,10 @@ namespace LADRlib.DataIO
                 default: Masses.Sort(); break;
             }
 
+            // Per-mass dwell and jump times move with their masses.
+            string[] NewDwellTimes = (this.DwellTimes != null && this.DwellTimes.Length == Masses.Count) ? new string[Masses.Count] : this.DwellTimes;
+            string[] NewJumpTimes = (this.JumpTimes != null && this.JumpTimes.Length == Masses.Count) ? new string[Masses.Count] : this.JumpTimes;
+
             for (int I = 0; I < Masses.Count; I++)
             {
                 // write new header value
@@ -366,6 +370,8 @@ namespace LADRlib.DataIO
 
                 // get the old index of the mass, so that the rows can be replicated
                 int OldLoc = this.GetMassIndex(Masses[I]);
+                if (NewDwellTimes != this.DwellTimes) { NewDwellTimes[I] = this.DwellTimes[OldLoc]; }
+                if (NewJumpTimes != this.JumpTimes) { NewJumpTimes[I] = this.JumpTimes[OldLoc]; }
 
                 // write new column
                 for (int II = 0; II <= this.Data.GetUpperBound(1); II++)
@@ -380,6 +386,8 @@ namespace LADRlib.DataIO
             // The numeric caches are not reset here, so a check that already passed keeps the old
             // order.
             this.Data = NewData;
+            this.DwellTimes = NewDwellTimes;
+            this.JumpTimes = NewJumpTimes;
 
             ErrorMessage = "";
             return true;
