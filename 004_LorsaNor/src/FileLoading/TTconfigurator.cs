@@ -513,7 +513,7 @@ namespace LorsaNor.FileLoading
 
             // Only templates from these formats accept a method XML import. The menu item itself
             // is enabled only for Agilent.
-            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunterBatch_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_ChemStation_v1))
+            if (!(WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunter_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_ChemStation_v1 || WorkingTT.SourceFormat == DataFileFormats.Agilent_MassHunterBatch_v1))
                 return;
 
             openFileAgilentXML.InitialDirectory = LADRlibSystem.SystemConfig.PrevPaths.GetLastDataFileFolder();
