@@ -4,7 +4,6 @@ using LADRlib.Chem;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
-using LADRlib.Plotting.Series;
 using static LorsaNor.Helpers.GUIEvents;
 using System;
 using System.Collections.Generic;
@@ -131,7 +130,7 @@ namespace LorsaNor.AnalysisLog {
 
             if (CurrentQS.EnableQuantRatios == false) { return; }
 
-            QuantifiedRatioSet TempRatios = CurrentQS.RatiosToQuantify;
+            QuantifiedRatios TempRatios = CurrentQS.RatiosToQuantify;
             foreach (QuantifiedRatio ratio in TempRatios.Ratios) {
                 SimpleDataChart SDC = new SimpleDataChart();
                 Charts.Add(SDC);

@@ -16,7 +16,6 @@ using LADRlib.Processing.AAS;
 using LorsaNor.SettingsAndOptions;
 using LorsaNor.QuantSetups;
 using LorsaNor.AnalysisLog;
-using LADRlib.Analysis.RefMat;
 
 namespace LorsaNor.Processing.AAS
 {
