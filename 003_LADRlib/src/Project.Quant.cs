@@ -257,6 +257,15 @@ namespace LADRlib
             return CheckQuantSetupAgainstProject(QS, out MissingMasses, out MissingIS, out MissingSRMs, out MissingSecondarySRMs).Count == 0;
         }
 
+        /// <summary>
+        /// True when every setup of the list fits the project.
+        /// </summary>
+        public bool AreQuantSetupsCompatible(List<QuantSetup> QSes)
+        {
+            string Reason;
+            return QSes != null && QSes.All(QS => IsQuantSetupCompatibleWithProject(QS, out Reason));
+        }
+
         private List<string> CheckQuantSetupAgainstProject(QuantSetup QS, out bool MissingMasses, out bool MissingIS, out bool MissingSRMs, out bool MissingSecondarySRMs)
         {
             MissingMasses = MissingIS = MissingSRMs = MissingSecondarySRMs = false;
