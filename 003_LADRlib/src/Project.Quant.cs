@@ -17,23 +17,6 @@ namespace LADRlib
         #region Caches
 
         /// <summary>
-        /// Drops every cached value derived from the data (statistics, normalised data, gas blank
-        /// and calibration equations, temporary data sets, summed data), so they are rebuilt from
-        /// the data as it is now.
-        /// </summary>
-        public void ClearAllCachedValues()
-        {
-            ProjectData.ClearCachedValues();
-            NormDataCache.ClearCache_NormalisedData();
-            NormDataStatsCache.ClearCache_NormalisedDataStats();
-            Backgrounds.ClearCache();
-            Calibrations.ClearCache();
-            LogBookLedger.ClearCaches();
-            StandardReferenceMaterials.ClearLookupCache();
-            ClearTemporaryDataSets();
-        }
-
-        /// <summary>
         /// After data changed at the given time points (e.g. spikes removed or restored), drops the
         /// caches that may hold those points: the statistics of the data lists, the normalised
         /// data, the summed data, and the gas blanks and calibrations integrating over a point.
