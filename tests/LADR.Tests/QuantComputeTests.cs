@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LADRlib;
+using LADRlib.Analysis;
+using LADRlib.Chem;
+using LADRlib.Data;
+using LADRlib.LogBook;
+using LADRlib.MathLib;
+using LADRlib.SRM;
+using Xunit;
+
+namespace LADR.Tests
+{
+    /// <summary>
+    /// The Compute path (Project.ComputeQuantAnalyses) on a hand-made project: a gas blank, a
+    /// reference material and an unknown, with Ca43 as internal standard.
+    /// </summary>
+    public class QuantComputeTests
+    {
+        private static readonly Isotope Ca43 = new Isotope(ElementSymbol.Ca, 43);
+        private static readonly Isotope Sr88 = new Isotope(ElementSymbol.Sr, 88);
+        private static readonly Isotope Ba137 = new Isotope(ElementSymbol.Ba, 137);
+
+        public QuantComputeTests()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            if (LADRlibSystem.SystemConfig == null)
+                LADRlibSystem.ReadConfiguration();
+        }
+
+        /// <summary>
+        /// One sweep every 0.5 s for 80 s, dwell 0.1 s. The gas blank (Ca43 200, Sr88 50, Ba137 20
+        /// cps, alternating ±10 %) runs throughout; the standard ablates from 20 to 35 s and the
+        /// unknown from 60 to 75 s, adding constant net count rates.
+        /// </summary>
+        private static void AddData(Project Pr)
+        {
+            Isotope[] Masses = { Ca43, Sr88, Ba137 };
+            double[] Blank = { 200, 50, 20 };
+            double[] Standard = { 100000, 250000, 10000 };
+            double[] Unknown = { 40000, 30000, 2000 };
+            Pr.ProjectData.LoadingData = true;
+            for (int k = 0; k < 160; k++)
+            {
+                double t = 0.25 + 0.5 * k;
+                for (int m = 0; m < Masses.Length; m++)
+                {
+                    double Cps = Blank[m] * (k % 2 == 0 ? 1.1 : 0.9);
+                    if (t > 20 && t < 35) Cps += Standard[m];
+                    if (t > 60 && t < 75) Cps += Unknown[m];
+                    DataPoint Point = new DataPoint(t, Cps * 0.1);
+                    Point.DwellTime = 0.1;
+                    Point.SweepNumber = k + 1;
+                    Point.ProjectSweepNumber = k + 1;
+                    Pr.ProjectData.Add(Masses[m], Point);
+                }
+            }
+            Pr.ProjectData.LoadingData = false;
+        }
+
+        /// <summary>
+        /// The standard STD1 (Ca 12 wt%, Sr 500 ppm, Ba 200 ppm) from 0 to 40 s and the unknown
+        /// (Ca 5 wt%) from 40 to 80 s; gas blank periods 1-14 s and 41-54 s, the standard integrated
+        /// over 21-34 s and the unknown over 61-74 s. Every mass is quantified against Ca43 with
+        /// STD1, by the given calculation type.
+        /// </summary>
+        private static Project MakeProject(QuantCalcType CalcType, Action<QuantSetup> EditSetup, out QuantSetup QS, out AnalysisLogEntry Analysis)
+        {
+            Profile P = ProfileManager.New();
+            P.Options.GetOption("Profile.Quant.DefaultGasBlankModels.CurveFit").Set("Constant");
+            Project Pr = ProjectManager.New(P);
+            AddData(Pr);
+
+            SRM Std = new SRM();
+            Std.UniqueName = "STD1";
+            Std.Compositions.Add(new Composition(ElementSymbol.Ca, 120000, 0));
+            Std.Compositions.Add(new Composition(ElementSymbol.Sr, 500, 0));
+            Std.Compositions.Add(new Composition(ElementSymbol.Ba, 200, 0));
+            Pr.StandardReferenceMaterials.LazyAdd(Std);
+
+            LogBookEntry StdEntry = new LogBookEntry();
+            StdEntry.LogBookEntryType.SetType(SampleType.CalibrationStandard);
+            StdEntry.SRMName = "STD1";
+            StdEntry.SampleSpan = new TimePeriod(0, 40);
+            LogBookEntry Sample = new LogBookEntry();
+            Sample.LogBookEntryType.SetType(SampleType.Unknown);
+            Sample.SampleEntryName = "Sample";
+            Sample.SampleSpan = new TimePeriod(40, 80);
+            Sample.Compositions.Add(new Composition(ElementSymbol.Ca, 50000, 0));
+            Pr.LogBookLedger.Log.Add(StdEntry);
+            Pr.LogBookLedger.Log.Add(Sample);
+            Pr.LogBookLedger.ClearCaches();
+
+            Pr.Backgrounds.AddWorkingTimePeriod(new TimePeriod(1, 14));
+            Pr.Backgrounds.AddWorkingTimePeriod(new TimePeriod(41, 54));
+            Pr.SetDefaultBackgrounds();
+
+            QS = Pr.NewQS(P);
+            QS.QuantCalculationType = CalcType;
+            foreach (QuantSetupUnit Unit in QS.QuantSetups)
+            {
+                Assert.Equal(Ca43, Unit.InternalStandard);
+                Unit.StandardReferenceMaterials.Add("STD1");
+            }
+            EditSetup?.Invoke(QS);
+
+            Assert.True(Pr.Calibrations.AddWorkingTimePeriod(new TimePeriod(21, 34), "STD1"));
+            Assert.True(Pr.CreateAutoCalibrations(null, out string CalError), CalError);
+
+            Assert.True(Pr.ANLYS_CreateNewAnalysisLogEntry(new TimePeriod(61, 74), out Analysis, true));
+            Assert.Equal(QS.UniqueName, Analysis.QuantSetupName);
+
+            Assert.True(Pr.ComputeQuantAnalyses(new List<SampleType> { SampleType.Unknown }, out string Error), Error);
+            return Pr;
+        }
+
+        [Fact]
+        public void ConcentrationsFollowTheLongerichFormula()
+        {
+            Project Pr = MakeProject(QuantCalcType.IS, null, out QuantSetup QS, out AnalysisLogEntry Analysis);
+
+            // C = C_IS,sam * (A/IS)_sam / ((A/IS)_std * C_IS,std / C_A,std), in wt%:
+            // Sr: 5 * (30000/40000) / (2.5 * 12/0.05) = 0.00625; Ba: 5 * 0.05 / (0.1 * 12/0.02) = 0.0041667.
+            QuantResultObject Sr = Pr.QuantResults.GetResult(Analysis, QS, new MassRatioResultKey(Sr88));
+            QuantResultObject Ba = Pr.QuantResults.GetResult(Analysis, QS, new MassRatioResultKey(Ba137));
+            QuantResultObject Ca = Pr.QuantResults.GetResult(Analysis, QS, new MassRatioResultKey(Ca43));
+            Assert.False(Sr.ContainsError(), Sr.GetErrorMessage());
+            Assert.Equal(0.00625, Sr.Concentration, 6);
+            Assert.Equal(0.25 / 60, Ba.Concentration, 6);
+            Assert.Equal(5, Ca.Concentration, 6);
+            Assert.False(Sr.IsBelowDetection());
+        }
+
+        [Fact]
+        public void NormalisedSetupBringsTheOxideTotalTo100()
+        {
+            // Ca is reported as CaO (one O per Ca). Against an internal standard of 1, the unknown
+            // gives Ca 1, Sr 0.00125 and Ba 0.00083333, plus O = 1 * M(O)/M(Ca) by stoichiometry;
+            // everything is then scaled so that this total is 100 wt%.
+            ChemicalFormula Oxygen = new ChemicalFormula(ElementSymbol.O);
+            Project Pr = MakeProject(QuantCalcType.NORM_IS, Q =>
+            {
+                Q.GetQuantSetupUnit(Ca43).StoichiometryCompound = Oxygen;
+                Q.GetQuantSetupUnit(Ca43).StoichiometryRatio = 1;
+            }, out QuantSetup QS, out AnalysisLogEntry Analysis);
+
+            double O = (double)Oxygen.ExactMass / IsotopeHelper.GetMolarMass(ElementSymbol.Ca);
+            double Factor = 100 / (1 + 0.00125 + 0.05 / 60 + O);
+            QuantResultObjectRow Row = Pr.QuantResults.GetResultRow(Analysis, QS);
+            Assert.Empty(Row.GetAllTopLevelErrors());
+            Assert.Equal(Factor, Row.GetResult(new MassRatioResultKey(Ca43)).Concentration, 6);
+            Assert.Equal(0.00125 * Factor, Row.GetResult(new MassRatioResultKey(Sr88)).Concentration, 6);
+            Assert.Equal(O * Factor, Row.StoichCompoundTotals_WtPc[Oxygen], 6);
+            Assert.Equal(100, Row.CompoundTotal_WtPc, 6);
+            Assert.Equal(100 - O * Factor, Row.ElementalTotal_WtPc, 6);
+        }
+    }
+}
