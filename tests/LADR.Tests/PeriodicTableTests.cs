@@ -12,7 +12,7 @@ namespace LADR.Tests
         public PeriodicTableTests()
         {
             // The tables are read from paths relative to the current folder, as beside LADR.exe.
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(PeriodicTableTests).Assembly.Location);
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
         }
 
         [Fact]

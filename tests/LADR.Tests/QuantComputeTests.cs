@@ -18,15 +18,17 @@ namespace LADR.Tests
     /// </summary>
     public class QuantComputeTests
     {
-        private static readonly Isotope Ca43 = new Isotope(ElementSymbol.Ca, 43);
-        private static readonly Isotope Sr88 = new Isotope(ElementSymbol.Sr, 88);
-        private static readonly Isotope Ba137 = new Isotope(ElementSymbol.Ba, 137);
+        private readonly Isotope Ca43, Sr88, Ba137;
 
         public QuantComputeTests()
         {
+            // The element data (datafiles/) is found relative to the program's folder.
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             if (LADRlibSystem.SystemConfig == null)
                 LADRlibSystem.ReadConfiguration();
+            Ca43 = new Isotope(ElementSymbol.Ca, 43);
+            Sr88 = new Isotope(ElementSymbol.Sr, 88);
+            Ba137 = new Isotope(ElementSymbol.Ba, 137);
         }
 
         /// <summary>
@@ -34,7 +36,7 @@ namespace LADR.Tests
         /// cps, alternating ±10 %) runs throughout; the standard ablates from 20 to 35 s and the
         /// unknown from 60 to 75 s, adding constant net count rates.
         /// </summary>
-        private static void AddData(Project Pr)
+        private void AddData(Project Pr)
         {
             Isotope[] Masses = { Ca43, Sr88, Ba137 };
             double[] Blank = { 200, 50, 20 };
@@ -65,7 +67,7 @@ namespace LADR.Tests
         /// over 21-34 s and the unknown over 61-74 s. Every mass is quantified against Ca43 with
         /// STD1, by the given calculation type.
         /// </summary>
-        private static Project MakeProject(QuantCalcType CalcType, Action<QuantSetup> EditSetup, out QuantSetup QS, out AnalysisLogEntry Analysis)
+        private Project MakeProject(QuantCalcType CalcType, Action<QuantSetup> EditSetup, out QuantSetup QS, out AnalysisLogEntry Analysis)
         {
             Profile P = ProfileManager.New();
             P.Options.GetOption("Profile.Quant.DefaultGasBlankModels.CurveFit").Set("Constant");
