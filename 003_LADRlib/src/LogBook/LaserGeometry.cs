@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 
 namespace LADRlib.LogBook
 {
@@ -41,13 +40,13 @@ namespace LADRlib.LogBook
         }
 
         /// <summary>
-        /// Parses "X Y", "X Y Z", with or without brackets and with spaces or commas between the
+        /// Parses "X Y", "X Y Z", with or without brackets and with spaces, commas or semicolons between the
         /// numbers, into point Index. Returns false when the text is not two or three numbers.
         /// </summary>
         public bool SetPoint(int Index, string PointText)
         {
             if (Index < 0 || Index >= Points.Count || PointText == null) return false;
-            string[] Fields = PointText.Trim().Trim('[', ']').Split(new char[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] Fields = PointText.Trim().Trim('[', ']').Split(new char[] { ' ', ',', ';', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             if (Fields.Length < 2 || Fields.Length > 3) return false;
             double[] Coordinates = new double[Fields.Length];
             for (int i = 0; i < Fields.Length; i++)
@@ -82,11 +81,11 @@ namespace LADRlib.LogBook
         /// </summary>
         public void FromString(string Text)
         {
-            MatchCollection Groups = Regex.Matches(Text ?? "", @"\[([^\]]*)\]");
+            List<string> Groups = Misc.Parsing.SplitGeometryList(Text);
             InitialisePoints(Groups.Count);
             for (int i = 0; i < Groups.Count; i++)
             {
-                if (!SetPoint(i, Groups[i].Groups[1].Value))
+                if (!SetPoint(i, Groups[i]))
                 {
                     Points.Clear();
                     return;
