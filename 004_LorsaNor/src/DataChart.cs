@@ -96,12 +96,12 @@ namespace LorsaNor
 
         private void linearToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            simpleDataChart.SetChartYAxisTypeAndUpdate(LADRlib.Plotting.ChartAxisType.Linear);
+            simpleDataChart.SetChartYAxisTypeAndUpdate(ChartAxisType.Linear);
         }
 
         private void logToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            simpleDataChart.SetChartYAxisTypeAndUpdate(LADRlib.Plotting.ChartAxisType.Log);
+            simpleDataChart.SetChartYAxisTypeAndUpdate(ChartAxisType.Log);
         }
 
         private void selectMassesToolStripMenuItem_Click(object sender, EventArgs e)
@@ -130,8 +130,8 @@ namespace LorsaNor
         /// </summary>
         private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)
         {
-            linearToolStripMenuItem.Checked = (simpleDataChart.GetChartYAxisType() == LADRlib.Plotting.ChartAxisType.Linear);
-            logToolStripMenuItem.Checked = (simpleDataChart.GetChartYAxisType() == LADRlib.Plotting.ChartAxisType.Log);
+            linearToolStripMenuItem.Checked = (simpleDataChart.GetChartYAxisType() == ChartAxisType.Linear);
+            logToolStripMenuItem.Checked = (simpleDataChart.GetChartYAxisType() == ChartAxisType.Log);
 
             gridToolStripMenuItem.Checked = simpleDataChart.GetShowGrid();
             scaleToolStripMenuItem1.Checked = simpleDataChart.GetShowScale();

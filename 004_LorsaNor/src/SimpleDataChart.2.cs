@@ -97,7 +97,7 @@ namespace LorsaNor
                             GDIHelper.DrawLine(g, p, new PointF(ChartBounds.Left, cy), new PointF(ChartBounds.Right, cy));
                         }
                         // Minor horizontal grid lines appear only on log Y axes.
-                        if (YAxisType == ChartAxisType.Log || YAxisType == ChartAxisType.LogWithNeg)
+                        if (YAxisType == ChartAxisType.Log || YAxisType == ChartAxisType.SymLog)
                         {
                             foreach (double y in ChartMapper.GetMinorTicksY())
                             {
@@ -629,7 +629,7 @@ namespace LorsaNor
             // Data elements use the configured drawing quality. Axes and chrome use high quality.
             g.SmoothingMode = this.DrawingQuality;
 
-            foreach (LADRlib.Plotting.PlotElement Element in this.PlotUnderlay)
+            foreach (LorsaNor.PlotElement Element in this.PlotUnderlay)
             {
 
                 // Each element chooses whether it is clipped to the chart. The clip is reset to
@@ -1531,7 +1531,7 @@ namespace LorsaNor
 
                 g.SetClip(new Rectangle(0, 0, this.Width, this.Height));
                 g.SmoothingMode = this.DrawingQuality;
-                foreach (LADRlib.Plotting.PlotTrace pt in this.AncillaryPlotTraceCache)
+                foreach (LorsaNor.PlotTrace pt in this.AncillaryPlotTraceCache)
                 {
                     if (pt.ClipToChart)
                         g.SetClip(this.AncillaryChartBounds);
@@ -1542,7 +1542,7 @@ namespace LorsaNor
                         g.SetClip(new Rectangle(0, 0, this.Width, this.Height));
                 }
 
-                foreach (LADRlib.Plotting.PlotMarker pm in this.AncillaryPlotMarkerCache)
+                foreach (LorsaNor.PlotMarker pm in this.AncillaryPlotMarkerCache)
                 {
                     if (pm.ClipToChart)
                         g.SetClip(this.AncillaryChartBounds);
@@ -1562,7 +1562,7 @@ namespace LorsaNor
 
             // Annotations
             g.SmoothingMode = this.DrawingQuality;
-            foreach (LADRlib.Plotting.PlotAnnotation Element in this.PlotAnnotationCache)
+            foreach (LorsaNor.PlotAnnotation Element in this.PlotAnnotationCache)
             {
 
                 // Collapsed annotations are drawn here under the guidelines and cursor. Expanded
@@ -1648,7 +1648,7 @@ namespace LorsaNor
             }
 
             // Show HitBoxes
-            foreach (LADRlib.Plotting.PlotHitBox Element in this.PlotHitBoxes)
+            foreach (LorsaNor.PlotHitBox Element in this.PlotHitBoxes)
             {
 
                 if (Element.ClipToChart)
@@ -1661,7 +1661,7 @@ namespace LorsaNor
 
             }
 
-            foreach (LADRlib.Plotting.PlotElement Element in this.PlotOverlay)
+            foreach (LorsaNor.PlotElement Element in this.PlotOverlay)
             {
 
                 if (Element.ClipToChart)
@@ -1810,7 +1810,7 @@ namespace LorsaNor
 
             // Expanded Annotations
             g.SetClip(new Rectangle(0, 0, this.Width, this.Height));
-            foreach (LADRlib.Plotting.PlotAnnotation Element in this.PlotAnnotationCache)
+            foreach (LorsaNor.PlotAnnotation Element in this.PlotAnnotationCache)
             {
 
                 // Expanded annotations are drawn last so they sit above the cursor, borders and

@@ -3,25 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using LADRlib.Graphics;
 using System.Drawing;
 using LADRlib.MathLib;
 using LADRlib.Data;
-using MSWinFormsHelpers;
-using LADRlib.Old.HighLevelDisplay;
 using LADRlib.Background;
 using LADRlib;
 using LADRlib.Analysis;
 using LADRlib.Calibration;
-using LorsaNor.APIHelpers;
-using MSWinFormsHelpers.Helpers;
-using LorsaNor.ContextMenus;
 using LorsaNor.Helpers;
-using LADRlib.Helpers;
-using LADRlib.Endpoint;
 using LADRlib.LogBook;
-using LADRlib.Tables.Reports;
-using LorsaNor.FileOperations;
 
 namespace LorsaNor
 {
@@ -272,7 +262,7 @@ namespace LorsaNor
                     double CurrentYMin = MapChartYToDataPointY(SelectedRegion.Top);               //Backwards on the Y axis relative to GDI
                     double CurrentYMax = MapChartYToDataPointY(SelectedRegion.Bottom);
 
-                    CurrentSelection = new SelectionRange(CurrentXMin, CurrentXMax, CurrentYMax, CurrentYMin);
+                    CurrentSelection = new LADRlib.Data.SelectionRange(CurrentXMin, CurrentXMax, CurrentYMax, CurrentYMin);
                     ReDraw = true;
                     break;
                 case ChartDraggingAction.GlobalDrag:

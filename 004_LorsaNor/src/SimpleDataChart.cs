@@ -46,10 +46,10 @@ namespace LorsaNor
             // on it.
             switch (AxisType)
             {
-                case ChartAxisType.SemiLog:
+                case ChartAxisType.Log:
                     AxisMinY = this.MinY;
                     break;
-                case ChartAxisType.Log10:
+                case ChartAxisType.SymLog:
                     if (this.AssessVerticalRanges(true, true, out minNonZero, out maxNonZero, out minValue, out maxValue, out minNonZeroOrDefault))
                     {
                         AxisMinY = maxValue;
@@ -153,7 +153,7 @@ namespace LorsaNor
                             var backingGraphicAdded = false;
 
                             var points = new List<PointF>();
-                            var MassTrace = new PlotTrace(points, mass.ToString());
+                            var MassTrace = new PlotTrace(points, mass.ToString(), mass);
                             
                             foreach (var timePeriod in ChartProject.Backgrounds.WorkingTimeSpans)
                             {
@@ -263,7 +263,7 @@ namespace LorsaNor
                                 MassTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                 MassTrace.IsHighlightedTrace = true;
 
-                                var BgTrace = new PlotTrace(points, mass + "_BACKING");
+                                var BgTrace = new PlotTrace(points, mass + "_BACKING", mass);
                                 BgTrace.Appearance = MassPlottingParams().GetPlotProperties(mass).Clone();
                                 BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                 BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -388,7 +388,7 @@ namespace LorsaNor
                                     }
 
                                     // Trace 
-                                    var tempTrace = new PlotTrace(PlotPoints, SelectedMass.ToString());
+                                    var tempTrace = new PlotTrace(PlotPoints, SelectedMass.ToString(), SelectedMass);
                                     tempTrace.Appearance = new PlotProperties();
                                     tempTrace.Appearance.DisplayColour = bg.DisplayColour.Clone();
 
@@ -528,11 +528,11 @@ namespace LorsaNor
                                     double temp = 0;
                                     switch (Variance)
                                     {
-                                        case VarianceType.SD:
-                                            temp = GasBlankSummary.GetRobustStandardDeviation(DataPointDataType.CPS, MinSystemNoise) * RangeFormat;
+                                        case VarianceType.StandardDeviation:
+                                            temp = GasBlankSummary.GetRobustStandardDeviation(DataPointDataType.CPS, MinSystemNoise, RobustType.Background) * RangeFormat;
                                             break;
-                                        case VarianceType.SE:
-                                            temp = GasBlankSummary.GetRobustStandardError(DataPointDataType.CPS, MinSystemNoise) * RangeFormat;
+                                        case VarianceType.StandardError:
+                                            temp = GasBlankSummary.GetRobustStandardError(DataPointDataType.CPS, MinSystemNoise, RobustType.Background) * RangeFormat;
                                             break;
                                         default:
                                             break;
@@ -555,7 +555,7 @@ namespace LorsaNor
                                     // On a semi-log axis, a centre below the plot is moved up by
                                     // the distance between the mean line and a point 2 px above
                                     // the bottom, and the mean line moves the same way.
-                                    if (YAxisType == ChartAxisType.SemiLog)
+                                    if (YAxisType == ChartAxisType.Log)
                                     {
                                         if (X_P.Y > ChartBounds.Bottom)
                                         {
@@ -597,10 +597,10 @@ namespace LorsaNor
                                         double rangeTemp = 0;
                                         switch (Variance)
                                         {
-                                            case VarianceType.SD:
+                                            case VarianceType.StandardDeviation:
                                                 rangeTemp = GasBlankSummary.Stats_CPS.StandardDeviation * RangeFormat;
                                                 break;
-                                            case VarianceType.SE:
+                                            case VarianceType.StandardError:
                                                 rangeTemp = GasBlankSummary.Stats_CPS.StandardErrorInMean * RangeFormat;
                                                 break;
                                             default:
@@ -656,7 +656,7 @@ namespace LorsaNor
                                         var y = (int)this.MapDataPointYToChartY(GasBlankSummary.Mean);
                                         var marker = new PlotMarker(new Point(x, y), SelectedMass.ToString());
                                         marker.Appearance = MassPlottingParams().GetPlotProperties(SelectedMass).Clone();
-                                        marker.Appearance.Marker = MarkerShape.FilledSquare;
+                                        marker.Appearance.Marker = MarkerShape.Square;
                                         marker.ClipToChart = true;
                                         PlotMarkerCache.Add(marker);
                                     }
@@ -764,15 +764,15 @@ namespace LorsaNor
                 switch (CalibrationFittingOption)
                 {
                     case "RatioOfMeans":
-                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.BasicFit;
+                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.RatioOfMeans;
                         break;
 
                     case "Sweeps":
-                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.AverageRatio;
+                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.Sweeps;
                         break;
 
                     case "MeanRatio":
-                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.ProperFit;
+                        CurveFitStyle = LADRlib.Calibration.CurveFitStyle.MeanRatio;
                         break;
 
                     default:
@@ -800,7 +800,7 @@ namespace LorsaNor
                                         // *** seperate plot traces for each laser parameter setup
                                         var LogBook = ChartProject.LogBookLedger;
                                         var sods = new List<LADRlib.LogBook.SampleType>();
-                                        sods.Add(LADRlib.LogBook.SampleType.CALIBRATION_STANDARD);
+                                        sods.Add(LADRlib.LogBook.SampleType.CalibrationStandard);
                                         var TargetLaserParamsMask = CurrentQS.GetCalibrationsParamsMask(radiogenicRatio.GetRatioResultKey());
                                         var SRMNames = new List<string>();
                                         SRMNames.Add(radiogenicRatio.SRMName);
@@ -828,8 +828,8 @@ namespace LorsaNor
                                                         if (SampleDetails.LaserParameters.CompareTo(laserParams, CurrentQS.GetCalibrationsParamsMask(radiogenicRatio.GetRatioResultKey())))
                                                         {
                                                             var Proxies = CurrentQS.GetProxyRatio(ChartProject, radiogenicRatio.Ratio.Mass1, radiogenicRatio.Ratio.Mass2);
-                                                            LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
-                                                            var CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, radiogenicRatio.MeasuredRatio.Mass1, radiogenicRatio.MeasuredRatio.Mass2, timePeriod, LADRlib.Analysis.QuantificationPurpose.UPBCAL, Proxies, out Error);
+                                                            LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
+                                                            var CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, radiogenicRatio.MeasuredRatio.Mass1, radiogenicRatio.MeasuredRatio.Mass2, timePeriod, LADRlib.Analysis.QuantificationPurpose.UPbDating, Proxies, out Error);
                                                             // GetRatioForCalibrations is called on
                                                             // CorrectedRatio before the null check below, so
                                                             // that check cannot prevent a null dereference here.
@@ -846,7 +846,7 @@ namespace LorsaNor
                                                             {
                                                                 // A point is added only when the corrected ratio has
                                                                 // readings and no data error.
-                                                                if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                                                if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.None)
                                                                 {
                                                                     var x = (float)this.MapDataPointXToChartX(timePeriod.MidPoint);
                                                                     var y = (float)this.MapDataPointYToChartY(Ratio.Number);
@@ -934,7 +934,7 @@ namespace LorsaNor
                                                 ThisTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                                 ThisTrace.IsHighlightedTrace = true;
 
-                                                var BgTrace = new PlotTrace(points, radiogenicRatio.Name + "_BACKING");
+                                                var BgTrace = new PlotTrace(points, radiogenicRatio.Name + "_BACKING", null);
                                                 BgTrace.Appearance = MassPlottingParams().GetPlotProperties(radiogenicRatio.Ratio.Mass1).Clone();
                                                 BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                                 BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -973,7 +973,7 @@ namespace LorsaNor
                                     // *** seperate plot traces for each laser parameter setup
                                     var LogBook = ChartProject.LogBookLedger;
                                     var sods = new List<LADRlib.LogBook.SampleType>();
-                                    sods.Add(LADRlib.LogBook.SampleType.CALIBRATION_STANDARD);
+                                    sods.Add(LADRlib.LogBook.SampleType.CalibrationStandard);
 
                                     var TempMask = CurrentQS.GetCalibrationsParamsMask(quantRatio.GetRatioResultKey());
 
@@ -995,15 +995,15 @@ namespace LorsaNor
                                                     if (SampleDetails.LaserParameters.CompareTo(laserParams, CurrentQS.GetCalibrationsParamsMask(quantRatio.GetRatioResultKey())))
                                                     {
                                                         LADRlib.Analysis.ProxyRatio Proxies = null;
-                                                        LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
-                                                        var CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, quantRatio.MassRatio.Mass1, quantRatio.MassRatio.Mass2, timePeriod, LADRlib.Analysis.QuantificationPurpose.CONCCAL, Proxies, out Error);
+                                                        LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
+                                                        var CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, quantRatio.MassRatio.Mass1, quantRatio.MassRatio.Mass2, timePeriod, LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios, Proxies, out Error);
                                                         // Again, GetRatioForCalibrations is called on
                                                         // CorrectedRatio before the null check.
                                                         var Ratio = CorrectedRatio.GetRatioForCalibrations(ChartProfile, ChartProject); ;
 
                                                         if (CorrectedRatio != null)
                                                         {
-                                                            if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                                            if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.None)
                                                             {
                                                                 var x = (float)this.MapDataPointXToChartX(timePeriod.MidPoint);
                                                                 var y = (float)this.MapDataPointYToChartY(Ratio.Number);
@@ -1088,7 +1088,7 @@ namespace LorsaNor
                                             ThisTrace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                             ThisTrace.IsHighlightedTrace = true;
 
-                                            var BgTrace = new PlotTrace(points, quantRatio.Name + "_BACKING");
+                                            var BgTrace = new PlotTrace(points, quantRatio.Name + "_BACKING", null);
                                             BgTrace.Appearance = MassPlottingParams().GetPlotProperties(quantRatio.MassRatio.Mass1).Clone();
                                             BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                             BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -1136,7 +1136,7 @@ namespace LorsaNor
                                     var backingGraphicAdded = false;
 
                                     var points = new List<PointF>();
-                                    var Trace = new PlotTrace(points, mass.ToString());
+                                    var Trace = new PlotTrace(points, mass.ToString(), mass);
                                     
                                     foreach (var timePeriod in ChartProject.Calibrations.WorkingTimeSpans)
                                     {
@@ -1147,11 +1147,11 @@ namespace LorsaNor
                                             if (SampleDetails.SRMName == SRM)
                                             {
                                                 NormalisedDataStatsSummary CorrectedRatio = null;
-                                                LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
+                                                LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
 
                                                 if (CurrentQS != null)
                                                 {
-                                                    CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, mass, IS, timePeriod, LADRlib.Analysis.QuantificationPurpose.NONE, CurrentQS.GetProxyRatio(ChartProject, mass, IS), out Error);
+                                                    CorrectedRatio = ChartProject.GetCorrectedRatioStats(CurrentQS, mass, IS, timePeriod, LADRlib.Analysis.QuantificationPurpose.Unknown, CurrentQS.GetProxyRatio(ChartProject, mass, IS), out Error);
                                                 }
                                                 else
                                                 {
@@ -1160,7 +1160,7 @@ namespace LorsaNor
 
                                                 if (CorrectedRatio != null)
                                                 {
-                                                    if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                                    if (CorrectedRatio.N > 0 && Error == LADRlib.Data.GetDataErrorType.None)
                                                     {
                                                         var Ratio = CorrectedRatio.GetRatioForCalibrations(ChartProfile, ChartProject);
 
@@ -1247,7 +1247,7 @@ namespace LorsaNor
                                         Trace.Appearance.StrokeWidth = 3 * this.LineWidth;
                                         Trace.IsHighlightedTrace = true;
 
-                                        var BgTrace = new PlotTrace(points, mass + "_BACKING");
+                                        var BgTrace = new PlotTrace(points, mass + "_BACKING", mass);
                                         BgTrace.Appearance = MassPlottingParams().GetPlotProperties(mass).Clone();
                                         BgTrace.Appearance.StrokeWidth = 5 * this.LineWidth;
                                         BgTrace.Appearance.DisplayColour = new Colour(Color.Black);
@@ -1293,7 +1293,7 @@ namespace LorsaNor
                                             {
                                                 if (cal.TimeValidity.ValidForTimePeriods(TPgroup))
                                                 {
-                                                    LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
+                                                    LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
                                                     NormalisedDataStatsSummary CorrectedRatio;
 
                                                     if (CurrentQS != null)
@@ -1305,7 +1305,7 @@ namespace LorsaNor
                                                         throw new Exception("Programming Error: QS shouldn't be null.");
                                                     }
 
-                                                    if (CorrectedRatio != null && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                                    if (CorrectedRatio != null && Error == LADRlib.Data.GetDataErrorType.None)
                                                     {
                                                         var Ratio = CorrectedRatio.GetRatioForCalibrations(ChartProfile, ChartProject);
 
@@ -1599,7 +1599,7 @@ namespace LorsaNor
                                     }
 
                                     // Trace 
-                                    var tempTrace = new PlotTrace(PlotPoints, VisibleMass.ToString());
+                                    var tempTrace = new PlotTrace(PlotPoints, VisibleMass.ToString(), VisibleMass);
                                     tempTrace.Appearance = new PlotProperties();
                                     tempTrace.Appearance.DisplayColour = cal.DisplayColour.Clone();
 
@@ -1682,7 +1682,7 @@ namespace LorsaNor
                             {
                                 foreach (var tp in calLB.IntegrationPeriods)
                                 {
-                                    LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
+                                    LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
                                     NormalisedDataStatsSummary RatioStats;
 
                                     if (CurrentQS != null)
@@ -1694,7 +1694,7 @@ namespace LorsaNor
                                         throw new Exception("Programming Error: QS shouldn't be null.");
                                     }
 
-                                    if (RatioStats != null && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                    if (RatioStats != null && Error == LADRlib.Data.GetDataErrorType.None)
                                     {
                                         var Ratio = RatioStats.GetRatioForCalibrations(ChartProfile, ChartProject);
 
@@ -1752,11 +1752,11 @@ namespace LorsaNor
                                         var SampleDetails = ChartProject.LogBookLedger.GetContainingSample(timePeriod);
                                         // SampleDetails is used without a null check here, unlike
                                         // the earlier loops.
-                                        if (SampleDetails.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CALIBRATION_STANDARD))
+                                        if (SampleDetails.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CalibrationStandard))
                                         {
                                             if (cal.StandardReferenceMaterial == SampleDetails.SRMName)
                                             {
-                                                LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.GOOD;
+                                                LADRlib.Data.GetDataErrorType Error = LADRlib.Data.GetDataErrorType.None;
                                                 NormalisedDataStatsSummary RatioStats;
 
                                                 if (CurrentQS != null)
@@ -1768,7 +1768,7 @@ namespace LorsaNor
                                                     throw new Exception("Programming Error: QS shouldn't be null.");
                                                 }
 
-                                                if (RatioStats != null && Error == LADRlib.Data.GetDataErrorType.GOOD)
+                                                if (RatioStats != null && Error == LADRlib.Data.GetDataErrorType.None)
                                                 {
                                                     LADRlib.MathLib.Value Ratio;
 
@@ -1882,7 +1882,7 @@ namespace LorsaNor
                 foreach (var MassRatioKey in VisibleRatios)
                 {
                     // No point in plotting these ...
-                    if (MassRatioKey.QuantPurpose == LADRlib.Analysis.QuantificationPurpose.NONE)
+                    if (MassRatioKey.QuantPurpose == LADRlib.Analysis.QuantificationPurpose.Unknown)
                         throw new Exception("Bug: invalid quant purpose.");
 
                     if (!ChartProject.ProjectData.IsMassDefined(MassRatioKey.MeasuredRatio.Mass1) == true)
@@ -1971,7 +1971,7 @@ namespace LorsaNor
                             AnnotationBBG2.LabelBackingColour = Color.White;
                             BackGraphics.Add(AnnotationBBG2);
 
-                            var AgeResult = QuantObj.GetAgeWithUncertainty(ChartProfile, LADRlib.Analysis.UncertaintyType.ANALYTICAL, 1);
+                            var AgeResult = QuantObj.GetAgeWithUncertainty(ChartProfile, LADRlib.Analysis.UncertaintyType.U1, 1);
                             if (!(double.IsNaN(AgeResult.Number) | double.IsInfinity(AgeResult.Number) | AgeResult.Number == 0.0))
                             {
                                 var AnnotationBBG3 = new BackingGraphic((AgeResult.Number).ToString("F1") + " Ma", this.MapDataPointXYToChartXY(this.MaxX, QuantObj.Concentration), Color.Black, this.Font);
@@ -2026,7 +2026,7 @@ namespace LorsaNor
                                 var NewMarker = new PlotMarker(Point.Round(NewChartPt), "Mass Ratio: " + MassRatioKey.ToString());
                                 NewMarker.Appearance = MassPlottingParams().GetPlotProperties(MassRatioKey.Ratio.Mass1).Clone();
                                 NewMarker.Appearance.MarkerSize = (int)(5 * this.ResolutionFactor);
-                                NewMarker.Appearance.Marker = MarkerShape.FilledSquare;
+                                NewMarker.Appearance.Marker = MarkerShape.Square;
                                 PlotMarkerCache.Add(NewMarker);
                             }
                         }
@@ -2041,13 +2041,13 @@ namespace LorsaNor
                         {
                             // The ratio is drawn as a solid denominator-coloured trace with a
                             // dashed numerator-coloured trace over it.
-                            PlotTrace BackingTrace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.Ratio.ToString());
+                            PlotTrace BackingTrace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.Ratio.ToString(), null);
                             BackingTrace.Appearance = MassPlottingParams().GetPlotProperties(MassRatioKey.Ratio.Mass2).Clone();
                             BackingTrace.Appearance.StrokeWidth = BackingTrace.Appearance.StrokeWidth * this.LineWidth;
 
                             PlotTraceCache.Add(BackingTrace);
 
-                            var Trace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.ToString());
+                            var Trace = new PlotTrace(set, "Mass Ratio: " + MassRatioKey.ToString(), null);
                             Trace.Appearance = MassPlottingParams().GetPlotProperties(MassRatioKey.Ratio.Mass1).Clone();
                             Trace.Appearance.DashStyle = Drawing2D.DashStyle.Custom;
                             Trace.Appearance.CustomDashStyle = new float[]{
@@ -2251,7 +2251,7 @@ namespace LorsaNor
                                 var DataToAdd2 = new DataList(newIso);
                                 DataToAdd2.PlottingProperties = MassPlottingParams().GetPlotProperties(newIso).Clone();
                                 DataToAdd2.Element.CustomSymbolName = "(CPb Corrected)";
-                                DataToAdd2.MassData = data.GetViewData(new DataViewKey(key, DataViewOption.ApplyCPbCorrection), this.MinX, this.MaxX, true);
+                                DataToAdd2.MassData = data.GetViewData(new DataViewKey(key, DataViewOption.ViewOnly), this.MinX, this.MaxX, true);
 
                                 if (DataToAdd2.Count > 0)
                                     ALLDataToPlotList.Add(DataToAdd2);
@@ -2305,7 +2305,7 @@ namespace LorsaNor
                                 var NewMarker = new PlotMarker(Point.Round(NewChartPt), "Sweep Point");
                                 NewMarker.Appearance = MassPlottingParams().GetPlotProperties(dataList.Element).Clone();
                                 NewMarker.Appearance.MarkerSize = (int)(5 * this.ResolutionFactor);
-                                NewMarker.Appearance.Marker = MarkerShape.FilledSquare;
+                                NewMarker.Appearance.Marker = MarkerShape.Square;
 
                                 var QSToUse = ChartProject.QuantificationSetups.GetByName(NormalisedDataQSToUse);
                                 if (QSToUse != null)
@@ -2347,7 +2347,7 @@ namespace LorsaNor
 
                         // On a semi-log axis a reading of zero or below cannot be placed, so the
                         // segment is ended there and the point is dropped.
-                        if (i > 0 && YAxisType == ChartAxisType.SemiLog && dataList.MassData[i].GetCPSdbl() <= 0)
+                        if (i > 0 && YAxisType == ChartAxisType.Log && dataList.MassData[i].GetCPSdbl() <= 0)
                         {
                             if (MultiTracePoints[MultiTracePoints.Count - 1].Count > 0) MultiTracePoints.Add(new List<PointF>());
                         }
@@ -2407,7 +2407,7 @@ namespace LorsaNor
                                         if (after != null)
                                             newSpike.Add(MapDataPointToChart(after));
 
-                                        var NewTrace = new PlotTrace(newSpike, dataList.Element.ToString());
+                                        var NewTrace = new PlotTrace(newSpike, dataList.Element.ToString(), dataList.Element);
                                         NewTrace.Appearance = dataList.PlottingProperties.Clone();
                                         NewTrace.Appearance.StrokeWidth = NewTrace.Appearance.StrokeWidth * this.LineWidth;
                                         NewTrace.Appearance.DashStyle = Drawing2D.DashStyle.Dash;
@@ -2536,12 +2536,12 @@ namespace LorsaNor
                                         var NewMarker = new PlotMarker(Point.Round(NewChartPt), "Sweep Point");
                                         NewMarker.Appearance = MassPlottingParams().GetPlotProperties(dataList.Element).Clone();
                                         NewMarker.Appearance.MarkerSize = (int)(5 * this.ResolutionFactor);
-                                        NewMarker.Appearance.Marker = MarkerShape.FilledSquare;
+                                        NewMarker.Appearance.Marker = MarkerShape.Square;
                                         PlotMarkerCache.Add(NewMarker);
                                     }
                                 }
 
-                                if (i > 0 && YAxisType == ChartAxisType.SemiLog && dataList.MassData[i].GetCPSdbl() <= 0)
+                                if (i > 0 && YAxisType == ChartAxisType.Log && dataList.MassData[i].GetCPSdbl() <= 0)
                                 {
                                     if (MultiTracePoints[MultiTracePoints.Count - 1].Count > 0) MultiTracePoints.Add(new List<PointF>());
                                 }
@@ -2559,7 +2559,7 @@ namespace LorsaNor
                             {
                                 if (set.Count > 1)
                                 {
-                                    PlotTrace NewTrace = new PlotTrace(set, dataList.Element.ToString());
+                                    PlotTrace NewTrace = new PlotTrace(set, dataList.Element.ToString(), dataList.Element);
                                     NewTrace.Appearance = dataList.PlottingProperties.Clone();
                                     NewTrace.Appearance.StrokeWidth = NewTrace.Appearance.StrokeWidth * this.LineWidth;
                                     // Overlaid traces are drawn at alpha 128 so that stacked
@@ -2700,7 +2700,7 @@ namespace LorsaNor
                                     // object, so changes made through one apply to all of them.
                                     NewMarker.Appearance = CurrentPP;
                                     NewMarker.Appearance.MarkerSize = (int)(5 * this.ResolutionFactor);
-                                    NewMarker.Appearance.Marker = MarkerShape.FilledSquare;
+                                    NewMarker.Appearance.Marker = MarkerShape.Square;
                                     AncillaryPlotMarkerCache.Add(NewMarker);
                                 }
                             }
@@ -2728,7 +2728,7 @@ namespace LorsaNor
                         {
                             if (set.Count > 1)
                             {
-                                PlotTrace NewTrace = new PlotTrace(set, currentList.Label);
+                                PlotTrace NewTrace = new PlotTrace(set, currentList.Label, null);
                                 NewTrace.Appearance = CurrentPP;
                                 // The stroke is multiplied by LineWidth each time it is applied to
                                 // this shared object, so each segment beyond the first multiplies
@@ -2823,12 +2823,12 @@ namespace LorsaNor
                     switch (this.YAxisType)
                     {
                         case ChartAxisType.Linear:
-                            this.SetChartYAxisTypeAndUpdate(ChartAxisType.SemiLog);
+                            this.SetChartYAxisTypeAndUpdate(ChartAxisType.Log);
                             break;
-                        case ChartAxisType.SemiLog:
-                            this.SetChartYAxisTypeAndUpdate(ChartAxisType.Log10);
+                        case ChartAxisType.Log:
+                            this.SetChartYAxisTypeAndUpdate(ChartAxisType.SymLog);
                             break;
-                        case ChartAxisType.Log10:
+                        case ChartAxisType.SymLog:
                             this.SetChartYAxisTypeAndUpdate(ChartAxisType.Linear);
                             break;
                     }

@@ -489,7 +489,7 @@ namespace LorsaNor.AnalysisLog
             dataChart1.simpleDataChart.AddSelectionAsNewHighlightTimeperiods = true;
             dataChart1.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = true;
             // The Y axis is log10.
-            dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.Log10);
+            dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.SymLog);
             dataChart1.simpleDataChart.SetShowGrid(true);
             dataChart1.simpleDataChart.SetShowScale(true);
 

@@ -628,7 +628,7 @@ namespace LorsaNor.AnalysisLog
             dcTraces.simpleDataChart.AddSelectionAsNewHighlightTimeperiods = true;
             dcTraces.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = true;
             dcTraces.simpleDataChart.AllowEditedHighlightTimeperiodsToOverlap = false;
-            dcTraces.simpleDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Log);
+            dcTraces.simpleDataChart.SetChartYAxisType(ChartAxisType.Log);
             dcTraces.simpleDataChart.SetShowGrid(true);
             dcTraces.simpleDataChart.SetShowScale(true);
 

@@ -90,7 +90,7 @@ namespace LorsaNor.AnalysisLog
             SDC.AddSelectionAsNewHighlightTimeperiods = true;
             SDC.AllowNewHighlightTimeperiodsToOverlap = true;
             SDC.AllowEditedHighlightTimeperiodsToOverlap = false;
-            SDC.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
+            SDC.SetChartYAxisType(ChartAxisType.Linear);
             SDC.SetShowGrid(true);
             SDC.SetShowScale(true);
             SDC.SetPadding(new Padding(120, 70, 85, 70));
@@ -215,11 +215,11 @@ namespace LorsaNor.AnalysisLog
             sdcUPb_235_238.InitControl(WorkingProfile, WorkingProject);
             // The Y axis type is set again after each chart's InitControl, matching the setting
             // made in ConfigureChart.
-            sdcUPb_208_232.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_207_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_206_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_208_206.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
-            sdcUPb_235_238.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Normal);
+            sdcUPb_208_232.SetChartYAxisType(ChartAxisType.Linear);
+            sdcUPb_207_206.SetChartYAxisType(ChartAxisType.Linear);
+            sdcUPb_206_238.SetChartYAxisType(ChartAxisType.Linear);
+            sdcUPb_208_206.SetChartYAxisType(ChartAxisType.Linear);
+            sdcUPb_235_238.SetChartYAxisType(ChartAxisType.Linear);
 
             sdcUPb_208_232.UseCustomAxesTitles = true;
             sdcUPb_208_232.ChartAxisTitleY1 = sdcUPb_208_232.VisibleRatios[0].Ratio.MassRatioString;

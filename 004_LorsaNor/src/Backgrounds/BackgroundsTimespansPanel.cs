@@ -209,7 +209,7 @@ namespace LorsaNor.Backgrounds
             dataChartViewer1.dataChart1.simpleDataChart.AddSelectionAsNewHighlightTimeperiods = true;
             dataChartViewer1.dataChart1.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = false;
 
-            dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Log10);
+            dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.SymLog);
             dataChartViewer1.dataChart1.simpleDataChart.SetShowGrid( true );
             dataChartViewer1.dataChart1.simpleDataChart.SetShowScale( true );
 

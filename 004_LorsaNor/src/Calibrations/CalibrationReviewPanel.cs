@@ -59,7 +59,7 @@ namespace LorsaNor.Calibrations
             InitializeComponent();
             quantSetupChooser1.NewQS += new EventHandler(QuantSetupChooser1_NewQS);
 
-            simpleDataChart1.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            simpleDataChart1.SetChartYAxisType(ChartAxisType.Linear);
             simpleDataChart1.SetChartFunction(ChartFunction.AssessCalibrations);
             // The chart itself allows no selection, so this panel alone decides what it shows.
             simpleDataChart1.SelectionType = ChartSelectionType.None;

@@ -261,7 +261,7 @@ namespace LorsaNor.Calibrations
             // A window dragged on the chart cannot overlap an existing window.
             this.dataChartViewer1.dataChart1.simpleDataChart.AllowNewHighlightTimeperiodsToOverlap = false;
 
-            this.dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.ClusteredDataMinMax);
+            this.dataChartViewer1.dataChart1.simpleDataChart.SetChartYAxisType(ChartAxisType.Linear);
             this.dataChartViewer1.dataChart1.simpleDataChart.SetShowGrid(true);
             this.dataChartViewer1.dataChart1.simpleDataChart.SetShowScale(true);
 

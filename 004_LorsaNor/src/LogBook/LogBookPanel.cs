@@ -180,7 +180,7 @@ namespace LorsaNor.LogBook
             WorkingDataChart.AddSelectionAsNewHighlightTimeperiods = true;
             WorkingDataChart.AllowNewHighlightTimeperiodsToOverlap = false;
             WorkingDataChart.SetShowGuidelines(true);
-            WorkingDataChart.SetChartYAxisType(LADRlib.Plotting.ChartAxisType.Linear);
+            WorkingDataChart.SetChartYAxisType(ChartAxisType.Linear);
             WorkingDataChart.SetShowGrid(true);
             WorkingDataChart.SetShowTicks(true);
             WorkingDataChart.SetShowScale(true);

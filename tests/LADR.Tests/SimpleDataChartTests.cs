@@ -1,0 +1,121 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using LADRlib;
+using LADRlib.Chem;
+using LADRlib.Data;
+using LADRlib.MathLib;
+using LorsaNor;
+using LorsaNor.Helpers;
+using Xunit;
+
+namespace LADR.Tests
+{
+    /// <summary>The signal chart of the data, log book and review windows, set up the way those windows do.</summary>
+    public class SimpleDataChartTests
+    {
+        private static readonly Isotope Cu63 = new Isotope(29, 63m);
+
+        /// <summary>One mass over 0 to 10 s, 0.1 s sweeps, rising from 100 to 1100 CPS.</summary>
+        private static Project MakeProject()
+        {
+            Project P = new Project(null);
+            DataSet Data = new DataSet();
+            Data.LoadingData = true;
+            for (int i = 0; i <= 100; i++)
+            {
+                DataPoint DP = new DataPoint(i * 0.1, 10 + i);
+                DP.DwellTime = 0.1;
+                DP.SweepNumber = i;
+                DP.ProjectSweepNumber = i;
+                Data.Add(Cu63, DP);
+            }
+            Data.LoadingData = false;
+            Data.NewDataLoaded();
+            P.ProjectData = Data;
+            return P;
+        }
+
+        private static SimpleDataChart MakeChart(Project P)
+        {
+            SimpleDataChart Chart = new SimpleDataChart();
+            Chart.Size = new Size(600, 400);
+            Chart.InitControl(null, P);
+            return Chart;
+        }
+
+        private static void Mouse(SimpleDataChart Chart, string Handler, MouseButtons Button, int X, int Y)
+        {
+            typeof(Control).GetMethod(Handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Chart, new object[] { new MouseEventArgs(Button, 1, X, Y, 0) });
+        }
+
+        [Fact]
+        public void TimeRangeIsDrawnWithYFittedToTheSignal()
+        {
+            Project P = MakeProject();
+            SimpleDataChart Chart = MakeChart(P);
+            Chart.SetTimeRange(new TimePeriod(2, 8), true);
+
+            double Bottom, Top;
+            Chart.CurrentVerticalRange(out Bottom, out Top);
+            // 300 to 900 CPS in view, widened by 5% of the span on each side.
+            Assert.Equal(270, Bottom, 6);
+            Assert.Equal(930, Top, 6);
+            Assert.Equal(2, Chart.GetCurrentTimeperiod().StartTime);
+            Assert.Equal(8, Chart.GetCurrentTimeperiod().EndTime);
+
+            using (Bitmap Picture = new Bitmap(Chart.Width, Chart.Height))
+            {
+                Chart.DrawToBitmap(Picture, new Rectangle(0, 0, Chart.Width, Chart.Height));
+                // The trace passes through (5 s, 600 CPS): find the mass colour near that pixel.
+                Rectangle Plot = Chart.ChartBounds;
+                int X = Plot.Left + (int)((5 - 2) / 6.0 * Plot.Width);
+                int Y = Plot.Bottom - (int)((600 - 270) / 660.0 * Plot.Height);
+                Color Trace = P.MassPlottingParams.GetPlotProperties(Cu63).DisplayColour.ToNativeObject();
+                bool Found = false;
+                for (int dx = -2; dx <= 2; dx++)
+                {
+                    for (int dy = -2; dy <= 2; dy++)
+                    {
+                        Color Pixel = Picture.GetPixel(X + dx, Y + dy);
+                        Found |= Pixel.R == Trace.R && Pixel.G == Trace.G && Pixel.B == Trace.B;
+                    }
+                }
+                Assert.True(Found);
+                Assert.Equal(Color.White.ToArgb(), Picture.GetPixel(Plot.Left + 5, Plot.Top + 5).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void DraggingAHighlightEndReportsTheNewTimes()
+        {
+            SimpleDataChart Chart = MakeChart(MakeProject());
+            Chart.SelectionType = ChartSelectionType.OnlyX;
+            Chart.SetShowHighlightTimeperiods(true);
+            Chart.CanEditHighlightTimeperiods = true;
+            Chart.SetHighlightTimeperiodsAsCopy(new System.Collections.Generic.List<TimePeriod> { new TimePeriod(4, 6) });
+            Chart.SetZoomByRangeX(0, 10);
+            GUIEvents.HighlightTimeperiodChangedEventArgs Edit = null;
+            Chart.HighlightTimeperiodChanged += (s, e) => Edit = e;
+
+            Rectangle Plot = Chart.ChartBounds;
+            int EndPx = Plot.Left + (int)(0.6 * Plot.Width);
+            int NewEndPx = Plot.Left + (int)(0.75 * Plot.Width);
+            int MidY = Plot.Top + Plot.Height / 2;
+            Mouse(Chart, "OnMouseMove", MouseButtons.None, EndPx, MidY);
+            Mouse(Chart, "OnMouseMove", MouseButtons.None, EndPx, MidY);
+            Mouse(Chart, "OnMouseDown", MouseButtons.Left, EndPx, MidY);
+            Mouse(Chart, "OnMouseMove", MouseButtons.Left, NewEndPx, MidY);
+            Mouse(Chart, "OnMouseUp", MouseButtons.Left, NewEndPx, MidY);
+
+            Assert.NotNull(Edit);
+            Assert.True(Edit.IsEditing);
+            Assert.Equal(4, Edit.OldTimeperiodValue.StartTime);
+            Assert.Equal(6, Edit.OldTimeperiodValue.EndTime);
+            Assert.Equal(4, Edit.NewTimeperiodValue.StartTime);
+            Assert.Equal(7.5, Edit.NewTimeperiodValue.EndTime, 1);
+        }
+    }
+}
