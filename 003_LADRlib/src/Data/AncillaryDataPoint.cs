@@ -16,11 +16,17 @@ namespace LADRlib.Data
         [XmlElement(ElementName = "R")]
         public Value Reading;
 
+        /// <summary>
+        /// Optional text shown with the reading's marker on charts.
+        /// </summary>
+        [XmlElement(ElementName = "L")]
+        public string Label;
+
         public AncillaryDataPoint() { }
 
         public AncillaryDataPoint Clone()
         {
-            return new AncillaryDataPoint() { TimePoint = this.TimePoint, Reading = this.Reading?.Clone() };
+            return new AncillaryDataPoint() { TimePoint = this.TimePoint, Reading = this.Reading?.Clone(), Label = this.Label };
         }
     }
 }

@@ -123,6 +123,14 @@ namespace LADRlib.Misc
             return Color.FromArgb(A, R, G, B);
         }
 
+        /// <summary>
+        /// The same colour at the given opacity (0..255), e.g. for faded fills.
+        /// </summary>
+        public Color ToNativeObject(int Alpha)
+        {
+            return Color.FromArgb(Alpha, R, G, B);
+        }
+
         public Colour Clone()
         {
             return new Colour(A, R, G, B);
