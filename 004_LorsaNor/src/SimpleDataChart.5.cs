@@ -602,7 +602,7 @@ namespace LorsaNor
             RenderChart(e.Graphics);
         }
 
-        private void RequestRedraw()
+        public void RequestRedraw()
         {
             this.Invalidate();
         }

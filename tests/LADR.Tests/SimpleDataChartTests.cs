@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using LADRlib;
@@ -15,12 +16,21 @@ namespace LADR.Tests
     /// <summary>The signal chart of the data, log book and review windows, set up the way those windows do.</summary>
     public class SimpleDataChartTests
     {
-        private static readonly Isotope Cu63 = new Isotope(29, 63m);
+        private static readonly Isotope Cu63 = new Isotope(ElementSymbol.Cu, 63);
+        private readonly Profile WorkingProfile;
+
+        public SimpleDataChartTests()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            if (LADRlibSystem.SystemConfig == null)
+                LADRlibSystem.ReadConfiguration();
+            WorkingProfile = ProfileManager.New();
+        }
 
         /// <summary>One mass over 0 to 10 s, 0.1 s sweeps, rising from 100 to 1100 CPS.</summary>
-        private static Project MakeProject()
+        private Project MakeProject()
         {
-            Project P = new Project(null);
+            Project P = ProjectManager.New(WorkingProfile);
             DataSet Data = new DataSet();
             Data.LoadingData = true;
             for (int i = 0; i <= 100; i++)
@@ -37,11 +47,11 @@ namespace LADR.Tests
             return P;
         }
 
-        private static SimpleDataChart MakeChart(Project P)
+        private SimpleDataChart MakeChart(Project P)
         {
             SimpleDataChart Chart = new SimpleDataChart();
             Chart.Size = new Size(600, 400);
-            Chart.InitControl(null, P);
+            Chart.InitControl(WorkingProfile, P);
             return Chart;
         }
 

@@ -395,7 +395,7 @@ namespace LorsaNor.Processing
             {
                 // Both edit kinds refresh the problem list before re-deriving time periods and
                 // then notifying. Other actions are ignored.
-                case SimpleDataChartWasEditedUserAction.AddLaserTime:
+                case SimpleDataChartWasEditedUserAction.LaserTimeAdded:
                     UpdateLaserTimeProblemList();
                     if (LockTimePeriodsToLaserTimes)
                     {
@@ -403,7 +403,7 @@ namespace LorsaNor.Processing
                     }
                     this.OnWasEdited();
                     break;
-                case SimpleDataChartWasEditedUserAction.AddStableSignalTime:
+                case SimpleDataChartWasEditedUserAction.LaserTimeEdited:
                     UpdateLaserTimeProblemList();
                     if (LockTimePeriodsToLaserTimes)
                     {
