@@ -529,10 +529,10 @@ namespace LorsaNor
                                     switch (Variance)
                                     {
                                         case VarianceType.StandardDeviation:
-                                            temp = GasBlankSummary.GetRobustStandardDeviation(DataPointDataType.CPS, MinSystemNoise) * RangeFormat;
+                                            temp = GasBlankSummary.GetRobustStandardDeviation(DataPointDataType.CPS, MinSystemNoise, RobustType.Background) * RangeFormat;
                                             break;
                                         case VarianceType.StandardError:
-                                            temp = GasBlankSummary.GetRobustStandardError(DataPointDataType.CPS, MinSystemNoise) * RangeFormat;
+                                            temp = GasBlankSummary.GetRobustStandardError(DataPointDataType.CPS, MinSystemNoise, RobustType.Background) * RangeFormat;
                                             break;
                                         default:
                                             break;
@@ -1971,7 +1971,7 @@ namespace LorsaNor
                             AnnotationBBG2.LabelBackingColour = Color.White;
                             BackGraphics.Add(AnnotationBBG2);
 
-                            var AgeResult = QuantObj.GetAgeWithUncertainty(ChartProfile, LADRlib.Analysis.UncertaintyType.U4b, 1);
+                            var AgeResult = QuantObj.GetAgeWithUncertainty(ChartProfile, LADRlib.Analysis.UncertaintyType.U1, 1);
                             if (!(double.IsNaN(AgeResult.Number) | double.IsInfinity(AgeResult.Number) | AgeResult.Number == 0.0))
                             {
                                 var AnnotationBBG3 = new BackingGraphic((AgeResult.Number).ToString("F1") + " Ma", this.MapDataPointXYToChartXY(this.MaxX, QuantObj.Concentration), Color.Black, this.Font);
