@@ -2745,7 +2745,7 @@ namespace LorsaNor
                         {
                             if (tt.ValidateAgainst(ft))
                             {
-                                df.SetTimingTemplateName(ft, tt.UniqueName);
+                                df.SetTimingTemplateName(alltemplates.IndexOf(ft), tt.UniqueName);
                             }
                         }
                     }
