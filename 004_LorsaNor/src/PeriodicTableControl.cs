@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using LADRlib.Chem;
 using static LorsaNor.Helpers.GUIEvents;
+using Element = LADRlib.Chem.Isotope;
 
 namespace LorsaNor {
    public class PeriodicTableControl : UserControl {
@@ -79,7 +80,7 @@ namespace LorsaNor {
 
          for (int z = 1; z <= 118; z++) {
             Element _El = PeriodicTable.GetElementByZ(z);
-            if (_El.Symbol == ElementSymbol.UnUnOctium) continue; //uuo is out of range and not implemented, so we ignore it
+            if (_El.Symbol == ElementSymbol.Og) continue; //uuo is out of range and not implemented, so we ignore it
             PointF _Pt = PeriodicTable.TableCoordinates(_El.Symbol);
             // Table coordinates are 1-based, so column 1 starts at the margin. At 462 px, column
             // 18 starts at 6 + 17 * 25.33 = 436.67, which rounds to 437.

@@ -145,13 +145,13 @@ namespace LorsaNor.SettingsAndOptions
                 // Nothing changes unless the dialog was confirmed.
                 if (form.AddOK)
                 {
-                    Isotope add = new Isotope(MassNumber);
+                    Isotope add = new Isotope((decimal)MassNumber);
                     //  if we have an element string, use it or a custom symbol name
                     if (!string.IsNullOrEmpty(form.NewElement) && !string.IsNullOrWhiteSpace(form.NewElement))
                     {
                         ElementSymbol s = PeriodicTable.GetSymbolFromString(form.NewElement);
                         // Text that is not a known element is kept as a custom symbol name.
-                        if (s == ElementSymbol.CustomSymbol) { add.CustomSymbolName = form.NewElement; }
+                        if (s == ElementSymbol.Empty) { add.CustomSymbolName = form.NewElement; }
                         else { add.Symbol = s; }
                     }
                     GetEditingTarget().GetPlotProperties(add).DisplayColour = new Colour(form.DisplayColor);
