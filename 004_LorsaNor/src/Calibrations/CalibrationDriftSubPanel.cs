@@ -58,7 +58,7 @@ namespace LorsaNor.Calibrations
             DriftRows.Clear();
 
             //warning label for no quant ratios
-            if (QuantPurpose == QuantificationPurpose.Quantification & !WorkingProject.QuantificationSetups.AnyQuantTraceElements())
+            if (QuantPurpose == QuantificationPurpose.TraceElementAnalysis & !WorkingProject.QuantificationSetups.AnyQuantTraceElements())
             {
                 foreach (Control thisControl in this.Controls)
                 {
@@ -79,7 +79,7 @@ namespace LorsaNor.Calibrations
                 WarningLabel.Visible = true;
                 return;
             }
-            else if (QuantPurpose == QuantificationPurpose.Dating & !WorkingProject.QuantificationSetups.AnyUPbDating())
+            else if (QuantPurpose == QuantificationPurpose.UPbDating & !WorkingProject.QuantificationSetups.AnyUPbDating())
             {
                 foreach (Control thisControl in this.Controls)
                 {
@@ -97,7 +97,7 @@ namespace LorsaNor.Calibrations
                 WarningLabel.Visible = true;
                 return;
             }
-            else if (QuantPurpose == QuantificationPurpose.Ratio & !WorkingProject.QuantificationSetups.AnyQuantRatios())
+            else if (QuantPurpose == QuantificationPurpose.QuantifiedRatios & !WorkingProject.QuantificationSetups.AnyQuantRatios())
             {
                 foreach (Control thisControl in this.Controls)
                 {
@@ -171,8 +171,8 @@ namespace LorsaNor.Calibrations
                     {
                         // temporary list of laser conditions in this calibration set
                         ProjectLogBook LB = WorkingProject.LogBookLedger;
-                        // Laser conditions are collected from Calibration_NIST612 samples only.
-                        List<SampleType> st = new List<SampleType>() { SampleType.Calibration_NIST612 };
+                        // Laser conditions are collected from calibration standards only.
+                        List<SampleType> st = new List<SampleType>() { SampleType.CalibrationStandard };
 
                         LaserParamsMask lpm = thisQS.GetCalibrationsParamsMask(MassKey);
                         List<string> matrices = new List<string>() { SRM };
@@ -189,7 +189,7 @@ namespace LorsaNor.Calibrations
                             // In quantification the IS column shows the QS's internal standard for
                             // the mass. Otherwise it shows the second isotope of the measured
                             // ratio.
-                            if (QuantPurpose == QuantificationPurpose.Quantification) { IsotopeToUse = thisQS.GetInternalStandard(MassKey.Mass); }
+                            if (QuantPurpose == QuantificationPurpose.TraceElementAnalysis) { IsotopeToUse = thisQS.GetInternalStandard(MassKey.Mass); }
                             else { IsotopeToUse = MassKey.MeasuredRatio.Mass2; }
 
                             // Rows are keyed by QS, SRM, IS and laser conditions, so different

@@ -315,7 +315,7 @@ namespace LorsaNor.Helpers
 
                 foreach (KeyValuePair<MassRatioResultKey, double> kvPair in DriftValues)
                 {
-                    if (kvPair.Key.QuantPurpose == QuantificationPurpose.Mass)
+                    if (kvPair.Key.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                     {
                         massList.Add(kvPair.Key);
                     }
@@ -334,7 +334,7 @@ namespace LorsaNor.Helpers
 
                 foreach (KeyValuePair<MassRatioResultKey, double> kvPair in DriftValues)
                 {
-                    if (kvPair.Key.QuantPurpose == QuantificationPurpose.RadiogenicRatio || kvPair.Key.QuantPurpose == QuantificationPurpose.MassRatio)
+                    if (kvPair.Key.QuantPurpose == QuantificationPurpose.UPbDating || kvPair.Key.QuantPurpose == QuantificationPurpose.QuantifiedRatios)
                     {
                         ratioList.Add(kvPair.Key);
                     }
@@ -494,7 +494,7 @@ namespace LorsaNor.Helpers
                     // icon image, is treated as a signal, and shows local times of zero.
                     SampleName = "--";
                     SampleTypeIconIndex = -1;
-                    SampleType = SampleType.Signal;
+                    SampleType = SampleType.Unknown;
                     LocalEndTime = 0;
                     LocalStartTime = 0;
                     
