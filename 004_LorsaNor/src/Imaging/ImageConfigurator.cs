@@ -135,11 +135,19 @@ namespace LorsaNor.Imaging
             OnWasEdited();
         }
 
+        /// <summary>
+        /// Taken up after the editor has handled the event itself, since the editor's own
+        /// handlers may come later in line than this one.
+        /// </summary>
         private void ColourMapEditor1_Changed(object sender, EventArgs e)
         {
             if (WorkingImage == null || Filling) return;
-            WorkingImage.ImageDisplay.SyncGlobalToDisplaySettings();
-            OnWasEdited();
+            BeginInvoke((Action)delegate
+            {
+                if (WorkingImage == null) return;
+                WorkingImage.ImageDisplay.SyncGlobalToDisplaySettings();
+                OnWasEdited();
+            });
         }
 
         #endregion

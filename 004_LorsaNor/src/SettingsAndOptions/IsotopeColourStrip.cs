@@ -36,8 +36,8 @@ namespace LorsaNor.SettingsAndOptions
         {
             switch (EditingTarget)
             {
-                case GlobalTarget.System: return LADRlibSystem.SystemConfig.DefaultMassColouration;
-                case GlobalTarget.User: return WorkingProfile.MassPlottingParams;
+                case GlobalTarget.Program: return LADRlibSystem.SystemConfig.DefaultMassColouration;
+                case GlobalTarget.Profile: return WorkingProfile.MassPlottingParams;
                 case GlobalTarget.Project: return WorkingProject.MassPlottingParams;
                 default: throw new Exception("Unsupported editing target.");
             }

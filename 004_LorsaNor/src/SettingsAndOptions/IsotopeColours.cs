@@ -51,7 +51,7 @@ namespace LorsaNor.SettingsAndOptions
         {
             switch (EditingTarget)
             {
-                case GlobalTarget.Defaults: return LADRlibSystem.SystemConfig.DefaultMassColouration;
+                case GlobalTarget.Program: return LADRlibSystem.SystemConfig.DefaultMassColouration;
                 case GlobalTarget.Profile: return WorkingProfile.MassPlottingParams;
                 case GlobalTarget.Project: return WorkingProject.MassPlottingParams;
                 default: throw new Exception("Unsupported editing target.");
@@ -315,7 +315,7 @@ namespace LorsaNor.SettingsAndOptions
                 Font subNameFont = new Font(this.Font, FontStyle.Regular);
                 switch(T)
                 {
-                    case GlobalTarget.Defaults:
+                    case GlobalTarget.Program:
                         {
                             subname = "Global Defaults";
                             subNameFont = new Font(this.Font, FontStyle.Italic);
