@@ -212,6 +212,7 @@ namespace LorsaNor.SRMs
             // 
             // tpElements
             // 
+            this.tpElements.AutoScroll = true;
             this.tpElements.Controls.Add(this.periodicTableControl1);
             this.tpElements.Name = "tpElements";
             this.tpElements.Padding = new System.Windows.Forms.Padding(3);
@@ -222,6 +223,7 @@ namespace LorsaNor.SRMs
             // periodicTableControl1
             // 
             this.periodicTableControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.periodicTableControl1.MinimumSize = new System.Drawing.Size(340, 170);
             this.periodicTableControl1.Name = "periodicTableControl1";
             this.periodicTableControl1.TabIndex = 0;
             // 
