@@ -144,7 +144,7 @@ namespace LorsaNor.Imaging
             if (WorkingImage == null || Filling) return;
             BeginInvoke((Action)delegate
             {
-                if (WorkingImage == null) return;
+                if (WorkingImage == null || IsDisposed) return;
                 WorkingImage.ImageDisplay.SyncGlobalToDisplaySettings();
                 OnWasEdited();
             });

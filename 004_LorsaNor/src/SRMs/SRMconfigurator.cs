@@ -108,6 +108,7 @@ namespace LorsaNor.SRMs
 
         private void RaiseWasEdited()
         {
+            if (IsFormSavingAndClosing || IsDisposed) return;
             if (WasEdited != null) WasEdited(this, EventArgs.Empty);
             else FillControls();
         }
