@@ -2531,7 +2531,7 @@ namespace LorsaNor
                     continue;
                 }
 
-                if ((dl.Element.Symbol == ElementSymbol.Unknown) & string.IsNullOrEmpty(dl.Element.CustomSymbolName)) //user doesn't know the element being detected. We can still work out the element here, if the A number is the same as an isotope we know of.
+                if ((dl.Element.Symbol == ElementSymbol.Empty) & string.IsNullOrEmpty(dl.Element.CustomSymbolName)) //user doesn't know the element being detected. We can still work out the element here, if the A number is the same as an isotope we know of.
                 {
                     var world = PeriodicTable.GetAllIsotopesToNearestA(dl.Element.A);
                     // With no isotope near this A, the element stays unknown and only a warning is
@@ -2571,7 +2571,7 @@ namespace LorsaNor
                 // element-inference branch above never reach this check because of their continue.
                 if (dl.Element.A <= 0) //need to now pick mass numbers
                 {
-                    if ((dl.Element.Symbol != ElementSymbol.Unknown) & (string.IsNullOrEmpty(dl.Element.CustomSymbolName)))//the element is known, but we don't have the mass number.
+                    if ((dl.Element.Symbol != ElementSymbol.Empty) & (string.IsNullOrEmpty(dl.Element.CustomSymbolName)))//the element is known, but we don't have the mass number.
                     {
                         ElementData elementdata = PeriodicTable.GetElementDataBySymbol(dl.Element.Symbol);
                         // Only a single-isotope element has its A filled in automatically. Any
@@ -2745,7 +2745,7 @@ namespace LorsaNor
                         {
                             if (tt.ValidateAgainst(ft))
                             {
-                                df.SetTimingTemplateName(ft, tt.UniqueName);
+                                df.SetTimingTemplateName(alltemplates.IndexOf(ft), tt.UniqueName);
                             }
                         }
                     }

@@ -537,7 +537,7 @@ namespace LorsaNor.Processing
         {
             // Rebuilt on each opening so it shows the current project's options whose names start
             // with "LaserTimes".
-            OptionsPanel.InitControl(CurrentProject, CurrentProject.Options.FilterStartsWith("LaserTimes")); // filter to just laser time options
+            OptionsPanel.InitControl(CurrentProject, CurrentProject.Options.FilterStartsWith("LaserTimes"), null, null, null); // filter to just laser time options
 
 
             int FormWidth = Width;
