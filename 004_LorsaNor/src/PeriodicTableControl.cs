@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using LADRlib.Chem;
 using static LorsaNor.Helpers.GUIEvents;
+using Element = LADRlib.Chem.Isotope;
 
 namespace LorsaNor {
    public class PeriodicTableControl : UserControl {

@@ -171,7 +171,7 @@ namespace LorsaNor.Calibrations
                     {
                         // temporary list of laser conditions in this calibration set
                         ProjectLogBook LB = WorkingProject.LogBookLedger;
-                        // Laser conditions are collected from Calibration_NIST612 samples only.
+                        // Laser conditions are collected from calibration standards only.
                         List<SampleType> st = new List<SampleType>() { SampleType.CalibrationStandard };
 
                         LaserParamsMask lpm = thisQS.GetCalibrationsParamsMask(MassKey);

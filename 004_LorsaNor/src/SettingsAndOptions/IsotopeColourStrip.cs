@@ -145,7 +145,7 @@ namespace LorsaNor.SettingsAndOptions
                 // Nothing changes unless the dialog was confirmed.
                 if (form.AddOK)
                 {
-                    Isotope add = new Isotope(MassNumber);
+                    Isotope add = new Isotope((decimal)MassNumber);
                     //  if we have an element string, use it or a custom symbol name
                     if (!string.IsNullOrEmpty(form.NewElement) && !string.IsNullOrWhiteSpace(form.NewElement))
                     {
