@@ -67,6 +67,8 @@ namespace LADRlib
             if (SumData != null && SumDataCleanedUp != null) return;
 
             SortedDictionary<long, double[]> Sweeps = new SortedDictionary<long, double[]>();
+            // A sweep takes the map position of its first placed reading.
+            Dictionary<long, DataPointExtras_Mapping> Places = new Dictionary<long, DataPointExtras_Mapping>();
             foreach (DataList DL in ProjectData.Masses)
             {
                 foreach (DataPoint DP in DL.MassData)
@@ -82,9 +84,11 @@ namespace LADRlib
                     Sum[1] += DP.TimePoint;
                     Sum[2] += DP.DwellTime;
                     Sum[3] += 1;
+                    if (DP.Extras != null && DP.Extras.Mapping != null && !Places.ContainsKey(DP.ProjectSweepNumber))
+                        Places[DP.ProjectSweepNumber] = DP.Extras.Mapping;
                 }
             }
-            SumDataCleanedUp = MakeSumList(Sweeps);
+            SumDataCleanedUp = MakeSumList(Sweeps, Places);
 
             List<Processing.Spikes.Spike> Spikes = SpikeRemoval.SpikeHistory.Where(S => S.OriginalSpikeData != null && !S.SpikeRemovalUndoneByUser).ToList();
             if (Spikes.Count <= 0)
@@ -103,7 +107,7 @@ namespace LADRlib
                         Sum[0] += Original.Counts.Number - Now.Counts.Number;
                 }
             }
-            SumData = MakeSumList(Sweeps);
+            SumData = MakeSumList(Sweeps, Places);
         }
 
         /// <summary>
@@ -115,7 +119,7 @@ namespace LADRlib
             SumDataCleanedUp = null;
         }
 
-        private static DataList MakeSumList(SortedDictionary<long, double[]> Sweeps)
+        private static DataList MakeSumList(SortedDictionary<long, double[]> Sweeps, Dictionary<long, DataPointExtras_Mapping> Places)
         {
             DataList Result = new DataList();
             foreach (KeyValuePair<long, double[]> Sweep in Sweeps)
@@ -124,6 +128,9 @@ namespace LADRlib
                 DP.DwellTime = Sweep.Value[2] / Sweep.Value[3];
                 DP.ProjectSweepNumber = Sweep.Key;
                 DP.SweepNumber = (long)Sweep.Value[4];
+                DataPointExtras_Mapping Place;
+                if (Places.TryGetValue(Sweep.Key, out Place))
+                    DP.Extras = new DataPointExtras() { Mapping = Place.Clone() };
                 Result.MassData.Add(DP);
             }
             return Result;

@@ -74,5 +74,17 @@ namespace LorsaNor
             get { return (bool)this["FormResults_LastShowErrors"]; }
             set { this["FormResults_LastShowErrors"] = value; }
         }
+
+        /// <summary>
+        /// Tool bar buttons show their text beside the icon; otherwise the icon only, with the
+        /// text as its tool tip.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool AllFormsShowTextAndIcons
+        {
+            get { return (bool)this["AllFormsShowTextAndIcons"]; }
+            set { this["AllFormsShowTextAndIcons"] = value; }
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace LorsaNor {
          try {
             // This call is made only to force the table to initialise. If it fails, the lists stay
             // empty and clicks select nothing.
-            Element _El1 = PeriodicTable.GetElementByZ(1);//to initialise periodic tables...
+            Isotope _El1 = PeriodicTable.GetElementByZ(1);//to initialise periodic tables...
          } catch {
             e.Graphics.DrawString("Unable to initialise periodic table class...", SystemFonts.MenuFont, Brushes.Black, new Point(5, 5));
             return;
@@ -79,7 +79,7 @@ namespace LorsaNor {
          #endregion
 
          for (int z = 1; z <= 118; z++) {
-            Element _El = PeriodicTable.GetElementByZ(z);
+            Isotope _El = PeriodicTable.GetElementByZ(z);
             if (_El.Symbol == ElementSymbol.Og) continue; //uuo is out of range and not implemented, so we ignore it
             PointF _Pt = PeriodicTable.TableCoordinates(_El.Symbol);
             // Table coordinates are 1-based, so column 1 starts at the margin. At 462 px, column

@@ -56,7 +56,7 @@ namespace LorsaNor
                     ToolStripItem TheItem = o as ToolStripItem;
                     if (TheItem != null)
                     {
-                        if (Settings.Default.AllFormsShowTextAndIcons)
+                        if (LorsaNor_Settings.Default.AllFormsShowTextAndIcons)
                         {
                             TheItem.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
                             TheItem.AutoToolTip = false;

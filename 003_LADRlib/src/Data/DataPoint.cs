@@ -233,8 +233,12 @@ namespace LADRlib.Data
 		/// </summary>
 		public void ClearGeometry()
 		{
-			// This nulls all of Extras, so any data views are cleared along with the mapping.
-			Extras = null;
+			if (Extras == null)
+			{
+				return;
+			}
+			Extras.Mapping = null;
+			this.AutoClearExtras();
 		}
 
 		/// <summary>

@@ -130,7 +130,7 @@ namespace LADRlib.MathLib
             return Results;
         }
 
-        public static double Mean<T>(IEnumerable<T> Values)
+        public static double Mean<T>(this IEnumerable<T> Values)
         {
             List<double> v = Finite(Values);
             return v.Count > 0 ? v.Sum() / v.Count : double.NaN;
@@ -163,7 +163,7 @@ namespace LADRlib.MathLib
         /// <summary>
         /// Relative standard deviation in percent.
         /// </summary>
-        public static double RSD<T>(IEnumerable<T> Values)
+        public static double RSD<T>(this IEnumerable<T> Values)
         {
             return SinglePassStats(Values, new List<Statistic>() { Statistic.RSD })[Statistic.RSD];
         }

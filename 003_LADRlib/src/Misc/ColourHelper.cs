@@ -11,17 +11,13 @@ namespace LADRlib.Misc
     {
         /// <summary>
         /// Colours that are easy to tell apart, to give each item of a list its own colour in
-        /// order (K. L. Kelly's colours of maximum contrast, without white).
+        /// order (K. L. Kelly's colours of maximum contrast, without white), as "#RRGGBB" text.
         /// </summary>
-        public static readonly Color[] indexcolors = new Color[]
+        public static readonly string[] indexcolors = new string[]
         {
-            Color.FromArgb(0x22, 0x22, 0x22), Color.FromArgb(0xF3, 0xC3, 0x00), Color.FromArgb(0x87, 0x56, 0x92),
-            Color.FromArgb(0xF3, 0x84, 0x00), Color.FromArgb(0xA1, 0xCA, 0xF1), Color.FromArgb(0xBE, 0x00, 0x32),
-            Color.FromArgb(0xC2, 0xB2, 0x80), Color.FromArgb(0x84, 0x84, 0x82), Color.FromArgb(0x00, 0x88, 0x56),
-            Color.FromArgb(0xE6, 0x8F, 0xAC), Color.FromArgb(0x00, 0x67, 0xA5), Color.FromArgb(0xF9, 0x93, 0x79),
-            Color.FromArgb(0x60, 0x4E, 0x97), Color.FromArgb(0xF6, 0xA6, 0x00), Color.FromArgb(0xB3, 0x44, 0x6C),
-            Color.FromArgb(0xDC, 0xD3, 0x00), Color.FromArgb(0x88, 0x2D, 0x17), Color.FromArgb(0x8D, 0xB6, 0x00),
-            Color.FromArgb(0x65, 0x45, 0x22), Color.FromArgb(0xE2, 0x58, 0x22), Color.FromArgb(0x2B, 0x3D, 0x26)
+            "#222222", "#F3C300", "#875692", "#F38400", "#A1CAF1", "#BE0032", "#C2B280",
+            "#848482", "#008856", "#E68FAC", "#0067A5", "#F99379", "#604E97", "#F6A600",
+            "#B3446C", "#DCD300", "#882D17", "#8DB600", "#654522", "#E25822", "#2B3D26"
         };
 
         /// <summary>

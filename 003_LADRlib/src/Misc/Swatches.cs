@@ -34,6 +34,20 @@ namespace LADRlib.Misc
         }
 
         /// <summary>
+        /// A swatch of two colours, Top over Bottom, as for the two masses of a ratio.
+        /// </summary>
+        public static Bitmap ColourSwatch(Color Top, Color Bottom, int Width, int Height)
+        {
+            Bitmap Swatch = ColourSwatch(Bottom, Width, Height);
+            using (Bitmap TopHalf = ColourSwatch(Top, Width, Math.Max(1, Height / 2)))
+            using (Graphics g = Graphics.FromImage(Swatch))
+            {
+                g.DrawImageUnscaled(TopHalf, 0, 0);
+            }
+            return Swatch;
+        }
+
+        /// <summary>
         /// A Width × Height image of the colour map running from left (0) to right (1), with Text
         /// written in the middle when it is not empty.
         /// </summary>

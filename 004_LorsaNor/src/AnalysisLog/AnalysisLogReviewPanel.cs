@@ -1046,7 +1046,7 @@ namespace LorsaNor.AnalysisLog
                 // is not shown.
                 if (!CalculationWasAborted) //Form appearance isn't changed if we quit.
                 {
-                    using (Processing.AAS.AASForm AASF = new Processing.AAS.AASForm(WorkingProfile, WorkingProject))
+                    using (Processing.AAS.AASWizardForm AASF = new Processing.AAS.AASWizardForm(WorkingProfile, WorkingProject))
                     {
                         AASF.NewProjectProfile += GENERAL_FORM_NewProjectProfile;
                         AASF.ShowDialog();
