@@ -36,9 +36,9 @@ namespace LorsaNor.Controls
             if (RootError.IsValid() == false)
                 return null;
 
-            // Only additive errors become nodes; a non-additive child is dropped together with its
-            // whole subtree.
-            if (RootError.TypeOfError != LADRlib.MathLib.ErrorType.Absolute)
+            // Only additive errors (the relative ones ErrorMath.Combine adds in quadrature) become
+            // nodes; any other child is dropped together with its whole subtree.
+            if (RootError.TypeOfError != LADRlib.MathLib.ErrorType.RelativePercent)
                 return null;
 
             TreeViewNode ThisNode = new TreeViewNode();

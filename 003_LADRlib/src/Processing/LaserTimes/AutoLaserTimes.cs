@@ -86,17 +86,16 @@ namespace LADRlib.Processing.LaserTimes
         /// <summary>
         /// The counts of the masses that change over the sample, summed per sweep in time order.
         /// A mass changes when the spread of its counts is more than ChangeFactor times the
-        /// counting (Poisson) spread of their mean; when none does, all masses are summed.
+        /// counting (Poisson) spread of their mean; a sample where none does (no ablation) gives
+        /// no sweeps.
         /// </summary>
         private static void GetSummedSignal(Project CurrentProject, TimePeriod Span, double ChangeFactor, out List<double> Times, out List<double> Signal)
         {
-            List<List<DataPoint>> Masses = CurrentProject.ProjectData.Masses.Select(DL => DL.GetData(Span.StartTime, Span.EndTime)).Where(P => P.Count > 1).ToList();
-            List<List<DataPoint>> Changing = Masses.Where(P =>
+            List<List<DataPoint>> Masses = CurrentProject.ProjectData.Masses.Select(DL => DL.GetData(Span.StartTime, Span.EndTime)).Where(P =>
             {
                 double Mean = ValueStats.Mean(P);
-                return Mean > 0 && ValueStats.StandardDeviation(P) > ChangeFactor * Math.Sqrt(Mean);
+                return P.Count > 1 && Mean > 0 && ValueStats.StandardDeviation(P) > ChangeFactor * Math.Sqrt(Mean);
             }).ToList();
-            if (Changing.Count > 0) { Masses = Changing; }
 
             SortedDictionary<long, double[]> Sweeps = new SortedDictionary<long, double[]>();
             foreach (DataPoint P in Masses.SelectMany(M => M))

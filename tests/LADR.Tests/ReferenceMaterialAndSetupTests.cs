@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+using LADRlib;
+using LADRlib.Analysis;
+using LADRlib.Chem;
+using LADRlib.Data;
+using LADRlib.LogBook;
+using LADRlib.MathLib;
+using LADRlib.SRM;
+using LorsaNor.RMs;
+using Xunit;
+using static LADR.Tests.DialogTests;
+
+namespace LADR.Tests
+{
+    /// <summary>
+    /// Reference materials added to and deleted from a project in the RM manager, and setups
+    /// renamed in a project.
+    /// </summary>
+    public class ReferenceMaterialAndSetupTests
+    {
+        public ReferenceMaterialAndSetupTests()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            if (LADRlibSystem.SystemConfig == null)
+                LADRlibSystem.ReadConfiguration();
+        }
+
+        private static ToolStripItem Item(Control Parent, string Name)
+        {
+            return AllControls(Parent).OfType<ToolStrip>().SelectMany(T => T.Items.Cast<ToolStripItem>()).Single(I => I.Name == Name);
+        }
+
+        [Fact]
+        public void ANewProjectRMTakesAFreeNameAndCanBeDeleted()
+        {
+            Project Pr = new Project();
+            Pr.StandardReferenceMaterials.LazyAdd(new SRM { UniqueName = "New RM" });
+            using (RMmanager Manager = new RMmanager(new Profile(), Pr, false))
+            {
+                Manager.Show();
+                Item(Manager, "tsbAddSRM_Project").PerformClick();
+                ProjectSRMs RMs = Manager.FormProject.StandardReferenceMaterials;
+                Assert.Equal(new[] { "New RM", "New RM_1" }, RMs.StandardReferenceMaterials.Select(S => S.UniqueName));
+                Assert.NotNull(RMs.GetByName("New RM_1").GetSystem(ElementSymbol.U));
+
+                ObjectListView List = AllControls(Manager).OfType<ObjectListView>().Single(L => L.Name == "olvProjectSRMs");
+                List.SelectedObjects = new[] { RMs.GetByName("New RM_1") };
+                // The deletion is confirmed in a message box.
+                Timer Poll = new Timer { Interval = 50 };
+                Poll.Tick += (s, e) =>
+                {
+                    Form Box = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text == "Confirm Deletion");
+                    if (Box == null) return;
+                    Poll.Stop();
+                    Box.DialogResult = DialogResult.Yes;
+                };
+                Poll.Start();
+                Item(Manager, "btnDeleteSRM_Project").PerformClick();
+                Assert.Equal(new[] { "New RM" }, RMs.StandardReferenceMaterials.Select(S => S.UniqueName));
+            }
+        }
+
+        [Fact]
+        public void RenamedSetupKeepsItsAnalyses()
+        {
+            Project Pr = ProjectManager.New(ProfileManager.New());
+            Pr.ProjectData.LoadingData = true;
+            Pr.ProjectData.Add(new Isotope(ElementSymbol.Ca, 43), new DataPoint(1, 100) { DwellTime = 0.1 });
+            Pr.ProjectData.LoadingData = false;
+            LogBookEntry Sample = new LogBookEntry();
+            Sample.SampleSpan = new TimePeriod(0, 10);
+            Pr.LogBookLedger.Log.Add(Sample);
+            QuantSetup QS = Pr.NewQS(Pr.CurrentWorkingProfile);
+            QuantSetup Other = Pr.NewQS(Pr.CurrentWorkingProfile);
+            AnalysisLogEntry Analysis = new AnalysisLogEntry { Name = "A1" };
+            Analysis.IntegrationPeriods.Add(new TimePeriod(2, 8));
+            Analysis.QuantSetupName = QS.UniqueName;
+            Pr.AnalysisLog.AddAnalysisLogEntry(Analysis);
+
+            // A name in use is refused and changes nothing.
+            Assert.False(Pr.RenameQS(QS.UniqueName, Other.UniqueName));
+            Assert.Equal(QS.UniqueName, Analysis.QuantSetupName);
+
+            Assert.True(Pr.RenameQS(QS.UniqueName, "Zircon"));
+            Pr.PerformAutomaticProjectActions(new Project.AutoProjectActionMask());
+            Assert.Equal("Zircon", Analysis.QuantSetupName);
+            Assert.Same(QS, Pr.QuantificationSetups.GetByName("Zircon"));
+        }
+    }
+}

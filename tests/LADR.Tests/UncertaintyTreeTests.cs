@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Drawing;
+using LADRlib.MathLib;
+using LorsaNor;
+using LorsaNor.Controls;
+using Xunit;
+
+namespace LADR.Tests
+{
+    /// <summary>
+    /// The uncertainty tree of the calculation explorer, built from a combined uncertainty as the
+    /// quantification makes it.
+    /// </summary>
+    public class UncertaintyTreeTests
+    {
+        private static Error Term(double Percent, string Description)
+        {
+            return new Error(Percent, ErrorType.RelativePercent, ErrorCalculation.CustomCalc, Description);
+        }
+
+        [Fact]
+        public void UncertaintyLevelsAreSquaresInTheirLevelsColours()
+        {
+            Error U1 = ErrorMath.Combine(new List<Error> { Term(2, "Counting") }, "Signal Precision (Sample)");
+            Error U2 = ErrorMath.Combine(new List<Error> { U1, Term(1, "Signal Precision (Calibration Standard: STD1)") }, "Quantification Precision");
+            Error U3a = ErrorMath.Combine(new List<Error> { U2, Term(1, "Calibration curve missfit") }, "Within-Run Analytical Precision");
+            Error U3b = ErrorMath.Combine(new List<Error> { U3a, Term(1, "Yield micro-heterogeneity") }, "Full Within-Lab Analytical Precision");
+            Error U3c = ErrorMath.Combine(new List<Error> { U3b, Term(1, "Secondary standard") }, "Full Within-Lab Analytical Precision With Secondary Standard Correction");
+
+            TreeViewNode Root = CustomTreeViewHelper.BuildTree(U3c);
+            Assert.NotNull(Root);
+            // U3c also starts with U3b's description; it takes its own colour.
+            Assert.Equal(TreeViewNodeShape.Square, Root.Shape);
+            Assert.Equal(LookAndFeel.StrawGold, Root.BackColour);
+            TreeViewNode N3a = Root.Children[0].Children[0];
+            Assert.Equal(LookAndFeel.HotPink, N3a.BackColour);
+            TreeViewNode N1 = N3a.Children[0].Children[0];
+            Assert.Equal(LookAndFeel.Green, N1.BackColour);
+            Assert.Equal(TreeViewNodeShape.Circle, N3a.Children[1].Shape);
+        }
+    }
+}
