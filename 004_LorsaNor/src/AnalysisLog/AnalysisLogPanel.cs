@@ -13,6 +13,7 @@ using LADRlib.Processing.AutoTimePeriods;
 using BrightIdeasSoftware;
 using System.Runtime.InteropServices;
 using LorsaNor.Helpers;
+using LorsaNor.LogBook;
 using static LorsaNor.Helpers.GUIEvents;
 using static LADRlib.LADRlibSystem;
 using LADRlib.Processing.Spikes;
