@@ -54,7 +54,6 @@ namespace LorsaNor
             this.nudMassNumber.Name = "nudMassNumber";
             this.nudMassNumber.Size = new System.Drawing.Size(80, 20);
             this.nudMassNumber.TabIndex = 1;
-            this.nudMassNumber.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudMassNumber.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // toolStrip1

@@ -60,7 +60,6 @@ namespace LorsaNor.LogBook
             this.nudStart.Name = "nudStart";
             this.nudStart.Size = new System.Drawing.Size(120, 20);
             this.nudStart.TabIndex = 1;
-            this.nudStart.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudStart.ValueChanged += new System.EventHandler(this.nud_ValueChanged);
             // 
             // label2
@@ -82,7 +81,6 @@ namespace LorsaNor.LogBook
             this.nudEnd.Name = "nudEnd";
             this.nudEnd.Size = new System.Drawing.Size(120, 20);
             this.nudEnd.TabIndex = 3;
-            this.nudEnd.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudEnd.ValueChanged += new System.EventHandler(this.nud_ValueChanged);
             // 
             // lblDataRange

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using LADRlib;
+using LADRlib.Data;
 using LADRlib.MathLib;
 using LorsaNor.Helpers;
 
@@ -41,7 +42,8 @@ namespace LorsaNor.LogBook
             nudStart.Value = (decimal)Timeperiod.StartTime;
             nudEnd.Value = (decimal)Timeperiod.EndTime;
             // The project's data range, for orientation.
-            lblDataRange.Text = "Project data: " + WorkingProject.ProjectData.TimeSpan.ToString("0.###") + " s";
+            DataSet Data = WorkingProject.ProjectData;
+            lblDataRange.Text = (Data.Masses.Count > 0) ? "Project data: " + Data.MinimumTimepoint.ToString("0.###") + " → " + Data.MaximumTimepoint.ToString("0.###") + " s" : "";
             UpdateGUI();
         }
 

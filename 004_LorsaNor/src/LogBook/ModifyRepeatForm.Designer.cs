@@ -59,7 +59,6 @@ namespace LorsaNor.LogBook
             this.nudGap.Name = "nudGap";
             this.nudGap.Size = new System.Drawing.Size(100, 20);
             this.nudGap.TabIndex = 1;
-            this.nudGap.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // rbToEnd
             // 
@@ -93,7 +92,6 @@ namespace LorsaNor.LogBook
             this.nudRepeats.Name = "nudRepeats";
             this.nudRepeats.Size = new System.Drawing.Size(100, 20);
             this.nudRepeats.TabIndex = 4;
-            this.nudRepeats.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudRepeats.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
             // toolStrip1

@@ -56,7 +56,6 @@ namespace LorsaNor.LogBook
             this.nudShift.Name = "nudShift";
             this.nudShift.Size = new System.Drawing.Size(120, 20);
             this.nudShift.TabIndex = 1;
-            this.nudShift.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             // 
             // toolStrip1
             // 

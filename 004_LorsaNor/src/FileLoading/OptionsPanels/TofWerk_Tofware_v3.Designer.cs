@@ -72,9 +72,8 @@ namespace LorsaNor.FileLoading.OptionsPanels
             this.nudThreshold.Increment = new decimal(new int[] { 1, 0, 0, 131072 });
             this.nudThreshold.Location = new System.Drawing.Point(150, 30);
             this.nudThreshold.Name = "nudThreshold";
-            this.nudThreshold.Size = new System.Drawing.Size(80, 20);
+            this.nudThreshold.Size = new System.Drawing.Size(100, 20);
             this.nudThreshold.TabIndex = 3;
-            this.nudThreshold.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.nudThreshold.ValueChanged += new System.EventHandler(this.nudThreshold_ValueChanged);
             // 
             // cbAbridge
