@@ -214,16 +214,6 @@ namespace LADRlib.DataIO
             TimingTemplateNames[Index] = Name ?? "";
         }
 
-        /// <summary>
-        /// Names the timing template of the given entry of this file; an entry of another file is
-        /// left alone.
-        /// </summary>
-        public void SetTimingTemplateName(FileTemplate Template, string Name)
-        {
-            int Index = GetFileTemplateIndex(Template);
-            if (Index >= 0) { SetTimingTemplateName(Index, Name); }
-        }
-
         public void RenameTimingTemplate(string OldName, string NewName)
         {
             for (int i = 0; i < TimingTemplateNames.Count; i++)
