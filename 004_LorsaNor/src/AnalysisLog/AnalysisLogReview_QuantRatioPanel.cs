@@ -4,7 +4,6 @@ using LADRlib.Chem;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
-using LADRlib.Plotting.Series;
 using static LorsaNor.Helpers.GUIEvents;
 using System;
 using System.Collections.Generic;
@@ -97,7 +96,7 @@ namespace LorsaNor.AnalysisLog {
             if (CurrentQS.EnableQuantRatios == false) { return; }
 
             List<IsotopeRatio> AllRatios = CurrentQS.RatiosToQuantify.GetAllMassRatios();
-            List<TimePeriod> ValidPeriods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.QuantifyingSampleDownholeFractionation);
+            List<TimePeriod> ValidPeriods = WorkingProject.GetAllValidDownHoleFractTimeperiods(ActiveQSName, AllRatios, QuantificationPurpose.QuantifiedRatios);
 
             foreach (Control ct in flowLayoutPanel1.Controls) {
                 SimpleDataChart SDC = ct as SimpleDataChart;
@@ -106,7 +105,7 @@ namespace LorsaNor.AnalysisLog {
                     SDC.AllowedHighlightTimeperiods = ValidPeriods;
 
                     LogBookEntry CurrentSample = WorkingProject.LogBookLedger.GetContainingSample(CurrentChartSpan);
-                    TimePeriod ValidPeriod = WorkingProject.GetValidDownHoleFractTimeperiod(CurrentSample, ActiveQSName, AllRatios, QuantificationPurpose.QuantifyingSampleDownholeFractionation);
+                    TimePeriod ValidPeriod = WorkingProject.GetValidDownHoleFractTimeperiod(CurrentSample, ActiveQSName, AllRatios, QuantificationPurpose.QuantifiedRatios);
                     // Zoom to the valid downhole fractionation period of the sample containing
                     // CurrentChartSpan. Without one, zoom to the span itself.
                     if (ValidPeriod != null) {
@@ -131,7 +130,7 @@ namespace LorsaNor.AnalysisLog {
 
             if (CurrentQS.EnableQuantRatios == false) { return; }
 
-            QuantifiedRatioSet TempRatios = CurrentQS.RatiosToQuantify;
+            QuantifiedRatios TempRatios = CurrentQS.RatiosToQuantify;
             foreach (QuantifiedRatio ratio in TempRatios.Ratios) {
                 SimpleDataChart SDC = new SimpleDataChart();
                 Charts.Add(SDC);
@@ -194,7 +193,7 @@ namespace LorsaNor.AnalysisLog {
             // calibration sample, leaves the analysis log untouched and raises no WasEdited.
             LogBookEntry targetEntry = WorkingProject.LogBookLedger.GetContainingSample(TargetTimePeriod);
             if (targetEntry == null) { return; }
-            if (targetEntry.LogBookEntryType.IsA(SampleType.CAL)) {
+            if (targetEntry.LogBookEntryType.IsA(SampleType.CalibrationStandard)) {
                 return;
             }
 
