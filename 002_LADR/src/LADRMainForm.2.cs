@@ -1213,6 +1213,7 @@ namespace LADR
             this.btnInterferences.Text = "Interferences";
             this.btnInterferences.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.btnInterferences.UseVisualStyleBackColor = true;
+            this.btnInterferences.Click += new System.EventHandler(this.btnInterferences_Click);
             // 
             // gbBackgrounds
             // 

@@ -5,7 +5,6 @@ using LADRlib.Plotting;
 using LADRlib.Processing;
 using LADRlib.Processing.Spikes;
 using LADRlib.Util;
-using LADRlib.Util.Delegates;
 using static LADRlib.Util.IO;
 using LorsaNor;
 using LorsaNor.Helpers;
@@ -42,7 +41,7 @@ namespace LADR
                         // 500 = 7000.
                         double NewCPS = LADRlib.Util.Rand.NextDouble(0, 5000) + D.GetCPSdbl() * LADRlib.Util.Rand.NextDouble(10, 1000);
 
-                        FormProject.ProjectData.Masses[m].EditDataPoint(D, NewCPS, DataPointDataType.calibratedCPS, true, true);
+                        FormProject.ProjectData.Masses[m].EditDataPoint(D, NewCPS, DataPointDataType.CPS, true, true);
                     }
                 }
 

@@ -6,7 +6,7 @@ namespace LorsaNor
     /// <summary>
     /// The user's last choices in the forms of this library, kept between runs.
     /// </summary>
-    internal sealed class LorsaNor_Settings : ApplicationSettingsBase
+    public sealed class LorsaNor_Settings : ApplicationSettingsBase
     {
         private static readonly LorsaNor_Settings defaultInstance = (LorsaNor_Settings)Synchronized(new LorsaNor_Settings());
 
