@@ -241,7 +241,7 @@ namespace LADR
                     // Errors are logged only when a project is loaded, because the action log
                     // belongs to the project.
                     if (FormProject != null)
-                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "Error saving image to desktop: " + EX.Message, true);
+                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "Error saving image to desktop: " + EX.Message, true, true);
                 }
             }
         }
@@ -319,7 +319,7 @@ namespace LADR
                     if (FormProject != null)
                         FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "The cloned profile could not be saved to that file." + System.Environment.NewLine + System.Environment.NewLine
                             + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
-                            + Msg + System.Environment.NewLine + System.Environment.NewLine + "Nothing has been saved.", true);
+                            + Msg + System.Environment.NewLine + System.Environment.NewLine + "Nothing has been saved.", true, true);
                 }
 
                 CTH.Close();

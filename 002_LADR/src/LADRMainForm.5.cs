@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using LADRlib;
+using LADRlib.Chem;
 using LADRlib.LogBook;
 using LADRlib.Misc;
 using LADRlib.Processing.Spikes;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using LADRlib;
+using LADRlib.Chem;
 using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.Data;
 using LADRlib.LogBook;
@@ -449,7 +450,7 @@ namespace LADR
                 Values.Add(Rand.NextDouble(0, 1000));
 
             StringBuilder Report = new StringBuilder();
-            foreach (KeyValuePair<ValueStats.Statistic, double> Stat in ValueStats.SinglePassStats(Values, ValueStats.AllStats))
+            foreach (KeyValuePair<Statistic, double> Stat in ValueStats.SinglePassStats(Values, ValueStats.AllStats))
                 Report.AppendLine(Stat.Key.ToString() + ": " + Stat.Value.ToString("G6"));
             ShowTextReport(Report.ToString(), "Random Stats (1000 values, 0 to 1000)");
         }

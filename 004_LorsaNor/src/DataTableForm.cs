@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BrightIdeasSoftware;
 using LADRlib;
+using LADRlib.Chem;
 using LADRlib.Data;
 using LorsaNor.Helpers;
 

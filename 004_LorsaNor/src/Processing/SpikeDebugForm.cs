@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LADRlib;
+using LADRlib.Chem;
 using LADRlib.Processing.Spikes;
 
 namespace LorsaNor.Processing
