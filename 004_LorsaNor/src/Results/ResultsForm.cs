@@ -40,8 +40,9 @@ namespace LorsaNor.Results
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             CustomFormFields.Set(TableStateField, resultsPanel1.GetTableStateAsString());
-            resultsPanel1.FormSavingAndClosing();
             base.OnFormClosing(e);
+            if (!e.Cancel)
+                resultsPanel1.FormSavingAndClosing();
         }
 
         private void ClickButtonClose(object sender, EventArgs e)
