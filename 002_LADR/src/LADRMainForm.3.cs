@@ -41,7 +41,7 @@ namespace LADR
                         // 500 = 7000.
                         double NewCPS = LADRlib.Util.Rand.NextDouble(0, 5000) + D.GetCPSdbl() * LADRlib.Util.Rand.NextDouble(10, 1000);
 
-                        FormProject.ProjectData.Masses[m].EditDataPoint(D, NewCPS, DataPointDataType.calibratedCPS, true, true);
+                        FormProject.ProjectData.Masses[m].EditDataPoint(D, NewCPS, DataPointDataType.CPS, true, true);
                     }
                 }
 
@@ -241,7 +241,7 @@ namespace LADR
                     // Errors are logged only when a project is loaded, because the action log
                     // belongs to the project.
                     if (FormProject != null)
-                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "Error saving image to desktop: " + EX.Message, true);
+                        FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "Error saving image to desktop: " + EX.Message, true, true);
                 }
             }
         }
@@ -319,7 +319,7 @@ namespace LADR
                     if (FormProject != null)
                         FormProject.AddToActionLog(ErrorLevel.Lv3_CriticalError, "The cloned profile could not be saved to that file." + System.Environment.NewLine + System.Environment.NewLine
                             + "The error message was:" + System.Environment.NewLine + System.Environment.NewLine
-                            + Msg + System.Environment.NewLine + System.Environment.NewLine + "Nothing has been saved.", true);
+                            + Msg + System.Environment.NewLine + System.Environment.NewLine + "Nothing has been saved.", true, true);
                 }
 
                 CTH.Close();
