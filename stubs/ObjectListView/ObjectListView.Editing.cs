@@ -38,7 +38,9 @@ namespace BrightIdeasSoftware
         {
             item = null;
             columnIndex = -1;
-            if (modelObjects.Count == 0 || Columns.Count == 0)
+            // Mono's HitTest throws for a point left of or above the list (mouse moves reach
+            // the list with such points); there is no cell there.
+            if (modelObjects.Count == 0 || Columns.Count == 0 || p.X < 0 || p.Y < 0)
                 return false;
             ListViewHitTestInfo hit = HitTest(p);
             item = hit.Item as OLVListItem;

@@ -14,7 +14,13 @@ namespace LADRlib.SRM.Fetchers
 	/// </summary>
 	public static class GeoReM
 	{
-		public static string GeoRemURL = "http://georem.mpch-mainz.gwdg.de/";
+		/// <summary>
+		/// The server's address, from the program option "Program.GeoReMServer".
+		/// </summary>
+		public static string GeoRemURL
+		{
+			get { return LADRlibSystem.SystemConfig.Options.GetOption("Program.GeoReMServer").StringValue; }
+		}
 
 		/// <summary>
 		/// On success ReturnList maps each option value (the identifier posted back to the server)
