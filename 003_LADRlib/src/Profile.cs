@@ -49,7 +49,7 @@ namespace LADRlib
         /// The log book and laser log file formats new projects expect; the log book forms set
         /// them to the last format the user chose.
         /// </summary>
-        public LogBookFormatType DefaultLogBookType;
+        public LogBookFormatType DefaultLogBookType = LogBookFormatType.Universal;
         public LaserLogFileFormat DefaultLaserLogFileType = LaserLogFileFormat.Geostar_CSV_v1;
 
         #region Two-way serialization

@@ -174,6 +174,9 @@ namespace LorsaNor
                     FormProfile = OriginalProfile;
                     break;
             }
+            // A copied project works with the form's profile, as the main window's project does.
+            if (FormProject != null && FormProject != OriginalProject)
+                FormProject.CurrentWorkingProfile = FormProfile;
         }
 
         /// <summary>
@@ -215,6 +218,8 @@ namespace LorsaNor
         {
             if (e.NewProfile != null) FormProfile = e.NewProfile;
             if (e.NewProject != null) FormProject = e.NewProject;
+            if (FormProject != null && FormProject != OriginalProject)
+                FormProject.CurrentWorkingProfile = FormProfile;
             InitForm();
             UpdateGUI();
         }

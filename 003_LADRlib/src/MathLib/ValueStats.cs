@@ -136,9 +136,14 @@ namespace LADRlib.MathLib
             return v.Count > 0 ? v.Sum() / v.Count : double.NaN;
         }
 
+        /// <summary>
+        /// The median of the finite values; 0 when there are none, as the laser-time windows take
+        /// it before any laser time is set.
+        /// </summary>
         public static double Median<T>(IEnumerable<T> Values)
         {
-            return MedianOfSorted(Finite(Values).OrderBy(x => x).ToList());
+            List<double> v = Finite(Values);
+            return v.Count > 0 ? MedianOfSorted(v.OrderBy(x => x).ToList()) : 0;
         }
 
         /// <summary>
