@@ -169,16 +169,11 @@ namespace LADRlib
 
             // sort the dataset
             SW.Restart();
-            // The first sort times the indexing. The second run at 167 times a repeat sort of data
-            // that is already sorted.
+            // A data list is sorted only once (DataList.Sort throws on a second sort), so the sort
+            // is timed once.
             ds.Sort();
             SW.Stop();
             LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv0_Info, "Test Data Indexing: " + (SW.ElapsedMilliseconds / 1000.0).ToString("N2") + "s");
-
-            SW.Restart();
-            ds.Sort();
-            SW.Stop();
-            LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv0_Info, "Test Data Indexing (Repeat): " + (SW.ElapsedMilliseconds / 1000.0).ToString("N2") + "s");
 
             // Test #1 - Calculate Mean/SD Test
             SW.Restart();

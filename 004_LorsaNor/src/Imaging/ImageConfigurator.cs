@@ -173,6 +173,7 @@ namespace LorsaNor.Imaging
         /// </summary>
         private Bitmap RenderPreview(out string Message)
         {
+            if (PreviewMass == null) WorkingProject.CheckAndGenerateSumData();
             DataList Source = PreviewMass == null ? WorkingProject.SumData : WorkingProject.ProjectData.GetMassDataList(PreviewMass);
             if (Source == null)
             {
