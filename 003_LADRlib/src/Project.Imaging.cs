@@ -16,23 +16,38 @@ namespace LADRlib
 
         /// <summary>
         /// One map of all the log book samples marked as maps, with each of their analyses as a
-        /// scan line in time order.
+        /// scan line in time order, its readings placed on it.
         /// </summary>
         public void CreateSingleMap()
         {
             List<LogBookEntry> Samples = GetMapSamples();
-            if (Samples.Count > 0) { AddMap("Map", Samples); }
+            if (Samples.Count > 0)
+            {
+                AddMap("Map", Samples);
+                PlaceMapReadings();
+            }
         }
 
         /// <summary>
         /// One map for each sample name among the log book samples marked as maps, named after
-        /// the sample.
+        /// the sample, their readings placed on them.
         /// </summary>
         public void CreateMapsFromSamples()
         {
-            foreach (IGrouping<string, LogBookEntry> Sample in GetMapSamples().GroupBy(E => E.SampleName))
+            List<LogBookEntry> Samples = GetMapSamples();
+            foreach (IGrouping<string, LogBookEntry> Sample in Samples.GroupBy(E => E.SampleName))
             {
                 AddMap(Sample.Key, Sample.ToList());
+            }
+            if (Samples.Count > 0) { PlaceMapReadings(); }
+        }
+
+        private void PlaceMapReadings()
+        {
+            string Message;
+            if (!UpdateDatapointGeometry(out Message))
+            {
+                AddToActionLog(ErrorLevel.Lv1_Warning, "The map readings were not placed: " + Message);
             }
         }
 
@@ -105,7 +120,7 @@ namespace LADRlib
         /// time offset) × scan speed. Readings of every measured mass get the place, beam size and
         /// shape; readings outside the maps lose any place they had. Returns false, changing
         /// nothing, when there is no map or no data, or a map's scan speed, line spacing or beam
-        /// size is not above zero.
+        /// size is not above zero (maps without rows have nothing to place and are not checked).
         /// </summary>
         public bool UpdateDatapointGeometry(out string Message)
         {
@@ -114,7 +129,7 @@ namespace LADRlib
             foreach (LAImage Map in Images.ImageList)
             {
                 LAImageGeometry G = Map.ImageGeometry;
-                if (G.ScanSpeed <= 0 || G.ScanLineSpacing <= 0 || G.SpotWidth <= 0 || G.SpotHeight <= 0)
+                if (Map.ImageData.AnalysisHashCodes.Count > 0 && (G.ScanSpeed <= 0 || G.ScanLineSpacing <= 0 || G.SpotWidth <= 0 || G.SpotHeight <= 0))
                 {
                     Message = "The scan speed, scan spacing and beam size of map \"" + Map.Name + "\" must be above zero.";
                     return false;

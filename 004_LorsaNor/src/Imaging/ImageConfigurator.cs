@@ -31,6 +31,7 @@ namespace LorsaNor.Imaging
         private Project WorkingProject;
         private bool IsFormSavingAndClosing = false;
         private bool Filling = false;
+        private bool PreviewShown = false;
 
         public LAImage WorkingImage;
 
@@ -158,20 +159,25 @@ namespace LorsaNor.Imaging
         {
             if (WorkingImage == null || WorkingProject == null)
             {
+                PreviewShown = false;
                 simpleImageViewer1.ClearImage();
                 return;
             }
             string Message;
-            Bitmap Preview = RenderPreview(out Message);
+            Bitmap Preview = Render(WorkingProject, WorkingImage, PreviewMass, out Message);
             if (Preview == null) simpleImageViewer1.SetErrorMessage(Message);
             else simpleImageViewer1.SetImage(Preview);
+            // The viewer keeps its zoom from one image to the next; a first image is fitted.
+            if (Preview != null && !PreviewShown) simpleImageViewer1.FitToImage();
+            PreviewShown = Preview != null;
         }
 
         /// <summary>
-        /// Readings without a position (no map geometry applied yet) are left out; a reading
-        /// that a log scale cannot show (zero or below) stays transparent.
+        /// The image of one mass, or of the summed data when the mass is null. Readings without a
+        /// position (no map geometry applied yet) are left out; a reading that a log scale cannot
+        /// show (zero or below) stays transparent.
         /// </summary>
-        private Bitmap RenderPreview(out string Message)
+        public static Bitmap Render(Project WorkingProject, LAImage WorkingImage, Isotope PreviewMass, out string Message)
         {
             if (PreviewMass == null) WorkingProject.CheckAndGenerateSumData();
             DataList Source = PreviewMass == null ? WorkingProject.SumData : WorkingProject.ProjectData.GetMassDataList(PreviewMass);

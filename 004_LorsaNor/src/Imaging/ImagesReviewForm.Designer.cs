@@ -24,6 +24,14 @@ namespace LorsaNor.Imaging
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripButton tsbFormHelp;
         private System.Windows.Forms.ToolStrip toolStrip1;
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private BrightIdeasSoftware.ObjectListView olvImages;
+        private BrightIdeasSoftware.OLVColumn olvColImage;
+        private BrightIdeasSoftware.OLVColumn olvColRows;
+        private System.Windows.Forms.ToolStrip toolStripShow;
+        private System.Windows.Forms.ToolStripLabel toolStripLabel1;
+        private System.Windows.Forms.ToolStripComboBox tscbShow;
+        private SimpleImageViewer simpleImageViewer1;
 
         /// <summary>
         /// Clean up any resources being used.
@@ -63,7 +71,21 @@ namespace LorsaNor.Imaging
             this.logBookColumn_FileTimeEnd = new BrightIdeasSoftware.OLVColumn();
             this.logBookCol_EntryOrigin = new BrightIdeasSoftware.OLVColumn();
             this.logBookColumn_Type = new BrightIdeasSoftware.OLVColumn();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.olvImages = new BrightIdeasSoftware.ObjectListView();
+            this.olvColImage = new BrightIdeasSoftware.OLVColumn();
+            this.olvColRows = new BrightIdeasSoftware.OLVColumn();
+            this.toolStripShow = new System.Windows.Forms.ToolStrip();
+            this.toolStripLabel1 = new System.Windows.Forms.ToolStripLabel();
+            this.tscbShow = new System.Windows.Forms.ToolStripComboBox();
+            this.simpleImageViewer1 = new LorsaNor.Imaging.SimpleImageViewer();
             this.toolStrip1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.olvImages)).BeginInit();
+            this.toolStripShow.SuspendLayout();
             this.SuspendLayout();
             // 
             // toolStripButton1
@@ -262,11 +284,85 @@ namespace LorsaNor.Imaging
             this.logBookColumn_Type.UseFiltering = false;
             this.logBookColumn_Type.Width = 100;
             // 
+            // splitContainer1
+            // 
+            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer1.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Panel1.Controls.Add(this.olvImages);
+            this.splitContainer1.Panel2.Controls.Add(this.simpleImageViewer1);
+            this.splitContainer1.Panel2.Controls.Add(this.toolStripShow);
+            this.splitContainer1.Size = new System.Drawing.Size(784, 523);
+            this.splitContainer1.SplitterDistance = 200;
+            this.splitContainer1.TabIndex = 8;
+            // 
+            // olvImages
+            // 
+            this.olvImages.AllColumns.Add(this.olvColImage);
+            this.olvImages.AllColumns.Add(this.olvColRows);
+            this.olvImages.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.olvColImage,
+            this.olvColRows});
+            this.olvImages.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.olvImages.EmptyListMsg = "No images: make them in the Images step.";
+            this.olvImages.FullRowSelect = true;
+            this.olvImages.GridLines = true;
+            this.olvImages.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
+            this.olvImages.HideSelection = false;
+            this.olvImages.MultiSelect = false;
+            this.olvImages.Name = "olvImages";
+            this.olvImages.ShowGroups = false;
+            this.olvImages.TabIndex = 0;
+            this.olvImages.UseAlternatingBackColors = true;
+            this.olvImages.UseCompatibleStateImageBehavior = false;
+            this.olvImages.View = System.Windows.Forms.View.Details;
+            this.olvImages.SelectionChanged += new System.EventHandler(this.SubControl_WasEdited);
+            // 
+            // olvColImage
+            // 
+            this.olvColImage.AspectName = "Name";
+            this.olvColImage.IsEditable = false;
+            this.olvColImage.Text = "Image";
+            this.olvColImage.Width = 120;
+            // 
+            // olvColRows
+            // 
+            this.olvColRows.AspectName = "AspectNumRows";
+            this.olvColRows.IsEditable = false;
+            this.olvColRows.Text = "# Rows";
+            // 
+            // toolStripShow
+            // 
+            this.toolStripShow.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripLabel1,
+            this.tscbShow});
+            this.toolStripShow.Name = "toolStripShow";
+            this.toolStripShow.TabIndex = 0;
+            // 
+            // toolStripLabel1
+            // 
+            this.toolStripLabel1.Name = "toolStripLabel1";
+            this.toolStripLabel1.Text = "Show:";
+            // 
+            // tscbShow
+            // 
+            this.tscbShow.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.tscbShow.Name = "tscbShow";
+            this.tscbShow.Size = new System.Drawing.Size(121, 25);
+            this.tscbShow.SelectedIndexChanged += new System.EventHandler(this.SubControl_WasEdited);
+            // 
+            // simpleImageViewer1
+            // 
+            this.simpleImageViewer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.simpleImageViewer1.Name = "simpleImageViewer1";
+            this.simpleImageViewer1.TabIndex = 1;
+            // 
             // ImagesReviewForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(784, 562);
+            this.Controls.Add(this.splitContainer1);
             this.Controls.Add(this.toolStrip1);
             this.MinimumSize = new System.Drawing.Size(800, 600);
             this.Name = "ImagesReviewForm";
@@ -275,6 +371,14 @@ namespace LorsaNor.Imaging
             this.Text = "Images Review";
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
+            this.toolStripShow.ResumeLayout(false);
+            this.toolStripShow.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.olvImages)).EndInit();
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.Panel2.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
+            this.splitContainer1.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
 

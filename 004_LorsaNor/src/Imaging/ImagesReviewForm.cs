@@ -1,7 +1,10 @@
 using LADRlib;
+using LADRlib.Chem;
+using LADRlib.Imaging;
 using LorsaNor.Helpers;
 using LorsaNor.Help;
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace LorsaNor.Imaging
@@ -30,14 +33,51 @@ namespace LorsaNor.Imaging
             {
                 return;
             }
+            // Unhooked while refilled, so the image is drawn once, from the final choices.
+            tscbShow.SelectedIndexChanged -= SubControl_WasEdited;
+            olvImages.SelectionChanged -= SubControl_WasEdited;
+            tscbShow.Items.Clear();
+            tscbShow.Items.Add("Sum Data");
+            foreach (Isotope Mass in FormProject.ProjectData.ListOfMasses)
+            {
+                tscbShow.Items.Add(Mass.ToString());
+            }
+            tscbShow.SelectedIndex = 0;
+            olvImages.SetObjects(FormProject.Images.ImageList);
+            if (FormProject.Images.ImageList.Count > 0)
+            {
+                olvImages.SelectedIndex = 0;
+            }
+            tscbShow.SelectedIndexChanged += SubControl_WasEdited;
+            olvImages.SelectionChanged += SubControl_WasEdited;
         }
 
+        /// <summary>
+        /// Draws the chosen image of the summed data or of one mass, as the Images step previews
+        /// it, fitted to the viewer.
+        /// </summary>
         public override void UpdateGUI()
         {
             if (AllFormSettingsBootstrap.RestoringAppearance)
             {
                 return;
             }
+            LAImage Image = olvImages.SelectedObject as LAImage;
+            if (Image == null)
+            {
+                simpleImageViewer1.SetErrorMessage(FormProject.Images.ImageList.Count == 0 ? "The project has no images yet: make them in the Images step." : "Choose an image.");
+                return;
+            }
+            Isotope Mass = tscbShow.SelectedIndex > 0 ? FormProject.ProjectData.ListOfMasses[tscbShow.SelectedIndex - 1] : null;
+            string Message;
+            Bitmap Drawn = ImageConfigurator.Render(FormProject, Image, Mass, out Message);
+            if (Drawn == null)
+            {
+                simpleImageViewer1.SetErrorMessage(Message);
+                return;
+            }
+            simpleImageViewer1.SetImage(Drawn);
+            simpleImageViewer1.FitToImage();
         }
         #endregion
 
