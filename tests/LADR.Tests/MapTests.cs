@@ -85,10 +85,12 @@ namespace LADR.Tests
         {
             Project Pr = MakeProject();
             Pr.CreateSingleMap();
+            int Placed = Pr.ProjectData.Masses[0].MassData.Count(P => P.Extras != null);
             Pr.Images.ImageList[0].ImageGeometry.ScanSpeed = 0;
             Assert.False(Pr.UpdateDatapointGeometry(out string Message));
             Assert.Contains("scan speed", Message);
-            Assert.True(Pr.ProjectData.Masses[0].MassData.All(P => P.Extras == null));
+            // The readings keep the places the new map gave them.
+            Assert.Equal(Placed, Pr.ProjectData.Masses[0].MassData.Count(P => P.Extras != null));
         }
     }
 }

@@ -16,11 +16,12 @@ namespace LADR.Tests
         private Exception Failure;
         public bool Shown { get; private set; }
 
-        public ModalDialog(Action<T> Act)
+        /// <param name="Which">Picks the dialog among the open forms of its type, when more than one is open.</param>
+        public ModalDialog(Action<T> Act, Func<T, bool> Which = null)
         {
             Poll.Tick += delegate
             {
-                T Dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T Dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (Which == null || Which(f)));
                 if (Dialog == null) return;
                 Poll.Stop();
                 Shown = true;
