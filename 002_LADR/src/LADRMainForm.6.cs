@@ -11,6 +11,7 @@ using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.Data;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
+using LADRlib.Processing.Overlaps;
 using LADRlib.Util;
 using LorsaNor;
 using LorsaNor.Helpers;
@@ -121,12 +122,31 @@ namespace LADR
 
         #region Processing tools
 
+        /// <summary>
+        /// The earlier way of correcting an overlap: one overlap operation, set up in the
+        /// configurator (it starts as a new operation on the first mass, as in the quant setups),
+        /// is applied to the project data itself once the window closes after an edit.
+        /// </summary>
         private void overlapOperationsToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            List<Isotope> Masses = FormProject.ProjectData.ListOfMasses;
+            if (Masses.Count == 0)
+            {
+                CrossThreadDialogManager.ShowPopUp(this, "There is no data to apply an overlap operation to.", "Overlap Operations", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            OverlapOperation Operation = new OverlapOperation(Masses[0], Masses[0], 1);
+            bool Edited = false;
             LorsaNor.Processing.OverlapConfigurator Configurator = new LorsaNor.Processing.OverlapConfigurator() { Dock = DockStyle.Fill };
             Configurator.InitControl(FormProfile, FormProject);
+            Configurator.SetOverlapOperation(Operation);
+            Configurator.WasEdited += delegate { Edited = true; };
             Configurator.HandleCreated += delegate { Configurator.UpdateGUI(); };
             ThrowAwayObjects.Forms.ShowThrowAwayForm(this, Configurator, "Overlap Operations (Deprecated)");
+            if (!Edited)
+                return;
+            OverlapProcessing.ProcessOverlap(Operation, FormProject.ProjectData);
+            FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv0_Info, "Overlap operation " + Operation.Equation(6, false) + " applied to the data: " + Operation.Results, false, true);
             RefreshGUIElements();
         }
 
