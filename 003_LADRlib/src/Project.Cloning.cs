@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using LADRlib.Data;
 using LADRlib.DataIO;
@@ -55,7 +56,9 @@ namespace LADRlib
 
         /// <summary>
         /// Deep copy of everything that is saved, data included; editing the copy never changes
-        /// this project.
+        /// this project. The data and ancillary data are copied point by point rather than
+        /// through XML: written as text, a double does not always read back to the same bits
+        /// (Mono writes some with one digit too few), and the copy must save as this project does.
         /// </summary>
         public Project Clone()
         {
@@ -64,6 +67,8 @@ namespace LADRlib
             try
             {
                 this.Mask = new ProjectMask();
+                this.Mask.Data = false;
+                this.Mask.AncillaryData = false;
                 Result = MaskClone();
             }
             finally
@@ -71,6 +76,8 @@ namespace LADRlib
                 this.Mask = PreviousMask;
             }
             Result.Mask = PreviousMask.Clone();
+            Result.ProjectData = this.ProjectData.Clone();
+            Result.AncillaryData = new AncillaryDataSet() { Data = this.AncillaryData.Data.Select(L => L.Clone()).ToList() };
             Result.OriginalDataFilesModified = this.OriginalDataFilesModified;
             return Result;
         }

@@ -3,6 +3,7 @@ using System.IO;
 using LADRlib;
 using LADRlib.Chem;
 using LADRlib.Data;
+using LADRlib.DataIO;
 using LADRlib.Util;
 using Xunit;
 
@@ -100,10 +101,27 @@ namespace LADR.Tests
             }
         }
 
+        /// <summary>
+        /// Two runs carried in as the file loader does it. The second starts where the first ends,
+        /// so its times are sums; one of them (60.9939 for Ca43) Mono writes with too few digits.
+        /// </summary>
+        private static Project LoadedProject(Profile P)
+        {
+            Project Pr = ProjectManager.New(P);
+            Project HoldingPen = new Project { CurrentWorkingProfile = P };
+            string[] Runs = { Path.Combine("data", "clone", "run1.csv"), Path.Combine("data", "clone", "run2.csv") };
+            Assert.True(HoldingPen.ImportDataFiles(Runs, DataFileFormats.Agilent_MassHunter_v1, out int Bad, out string Error), Error);
+            Pr.AddDataFiles(HoldingPen.OriginalDataFiles);
+            Assert.True(Pr.AutomaticTimingTemplates(out Error), Error);
+            Assert.True(Pr.LoadData(out Error), Error);
+            Pr.LogBookAutoPopulation();
+            return Pr;
+        }
+
         [Fact]
         public void CloneSavesAsTheOriginalAndOnlyTheLightCloneSharesTheData()
         {
-            Project Original = NewProjectWithData(NewProfileWithAnRM());
+            Project Original = LoadedProject(NewProfileWithAnRM());
 
             Project Deep = Original.Clone();
             Project Light = Original.LightClone();
