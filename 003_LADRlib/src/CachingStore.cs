@@ -378,6 +378,7 @@ namespace LADRlib
         /// <summary>
         /// MassSpansCachingKey for CachingStore_DataStats caching store
         /// </summary>
+        [Serializable]
         public class MassSpansCachingKey : IEquatable<MassSpansCachingKey>
         {
             public Isotope Mass;
@@ -458,6 +459,7 @@ namespace LADRlib
         /// <summary>
         /// Equality comparer for MassSpansCachingKey used by the statistics caching stores
         /// </summary>
+        [Serializable]
         public class MassSpansObjectEqualityComparer : IEqualityComparer<MassSpansCachingKey>
         {
             public bool Equals(MassSpansCachingKey x, MassSpansCachingKey y)
@@ -475,6 +477,7 @@ namespace LADRlib
         }
 
         // ------------------------- used by CachingStore_DataListTimeSpanStats.cs
+        [Serializable]
         public class DataCachingKey : IEquatable<DataCachingKey>
         {
             public Isotope Mass1;
@@ -579,6 +582,7 @@ namespace LADRlib
         /// <summary>
         /// DataCachingKey for CachingStore_DataListTimeSpanStats caching store
         /// </summary>
+        [Serializable]
         public class DataCachingKeyEqualityComparer : IEqualityComparer<DataCachingKey>
         {
             public bool Equals(DataCachingKey x, DataCachingKey y)
@@ -619,6 +623,7 @@ namespace LADRlib
     /// <summary>
     /// Caching Store for Data Statistics
     /// </summary>
+    [Serializable]
     public class CachingStore_DataStats
     {
         /// <summary>
@@ -719,6 +724,7 @@ namespace LADRlib
     /// <summary>
     /// Caching Store for Data List Time Span Statistics
     /// </summary>
+    [Serializable]
     public class CachingStore_DataListTimeSpanStats
     {
         /// <summary>

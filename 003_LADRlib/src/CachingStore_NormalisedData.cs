@@ -18,6 +18,7 @@ namespace LADRlib
     /// clean-up options, down-hole model, proxies, interferences and data view. Every method is a
     /// no-op or a miss when CachingStore.Enabled is false.
     /// </summary>
+    [Serializable]
     public class CachingStore_NormalisedData
     {
         /// <summary>
@@ -106,6 +107,7 @@ namespace LADRlib
     /// Same caching scheme as CachingStore_NormalisedData, holding one summary of statistics per
     /// analysis setup instead of the point list.
     /// </summary>
+    [Serializable]
     public class CachingStore_NormalisedDataStats
     {
         ConcurrentDictionary<CachingStoreHelpers.DataCachingKey, NormalisedDataStatsSummary> NormalisedDataStats = new ConcurrentDictionary<CachingStoreHelpers.DataCachingKey, NormalisedDataStatsSummary>(new CachingStoreHelpers.DataCachingKeyEqualityComparer());

@@ -6,6 +6,7 @@ namespace LADRlib.ActionLog
     /// <summary>
     /// A class for gathering more then one instance of the same error or info item. This has thread safe locks. 
     /// </summary>
+    [Serializable]
     public class CalculationErrorCollator
     {
         /// <summary>

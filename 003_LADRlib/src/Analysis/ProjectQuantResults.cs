@@ -10,6 +10,7 @@ namespace LADRlib.Analysis
     /// <summary>
     /// Quantification results keyed by analysis hash and calculation setup name, one row per pair.
     /// </summary>
+    [System.Serializable]
     public class ProjectQuantResults
     {
         public Dictionary<string, QuantResultObjectRow> ResultStore = new Dictionary<string, QuantResultObjectRow>();

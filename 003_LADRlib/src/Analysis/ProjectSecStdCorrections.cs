@@ -10,6 +10,7 @@ namespace LADRlib.Analysis
     /// <summary>
     /// Secondary standard corrections for a project, one per quant setup and spot size.
     /// </summary>
+    [Serializable]
     public class ProjectSecStdCorrections
     {
         /// <summary>

@@ -60,6 +60,7 @@ namespace LADRlib.Analysis
         }
     }
 
+    [System.Serializable]
     public class QuantResultSweepObject
     {
         public long ProjectSweepNumber;

@@ -14,6 +14,7 @@ namespace LADRlib.Analysis
     /// uncorrected values plus an optional secondary standard correction, and the corrected values
     /// are derived from these on every read.
     /// </summary>
+    [Serializable]
     public class QuantResultObject
     {
         /// <summary>

@@ -15,6 +15,7 @@ namespace LADRlib.Analysis
     /// mass or ratio key of the setup, errors that stopped a whole purpose (top-level errors), and
     /// the totals of the trace element composition in wt%.
     /// </summary>
+    [Serializable]
     public class QuantResultObjectRow
     {
         public LogBookEntry TheLogBookEntry;

@@ -8,6 +8,7 @@ namespace LADRlib.Analysis
     /// One secondary standard's share of a mass's correction. Correction defaults to 1.0, which
     /// leaves a value unchanged when used as a factor.
     /// </summary>
+    [System.Serializable]
     public class SecStdCorrectionSummary
     {
         public int NumMeasures;
@@ -21,6 +22,7 @@ namespace LADRlib.Analysis
         }
     }
 
+    [System.Serializable]
     public class SecStdCorrectionForMass
     {
         public Isotope Mass;

@@ -7,6 +7,7 @@ namespace LADRlib.Chem
     /// Pairs two isotopes as Mass1/Mass2. Both default to a fresh Isotope(1), so a new ratio never
     /// starts with null masses unless one is assigned.
     /// </summary>
+    [Serializable]
     public class IsotopeRatio : IComparable<IsotopeRatio>, IEquatable<IsotopeRatio>
     {
         public bool IsValid()

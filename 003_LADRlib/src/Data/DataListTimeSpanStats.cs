@@ -8,6 +8,7 @@ namespace LADRlib.Data
     /// How the level of a data list varies between time periods: statistics over the mean of
     /// each period, so each period counts once whatever its number of readings.
     /// </summary>
+    [Serializable]
     public class DataListTimeSpanStats
     {
         /// <summary>

@@ -8,6 +8,7 @@ namespace LADRlib.Data
     /// was before its first edit, one per project sweep number, so a restore puts back the
     /// original readings however often a point was edited.
     /// </summary>
+    [Serializable]
     public class DataListUndo
     {
         public List<DataPoint> UndoHistory = new List<DataPoint>();

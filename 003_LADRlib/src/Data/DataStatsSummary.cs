@@ -9,6 +9,7 @@ namespace LADRlib.Data
     /// When StatsOptions.ComputeAdvanced is on, the time of the highest count rate and the full
     /// width at half maximum of the count-rate peak are worked out too.
     /// </summary>
+    [Serializable]
     public class DataStatsSummary
     {
         /// <summary>

@@ -5,6 +5,7 @@ namespace LADRlib.Data
     /// <summary>
     /// Running extremes start as NaN, which means no value has been seen yet.
     /// </summary>
+    [Serializable]
     public class MaxMinDataStats
     {
         public double MaxCounts = double.NaN;

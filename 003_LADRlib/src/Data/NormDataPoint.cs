@@ -60,6 +60,7 @@ namespace LADRlib.Data
         }
     }
 
+    [Serializable]
     public class NormDataPointIntCorr
     {
         public double Int_CPS = 0;
@@ -115,6 +116,7 @@ namespace LADRlib.Data
         }
     }
 
+    [Serializable]
     public class NormDataPointTerm
     {
         public double Raw_CPS = 0;
@@ -293,6 +295,7 @@ namespace LADRlib.Data
         }
     }
 
+    [Serializable]
     public class NormDataPoint
     {
         public double TimePoint;

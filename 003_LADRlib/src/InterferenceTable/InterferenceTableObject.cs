@@ -13,6 +13,7 @@ namespace LADRlib.InterferenceTable
     /// One table row: a source isotope that adds a signal at a target mass, as a fraction of the
     /// source count rate.
     /// </summary>
+    [Serializable]
     public class InterferenceTableObject
     {
         /// <summary>

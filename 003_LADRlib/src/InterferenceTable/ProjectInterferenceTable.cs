@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 
 namespace LADRlib.InterferenceTable
 {
+    [System.Serializable]
     public class ProjectInterferenceTable
     {
         public List<InterferenceTableObject> TableOfInterferences = new List<InterferenceTableObject>();

@@ -7,6 +7,7 @@ namespace LADRlib.Processing.CleanUp
     /// Container class to carry cleaning parameters for both mass signals and also ratio signals.
     /// For the ratio signal, the order of the noise removal is mass signal then ratio signal
     /// </summary>
+    [Serializable]
     public class CleanUpRatioOptions : IEquatable<CleanUpRatioOptions>
     {
         public CleanUpRawSignalOptions MassACleanUp = new CleanUpRawSignalOptions();

@@ -7,6 +7,7 @@ namespace LADRlib.Processing.CleanUp
     /// Settings for one raw-signal cleanup method. Hashing and equality cover every field,
     /// whichever Version is selected, so unused v1/v2 values still make two options differ.
     /// </summary>
+    [Serializable]
     public class CleanUpRawSignalOptions : IEquatable<CleanUpRawSignalOptions>
     {
         /// <summary>
