@@ -328,6 +328,7 @@ namespace LADR
                     if (Entry.SourceFileSpan == null)
                         continue;
                     string Filename = Path.Combine(Folder, LADRlibPaths.MakeFilenameSafe(Path.GetFileNameWithoutExtension(Entry.SourceFilename) + "_" + Entry.SampleName + ".csv"));
+                    IO.DeleteIfExists(Filename);
                     WriteFlatData(Filename, FormProject.ProjectData.Collapse(Entry.SourceFileSpan.StartTime, Entry.SourceFileSpan.EndTime), null);
                 }
             }, delegate
