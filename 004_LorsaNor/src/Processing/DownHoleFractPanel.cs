@@ -79,6 +79,9 @@ namespace LorsaNor.Processing
         public DownHoleFractPanel()
         {
             InitializeComponent();
+            // Mono validates every child when its form closes, this box too before the panel has
+            // a project: the box is validated only on leaving it (and Return), as on Windows.
+            tstbWindowSize.CausesValidation = false;
 
             this.DoubleBuffered = true;
             this.ResizeRedraw = true;
