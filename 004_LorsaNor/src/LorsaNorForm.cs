@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using LADRlib;
@@ -227,7 +226,7 @@ namespace LorsaNor
         /// Runs Work on a background thread while the progress indicator covers the form. Its Abort
         /// button sets TaskControl.Abort, which the work polls, and then runs AbortAction. When the
         /// work ends, the form is updated on its own thread and CompletedAction runs there. An
-        /// exception thrown by the work is thrown again on the form's thread.
+        /// exception thrown by the work is reported on the form's thread (Application.ThreadException).
         /// </summary>
         public void GenericAsync(string Message, Action Work, Action CompletedAction = null, Action AbortAction = null)
         {
@@ -260,8 +259,13 @@ namespace LorsaNor
         private void FinishAsync(Exception Failure, Action CompletedAction)
         {
             CloseProgressIndicator();
+            // Reported as the message loop reports what a handler throws: Mono would keep an
+            // exception thrown here in the BeginInvoke result, where nobody reads it.
             if (Failure != null)
-                ExceptionDispatchInfo.Capture(Failure).Throw();
+            {
+                Application.OnThreadException(Failure);
+                return;
+            }
             if (!IsDisposed)
                 UpdateGUI();
             CompletedAction?.Invoke();

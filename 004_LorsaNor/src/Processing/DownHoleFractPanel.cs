@@ -191,7 +191,7 @@ namespace LorsaNor.Processing
             NewPanel.RowCount = 1;
             NewPanel.ColumnCount = 1;
             NewPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            NewPanel.RowStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            NewPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             NewPanel.Controls.Add(L);
             TargetPanel.Controls.Add(NewPanel);
         }
