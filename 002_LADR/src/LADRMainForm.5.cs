@@ -312,6 +312,8 @@ namespace LADR
 
             GenericAsync("filtering data", delegate
             {
+                // The detection limits need the gas blank models' uncertainties.
+                FormProject.GenerateBackgroundEquations(true);
                 foreach (Isotope Mass in FormProject.ProjectData.ListOfMasses)
                     FormProject.FilterDataBelowDetection(FormProject.ProjectData.GetMassDataList(Mass), Project.DataFilterAction.Remove);
                 FormProject.ClearAllCachedValues();

@@ -1,0 +1,276 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using LADRlib;
+using LADRlib.Analysis;
+using LADRlib.Chem;
+using LADRlib.Data;
+using LADRlib.DataIO;
+using LADRlib.LogBook;
+using LADRlib.MathLib;
+using LADRlib.SRM;
+using LorsaNor;
+using LorsaNor.Backgrounds;
+using LorsaNor.Calibrations;
+using LorsaNor.Results;
+using Xunit;
+
+namespace LADR.Tests
+{
+    /// <summary>
+    /// The second half of the data reduction, run from the main window's steps on a loaded project:
+    /// tests/data/reduction holds a standard (STD) and an unknown (UNK), Agilent MassHunter files with
+    /// Na23, Ca43 and Sr88 in sweeps of 0.5 s, gas blank up to 10 s, the ablation from 10 to 22 s and
+    /// gas blank again to 30 s. The standard's net counts per sweep are Na 80000, Ca 2000 and Sr 6000,
+    /// the unknown's Na 40000, Ca 4000 and Sr 1500, each with counting noise.
+    /// </summary>
+    public class DataReductionWindowTests
+    {
+        private static readonly Isotope Sr88 = new Isotope(ElementSymbol.Sr, 88);
+
+        public DataReductionWindowTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            if (LADRlibSystem.SystemConfig == null)
+                LADRlibSystem.ReadConfiguration();
+        }
+
+        /// <summary>
+        /// The main window on the loaded files: STD a calibration standard of RM1 (Na 10 wt%, Ca
+        /// 8 wt%, Sr 500 ppm), UNK an unknown with Ca 16 wt%, one setup quantifying every mass against
+        /// Ca43 with RM1, automatic time periods; gas blank models and calibrations as asked.
+        /// </summary>
+        private static LADRMainForm OpenProject(bool GasBlanks, bool Calibrations)
+        {
+            LADRMainForm Main = new LADRMainForm();
+            Main.Show();
+            Application.DoEvents();
+            Project P = Main.FormProject;
+            Project Pen = new Project { CurrentWorkingProfile = Main.FormProfile };
+            string[] Files = { Path.Combine("data", "reduction", "STD.csv"), Path.Combine("data", "reduction", "UNK.csv") };
+            Assert.True(Pen.ImportDataFiles(Files, DataFileFormats.Agilent_MassHunter_v1, out int NumBad, out string Error), Error);
+            P.AddDataFiles(Pen.OriginalDataFiles);
+            Assert.True(P.AutomaticTimingTemplates(out Error), Error);
+            Assert.True(P.LoadData(out Error), Error);
+            P.LogBookAutoPopulation();
+
+            SRM RM = new SRM { UniqueName = "RM1" };
+            RM.Compositions.Add(new Composition(ElementSymbol.Na, 100000, 0));
+            RM.Compositions.Add(new Composition(ElementSymbol.Ca, 80000, 0));
+            RM.Compositions.Add(new Composition(ElementSymbol.Sr, 500, 0));
+            P.StandardReferenceMaterials.LazyAdd(RM);
+            LogBookEntry Std = P.LogBookLedger.Log.Single(E => E.SampleName == "STD");
+            Std.SetType(SampleType.CalibrationStandard);
+            Std.SRMName = "RM1";
+            LogBookEntry Unk = P.LogBookLedger.Log.Single(E => E.SampleName == "UNK");
+            Unk.SetType(SampleType.Unknown);
+            Unk.Compositions.Add(new Composition(ElementSymbol.Ca, 160000, 0));
+            P.LogBookLedger.ClearCaches();
+
+            QuantSetup QS = P.NewQS(Main.FormProfile);
+            QS.QuantCalculationType = QuantCalcType.IS;
+            foreach (QuantSetupUnit Unit in QS.QuantSetups)
+            {
+                Unit.InternalStandard = new Isotope(ElementSymbol.Ca, 43);
+                Unit.StandardReferenceMaterials.Add("RM1");
+            }
+            Assert.True(P.GenerateAutomaticTimePeriods());
+            Assert.Equal(2, P.AnalysisLog.AnalysisList.Count);
+            if (GasBlanks)
+                P.SetDefaultBackgrounds();
+            if (Calibrations)
+                Assert.True(P.CreateAutoCalibrations(null, out Error), Error);
+            UI.Call(Main, "RefreshGUIElements");
+            return Main;
+        }
+
+        /// <summary>
+        /// Answers every message box (Mono's own message box form) with the given button while the
+        /// returned timer runs.
+        /// </summary>
+        private static Timer AnswerMessageBoxes(string Button)
+        {
+            Timer Poll = new Timer { Interval = 100 };
+            Poll.Tick += delegate
+            {
+                foreach (Form Box in Application.OpenForms.Cast<Form>().Where(F => F.Visible && F.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    var Buttons = DialogTests.AllControls(Box).OfType<Button>().ToList();
+                    (Buttons.FirstOrDefault(B => B.Text.Replace("&", "") == Button) ?? Buttons.First()).PerformClick();
+                }
+            };
+            Poll.Start();
+            return Poll;
+        }
+
+        /// <summary>
+        /// Waits for the condition and then for the window's background tasks to end.
+        /// </summary>
+        private static void WaitForTask(LorsaNorForm Window, Func<bool> Condition)
+        {
+            var RunningTasks = typeof(LorsaNorForm).GetField("RunningTasks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.True(UI.WaitFor(() => Condition() && (int)RunningTasks.GetValue(Window) == 0));
+        }
+
+        private static void ClickItem(object Owner, string Name)
+        {
+            UI.Field<ToolStripItem>(Owner, Name).PerformClick();
+        }
+
+        private static double NetCountsPerSecond(Project P, Isotope Mass, TimePeriod Period)
+        {
+            return P.ProjectData.GetMassDataList(Mass, Period.StartTime, Period.EndTime).MassData.Average(D => D.GetCPSdbl()) - P.GetBackgroundValue(Mass, Period.MidPoint);
+        }
+
+        [Fact]
+        public void GasBlanksWindowModelsTheBlankOfEveryMass()
+        {
+            using (Timer Answers = AnswerMessageBoxes("Yes"))
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                var Window = new ModalDialog<BackgroundsForm>(F =>
+                {
+                    UI.Find<TabControl>(F, "BF_tabControl1").SelectedIndex = 2;
+                    ClickItem(UI.Field<BackgroundReviewPanel>(F, "backgroundReviewPanel1"), "toolStripButton1");
+                    WaitForTask(F, () => F.FormProject.Backgrounds.BackgroundList.Select(B => B.Mass).Distinct().Count() == 3);
+                    ClickItem(F, "toolStripButton2");
+                });
+                UI.Call(Main, "btnBackgrounds_Click", null, EventArgs.Empty);
+                Window.Verify();
+
+                // The model follows the measured blank (5 counts a sweep for Sr).
+                Project P = Main.FormProject;
+                TimePeriod Blank = P.Backgrounds.WorkingTimeSpans[0];
+                double Measured = P.ProjectData.GetMassDataList(Sr88, Blank.StartTime, Blank.EndTime).MassData.Average(D => D.GetCPSdbl());
+                Assert.InRange(P.GetBackgroundValue(Sr88, Blank.MidPoint), Measured * 0.9, Measured * 1.1);
+                Assert.True(P.ValidateProject().BackgroundsOK);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void CalibrationsWindowMakesTheCalibrationsAndCloses()
+        {
+            using (Timer Answers = AnswerMessageBoxes("Yes"))
+            using (LADRMainForm Main = OpenProject(true, false))
+            {
+                // Saving closes the window; under Mono a close validates every box of every tab.
+                var Window = new ModalDialog<CalibrationsForm>(F =>
+                {
+                    UI.Find<TabControl>(F, "CAL_tabControl1").SelectedIndex = 4;
+                    ClickItem(UI.Field<CalibrationReviewPanel>(F, "calibrationReviewPanel1"), "toolStripButton1");
+                    WaitForTask(F, () => F.FormProject.Calibrations.CalibrationList.Count == 3);
+                    ClickItem(F, "toolStripButton2");
+                });
+                UI.Call(Main, "btnCalibrations_Click", null, EventArgs.Empty);
+                Window.Verify();
+
+                Assert.Equal(3, Main.FormProject.Calibrations.CalibrationList.Count);
+                Assert.True(Main.FormProject.ValidateProject().ReadyToCompute, Main.FormProject.ValidateProject().ReadyToCompute_Problem);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void ComputedResultsFollowTheCountsAndTheReferenceMaterial()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                UI.Call(Main, "StartComputation", null, EventArgs.Empty);
+                WaitForTask(Main, () => Main.FormProject.QuantResults.CountResults() > 0);
+
+                // Sr = Ca(UNK) * (Sr/Ca net)(UNK) / (Sr/Ca net)(STD) * Sr(RM) / Ca(RM), about
+                // 160000 * 0.375 / 3 * 500 / 80000 = 125 ppm.
+                Project P = Main.FormProject;
+                AnalysisLogEntry Std = P.AnalysisLog.AnalysisList[0], Unk = P.AnalysisLog.AnalysisList[1];
+                Isotope Ca43 = new Isotope(ElementSymbol.Ca, 43);
+                Func<AnalysisLogEntry, double> SrToCa = A => NetCountsPerSecond(P, Sr88, A.IntegrationPeriods[0]) / NetCountsPerSecond(P, Ca43, A.IntegrationPeriods[0]);
+                double Expected = 160000 * SrToCa(Unk) / SrToCa(Std) * 500 / 80000;
+                QuantResultObject Sr = P.QuantResults.GetResult(Unk, P.QuantificationSetups.QuantSetups[0], new MassRatioResultKey(Sr88));
+                Assert.False(Sr.ContainsError(), Sr.GetErrorMessage());
+                Assert.InRange(Sr.Concentration * 10000, Expected * 0.995, Expected * 1.005);
+                Assert.InRange(Expected, 122, 128);
+
+                // The results window lists the unknown's Sr in ppm.
+                var Window = new ModalDialog<ResultsForm>(F =>
+                {
+                    ListView Table0 = UI.Field<ListView>(UI.Field<ResultsPanel>(F, "resultsPanel1"), "olvResultsTable");
+                    ListView Table = UI.Field<ListView>(UI.Field<ResultsPanel>(F, "resultsPanel1"), "olvResultsTable");
+                    int Column = Table.Columns.Cast<ColumnHeader>().Single(C => C.Text == "88Sr").Index;
+                    ListViewItem Row = Enumerable.Range(0, Table.Items.Count).Select(I => Table.Items[I]).Single(I => I.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(S => S.Text == "UNK"));
+                    Assert.InRange(double.Parse(Row.SubItems[Column].Text), Expected * 0.995, Expected * 1.005);
+                    F.Close();
+                });
+                UI.Call(Main, "btnResults_Click", null, EventArgs.Empty);
+                Window.Verify();
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void AnalysisLogReviewRemovesASpikeThatReviewSpikesLists()
+        {
+            using (Timer Answers = AnswerMessageBoxes("OK"))
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                // One Sr sweep in the middle of the unknown's signal ten times too high.
+                TimePeriod Signal = Main.FormProject.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                DataPoint Spike = Main.FormProject.ProjectData.GetMassDataList(Sr88, Signal.MidPoint - 0.25, Signal.MidPoint + 0.25).MassData[0];
+                Spike.Counts = new Value(Spike.Counts.Number * 10);
+                Main.FormProject.ClearAllCachedValues();
+
+                var Window = new ModalDialog<AnalysisLogReviewForm>(F =>
+                {
+                    ClickItem(UI.Field<Control>(F, "analysisLogReviewPanel1"), "tsbSpikes_RemoveLvl2");
+                    WaitForTask(F, () => F.FormProject.SpikeRemoval.SpikeHistory.Count > 0);
+                    ClickItem(F, "toolStripButton2");
+                });
+                UI.Call(Main, "btnAnalysisLogReview_Click", null, EventArgs.Empty);
+                Window.Verify();
+
+                var Removed = Main.FormProject.SpikeRemoval.SpikeHistory.Single();
+                Assert.Equal(Sr88, Removed.Element);
+                Assert.Equal(Spike.TimePoint, Removed.Location(), 3);
+
+                // Tools > Review Spikes lists it.
+                int Listed = -1;
+                Timer Poll = new Timer { Interval = 50 };
+                Poll.Tick += delegate
+                {
+                    Form List = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text.StartsWith("Removed Spikes"));
+                    if (List == null) return;
+                    Poll.Stop();
+                    Listed = DialogTests.AllControls(List).OfType<ListView>().Single().Items.Count;
+                    List.Close();
+                };
+                Poll.Start();
+                UI.Call(Main, "viewSpikesToolStripMenuItem_Click", null, EventArgs.Empty);
+                Poll.Dispose();
+                Assert.Equal(1, Listed);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void FilterDataRemovesTheGasBlankButKeepsTheSignal()
+        {
+            using (Timer Answers = AnswerMessageBoxes("Yes"))
+            using (LADRMainForm Main = OpenProject(true, false))
+            {
+                Project P = Main.FormProject;
+                TimePeriod Signal = P.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                TimePeriod Blank = P.Backgrounds.WorkingTimeSpans[0];
+                int SignalPoints = P.ProjectData.GetMassDataList(Sr88, Signal.StartTime, Signal.EndTime).MassData.Count;
+                int BlankPoints = P.ProjectData.GetMassDataList(Sr88, Blank.StartTime, Blank.EndTime).MassData.Count;
+
+                UI.Call(Main, "filterDataToolStripMenuItem_Click", null, EventArgs.Empty);
+                WaitForTask(Main, () => P.ProjectData.GetMassDataList(Sr88).MassData.Count < 120);
+
+                Assert.Equal(SignalPoints, P.ProjectData.GetMassDataList(Sr88, Signal.StartTime, Signal.EndTime).MassData.Count);
+                Assert.InRange(P.ProjectData.GetMassDataList(Sr88, Blank.StartTime, Blank.EndTime).MassData.Count, 0, BlankPoints / 5);
+                Main.Close();
+            }
+        }
+    }
+}
