@@ -39,7 +39,7 @@ namespace LADR.Tests
         /// <summary>
         /// The main window on the loaded files: STD a calibration standard of RM1 (Na 10 wt%, Ca
         /// 8 wt%, Sr 500 ppm), UNK an unknown with Ca 16 wt%, one setup quantifying every mass against
-        /// Ca43 with RM1, automatic time periods; gas blank models and calibrations as asked.
+        /// Ca43 with RM1, automatic time periods (Tools menu); gas blank models and calibrations as asked.
         /// </summary>
         private static LADRMainForm OpenProject(bool GasBlanks, bool Calibrations)
         {
@@ -75,7 +75,7 @@ namespace LADR.Tests
                 Unit.InternalStandard = new Isotope(ElementSymbol.Ca, 43);
                 Unit.StandardReferenceMaterials.Add("RM1");
             }
-            Assert.True(P.GenerateAutomaticTimePeriods());
+            UI.Call(Main, "generateAutomaticTimeperiodsToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.Equal(2, P.AnalysisLog.AnalysisList.Count);
             if (GasBlanks)
                 P.SetDefaultBackgrounds();
@@ -102,6 +102,24 @@ namespace LADR.Tests
             };
             Poll.Start();
             return Poll;
+        }
+
+        /// <summary>
+        /// Answers the next file save dialog (Mono's own dialog form) with the given path.
+        /// </summary>
+        private static void SaveAs(string FileName)
+        {
+            Timer Poll = new Timer { Interval = 50 };
+            Poll.Tick += delegate
+            {
+                Form Dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
+                if (Dialog == null) return;
+                Poll.Dispose();
+                var Controls = DialogTests.AllControls(Dialog).ToList();
+                Controls.OfType<ComboBox>().First(C => C.GetType() == typeof(ComboBox) && C.DropDownStyle == ComboBoxStyle.DropDown).Text = FileName;
+                Controls.OfType<Button>().First(B => B.Text == "Save").PerformClick();
+            };
+            Poll.Start();
         }
 
         /// <summary>
@@ -192,7 +210,7 @@ namespace LADR.Tests
                 Assert.InRange(Sr.Concentration * 10000, Expected * 0.995, Expected * 1.005);
                 Assert.InRange(Expected, 122, 128);
 
-                // The results window lists the unknown's Sr in ppm.
+                // The results window lists the unknown's Sr in ppm, and saves it.
                 var Window = new ModalDialog<ResultsForm>(F =>
                 {
                     ListView Table0 = UI.Field<ListView>(UI.Field<ResultsPanel>(F, "resultsPanel1"), "olvResultsTable");
@@ -200,6 +218,15 @@ namespace LADR.Tests
                     int Column = Table.Columns.Cast<ColumnHeader>().Single(C => C.Text == "88Sr").Index;
                     ListViewItem Row = Enumerable.Range(0, Table.Items.Count).Select(I => Table.Items[I]).Single(I => I.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(S => S.Text == "UNK"));
                     Assert.InRange(double.Parse(Row.SubItems[Column].Text), Expected * 0.995, Expected * 1.005);
+
+                    // Saving the results writes the same value to the CSV file.
+                    string Saved = Path.Combine(Path.GetTempPath(), "LADR.Tests.Results.csv");
+                    File.Delete(Saved);
+                    SaveAs(Saved);
+                    ClickItem(UI.Field<ResultsPanel>(F, "resultsPanel1"), "btnSaveResults");
+                    var Lines = File.ReadAllLines(Saved).Select(L => L.Trim('"').Split(new[] { "\",\"" }, StringSplitOptions.None)).ToList();
+                    int SavedColumn = Array.IndexOf(Lines.First(L => L[0] == "LB#"), "88Sr");
+                    Assert.Equal(Row.SubItems[Column].Text, Lines.Single(L => L.Contains("UNK"))[SavedColumn]);
                     F.Close();
                 });
                 UI.Call(Main, "btnResults_Click", null, EventArgs.Empty);
@@ -269,6 +296,53 @@ namespace LADR.Tests
 
                 Assert.Equal(SignalPoints, P.ProjectData.GetMassDataList(Sr88, Signal.StartTime, Signal.EndTime).MassData.Count);
                 Assert.InRange(P.ProjectData.GetMassDataList(Sr88, Blank.StartTime, Blank.EndTime).MassData.Count, 0, BlankPoints / 5);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void ClearAndRunDetectionRemovesASpikeThatClearDetectedSpikesPutsBack()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                Project P = Main.FormProject;
+                TimePeriod Signal = P.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                Func<DataPoint> Point = () => P.ProjectData.GetMassDataList(Sr88, Signal.MidPoint - 0.25, Signal.MidPoint + 0.25).MassData[0];
+                double Spiked = Point().Counts.Number * 10;
+                Point().Counts = new Value(Spiked);
+                P.ClearAllCachedValues();
+
+                UI.Call(Main, "clearAndRunDetectionToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains(P.SpikeRemoval.SpikeHistory, S => S.Element.Equals(Sr88) && Math.Abs(S.Location() - Point().TimePoint) < 0.001);
+                Assert.InRange(Point().Counts.Number, Spiked / 20, Spiked / 5);
+
+                UI.Call(Main, "clearDetectedSpikesToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Empty(P.SpikeRemoval.SpikeHistory);
+                Assert.Equal(Spiked, Point().Counts.Number);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void SplitUnknownsIntoSweepsMakesOneAnalysisPerSweep()
+        {
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                Project P = Main.FormProject;
+                AnalysisLogEntry Std = P.AnalysisLog.AnalysisList[0];
+                TimePeriod Signal = P.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                int Sweeps = P.ProjectData.GetMassDataList(Sr88, Signal.StartTime, Signal.EndTime).MassData.Count;
+
+                UI.Call(Main, "splitUnknownsIntoSweepsToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                // The standard stays whole; each sweep of the unknown's period (snapped to whole
+                // sweeps, one Sr reading each) becomes an analysis of its own.
+                var Pieces = P.AnalysisLog.AnalysisList.Skip(1).ToList();
+                Assert.Same(Std, P.AnalysisLog.AnalysisList[0]);
+                Assert.Equal(Sweeps, Pieces.Count);
+                Assert.All(Pieces, A => Assert.StartsWith("UNK_Sweep#", A.Name));
+                Assert.All(Pieces, A => Assert.InRange(A.IntegrationPeriods.Single().EndTime - A.IntegrationPeriods.Single().StartTime, 0, 0.5));
+                Assert.All(Pieces, A => Assert.InRange(A.IntegrationPeriods.Single().MidPoint, Signal.StartTime, Signal.EndTime));
                 Main.Close();
             }
         }

@@ -3278,7 +3278,7 @@ namespace LorsaNor.Results
                 output.Add(new List<string>() { "Timing Template", "Sweep Time (ms)" });
                 foreach (var TimeTemp in TemplatesToSave)
                 {
-                    output.Add(new List<string>() { TimeTemp.UniqueName, TimeTemp.SummedSweepTime().ToString() });
+                    output.Add(new List<string>() { TimeTemp.UniqueName, (TimeTemp.SummedSweepTime() * 1000).ToString() });
                 }
 
                 output.Add(new List<string>() { "" });
