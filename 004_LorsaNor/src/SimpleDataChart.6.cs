@@ -647,7 +647,7 @@ namespace LorsaNor
             if (QS != null && RatioKey != null && ChartProject != null)
             {
                 CurrentCalibrations = ChartProject.Calibrations.GetCalibrationsForRatio(QS, RatioKey, SomeLaserParams, QS.GetCalibrationsParamsMask(RatioKey));
-                MassPlottingParams().ShowOneMass(RatioKey.MeasuredRatio.Mass1);
+                MassPlottingParams().ShowOneMass(RatioKey.Mass ?? RatioKey.MeasuredRatio.Mass1);
             }
             AutoScaleY(false);
             InvalidatePlotCaches();

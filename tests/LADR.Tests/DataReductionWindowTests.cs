@@ -179,6 +179,10 @@ namespace LADR.Tests
                     UI.Find<TabControl>(F, "CAL_tabControl1").SelectedIndex = 4;
                     ClickItem(UI.Field<CalibrationReviewPanel>(F, "calibrationReviewPanel1"), "toolStripButton1");
                     WaitForTask(F, () => F.FormProject.Calibrations.CalibrationList.Count == 3);
+                    // Sr's calibration on its own.
+                    var Review = UI.Field<CalibrationReviewPanel>(F, "calibrationReviewPanel1");
+                    ClickItem(Review, "tsbChartView_Mass");
+                    UI.Field<MassList>(Review, "massList1").SelectMass(Sr88);
                     ClickItem(F, "toolStripButton2");
                 });
                 UI.Call(Main, "btnCalibrations_Click", null, EventArgs.Empty);
