@@ -79,6 +79,9 @@ namespace LorsaNor.Processing
         public DownHoleFractPanel()
         {
             InitializeComponent();
+            // Mono validates every child when its form closes, this box too before the panel has
+            // a project: the box is validated only on leaving it (and Return), as on Windows.
+            tstbWindowSize.CausesValidation = false;
 
             this.DoubleBuffered = true;
             this.ResizeRedraw = true;
@@ -188,7 +191,7 @@ namespace LorsaNor.Processing
             NewPanel.RowCount = 1;
             NewPanel.ColumnCount = 1;
             NewPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
-            NewPanel.RowStyles.Add(new ColumnStyle(SizeType.Percent, 100));
+            NewPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
             NewPanel.Controls.Add(L);
             TargetPanel.Controls.Add(NewPanel);
         }
