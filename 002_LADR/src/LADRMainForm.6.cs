@@ -6,11 +6,13 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using LADRlib;
+using LADRlib.ActionLog;
 using LADRlib.Chem;
 using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.Data;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
+using LADRlib.Misc;
 using LADRlib.Processing.Overlaps;
 using LADRlib.Util;
 using LorsaNor;
@@ -146,7 +148,7 @@ namespace LADR
             if (!Edited)
                 return;
             OverlapProcessing.ProcessOverlap(Operation, FormProject.ProjectData);
-            FormProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv0_Info, "Overlap operation " + Operation.Equation(6, false) + " applied to the data: " + Operation.Results, false, true);
+            FormProject.AddToActionLog(ErrorLevel.Lv0_Info, "Overlap operation " + Operation.Equation(6, false) + " applied to the data: " + Operation.Results, false, true);
             RefreshGUIElements();
         }
 
@@ -481,7 +483,7 @@ namespace LADR
         /// </summary>
         private void memoryUseageTestToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            LADRlib.Misc.Memory.Recover();
+            Memory.Recover();
             long Before = GC.GetTotalMemory(true);
             Project Copy = FormProject.Clone();
             long After = GC.GetTotalMemory(true);
@@ -493,9 +495,8 @@ namespace LADR
         private void callGCCollectToolStripMenuItem_Click(object sender, EventArgs e)
         {
             long Before = GC.GetTotalMemory(false);
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv0_Info, "GC.Collect(): memory in use went from " + (Before / 1048576.0).ToString("N1") + " MB to " + (GC.GetTotalMemory(false) / 1048576.0).ToString("N1") + " MB.", false, true);
+            Memory.Recover();
+            LADRlibSystem.AddToSystemLog(ErrorLevel.Lv0_Info, "GC.Collect(): memory in use went from " + (Before / 1048576.0).ToString("N1") + " MB to " + (GC.GetTotalMemory(false) / 1048576.0).ToString("N1") + " MB.", false, true);
         }
 
         private void openBlankFormToolStripMenuItem_Click(object sender, EventArgs e)
