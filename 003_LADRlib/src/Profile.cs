@@ -165,26 +165,14 @@ namespace LADRlib
 
         #region Reference material and timing template management
 
-        /// <summary>
-        /// A new, empty reference material under a unique name; like every RM the program makes,
-        /// it carries the uranium isotope system.
-        /// </summary>
         public SRM.SRM NewSRM()
         {
-            SRM.SRM NewRM = new SRM.SRM();
-            NewRM.UniqueName = "New RM";
-            NewRM.AddSystem(new IsotopeSystem(ElementSymbol.U));
-            StandardReferenceMaterials.LazyAdd(NewRM);
-            return NewRM;
+            return StandardReferenceMaterials.AddNew();
         }
 
         public void RemoveSRMs(List<SRM.SRM> SRMs)
         {
-            if (SRMs == null) { return; }
-            foreach (SRM.SRM s in SRMs)
-            {
-                StandardReferenceMaterials.RemoveSRM(s);
-            }
+            StandardReferenceMaterials.RemoveSRMs(SRMs);
         }
 
         public void RemoveTTs(List<TimingTemplate> TTs)

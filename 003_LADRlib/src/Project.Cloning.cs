@@ -137,22 +137,7 @@ namespace LADRlib
             LogBookLedger.ClearCaches();
             NormDataCache.ClearCache_NormalisedData();
             NormDataStatsCache.ClearCache_NormalisedDataStats();
-            _CachedMassListForErrorChecking = null;
-            _TempDBSubDataSet = null;
-            _TempCleanedUpDataSet = null;
-            _TempCleanedUpDataSet_QSName = "";
-            _TempNormalisedDataSet = null;
-            _TempNormalisedDataSet_QSName = "";
-            _TempNormalisedDownHoleCorrectedDataSet = null;
-            _TempNormalisedDownHoleCorrectedDataSet_QSName = "";
-            _TempNormalisedCleanedUpDataSet = null;
-            _TempNormalisedCleanedUpDataSet_QSName = "";
-            lock (_FastNormData_LockingObject)
-            {
-                _FastNormData_LastResult = null;
-                _FastNormData_TP = null;
-                _FastNormData_QSName = "";
-            }
+            ClearTemporaryDataSets();
         }
 
         #endregion

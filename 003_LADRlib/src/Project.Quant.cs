@@ -39,6 +39,7 @@ namespace LADRlib
                 if (CO.IntegrationPeriods.Any(TP => Locations.Any(L => TP.Contains(L)))) CO.ClearCache();
             }
             ClearTemporaryDataSets();
+            ClearSummedData();
         }
 
         private void ClearTemporaryDataSets()
@@ -46,15 +47,19 @@ namespace LADRlib
             _CachedMassListForErrorChecking = null;
             _TempDBSubDataSet = null;
             _TempCleanedUpDataSet = null;
+            _TempCleanedUpDataSet_QSName = "";
             _TempNormalisedDataSet = null;
+            _TempNormalisedDataSet_QSName = "";
             _TempNormalisedDownHoleCorrectedDataSet = null;
+            _TempNormalisedDownHoleCorrectedDataSet_QSName = "";
             _TempNormalisedCleanedUpDataSet = null;
+            _TempNormalisedCleanedUpDataSet_QSName = "";
             lock (_FastNormData_LockingObject)
             {
-                _FastNormData_TP = null;
                 _FastNormData_LastResult = null;
+                _FastNormData_TP = null;
+                _FastNormData_QSName = "";
             }
-            ClearSummedData();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LADRlib.Analysis;
-using LADRlib.Chem;
 
 namespace LADRlib
 {
@@ -8,17 +7,9 @@ namespace LADRlib
     {
         #region Reference material management
 
-        /// <summary>
-        /// A new, empty reference material under a unique name, made as the profile makes one
-        /// (with the uranium isotope system).
-        /// </summary>
         public SRM.SRM NewSRM()
         {
-            SRM.SRM NewRM = new SRM.SRM();
-            NewRM.UniqueName = "New RM";
-            NewRM.AddSystem(new IsotopeSystem(ElementSymbol.U));
-            StandardReferenceMaterials.LazyAdd(NewRM);
-            return NewRM;
+            return StandardReferenceMaterials.AddNew();
         }
 
         /// <summary>
@@ -27,11 +18,7 @@ namespace LADRlib
         /// </summary>
         public void RemoveSRMs(List<SRM.SRM> SRMs)
         {
-            if (SRMs == null) { return; }
-            foreach (SRM.SRM s in SRMs)
-            {
-                StandardReferenceMaterials.RemoveSRM(s);
-            }
+            StandardReferenceMaterials.RemoveSRMs(SRMs);
         }
 
         #endregion

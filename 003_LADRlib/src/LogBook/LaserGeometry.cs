@@ -51,7 +51,7 @@ namespace LADRlib.LogBook
             double[] Coordinates = new double[Fields.Length];
             for (int i = 0; i < Fields.Length; i++)
             {
-                if (!double.TryParse(Fields[i], NumberStyles.Float, CultureInfo.InvariantCulture, out Coordinates[i])) return false;
+                if (!Misc.Parsing.TryParseDouble(Fields[i], out Coordinates[i])) return false;
             }
             Points[Index] = Coordinates;
             return true;

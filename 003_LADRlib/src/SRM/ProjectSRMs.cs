@@ -187,6 +187,28 @@ namespace LADRlib.SRM
             }
         }
 
+        public void RemoveSRMs(List<SRM> SRMs)
+        {
+            if (SRMs == null) { return; }
+            foreach (SRM s in SRMs)
+            {
+                RemoveSRM(s);
+            }
+        }
+
+        /// <summary>
+        /// Adds a new, empty reference material under a unique name; like every RM the program
+        /// makes, it carries the uranium isotope system.
+        /// </summary>
+        public SRM AddNew()
+        {
+            SRM NewRM = new SRM();
+            NewRM.UniqueName = "New RM";
+            NewRM.AddSystem(new IsotopeSystem(ElementSymbol.U));
+            LazyAdd(NewRM);
+            return NewRM;
+        }
+
         /// <summary>
         /// Clears the cache of SRMs based on unique name.  This function might be useful in
         /// the event that there is a problem with the caching mechanism.

@@ -60,8 +60,7 @@ namespace LADRlib.Processing.MinSignalError
                         WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv1_Warning, "No minimum signal error could be determined for QS \"" + QS.UniqueName + "\"; the setting is kept.");
                         continue;
                     }
-                    Values.Sort();
-                    double Median = Values.Count % 2 == 1 ? Values[Values.Count / 2] : (Values[Values.Count / 2 - 1] + Values[Values.Count / 2]) / 2;
+                    double Median = ValueStats.Median(Values);
                     QS.QuantOptions.GetOption("AAS.002.General.MinSignalError").Set(Median);
                     WorkingProject.AddToActionLog(ActionLog.ErrorLevel.Lv0_Info, "Minimum signal error for QS \"" + QS.UniqueName + "\" set to " + Median.ToString("F1") + "%.");
                 }
