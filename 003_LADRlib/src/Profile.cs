@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using LADRlib.Analysis;
-using LADRlib.Chem;
 using LADRlib.DataIO;
 using LADRlib.InterferenceTable;
 using LADRlib.LogBook;
