@@ -482,7 +482,7 @@ namespace LorsaNor.AnalysisLog
 
                         // Standard sample
                         var _QuantSetup = this.WorkingProject.QuantificationSetups.GetByName(TheAnalysisObject.QuantSetupName);
-                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM))
+                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM))
                         {
                             return "N/A";
                         }
@@ -553,7 +553,7 @@ namespace LorsaNor.AnalysisLog
                         var _QuantSetup = this.WorkingProject.QuantificationSetups.GetByName(TheAnalysisObject.QuantSetupName);
                         // Rows whose setup does no calculation or stoichiometric normalisation
                         // take no uncertainty.
-                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM))
+                        if (_QuantSetup != null && (_QuantSetup.QuantCalculationType == QuantCalcType.NORM))
                         {
                             return;
                         }
@@ -647,7 +647,7 @@ namespace LorsaNor.AnalysisLog
                 return CellValidityState.NoValueAllowed;
             }
 
-            if (_QuantSetup.QuantCalculationType == QuantCalcType.NORM || _QuantSetup.QuantCalculationType == QuantCalcType.NORM)
+            if (_QuantSetup.QuantCalculationType == QuantCalcType.NORM)
             {
                 return CellValidityState.NoValueAllowed;
             }
