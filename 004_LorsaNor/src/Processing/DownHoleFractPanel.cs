@@ -80,7 +80,8 @@ namespace LorsaNor.Processing
         {
             InitializeComponent();
             // Mono validates every child when its form closes, this box too before the panel has
-            // a project: the box is validated only on leaving it (and Return), as on Windows.
+            // a project (which UpdateGUI needs). Without validation the box raises no Validating or
+            // Validated, on leaving it either: Return alone applies its value.
             tstbWindowSize.CausesValidation = false;
 
             this.DoubleBuffered = true;
