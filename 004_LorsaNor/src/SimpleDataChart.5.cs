@@ -768,7 +768,7 @@ namespace LorsaNor
             List<TimePeriod> Copy = new List<TimePeriod>(Periods.Count);
             foreach (TimePeriod TP in Periods)
             {
-                Copy.Add(new TimePeriod(TP.StartTime + Shift, TP.EndTime + Shift));
+                Copy.Add(TP.Shift(Shift));
             }
             return Copy;
         }
