@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using LADRlib;
@@ -16,7 +15,6 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Plotting;
 using LADRlib.Processing.CleanUp;
-using LorsaNor.Helpers;
 using static LorsaNor.Helpers.GUIEvents;
 using static LADRlib.Plotting.CustomFillStyles;
 using SelectionRange = LADRlib.Data.SelectionRange;
@@ -770,7 +768,7 @@ namespace LorsaNor
             List<TimePeriod> Copy = new List<TimePeriod>(Periods.Count);
             foreach (TimePeriod TP in Periods)
             {
-                Copy.Add(new TimePeriod(TP.StartTime + Shift, TP.EndTime + Shift));
+                Copy.Add(TP.Shift(Shift));
             }
             return Copy;
         }
