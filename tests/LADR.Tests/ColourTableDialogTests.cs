@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
 using LADRlib;
@@ -43,7 +42,7 @@ namespace LADR.Tests
                 Table.Refresh();
 
                 // The table's entries are placed when it is drawn; the first is mass 1's Add.
-                var Entries = (IEnumerable)typeof(IsotopeColours).GetField("ColourButtons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Table);
+                var Entries = UI.Field<IEnumerable>(Table, "ColourButtons");
                 var Add = Entries.Cast<IsotopeColours.MassColourControl>().First(E => E.IsAddButton() && E.TargetA == 1);
                 Rectangle Area = Rectangle.Intersect(Add.ControlBounds, Add.TableCellBounds);
                 Point Centre = new Point(Area.Left + Area.Width / 2, Area.Top + Area.Height / 2);

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BrightIdeasSoftware;
 using LADRlib;
 using LADRlib.Chem;
 using LADRlib.Data;
@@ -45,19 +44,6 @@ namespace LADR.Tests
             Pr.ProjectData.NewDataLoaded();
         }
 
-        private static void Click(Form Dialog, string Name)
-        {
-            foreach (ToolStrip Strip in Dialog.Controls.OfType<ToolStrip>())
-            {
-                if (Strip.Items.ContainsKey(Name))
-                {
-                    Strip.Items[Name].PerformClick();
-                    return;
-                }
-            }
-            throw new Exception("No tool strip item " + Name);
-        }
-
         [Fact]
         public void MassListTypedIntoTheNuRunPanelLetsRunFilesLoad()
         {
@@ -94,7 +80,7 @@ namespace LADR.Tests
                 {
                     ListBox Candidates = UI.Find<ListBox>(D, "lbCandidates");
                     Candidates.SelectedIndex = Candidates.Items.Cast<string>().ToList().FindIndex(s => s.Contains("Calcium"));
-                    Click(D, "tsbOK");
+                    UI.Item(D, "tsbOK").PerformClick();
                 });
                 UI.Call(Loader, "CheckMassesAndElements");
                 Dialog.Verify();
@@ -112,45 +98,13 @@ namespace LADR.Tests
                 ModalDialog<MassChooserForm> Dialog = new ModalDialog<MassChooserForm>(D =>
                 {
                     UI.Find<NumericUpDown>(D, "nudMassNumber").Value = 208;
-                    Click(D, "tsbOK");
+                    UI.Item(D, "tsbOK").PerformClick();
                 });
                 UI.Call(Loader, "CheckMassesAndElements");
                 Dialog.Verify();
                 Assert.Equal(new Isotope(ElementSymbol.Pb, 208), Loader.FormProject.ProjectData.Masses[0].Element);
                 // The choice is kept in the profile, so the next load maps the mass by itself.
                 Assert.Equal(new Isotope(ElementSymbol.Pb, 208), Loader.FormProfile.MassMappings.GetMapping(new Isotope(ElementSymbol.Pb)).TargetMass);
-            }
-        }
-
-        [Fact]
-        public void TimingTemplateEditedInTheEditorIsHeldByTheManager()
-        {
-            Profile P = ProfileManager.New();
-            Project Pr = ProjectManager.New(P);
-            Project HoldingPen = ProjectManager.New(P);
-            Assert.True(HoldingPen.ImportDataFiles(new[] { DataPath("agilent_masshunter.csv") }, DataFileFormats.Agilent_MassHunter_v1, out int NumBad, out string Errors), Errors);
-            Pr.AddDataFiles(HoldingPen.OriginalDataFiles);
-            Assert.True(Pr.AutomaticTimingTemplates(out string Error), Error);
-            string Name = Pr.TimingTemplates.TimingTemplates.Single().UniqueName;
-
-            using (TTmanager Manager = new TTmanager(P, Pr, false))
-            {
-                Manager.Show();
-                ObjectListView ProjectTTs = UI.Field<ObjectListView>(Manager, "olvProjectTTs");
-                ProjectTTs.SelectedObjects = ProjectTTs.Objects.Cast<object>().ToList();
-                ModalDialog<TTeditform> Dialog = new ModalDialog<TTeditform>(D =>
-                {
-                    UI.Find<TextBox>(D, "tbName").Text = "Checked Template";
-                    UI.Find<TextBox>(D, "tbNotes").Text = "dwell times checked";
-                    Click(D, "tsbSave");
-                });
-                UI.Field<ToolStripButton>(Manager, "tsbProject_Edit").PerformClick();
-                Dialog.Verify();
-
-                TimingTemplate Held = Manager.FormProject.TimingTemplates.GetTemplateByName("Checked Template");
-                Assert.NotNull(Held);
-                Assert.Equal("dwell times checked", Held.Notes);
-                Assert.Null(Manager.FormProject.TimingTemplates.GetTemplateByName(Name));
             }
         }
     }

@@ -61,11 +61,6 @@ namespace LADR.Tests
             AutoTimePeriods.FindAutoTimePeriods(P, true, true);
         }
 
-        private static void Click(object Owner, string Handler)
-        {
-            UI.Call(Owner, Handler, null, EventArgs.Empty);
-        }
-
         private static float Brightness(Bitmap Image, int X, int Y)
         {
             Color C = Image.GetPixel(X, Y);
@@ -83,7 +78,7 @@ namespace LADR.Tests
                 ModalDialog<ImagesForm> Images = new ModalDialog<ImagesForm>(F =>
                 {
                     ImagesSetupPanel Panel = UI.Field<ImagesSetupPanel>(F, "imagesSetupPanel1");
-                    Click(Panel, "tsbAutoSamples_Click");
+                    UI.Handle(Panel, "tsbAutoSamples_Click");
                     ObjectListView List = UI.Field<ObjectListView>(Panel, "olvImageList");
                     List.SelectedIndex = 0;
                     // 100 pixels a mm: each 100 µm scan line is 10 pixels high.
@@ -94,11 +89,11 @@ namespace LADR.Tests
                     Dialog.InitialDirectory = SaveFolder;
                     Dialog.FileName = Path.Combine(SaveFolder, "Save Here");
                     ModalDialog<Form> Save = new ModalDialog<Form>(D => D.AcceptButton.PerformClick(), D => D != F && D != Main);
-                    Click(Panel, "tsbExportAll_Click");
+                    UI.Handle(Panel, "tsbExportAll_Click");
                     Save.Verify();
-                    Click(F, "ClickButtonSave");
+                    UI.Handle(F, "ClickButtonSave");
                 });
-                Click(Main, "btnImagingSetup_Click");
+                UI.Handle(Main, "btnImagingSetup_Click");
                 Images.Verify();
 
                 LADRlib.Imaging.LAImage Map = Assert.Single(Main.FormProject.Images.ImageList);
@@ -136,7 +131,7 @@ namespace LADR.Tests
                 Assert.EndsWith("× 3 pixels", UI.Field<ToolStripLabel>(Viewer, "tslImageInfo").Text);
                 F.Close();
             });
-            Click(Main, "btnImagesReview_Click");
+            UI.Handle(Main, "btnImagesReview_Click");
             Review.Verify();
         }
     }

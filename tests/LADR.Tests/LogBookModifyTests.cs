@@ -78,11 +78,6 @@ namespace LADR.Tests
             UI.Find<NumericUpDown>(Dialog, Name).Value = Value;
         }
 
-        private static ToolStripItem Item(Form Dialog, string Name)
-        {
-            return UI.Find<ToolStrip>(Dialog, "toolStrip1").Items[Name];
-        }
-
         private void Run<T>(string MenuItem, Action<T> Act) where T : Form
         {
             ModalDialog<T> Dialog = new ModalDialog<T>(Act);
@@ -104,7 +99,7 @@ namespace LADR.Tests
             Run<ModifyTimeShiftForm>("timeShiftToolStripMenuItem", D =>
             {
                 Set(D, "nudShift", -2.5m);
-                Item(D, "tsbSave").PerformClick();
+                UI.Item(D, "tsbSave").PerformClick();
             });
             Assert.Equal(new[] { "7.5-17.5", "27.5-37.5", "60-70" }, Spans());
         }
@@ -118,7 +113,7 @@ namespace LADR.Tests
             {
                 Set(D, "nudStart", 11);
                 Set(D, "nudEnd", 19.5m);
-                Item(D, "tsbSave").PerformClick();
+                UI.Item(D, "tsbSave").PerformClick();
             });
             Assert.Equal(new[] { "11-19.5" }, Spans());
         }
@@ -133,7 +128,7 @@ namespace LADR.Tests
                 Set(D, "nudGap", 5);
                 UI.Find<RadioButton>(D, "rbNumberOfTimes").Checked = true;
                 Set(D, "nudRepeats", 2);
-                Item(D, "tsbSave").PerformClick();
+                UI.Item(D, "tsbSave").PerformClick();
             });
             Assert.Equal(new[] { "10-20", "25-35", "40-50" }, Spans());
             Assert.All(WorkingProject.LogBookLedger.Log, e => Assert.Equal("S10", e.SampleName));
@@ -149,9 +144,9 @@ namespace LADR.Tests
             {
                 // Moving the start 6 s later would leave the 5 s entry ending before it starts.
                 Set(D, "nudStart", 6);
-                SaveAllowedAtSix = Item(D, "tsbSave").Enabled;
+                SaveAllowedAtSix = UI.Item(D, "tsbSave").Enabled;
                 Set(D, "nudEnd", 2);
-                Item(D, "tsbSave").PerformClick();
+                UI.Item(D, "tsbSave").PerformClick();
             });
             Assert.False(SaveAllowedAtSix);
             Assert.Equal(new[] { "16-22", "36-37" }, Spans());

@@ -1,8 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LADRlib;
@@ -37,19 +35,12 @@ namespace LADR.Tests
 
         private static void Click(Form TheForm, string ButtonName)
         {
-            var Button = (ToolStripButton)TheForm.GetType().GetField(ButtonName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TheForm);
-            Button.PerformClick();
+            UI.Field<ToolStripButton>(TheForm, ButtonName).PerformClick();
         }
 
         private static void PumpUntil(Func<bool> Done)
         {
-            Stopwatch Waited = Stopwatch.StartNew();
-            while (!Done() && Waited.Elapsed < TimeSpan.FromSeconds(20))
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-            Assert.True(Done(), "timed out");
+            Assert.True(UI.WaitFor(Done), "timed out");
         }
 
         [Fact]
@@ -145,7 +136,7 @@ namespace LADR.Tests
                 Assert.True(Form.Visible);
 
                 ProgressIndicator Cover = Form.Controls.OfType<ProgressIndicator>().Single();
-                var AbortButton = (Button)typeof(ProgressIndicator).GetField("button1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Cover);
+                var AbortButton = UI.Field<Button>(Cover, "button1");
                 AbortButton.PerformClick();
 
                 PumpUntil(() => Completed);

@@ -73,6 +73,38 @@ namespace LADR.Tests
         }
 
         /// <summary>
+        /// Runs a click handler of the object as its control would.
+        /// </summary>
+        public static void Handle(object Owner, string Handler)
+        {
+            Call(Owner, Handler, null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The tool strip item of the given name anywhere on the control.
+        /// </summary>
+        public static ToolStripItem Item(Control Parent, string Name)
+        {
+            return DialogTests.AllControls(Parent).OfType<ToolStrip>().SelectMany(T => T.Items.Cast<ToolStripItem>()).Single(I => I.Name == Name);
+        }
+
+        /// <summary>
+        /// Answers the message box of the given title when it shows.
+        /// </summary>
+        public static void AnswerMessage(string Title, DialogResult Answer)
+        {
+            Timer Poll = new Timer { Interval = 50 };
+            Poll.Tick += (s, e) =>
+            {
+                Form Box = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text == Title);
+                if (Box == null) return;
+                Poll.Stop();
+                Box.DialogResult = Answer;
+            };
+            Poll.Start();
+        }
+
+        /// <summary>
         /// Pumps the message loop until the condition holds or the seconds run out.
         /// </summary>
         public static bool WaitFor(Func<bool> Condition, double Seconds = 20)

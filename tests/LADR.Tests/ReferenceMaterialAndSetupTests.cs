@@ -29,11 +29,6 @@ namespace LADR.Tests
                 LADRlibSystem.ReadConfiguration();
         }
 
-        private static ToolStripItem Item(Control Parent, string Name)
-        {
-            return AllControls(Parent).OfType<ToolStrip>().SelectMany(T => T.Items.Cast<ToolStripItem>()).Single(I => I.Name == Name);
-        }
-
         [Fact]
         public void ANewProjectRMTakesAFreeNameAndCanBeDeleted()
         {
@@ -42,7 +37,7 @@ namespace LADR.Tests
             using (RMmanager Manager = new RMmanager(new Profile(), Pr, false))
             {
                 Manager.Show();
-                Item(Manager, "tsbAddSRM_Project").PerformClick();
+                UI.Item(Manager, "tsbAddSRM_Project").PerformClick();
                 ProjectSRMs RMs = Manager.FormProject.StandardReferenceMaterials;
                 Assert.Equal(new[] { "New RM", "New RM_1" }, RMs.StandardReferenceMaterials.Select(S => S.UniqueName));
                 Assert.NotNull(RMs.GetByName("New RM_1").GetSystem(ElementSymbol.U));
@@ -50,16 +45,8 @@ namespace LADR.Tests
                 ObjectListView List = AllControls(Manager).OfType<ObjectListView>().Single(L => L.Name == "olvProjectSRMs");
                 List.SelectedObjects = new[] { RMs.GetByName("New RM_1") };
                 // The deletion is confirmed in a message box.
-                Timer Poll = new Timer { Interval = 50 };
-                Poll.Tick += (s, e) =>
-                {
-                    Form Box = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text == "Confirm Deletion");
-                    if (Box == null) return;
-                    Poll.Stop();
-                    Box.DialogResult = DialogResult.Yes;
-                };
-                Poll.Start();
-                Item(Manager, "btnDeleteSRM_Project").PerformClick();
+                UI.AnswerMessage("Confirm Deletion", DialogResult.Yes);
+                UI.Item(Manager, "btnDeleteSRM_Project").PerformClick();
                 Assert.Equal(new[] { "New RM" }, RMs.StandardReferenceMaterials.Select(S => S.UniqueName));
             }
         }

@@ -27,7 +27,6 @@ using LorsaNor.RMs;
 using LorsaNor.SRMs;
 using Xunit;
 using static LADR.Tests.DialogTests;
-using Timer = System.Windows.Forms.Timer;
 
 namespace LADR.Tests
 {
@@ -50,22 +49,6 @@ namespace LADR.Tests
             object Field = UI.Field<object>(Owner, Item);
             if (Field is ToolStripItem T) T.PerformClick();
             else ((Button)Field).PerformClick();
-        }
-
-        /// <summary>
-        /// Answers the message box of the given title when it shows.
-        /// </summary>
-        private static void AnswerMessage(string Title, DialogResult Answer)
-        {
-            Timer Poll = new Timer { Interval = 50 };
-            Poll.Tick += (s, e) =>
-            {
-                Form Box = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text == Title);
-                if (Box == null) return;
-                Poll.Stop();
-                Box.DialogResult = Answer;
-            };
-            Poll.Start();
         }
 
         private static Point CellCentre(ObjectListView List, object Row, string Column)
@@ -203,7 +186,7 @@ namespace LADR.Tests
                 using (RMmanager Manager = new RMmanager(ProfileManager.New(), new Project(), false))
                 {
                     Manager.Show();
-                    AnswerMessage("Import from GeoReM?", DialogResult.Yes);
+                    UI.AnswerMessage("Import from GeoReM?", DialogResult.Yes);
                     var Chooser = new ModalDialog<RMimportChooser>(C =>
                     {
                         Click(C, "All");
@@ -318,6 +301,7 @@ namespace LADR.Tests
             Project Pr = ProjectManager.New(P);
             Pr.AddDataFiles(HoldingPen.OriginalDataFiles);
             Assert.True(Pr.AutomaticTimingTemplates(out Error), Error);
+            string OldName = Pr.TimingTemplates.TimingTemplates.Single().UniqueName;
 
             Project Saved = null;
             using (TTmanager Manager = new TTmanager(P, Pr, false))
@@ -339,6 +323,7 @@ namespace LADR.Tests
                     Dwell.Text = "20";
                     Raise(Dwell, "OnKeyDown", new KeyEventArgs(Keys.Enter));
                     Press(Config, "btnComputeJumpTimesSimple");
+                    UI.Find<TextBox>(Config, "tbNotes").Text = "dwell times checked";
                     Press(E, "tsbSave");
                 });
                 Press(Manager, "tsbProject_Edit");
@@ -348,6 +333,8 @@ namespace LADR.Tests
 
             TimingTemplate Edited = Saved.TimingTemplates.GetTemplateByName("Li and Na");
             Assert.True(Saved.IsTimingTemplateAssigned(Edited));
+            Assert.Equal("dwell times checked", Edited.Notes);
+            Assert.Null(Saved.TimingTemplates.GetTemplateByName(OldName));
             Assert.Equal(0.020, Edited.TimingInfo[0].DwellTime, 9);
             // The sweep left after both dwell times is shared out as equal jump times.
             double Jump = (Edited.SweepTime - Edited.TimingInfo.Sum(T => T.DwellTime)) / 2;

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using LADRlib;
 using LADRlib.Chem;
@@ -57,8 +56,7 @@ namespace LADR.Tests
 
         private static void Mouse(SimpleDataChart Chart, string Handler, MouseButtons Button, int X, int Y)
         {
-            typeof(Control).GetMethod(Handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Chart, new object[] { new MouseEventArgs(Button, 1, X, Y, 0) });
+            DialogTests.Raise(Chart, Handler, new MouseEventArgs(Button, 1, X, Y, 0));
         }
 
         [Fact]

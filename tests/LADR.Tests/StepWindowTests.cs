@@ -70,11 +70,6 @@ namespace LADR.Tests
             Dialog.Verify();
         }
 
-        private static void Click(object Owner, string Handler)
-        {
-            UI.Call(Owner, Handler, null, EventArgs.Empty);
-        }
-
         private static void WaitForWork(Form F)
         {
             Assert.True(UI.WaitFor(() => !F.Controls.OfType<ProgressIndicator>().Any()), "work did not end");
@@ -98,14 +93,14 @@ namespace LADR.Tests
                 Assert.True(UI.WaitFor(() => F.FormProject.OriginalDataFiles.Count == 2));
                 // The estimated dwell times are looked at in the template editor before loading.
                 UI.Field<ObjectListView>(F, "olvTimingTemplates").SelectedIndex = 0;
-                ModalDialog<TTeditform> Editor = new ModalDialog<TTeditform>(E => Click(E, "tsbSave_Click"));
-                Click(F, "toolStripMenuItem1_Click");
+                ModalDialog<TTeditform> Editor = new ModalDialog<TTeditform>(E => UI.Handle(E, "tsbSave_Click"));
+                UI.Handle(F, "toolStripMenuItem1_Click");
                 Editor.Verify();
                 // The log book file the "Choose LogBook File" dialog hands on, in the type the
                 // button shows.
                 Assert.Equal(LogBookFormatType.Universal, F.FormProject.ExpectedLogBookType);
                 Assert.True(F.FormProject.SetLogBookSourceFile(F.FormProject.ExpectedLogBookType, LogBookFile, F.FormProfile, out string Error, false), Error);
-                Click(F, "LoadDataAndSave_Click");
+                UI.Handle(F, "LoadDataAndSave_Click");
             });
 
             Project P = Main.FormProject;
@@ -129,13 +124,13 @@ namespace LADR.Tests
                 LogBookPanel Panel = UI.Field<LogBookPanel>(F, "logBookPanel1");
                 ModalDialog<RMmanager> Manager = new ModalDialog<RMmanager>(R =>
                 {
-                    Click(R, "tsbAddSRM_Profile_Click");
+                    UI.Handle(R, "tsbAddSRM_Profile_Click");
                     ObjectListView ProfileRMs = UI.Field<ObjectListView>(R, "olvProfileSRMs");
                     ProfileRMs.SelectedObjects = ProfileRMs.Objects.Cast<object>().ToList();
-                    Click(R, "btnCopySRMtoProject_Click");
-                    Click(R, "toolStripButton2_Click");
+                    UI.Handle(R, "btnCopySRMtoProject_Click");
+                    UI.Handle(R, "toolStripButton2_Click");
                 });
-                Click(Panel, "manageSRMsToolStripMenuItem_Click");
+                UI.Handle(Panel, "manageSRMsToolStripMenuItem_Click");
                 Manager.Verify();
 
                 // What the "Choose New / Replace" dialog's OK does with the file.
@@ -143,7 +138,7 @@ namespace LADR.Tests
                 Assert.True(P.SetLogBookSourceFile(P.ExpectedLogBookType, LogBookFile, F.FormProfile, out string Error, false), Error);
                 Assert.True(P.ReloadAlreadyLoadedLogBookFile(F.FormProfile, out Error), Error);
                 Panel.OnWasEdited();
-                Click(F, "ClickButtonSave");
+                UI.Handle(F, "ClickButtonSave");
             });
 
             LogBookEntry Standard = Main.FormProject.LogBookLedger.Log[0];
@@ -166,13 +161,13 @@ namespace LADR.Tests
                 // No laser time is set yet: both samples are listed as missing one.
                 Assert.Equal(2, Problems.GetItemCount());
 
-                Click(LaserTimes, "tsbAutoLaserTimes_Click");
+                UI.Handle(LaserTimes, "tsbAutoLaserTimes_Click");
                 WaitForWork(F);
                 Assert.Equal(0, Problems.GetItemCount());
 
-                Click(UI.Field<AutoTimePeriodsPanel>(F, "autoTimePeriodsPanel1"), "toolStripButton3_Click");
+                UI.Handle(UI.Field<AutoTimePeriodsPanel>(F, "autoTimePeriodsPanel1"), "toolStripButton3_Click");
                 WaitForWork(F);
-                Click(F, "ClickButtonSave");
+                UI.Handle(F, "ClickButtonSave");
             });
 
             Project P = Main.FormProject;
@@ -199,7 +194,7 @@ namespace LADR.Tests
                 GUIEvents.HighlightTimeperiodChangedEventArgs Picked = new GUIEvents.HighlightTimeperiodChangedEventArgs(null, GUIEvents.TimeperiodAction.Adding);
                 Picked.NewTimeperiodValue = new TimePeriod(Start + 12, Start + 18);
                 UI.Call(Panel, "simpleDataChart_HighlightTimeperiodChanged", null, Picked);
-                Click(Panel, "copyToAllSamplesToolStripMenuItem_Click");
+                UI.Handle(Panel, "copyToAllSamplesToolStripMenuItem_Click");
                 Assert.Equal(2, P.AnalysisLog.AnalysisList.Count);
 
                 ModalDialog<InternalStandardsForm> Standards = new ModalDialog<InternalStandardsForm>(D =>
@@ -211,11 +206,11 @@ namespace LADR.Tests
                     // The unknown's value, pasted into its cell.
                     Table.Selection.Start(Column, 1);
                     Table.Paste("2.5");
-                    Click(D, "tsbSave_Click");
+                    UI.Handle(D, "tsbSave_Click");
                 });
-                Click(Panel, "toolStripButton1_Click");
+                UI.Handle(Panel, "toolStripButton1_Click");
                 Standards.Verify();
-                Click(F, "ClickButtonSave");
+                UI.Handle(F, "ClickButtonSave");
             });
 
             Project Saved = Main.FormProject;

@@ -11,7 +11,7 @@ namespace LorsaNor.LogBook
     /// Edits the start and end time of one period: a log book sample or an analysis log
     /// integration period. The caller applies NewTimeperiod unless Cancelled.
     /// </summary>
-    public partial class ModifyEditForm : Form
+    public partial class ModifyEditForm : ModifyDialog
     {
         /// <summary>
         /// Which log the period belongs to; only the wording differs.
@@ -21,11 +21,6 @@ namespace LorsaNor.LogBook
             LogBook,
             AnalysisLog
         }
-
-        /// <summary>
-        /// False only after Save; closing the window any other way cancels.
-        /// </summary>
-        public bool Cancelled = true;
 
         /// <summary>
         /// The edited period, always with its start before its end.
@@ -57,33 +52,11 @@ namespace LorsaNor.LogBook
             UpdateGUI();
         }
 
-        private void tsbCancel_Click(object sender, EventArgs e)
+        protected override bool TakeValues()
         {
-            Cancelled = true;
-            Close();
-        }
-
-        private void tsbSave_Click(object sender, EventArgs e)
-        {
-            if (nudStart.Value >= nudEnd.Value) return;
+            if (nudStart.Value >= nudEnd.Value) return false;
             NewTimeperiod = new TimePeriod((double)nudStart.Value, (double)nudEnd.Value);
-            Cancelled = false;
-            Close();
-        }
-
-        protected override bool ProcessDialogKey(Keys keyData)
-        {
-            if (keyData == Keys.Escape)
-            {
-                tsbCancel_Click(null, EventArgs.Empty);
-                return true;
-            }
-            if (keyData == Keys.Return)
-            {
-                tsbSave_Click(null, EventArgs.Empty);
-                return true;
-            }
-            return base.ProcessDialogKey(keyData);
+            return true;
         }
     }
 }

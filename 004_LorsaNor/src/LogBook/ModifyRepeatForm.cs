@@ -10,7 +10,7 @@ namespace LorsaNor.LogBook
     /// to the end of the file (log book) or sample (analysis log), or are made a number of times.
     /// The caller makes the copies unless Cancelled.
     /// </summary>
-    public partial class ModifyRepeatForm : Form
+    public partial class ModifyRepeatForm : ModifyDialog
     {
         /// <summary>
         /// Which log the period belongs to: it sets where "to the end" stops.
@@ -27,11 +27,6 @@ namespace LorsaNor.LogBook
             EndOfSample,
             NumberOfTimes
         }
-
-        /// <summary>
-        /// False only after Save; closing the window any other way cancels.
-        /// </summary>
-        public bool Cancelled = true;
 
         public decimal GapValue = 0m;
         public RepeatStyle StyleOfRepeat;
@@ -70,34 +65,12 @@ namespace LorsaNor.LogBook
             UpdateGUI();
         }
 
-        private void tsbCancel_Click(object sender, EventArgs e)
-        {
-            Cancelled = true;
-            Close();
-        }
-
-        private void tsbSave_Click(object sender, EventArgs e)
+        protected override bool TakeValues()
         {
             GapValue = nudGap.Value;
             StyleOfRepeat = rbNumberOfTimes.Checked ? RepeatStyle.NumberOfTimes : ToEndStyle;
             NumRepeats = (int)nudRepeats.Value;
-            Cancelled = false;
-            Close();
-        }
-
-        protected override bool ProcessDialogKey(Keys keyData)
-        {
-            if (keyData == Keys.Escape)
-            {
-                tsbCancel_Click(null, EventArgs.Empty);
-                return true;
-            }
-            if (keyData == Keys.Return)
-            {
-                tsbSave_Click(null, EventArgs.Empty);
-                return true;
-            }
-            return base.ProcessDialogKey(keyData);
+            return true;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using LADRlib;
 using LorsaNor.Helpers;
@@ -9,13 +8,8 @@ namespace LorsaNor.LogBook
     /// Asks for the time, in seconds, by which the selected periods are moved (negative moves them
     /// earlier). The caller applies TimeShiftValue unless Cancelled.
     /// </summary>
-    public partial class ModifyTimeShiftForm : Form
+    public partial class ModifyTimeShiftForm : ModifyDialog
     {
-        /// <summary>
-        /// False only after Save; closing the window any other way cancels.
-        /// </summary>
-        public bool Cancelled = true;
-
         public decimal TimeShiftValue = 0m;
 
         public ModifyTimeShiftForm(Project WorkingProject, Form Parent)
@@ -24,32 +18,10 @@ namespace LorsaNor.LogBook
             GUIHelpers.CenterFormOnParent(this, Parent);
         }
 
-        private void tsbCancel_Click(object sender, EventArgs e)
-        {
-            Cancelled = true;
-            Close();
-        }
-
-        private void tsbSave_Click(object sender, EventArgs e)
+        protected override bool TakeValues()
         {
             TimeShiftValue = nudShift.Value;
-            Cancelled = false;
-            Close();
-        }
-
-        protected override bool ProcessDialogKey(Keys keyData)
-        {
-            if (keyData == Keys.Escape)
-            {
-                tsbCancel_Click(null, EventArgs.Empty);
-                return true;
-            }
-            if (keyData == Keys.Return)
-            {
-                tsbSave_Click(null, EventArgs.Empty);
-                return true;
-            }
-            return base.ProcessDialogKey(keyData);
+            return true;
         }
     }
 }

@@ -12,13 +12,8 @@ namespace LorsaNor.LogBook
     /// period keeps its start before its end. The caller applies StartTimeValue and EndTimeValue
     /// unless Cancelled.
     /// </summary>
-    public partial class ModifyTruncateExtendForm : Form
+    public partial class ModifyTruncateExtendForm : ModifyDialog
     {
-        /// <summary>
-        /// False only after Save; closing the window any other way cancels.
-        /// </summary>
-        public bool Cancelled = true;
-
         public decimal StartTimeValue = 0m;
         public decimal EndTimeValue = 0m;
 
@@ -55,34 +50,12 @@ namespace LorsaNor.LogBook
             UpdateGUI();
         }
 
-        private void tsbCancel_Click(object sender, EventArgs e)
+        protected override bool TakeValues()
         {
-            Cancelled = true;
-            Close();
-        }
-
-        private void tsbSave_Click(object sender, EventArgs e)
-        {
-            if (!ValuesAllowed()) return;
+            if (!ValuesAllowed()) return false;
             StartTimeValue = nudStart.Value;
             EndTimeValue = nudEnd.Value;
-            Cancelled = false;
-            Close();
-        }
-
-        protected override bool ProcessDialogKey(Keys keyData)
-        {
-            if (keyData == Keys.Escape)
-            {
-                tsbCancel_Click(null, EventArgs.Empty);
-                return true;
-            }
-            if (keyData == Keys.Return)
-            {
-                tsbSave_Click(null, EventArgs.Empty);
-                return true;
-            }
-            return base.ProcessDialogKey(keyData);
+            return true;
         }
     }
 }
