@@ -266,18 +266,13 @@ namespace LADR.Tests
 
                 // Tools > Review Spikes lists it.
                 int Listed = -1;
-                Timer Poll = new Timer { Interval = 50 };
-                Poll.Tick += delegate
+                var SpikesList = new ModalDialog<Form>(List =>
                 {
-                    Form List = Application.OpenForms.Cast<Form>().FirstOrDefault(F => F.Visible && F.Text.StartsWith("Removed Spikes"));
-                    if (List == null) return;
-                    Poll.Stop();
                     Listed = DialogTests.AllControls(List).OfType<ListView>().Single().Items.Count;
                     List.Close();
-                };
-                Poll.Start();
-                UI.Call(Main, "viewSpikesToolStripMenuItem_Click", null, EventArgs.Empty);
-                Poll.Dispose();
+                }, F => F.Text.StartsWith("Removed Spikes"));
+                UI.Handle(Main, "viewSpikesToolStripMenuItem_Click");
+                SpikesList.Verify();
                 Assert.Equal(1, Listed);
                 Main.Close();
             }
