@@ -33,6 +33,8 @@ namespace LADR.Tests
                 {
                     Failure = ex;
                     Dialog.Close();
+                    // A close that the form refuses (e.g. a box that fails validation) must not leave the caller waiting.
+                    if (!Dialog.IsDisposed && Dialog.Visible) Dialog.Dispose();
                 }
             };
             Poll.Start();
