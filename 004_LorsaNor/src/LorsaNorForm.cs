@@ -253,7 +253,9 @@ namespace LorsaNor
                 {
                     Failure = ex;
                 }
-                BeginInvoke(new Action(() => FinishAsync(Failure, CompletedAction)));
+                // A window closed while the work ran has nobody left to report to.
+                if (IsHandleCreated)
+                    BeginInvoke(new Action(() => FinishAsync(Failure, CompletedAction)));
             });
             LADRlib.Util.Threading.FormatThread(Worker);
             Worker.Name = "LorsaNor.LorsaNorForm.GenericAsync";
