@@ -393,7 +393,7 @@ namespace LADR
             {
                 Output.Append(SampleName == null ? "" : "Sample,");
                 Output.Append("Sweep,Time (s)");
-                foreach (Isotope Mass in FormProject.ProjectData.ListOfMasses)
+                foreach (Isotope Mass in FormProject.ProjectData.Masses.Select(m => m.Element))
                     Output.Append("," + Mass.ToString());
                 Output.AppendLine();
             }

@@ -35,7 +35,7 @@ namespace LorsaNor
             if (AllFormSettingsBootstrap.RestoringAppearance)
                 return;
 
-            List<Isotope> Masses = FormProject.ProjectData.ListOfMasses;
+            List<Isotope> Masses = FormProject.ProjectData.Masses.Select(m => m.Element).ToList();
             for (int i = 0; i < Masses.Count; i++)
             {
                 int Index = i;

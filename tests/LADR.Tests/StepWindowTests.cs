@@ -48,14 +48,14 @@ namespace LADR.Tests
         }
 
         /// <summary>
-        /// The runs in the main window's project as the loader carries them in, with the log book
-        /// made from the data files.
+        /// The runs (or the files given) in the main window's project as the loader carries them
+        /// in, with the log book made from the data files.
         /// </summary>
-        private Project LoadRuns()
+        private Project LoadRuns(params string[] Files)
         {
             Project P = Main.FormProject;
             Project HoldingPen = new Project { CurrentWorkingProfile = Main.FormProfile };
-            Assert.True(HoldingPen.ImportDataFiles(Runs, DataFileFormats.Agilent_MassHunter_v1, out int Bad, out string Error), Error);
+            Assert.True(HoldingPen.ImportDataFiles(Files.Length == 0 ? Runs : Files, DataFileFormats.Agilent_MassHunter_v1, out int Bad, out string Error), Error);
             P.AddDataFiles(HoldingPen.OriginalDataFiles);
             Assert.True(P.AutomaticTimingTemplates(out Error), Error);
             Assert.True(P.LoadData(out Error), Error);
@@ -111,6 +111,21 @@ namespace LADR.Tests
             Assert.Equal("New RM", Assert.Single(P.StandardReferenceMaterials.StandardReferenceMaterials).UniqueName);
             Assert.True(StepEnabled("gbLogbook"));
             Assert.True(StepEnabled("gbTimePeriods"));
+        }
+
+        [Fact]
+        public void DataTableShowsEachMassUnderItsOwnHeaderWhenTheFileListsThemOutOfOrder()
+        {
+            // Sr88 before Na23 in the file: Sr reads 5, 6, 7 and Na 400, 410, 420.
+            LoadRuns(Path.Combine("data", "steps", "sr_before_na.csv"));
+
+            Open<DataTableForm>("btnDataViewTable_Click", F =>
+            {
+                ObjectListView Table = UI.Field<ObjectListView>(F, "olvDataTable");
+                OLVColumn Sodium = Table.AllColumns.Single(c => c.Text == "23Na");
+                Assert.Equal("400", Sodium.GetStringValue(Table.GetModelObject(0)));
+                F.Close();
+            });
         }
 
         [Fact]
