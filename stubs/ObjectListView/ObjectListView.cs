@@ -109,6 +109,8 @@ namespace BrightIdeasSoftware
         public OLVColumn PrimarySortColumn { get; set; }
         public SortOrder PrimarySortOrder { get; set; }
         public OLVColumn SecondarySortColumn { get; set; }
+        /// <summary>Orders the rows by the first column; kept from the ListView, whose own sorting would part rows from their objects.</summary>
+        public new SortOrder Sorting { get; set; }
 
         // Set by the forms' designer code only.
         public bool ShowSortIndicators { get; set; }
@@ -177,6 +179,8 @@ namespace BrightIdeasSoftware
                 Point scroll = shouldPreserveState ? LowLevelScrollPosition : Point.Empty;
                 int top = shouldPreserveState && View == View.Details && modelObjects.Count > 0 && TopItem != null ? TopItem.Index : -1;
                 modelObjects = sourceObjects == null ? new List<object>() : sourceObjects.Cast<object>().ToList();
+                if (Sorting != SortOrder.None && Columns.Count > 0)
+                    modelObjects = SortedObjects(modelObjects, (OLVColumn)Columns[0], Sorting);
                 if (ownSortColumn != null && Columns.Contains(ownSortColumn))
                     modelObjects = SortedObjects(modelObjects, ownSortColumn, ownSortOrder);
                 if (VirtualMode)

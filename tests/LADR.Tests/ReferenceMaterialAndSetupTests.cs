@@ -52,6 +52,24 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void TheFirstRowOfTheSortedListCopiesTheRMShownInIt()
+        {
+            Project Pr = new Project();
+            Pr.StandardReferenceMaterials.LazyAdd(new SRM { UniqueName = "Zircon" });
+            Pr.StandardReferenceMaterials.LazyAdd(new SRM { UniqueName = "Apatite" });
+            using (RMmanager Manager = new RMmanager(new Profile(), Pr, false))
+            {
+                Manager.Show();
+                // The list is sorted by name, so its first row shows the RM added last.
+                ObjectListView List = AllControls(Manager).OfType<ObjectListView>().Single(L => L.Name == "olvProjectSRMs");
+                Assert.Equal("Apatite", List.Items[0].Text);
+                List.Items[0].Selected = true;
+                UI.Item(Manager, "tsbProject_Copy").PerformClick();
+                Assert.Equal(new[] { "Zircon", "Apatite", "Apatite_Copy" }, Manager.FormProject.StandardReferenceMaterials.StandardReferenceMaterials.Select(S => S.UniqueName));
+            }
+        }
+
+        [Fact]
         public void RenamedSetupKeepsItsAnalyses()
         {
             Project Pr = ProjectManager.New(ProfileManager.New());
