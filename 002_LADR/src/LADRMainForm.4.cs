@@ -229,10 +229,11 @@ namespace LADR
 
         /// <summary>
         /// Takes the profile and project a step window saved (either may be null), as the working
-        /// ones.
+        /// ones, the project's log book and analysis log sorted into time order.
         /// </summary>
         private void GENERAL_FORM_NewProjectProfile(object sender, NewProjectProfileEventArgs e)
         {
+            e.NewProject?.Sort();
             ReturnFromSubFormHandler(sender, e);
         }
 

@@ -9,7 +9,9 @@ using LADRlib.DataIO;
 using LADRlib.LogBook;
 using LADRlib.Processing.AutoTimePeriods;
 using LADRlib.Processing.LaserTimes;
+using LorsaNor.Controls;
 using LorsaNor.Imaging;
+using LorsaNor.Processing;
 using Xunit;
 
 namespace LADR.Tests
@@ -115,6 +117,34 @@ namespace LADR.Tests
             {
                 Directory.Delete(SaveFolder, true);
             }
+        }
+
+        [Fact]
+        public void AutomaticImagesFindTheRowsOfALogBookListedOutOfTimeOrder()
+        {
+            // The same runs with a log book listing its samples last to first.
+            Project P = Main.FormProject;
+            Assert.True(P.SetLogBookSourceFile(LogBookFormatType.Universal, Path.Combine(Folder, "universal_logbook_reversed.csv"), Main.FormProfile, out string Error, false), Error);
+            Assert.True(P.ReloadAlreadyLoadedLogBookFile(Main.FormProfile, out Error), Error);
+
+            ModalDialog<TimePeriodsForm> TimePeriods = new ModalDialog<TimePeriodsForm>(F =>
+            {
+                UI.Handle(UI.Field<LaserTimesPanel>(F, "laserTimesPanel1"), "tsbAutoLaserTimes_Click");
+                Assert.True(UI.WaitFor(() => !F.Controls.OfType<ProgressIndicator>().Any()), "work did not end");
+                UI.Handle(F, "ClickButtonSave");
+            });
+            UI.Handle(Main, "btnTimePeriods_Click");
+            TimePeriods.Verify();
+
+            ModalDialog<ImagesForm> Images = new ModalDialog<ImagesForm>(F =>
+            {
+                UI.Handle(UI.Field<ImagesSetupPanel>(F, "imagesSetupPanel1"), "tsbAutoSamples_Click");
+                UI.Handle(F, "ClickButtonSave");
+            });
+            UI.Handle(Main, "btnImagingSetup_Click");
+            Images.Verify();
+
+            Assert.Equal(3, Assert.Single(Main.FormProject.Images.ImageList).ImageData.AnalysisHashCodes.Count);
         }
 
         [Fact]
