@@ -215,6 +215,7 @@ namespace LADRlib
             // Test #3 - Norm DataList with No-Cleanups
             SW.Restart();
             Project P = new Project();
+            P.Options.ApplyDefaultsToProject(Util.ModularOptionDefaults.GetProfileDefaults());
             P.ProjectData = ds;
             foreach (Isotope T in ds.ListOfMasses)
             {

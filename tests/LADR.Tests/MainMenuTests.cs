@@ -135,6 +135,26 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void SmallCachingUnitTestFromTheDevelopmentMenuRunsToItsLastTiming()
+        {
+            Exception Failure = null;
+            System.Threading.ThreadExceptionEventHandler Report = (S, E) => Failure = E.Exception;
+            Application.ThreadException += Report;
+            using (LADRMainForm Main = new LADRMainForm())
+            {
+                Main.Show();
+                Choose(Main, "smallToolStripMenuItem");
+                bool Ended = UI.WaitFor(() => !Main.Controls.OfType<ProgressIndicator>().Any());
+                Application.ThreadException -= Report;
+
+                Assert.True(Ended);
+                Assert.Null(Failure);
+                Assert.Contains(LADRlibSystem.SystemLog.GetLog(), I => I.HelpfulMessage.StartsWith("Test4 - Phase2 - Cache Hitting: "));
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void InterferencesStepListsTheIsobarsAndOxidesOfEveryMass()
         {
             using (LADRMainForm Main = new LADRMainForm())
