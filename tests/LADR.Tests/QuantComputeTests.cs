@@ -157,5 +157,23 @@ namespace LADR.Tests
             Assert.Equal(100, Row.CompoundTotal_WtPc, 6);
             Assert.Equal(100 - O * Factor, Row.ElementalTotal_WtPc, 6);
         }
+
+        [Fact]
+        public void DefaultCalibrationsFindTheStandardWhenItIsNotTheFirstLogBookEntry()
+        {
+            Project Pr = MakeProject(QuantCalcType.IS, null, out QuantSetup QS, out AnalysisLogEntry Analysis);
+
+            // An unknown from 0 to 15 s ahead of the standard (now 15 to 40 s) makes the standard the
+            // second log book entry, in time order; its period is still the first calibration period.
+            LogBookEntry First = new LogBookEntry();
+            First.LogBookEntryType.SetType(SampleType.Unknown);
+            First.SampleSpan = new TimePeriod(0, 15);
+            Pr.LogBookLedger.Log[0].SampleSpan = new TimePeriod(15, 40);
+            Pr.LogBookLedger.Log.Insert(0, First);
+            Pr.LogBookLedger.ClearCaches();
+
+            Assert.True(Pr.CreateAutoCalibrations(null, out string Error), Error);
+            Assert.Equal(3, Pr.Calibrations.CalibrationList.Count);
+        }
     }
 }

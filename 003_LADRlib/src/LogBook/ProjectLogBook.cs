@@ -275,7 +275,6 @@ namespace LADRlib.LogBook
                             {
                                 continue;
                             }
-                            VisitedTimePeriods.Add(j);
 
                             // Index 0 is skipped in the window as well as negatives. The full scan
                             // below still reaches it.
@@ -283,6 +282,7 @@ namespace LADRlib.LogBook
                             {
                                 continue;
                             }
+                            VisitedTimePeriods.Add(j);
                             if (j >= WorkingTimeperiods.Count)
                             {
                                 break;
