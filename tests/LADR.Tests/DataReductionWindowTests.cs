@@ -123,12 +123,12 @@ namespace LADR.Tests
         }
 
         /// <summary>
-        /// Waits for the condition and then for the window's background tasks to end.
+        /// Waits for the window's background tasks to end and then for the condition (read only then, as the task fills what it reads).
         /// </summary>
         private static void WaitForTask(LorsaNorForm Window, Func<bool> Condition)
         {
             var RunningTasks = typeof(LorsaNorForm).GetField("RunningTasks", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            Assert.True(UI.WaitFor(() => Condition() && (int)RunningTasks.GetValue(Window) == 0));
+            Assert.True(UI.WaitFor(() => (int)RunningTasks.GetValue(Window) == 0 && Condition()));
         }
 
         private static void ClickItem(object Owner, string Name)
