@@ -9,7 +9,6 @@ using LADRlib.DataIO;
 using LADRlib.LogBook;
 using LADRlib.Processing.AutoTimePeriods;
 using LADRlib.Processing.LaserTimes;
-using LorsaNor.Controls;
 using LorsaNor.Imaging;
 using LorsaNor.Processing;
 using Xunit;
@@ -130,7 +129,7 @@ namespace LADR.Tests
             ModalDialog<TimePeriodsForm> TimePeriods = new ModalDialog<TimePeriodsForm>(F =>
             {
                 UI.Handle(UI.Field<LaserTimesPanel>(F, "laserTimesPanel1"), "tsbAutoLaserTimes_Click");
-                Assert.True(UI.WaitFor(() => !F.Controls.OfType<ProgressIndicator>().Any()), "work did not end");
+                UI.WaitForWork(F);
                 UI.Handle(F, "ClickButtonSave");
             });
             UI.Handle(Main, "btnTimePeriods_Click");

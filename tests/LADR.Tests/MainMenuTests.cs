@@ -144,10 +144,9 @@ namespace LADR.Tests
             {
                 Main.Show();
                 Choose(Main, "smallToolStripMenuItem");
-                bool Ended = UI.WaitFor(() => !Main.Controls.OfType<ProgressIndicator>().Any());
+                UI.WaitForWork(Main);
                 Application.ThreadException -= Report;
 
-                Assert.True(Ended);
                 Assert.Null(Failure);
                 Assert.Contains(LADRlibSystem.SystemLog.GetLog(), I => I.HelpfulMessage.StartsWith("Test4 - Phase2 - Cache Hitting: "));
                 Main.Close();

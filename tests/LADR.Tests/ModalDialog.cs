@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using LorsaNor.Controls;
+using Xunit;
 
 namespace LADR.Tests
 {
@@ -119,6 +121,14 @@ namespace LADR.Tests
                 System.Threading.Thread.Sleep(20);
             }
             return true;
+        }
+
+        /// <summary>
+        /// Waits until the form's progress cover is gone, that is its background work has ended.
+        /// </summary>
+        public static void WaitForWork(Form F)
+        {
+            Assert.True(WaitFor(() => !F.Controls.OfType<ProgressIndicator>().Any()), "work did not end");
         }
     }
 }

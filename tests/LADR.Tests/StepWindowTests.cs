@@ -10,7 +10,6 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LorsaNor;
 using LorsaNor.AnalysisLog;
-using LorsaNor.Controls;
 using LorsaNor.FileLoading;
 using LorsaNor.Helpers;
 using LorsaNor.LogBook;
@@ -68,11 +67,6 @@ namespace LADR.Tests
             ModalDialog<T> Dialog = new ModalDialog<T>(Act);
             UI.Call(Main, Button, null, EventArgs.Empty);
             Dialog.Verify();
-        }
-
-        private static void WaitForWork(Form F)
-        {
-            Assert.True(UI.WaitFor(() => !F.Controls.OfType<ProgressIndicator>().Any()), "work did not end");
         }
 
         private bool StepEnabled(string Step)
@@ -177,11 +171,11 @@ namespace LADR.Tests
                 Assert.Equal(2, Problems.GetItemCount());
 
                 UI.Handle(LaserTimes, "tsbAutoLaserTimes_Click");
-                WaitForWork(F);
+                UI.WaitForWork(F);
                 Assert.Equal(0, Problems.GetItemCount());
 
                 UI.Handle(UI.Field<AutoTimePeriodsPanel>(F, "autoTimePeriodsPanel1"), "toolStripButton3_Click");
-                WaitForWork(F);
+                UI.WaitForWork(F);
                 UI.Handle(F, "ClickButtonSave");
             });
 
