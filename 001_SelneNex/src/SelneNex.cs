@@ -203,6 +203,8 @@ namespace SelneNex
             }
             // The working directory is the source's folder, so 7za stores paths relative to it. An
             // Infile ending in "*" skips the existence check and is passed through as a wildcard.
+            Infile = Path.Combine(Environment.CurrentDirectory, Infile);
+            Outfile = Path.Combine(Environment.CurrentDirectory, Outfile);
             return Run7ZipEXE(@"a -t7z -" + Level.ToString() + @" -y """ + Outfile + @""" """ + Infile + @"""", Path.GetDirectoryName(Infile), out ErrorMessage);
         }
 
@@ -237,6 +239,7 @@ namespace SelneNex
             }
             // "e" flattens the archive's folders into the temp directory, so the single-file check
             // below counts only files, not directories.
+            Infile = Path.Combine(Environment.CurrentDirectory, Infile);
             if (!Run7ZipEXE(@"e -y """ + Infile + @""" -o""" + TempExtractionPoint + @"""", Path.GetDirectoryName(Infile), out ErrorMessage))
             {
                 return false;
@@ -286,16 +289,6 @@ namespace SelneNex
                 {
                     Directory.CreateDirectory(TempExtractionPoint);
                 }
-                // Any existing OutFolder is deleted recursively, because Directory.Move below
-                // fails if the destination exists.
-                if (Directory.Exists(OutFolder))
-                {
-                    Directory.Delete(OutFolder, true);
-                }
-                if (File.Exists(OutFolder))
-                {
-                    File.Delete(OutFolder);
-                }
             }
             catch (Exception E)
             {
@@ -303,6 +296,7 @@ namespace SelneNex
                 return false;
             }
             // "x" keeps the archive's folder structure, unlike "e" in the single-file method.
+            Infile = Path.Combine(Environment.CurrentDirectory, Infile);
             if (!Run7ZipEXE(@"x -y """ + Infile + @""" -o""" + TempExtractionPoint + @"""", Path.GetDirectoryName(Infile), out ErrorMessage))
             {
                 return false;
@@ -311,9 +305,26 @@ namespace SelneNex
             //Move the files
             try
             {
-                // Directory.Move only renames, so it fails when the temp path and OutFolder are on
-                // different volumes.
-                Directory.Move(TempExtractionPoint, OutFolder);
+                // Any existing OutFolder is deleted recursively once extraction has succeeded,
+                // because the move or copy below fails if the destination exists.
+                if (Directory.Exists(OutFolder))
+                {
+                    Directory.Delete(OutFolder, true);
+                }
+                if (File.Exists(OutFolder))
+                {
+                    File.Delete(OutFolder);
+                }
+                // Directory.Move only renames, so the files are copied when the temp path and
+                // OutFolder are on different volumes.
+                if (string.Equals(Path.GetPathRoot(Path.GetFullPath(TempExtractionPoint)), Path.GetPathRoot(Path.GetFullPath(OutFolder)), StringComparison.OrdinalIgnoreCase))
+                {
+                    Directory.Move(TempExtractionPoint, OutFolder);
+                }
+                else
+                {
+                    CopyDirectory(TempExtractionPoint, OutFolder);
+                }
                 //Clean up
                 if (Directory.Exists(TempExtractionPoint))
                 {
@@ -467,6 +478,19 @@ namespace SelneNex
                 //Couldn't run _7Zip
                 ErrorMessage = E.Message;
                 return false;
+            }
+        }
+
+        static private void CopyDirectory(String Source, String Dest)
+        {
+            Directory.CreateDirectory(Dest);
+            foreach (string F in Directory.GetFiles(Source))
+            {
+                File.Copy(F, Path.Combine(Dest, Path.GetFileName(F)));
+            }
+            foreach (string D in Directory.GetDirectories(Source))
+            {
+                CopyDirectory(D, Path.Combine(Dest, Path.GetFileName(D)));
             }
         }
 
