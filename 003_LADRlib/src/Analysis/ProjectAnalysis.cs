@@ -368,6 +368,8 @@ namespace LADRlib.Analysis
                 AnalysisList.Clear();
                 AnalysisList.AddRange(BaseAnalysisList);
                 AnalysisList.Sort();
+                TimeperiodsChanged();
+                ClearLookupDictionary();
                 // Clears the list before dropping it; AnalysisList now holds the same entry
                 // objects.
                 BaseAnalysisList.Clear();
