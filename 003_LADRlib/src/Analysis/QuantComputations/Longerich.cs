@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace LADRlib.Analysis.QuantComputations
 {
@@ -123,18 +124,18 @@ namespace LADRlib.Analysis.QuantComputations
         {
             List<String> outputValues = new List<string>();
 
-            outputValues.Add(REF_TimePoint.ToString());
-            outputValues.Add(IN_STD_EL_Signal.ToString());
-            outputValues.Add(IN_STD_IS_Signal.ToString());
-            outputValues.Add(IN_STD_CalCurve.ToString());
-            outputValues.Add(IN_SAM_EL_Signal.ToString());
-            outputValues.Add(IN_SAM_IS_Signal.ToString());
-            outputValues.Add(IN_SAM_Ratio.ToString());
-            outputValues.Add(IN_STD_EL_Concentration.ToString());
-            outputValues.Add(IN_STD_IS_Concentration.ToString());
-            outputValues.Add(OUT_SAM_EL_Concentration.ToString());
-            outputValues.Add(IN_SAM_DownHoleFactor.ToString());
-            outputValues.Add(STD_Yield().ToString());
+            outputValues.Add(REF_TimePoint.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_STD_EL_Signal.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_STD_IS_Signal.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_STD_CalCurve.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_SAM_EL_Signal.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_SAM_IS_Signal.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_SAM_Ratio.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_STD_EL_Concentration.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_STD_IS_Concentration.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(OUT_SAM_EL_Concentration.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(IN_SAM_DownHoleFactor.ToString(CultureInfo.InvariantCulture));
+            outputValues.Add(STD_Yield().ToString(CultureInfo.InvariantCulture));
 
             return string.Join(",", outputValues.ToArray());
         }
