@@ -449,8 +449,7 @@ namespace LADRlib.Analysis
 
             foreach (QuantifiedRatio QR in this.RatiosToQuantify.Ratios)
             {
-                // A null MassRatio is dropped here, but the log message below reads
-                // QR.MassRatio.MassRatioString.
+                // A null MassRatio is dropped here, and the log message below allows for it.
                 if (QR.MassRatio == null || QR.MassRatio.Mass1.A == 0 || QR.MassRatio.Mass2.A == 0)
                 {
                     ratiosToRemove.Add(QR);
@@ -460,7 +459,7 @@ namespace LADRlib.Analysis
             foreach (QuantifiedRatio QR in ratiosToRemove)
             {
                 this.RatiosToQuantify.Ratios.Remove(QR);
-                LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Removed corrupted entry (" + QR.MassRatio.MassRatioString + ") in quantified ratio list for QS: \"" + this.UniqueName + "\".");
+                LADRlibSystem.AddToSystemLog(ActionLog.ErrorLevel.Lv1_Warning, "Removed corrupted entry (" + (QR.MassRatio == null ? "" : QR.MassRatio.MassRatioString) + ") in quantified ratio list for QS: \"" + this.UniqueName + "\".");
             }
 
             //Service that needs a project
@@ -569,9 +568,9 @@ namespace LADRlib.Analysis
             result.NormCalculationTotal = this.NormCalculationTotal;
             result.ApplySecondaryStandardCorrections = this.ApplySecondaryStandardCorrections;
             result.ApplyDownHoleFractionationCorrection = this.ApplyDownHoleFractionationCorrection;
-            // QuantOptions is cloned here without a null check, so a null source throws before the
-            // guarded copy below. The copy below also overwrites this one.
-            result.QuantOptions = this.QuantOptions.Clone();
+            // QuantOptions is cloned here only when present. The guarded copy below also
+            // overwrites this one.
+            result.QuantOptions = this.QuantOptions != null ? this.QuantOptions.Clone() : null;
             result.DownHoleFractLaserParamsMask = this.DownHoleFractLaserParamsMask.Clone();
             result.CalibrationLaserParamsMask = this.CalibrationLaserParamsMask.Clone();
             result.SecondaryStandardsLaserParamsMask = this.SecondaryStandardsLaserParamsMask.Clone();
@@ -644,9 +643,9 @@ namespace LADRlib.Analysis
         {
             QuantOptions = ModularOptionDefaults.GetQuantSetupDefaults(ParentProfile.Options);
 
-            // The profile flag picks Computed, otherwise Auto. Both add the U-235 proxy rule in
-            // GetProxyRatio, and only the threshold differs in source.
-            MassFilteringU235U238 = ParentProfile.Options.GetOption("Profile.MassFiltering.001.U235U238DefaultEnabled").BooleanValue ? MassFilteringOption.Computed : MassFilteringOption.Auto;
+            // The profile flag picks Computed, otherwise Measured. Only Computed adds the U-235
+            // proxy rule in GetProxyRatio.
+            MassFilteringU235U238 = ParentProfile.Options.GetOption("Profile.MassFiltering.001.U235U238DefaultEnabled").BooleanValue ? MassFilteringOption.Computed : MassFilteringOption.Measured;
             MassFilteringU235U238_AutoCountRate = ParentProfile.Options.GetOption("Profile.MassFiltering.001.U235U238DefaultU238ThresholdCPS").DoubleValue;
 
             TuneHistory = new AASTuneHistory();
