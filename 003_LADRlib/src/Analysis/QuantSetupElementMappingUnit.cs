@@ -134,8 +134,7 @@ namespace LADRlib.Analysis
                         thisvr = ValidationResult.Error;
                         thismessage = "Mass " + m.ToString() + " is not part of the project.";
                     }
-
-                    if (!QS.WillMassBeQuantified(WorkingProfile, WorkingProject, m))
+                    else if (!QS.WillMassBeQuantified(WorkingProfile, WorkingProject, m))
                     {
                         thisvr = ValidationResult.Warning;
                         thismessage = "Component mass " + m.ToString() + " for element " + this.Element.ToString() + " will not be quantified.";
