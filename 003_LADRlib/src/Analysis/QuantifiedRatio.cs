@@ -143,8 +143,8 @@ namespace LADRlib.Analysis
 
         #region IEquatable
         /// <summary>
-        /// This sorts the reference material lists of both objects in place, so calling Equals
-        /// changes their order. It throws if other is null. If this MassRatio is null, the other's
+        /// This compares sorted copies of the reference material lists, so neither object is
+        /// changed. It throws if other is null. If this MassRatio is null, the other's
         /// ratio is not compared at all.
         /// </summary>
         public bool Equals(QuantifiedRatio other)
@@ -155,20 +155,24 @@ namespace LADRlib.Analysis
                 if (!this.MassRatio.Equals(other.MassRatio)) return (false);
             }
 
-            this.StandardReferenceMaterials.Sort();
-            other.StandardReferenceMaterials.Sort();
-            if (this.StandardReferenceMaterials.Count != other.StandardReferenceMaterials.Count) return(false);
-            for (int i=0; i<this.StandardReferenceMaterials.Count; i++)
+            List<String> ThisSRMs = new List<String>(this.StandardReferenceMaterials);
+            List<String> OtherSRMs = new List<String>(other.StandardReferenceMaterials);
+            ThisSRMs.Sort();
+            OtherSRMs.Sort();
+            if (ThisSRMs.Count != OtherSRMs.Count) return(false);
+            for (int i=0; i<ThisSRMs.Count; i++)
             {
-                if (this.StandardReferenceMaterials[i] != other.StandardReferenceMaterials[i]) return(false);
+                if (ThisSRMs[i] != OtherSRMs[i]) return(false);
             }
 
-            this.SecondarySRMs.Sort();
-            other.SecondarySRMs.Sort();
-            if (this.SecondarySRMs.Count != other.SecondarySRMs.Count) return(false);
-            for (int i=0; i<this.SecondarySRMs.Count; i++)
+            List<String> ThisSecondarySRMs = new List<String>(this.SecondarySRMs);
+            List<String> OtherSecondarySRMs = new List<String>(other.SecondarySRMs);
+            ThisSecondarySRMs.Sort();
+            OtherSecondarySRMs.Sort();
+            if (ThisSecondarySRMs.Count != OtherSecondarySRMs.Count) return(false);
+            for (int i=0; i<ThisSecondarySRMs.Count; i++)
             {
-                if(this.SecondarySRMs[i] != other.SecondarySRMs[i]) return (false);
+                if(ThisSecondarySRMs[i] != OtherSecondarySRMs[i]) return (false);
             }
 
             if (!string.Equals(this.Description, other.Description)) return (false);
@@ -181,8 +185,8 @@ namespace LADRlib.Analysis
         }
 
         /// <summary>
-        /// The hash walks the lists in their current order, while Equals compares them sorted.
-        /// Equal objects can therefore hash differently until Equals has sorted both. Null and
+        /// The list items are combined without regard to order, matching Equals, which compares
+        /// the lists sorted. Null and
         /// empty strings add nothing, so null and "" hash alike.
         /// </summary>
         public override int GetHashCode()
@@ -192,17 +196,21 @@ namespace LADRlib.Analysis
             if (this.MassRatio != null) Result = (Result * 31) + this.MassRatio.GetHashCode();
             if (this.StandardReferenceMaterials != null)
             {
+                int SRMHash = 0;
                 foreach (String SRMName in this.StandardReferenceMaterials)
                 {
-                    if (!String.IsNullOrEmpty(SRMName)) Result = (Result * 31) + SRMName.GetHashCode();
+                    if (!String.IsNullOrEmpty(SRMName)) SRMHash += SRMName.GetHashCode();
                 }
+                Result = (Result * 31) + SRMHash;
             }
             if (this.SecondarySRMs != null)
             {
+                int SecondaryHash = 0;
                 foreach (String SecondarySRM in this.SecondarySRMs)
                 {
-                    if (!String.IsNullOrEmpty(SecondarySRM)) Result = (Result * 31) + SecondarySRM.GetHashCode();
+                    if (!String.IsNullOrEmpty(SecondarySRM)) SecondaryHash += SecondarySRM.GetHashCode();
                 }
+                Result = (Result * 31) + SecondaryHash;
             }
             if (!String.IsNullOrEmpty(this.Description)) Result = (Result * 31) + this.Description.GetHashCode();
 
