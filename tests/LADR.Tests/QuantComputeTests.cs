@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using LADRlib;
 using LADRlib.Analysis;
+using LADRlib.Analysis.RadiogenicDating;
 using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.LogBook;
@@ -174,6 +175,17 @@ namespace LADR.Tests
 
             Assert.True(Pr.CreateAutoCalibrations(null, out string Error), Error);
             Assert.Equal(3, Pr.Calibrations.CalibrationList.Count);
+        }
+
+        [Fact]
+        public void PbPbAgeIsTheSameWhicheverWayUpTheRatioIs()
+        {
+            // 207Pb/206Pb at 1000 Ma is about 0.0725, so 206Pb/207Pb is about 13.8; both give 1000 Ma.
+            Isotope Pb206 = new Isotope(ElementSymbol.Pb, 206), Pb207 = new Isotope(ElementSymbol.Pb, 207);
+            RadiogenicDecayReaction PbPb = KnownRadiogenicDecays.GetPb207Pb206();
+            double Ratio = PbPb.ComputeRatioParentDaughter(Pb207, Pb206, 1000);
+            Assert.Equal(1000, PbPb.ComputeAgeParentDaughter(Pb207, Pb206, Ratio), 3);
+            Assert.Equal(1000, PbPb.ComputeAgeParentDaughter(Pb206, Pb207, 1 / Ratio), 3);
         }
     }
 }

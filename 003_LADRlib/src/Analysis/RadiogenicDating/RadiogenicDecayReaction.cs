@@ -163,8 +163,8 @@ namespace LADRlib.Analysis.RadiogenicDating
                 }
                 if (Is206Pb)
                 {
-                    // Inverts a 206/207 ratio; the comparison below still uses the value computed
-                    // for the requested daughter/parent order.
+                    // Inverts a 206/207 ratio; the comparison below uses the 207/206 value, which
+                    // rises with age.
                     Ratio = 1d / Ratio;
                 }
                 // Bisection over 0–10000 Ma: the step halves each pass, ending when successive
@@ -181,7 +181,7 @@ namespace LADRlib.Analysis.RadiogenicDating
                 for (int Iteration = 0; Iteration < MAX_ITERATIONS; Iteration++)
                 {
                     // f is compared with Ratio on the assumption that the ratio rises with age.
-                    f = ComputeRatioParentDaughter(DaughterMass, ParentMass, InitialGuess);
+                    f = Is206Pb ? ComputeRatioParentDaughter(ParentMass, DaughterMass, InitialGuess) : ComputeRatioParentDaughter(DaughterMass, ParentMass, InitialGuess);
                     //check if convergence criterion is satisfied
                     if (System.Math.Abs(LastGuess - InitialGuess) < dFTol)
                     {
