@@ -192,6 +192,8 @@ namespace LADRlib.Analysis
             // Only masses that had at least one contributing result appear here.
             foreach (Isotope Mass in ValuesByMassAndStandard.Keys)
             {
+                if (!CorrectionSources.ContainsKey(Mass))
+                    continue;
                 //Compute for each SRM.
                 Value moa = null;
                 //Calc corrections for each standard.
