@@ -645,10 +645,10 @@ namespace LADRlib.Background
                 {
                     NewBO.TimeValidity.AddTimePeriod(ValidPeriods[i]);
                     ValidPeriods.RemoveAt(i);
-                    // Leaving the loop here stops any earlier validity periods from being checked.
-                    break;
+                    // The loop goes on, so earlier validity periods are checked as well.
                 }
             }
+            NewBO.TimeValidity.Sort();
             aBO.TimeValidity.SetTimePeriods(ValidPeriods);
             // Gives the new background a display colour of its own.
             NewBO.DisplayColour = new Colour(true);
