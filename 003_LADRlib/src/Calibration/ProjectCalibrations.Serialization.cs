@@ -601,9 +601,9 @@ namespace LADRlib.Calibration
 
 
 			List<TimePeriod> OldTP = aCalObj.TimeValidity.GetApplicableTimePeriods();
-			// The scan runs from the latest validity period backward and stops at the first one
-			// that holds the split point or lies after it. Only that one period is split or moved,
-			// so validity periods later than it stay with the original object.
+			// The scan runs from the latest validity period backward. Every period that lies after
+			// the split point moves to the new object, and the scan stops once the period holding
+			// the split point has been split.
 			for (int I = OldTP.Count - 1; I >= 0; I--)
 			{
 
@@ -622,10 +622,10 @@ namespace LADRlib.Calibration
 				if (OldTP[I].StartTime > SplitPoint)
 				{
 					newCalObj.TimeValidity.AddTimePeriod(OldTP[I]);
-					OldTP.RemoveAt(I); //No sense checking more when we found something that has been marked for transfer
-					break;
+					OldTP.RemoveAt(I); //Keep checking, earlier periods may also lie right of the split
 				}
 			}
+			newCalObj.TimeValidity.Sort();
 
 			//Setup Calibrations
 			aCalObj.TimeValidity.SetTimePeriods(OldTP);
