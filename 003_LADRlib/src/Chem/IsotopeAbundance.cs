@@ -141,6 +141,8 @@ namespace LADRlib.Chem
         /// </summary>
         private bool StandardEquals(IsotopeAbundance OtherAbundance)
         {
+            if (this.Mass == (Isotope) null)
+                return OtherAbundance.Mass == (Isotope) null;
             return this.Mass.Equals(OtherAbundance.Mass);
         }
 
