@@ -426,7 +426,7 @@ namespace LADRlib.Chem
                             {
                                 NewRatios[x].MassRatio.Mass2 = (Isotope)DenomenatorMass.Clone();
                                 NewRatios[x].PreciseRatio =
-                                    ValueMath.Divide(
+                                    ValueMath.Multiply(
                                         NewRatios[x].PreciseRatio,
                                         NewRatios[y].PreciseRatio);
                                 Converted = true;
@@ -632,9 +632,9 @@ namespace LADRlib.Chem
             double Composition = SumComposition();
             foreach (IsotopeAbundance Abundance in IsotopicComposition)
             {
-                // Every abundance is scaled by the reciprocal of the current sum. A zero sum
+                // Every abundance is scaled by 100 over the current sum. A zero sum
                 // divides by zero.
-                Abundance.AbundancePercent.ScaleInPlace(1 / Composition);
+                Abundance.AbundancePercent.ScaleInPlace(100.0 / Composition);
             }
         }
 
