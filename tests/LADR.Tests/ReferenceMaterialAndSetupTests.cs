@@ -18,7 +18,7 @@ namespace LADR.Tests
 {
     /// <summary>
     /// Reference materials added to and deleted from a project in the RM manager, and setups
-    /// renamed in a project.
+    /// renamed in a project or given composition rules from a formula.
     /// </summary>
     public class ReferenceMaterialAndSetupTests
     {
@@ -94,6 +94,26 @@ namespace LADR.Tests
             Pr.PerformAutomaticProjectActions(new Project.AutoProjectActionMask());
             Assert.Equal("Zircon", Analysis.QuantSetupName);
             Assert.Same(QS, Pr.QuantificationSetups.GetByName("Zircon"));
+        }
+
+        [Fact]
+        public void RulesFromAFormulaCountEveryAtomOfEachElement()
+        {
+            Project Pr = ProjectManager.New(ProfileManager.New());
+            Pr.ProjectData.LoadingData = true;
+            foreach (Isotope Mass in new[] { new Isotope(ElementSymbol.Ca, 43), new Isotope(ElementSymbol.Al, 27), new Isotope(ElementSymbol.Si, 29) })
+                Pr.ProjectData.Add(Mass, new DataPoint(1, 100) { DwellTime = 0.1 });
+            Pr.ProjectData.LoadingData = false;
+            QuantSetup QS = Pr.NewQS(Pr.CurrentWorkingProfile);
+
+            // Anorthite: Al is 2 M(Al) of M(CaAl2Si2O8), about 19.4 wt%; O is not measured and gets no rule.
+            QS.Applicability.ChemicalFormula = "CaAl2Si2O8";
+            QS.Applicability.SetRulesFromFormula(ApplicabilityRuleType.WeightPercent, QS);
+            double Total = IsotopeHelper.GetMolarMass(ElementSymbol.Ca) + 2 * IsotopeHelper.GetMolarMass(ElementSymbol.Al)
+                + 2 * IsotopeHelper.GetMolarMass(ElementSymbol.Si) + 8 * IsotopeHelper.GetMolarMass(ElementSymbol.O);
+            Assert.Equal(3, QS.Applicability.CompInclusiveRules.Count);
+            CompApplicabilityRule Al = QS.Applicability.CompInclusiveRules.Single(R => R.Components.Single() == ElementSymbol.Al);
+            Assert.Equal(2 * IsotopeHelper.GetMolarMass(ElementSymbol.Al) / Total * 100, (Al.LowerLimit + Al.UpperLimit) / 2, 6);
         }
     }
 }

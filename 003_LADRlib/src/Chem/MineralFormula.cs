@@ -372,7 +372,7 @@ namespace LADRlib.Chem
       Double NewResult = 0;
       foreach (MineralFormulaComponent TheComponent in Components)
       {
-        NewResult += TheComponent.GetMolarMass();
+        NewResult += TheComponent.GetMolarMass() * TheComponent.NumberOfAtoms;
       }
       return NewResult;
     }
@@ -401,7 +401,7 @@ namespace LADRlib.Chem
       {
         // Every component is divided by the total. If any component is a substitution list, all
         // results are NaN.
-        NewResult[TheComponent] = TheComponent.GetMolarMass() / TotalValue * 100;
+        NewResult[TheComponent] = TheComponent.GetMolarMass() * TheComponent.NumberOfAtoms / TotalValue * 100;
       }
 
       return NewResult;
