@@ -62,11 +62,11 @@ namespace LADRlib.Chem
                 sCationPart = sCationPart.Substring(FrontNumber.Length);
                 if (sCationPart.Length > 0)
                 {
-                    // The wrapping brackets are added only when the remainder neither starts with
-                    // an opening bracket nor ends with a closing one. For example, "2SiO4" becomes
+                    // The wrapping brackets are added unless the remainder both starts with an
+                    // opening bracket and ends with a closing one. For example, "2SiO4" becomes
                     // "(SiO4)2" and "2(SiO4)" becomes "(SiO4)2". The later bracket pass then
                     // applies the count to everything inside.
-                    if ((!CharIsOpeningBracket(sCationPart[0])) & (!CharIsClosingBracket(sCationPart[sCationPart.Length - 1])))
+                    if ((!CharIsOpeningBracket(sCationPart[0])) | (!CharIsClosingBracket(sCationPart[sCationPart.Length - 1])))
                     {
                         // The formula component is of the form "2(Si,Ad)O8"
                         // As a kind of hack, we want to format it as "(2(Si,Al)O8)" so that
@@ -93,7 +93,7 @@ namespace LADRlib.Chem
                 sAnionPart = sAnionPart.Substring(FrontNumber.Length);
                 if (sAnionPart.Length > 0)
                 {
-                    if ((!CharIsOpeningBracket(sAnionPart[0])) & (!CharIsClosingBracket(sAnionPart[sAnionPart.Length - 1])))
+                    if ((!CharIsOpeningBracket(sAnionPart[0])) | (!CharIsClosingBracket(sAnionPart[sAnionPart.Length - 1])))
                     {
                         // The formula component is of the form "2(Si,Ad)O8"
                         // As a kind of hack, we want to format it as "(2(Si,Al)O8)" so that
@@ -267,7 +267,18 @@ namespace LADRlib.Chem
 
                 // Now decide if we have a string that is a list of elements, like (Fe,Ca,Mg) -- OR if we have a simple string like "Ca" or "Al2" or "Na4"
 
-                if (StringContainsSubstitutionDivider(SingleComponentString))
+                if (StringContainsSubstitutionDivider(SingleComponentString) && !StringContainsTopLevelSubstitutionDivider(SingleComponentString))
+                {
+                    // The substitution lists sit in inner brackets beside other parts, so the content is parsed on its own.
+                    MineralFormula InnerFormula = FromString(SingleComponentString);
+                    if (InnerFormula == null) return null;
+                    foreach (MineralFormulaComponent InnerComponent in InnerFormula.Components)
+                    {
+                        InnerComponent.NumberOfAtoms *= BracketMultiplier;
+                        TheFormula.Components.Add(InnerComponent);
+                    }
+                }
+                else if (StringContainsSubstitutionDivider(SingleComponentString))
                 {
                     MineralFormulaComponent currentComponent = new MineralFormulaComponent();
                     TheFormula.Components.Add(currentComponent);
@@ -443,6 +454,21 @@ namespace LADRlib.Chem
             for (int i = 0; i < FormulaString.Length; i++)
             {
                 if (CharIsSubstitutionDivider(FormulaString[i])) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Low-level utility routine that tells whether a substitution character occurs outside all brackets of the provided string.
+        /// </summary>
+        private static bool StringContainsTopLevelSubstitutionDivider(string FormulaString)
+        {
+            int Depth = 0;
+            for (int i = 0; i < FormulaString.Length; i++)
+            {
+                if (CharIsOpeningBracket(FormulaString[i])) Depth++;
+                else if (CharIsClosingBracket(FormulaString[i])) Depth--;
+                else if ((Depth == 0) && CharIsSubstitutionDivider(FormulaString[i])) return true;
             }
             return false;
         }
