@@ -771,7 +771,7 @@ namespace LADRlib.Data
         public void Clear(int ViewIndex)
         {
             // The list is padded first so that ViewIndex exists. RemoveAt then deletes that entry,
-            // so every later view moves down one index and the list gets shorter.
+            // so every later view moves down one index, as its key does in DataList.ClearDataView.
             EnsureListIsLongEnough(ViewIndex + 1);
             DataValuesCounts.RemoveAt(ViewIndex);
         }
@@ -940,7 +940,7 @@ namespace LADRlib.Data
             }
             for (int i = 0; i < DataValuesCounts.Count; i++)
             {
-                if (DataValuesCounts[i] != OtherDataViews.DataValuesCounts[i])
+                if (!DataValuesCounts[i].Equals(OtherDataViews.DataValuesCounts[i]))
                 {
                     return false;
                 }
