@@ -46,7 +46,7 @@ namespace LADRlib.Data
 				// LoadingData is false. Its count must equal Masses.Count or lookups throw.
 				if (value == false)
 				{
-					CreateMassDataIndex();
+					ClearCachedValues();
 				}
 			}
 		}
@@ -260,10 +260,9 @@ namespace LADRlib.Data
 			Clone.VirtualDataLists = new List<VirtualDataList>(this.VirtualDataLists.Count);
             foreach (VirtualDataList VDL in this.VirtualDataLists)
             {
-				// A virtual list is kept if either its source or its virtual mass was requested.
-				// Requesting only the virtual mass does not copy its source, so that virtual list
-				// cannot be resolved afterwards.
-				if (OnlyTheseMasses.Contains(VDL.SourceMass) || OnlyTheseMasses.Contains(VDL.VirtualMass))
+				// A virtual list is kept only if its source mass was requested, because it cannot
+				// be resolved without that source.
+				if (OnlyTheseMasses.Contains(VDL.SourceMass))
 				{
 					Clone.VirtualDataLists.Add(VDL.Clone());
 				}
@@ -415,6 +414,7 @@ namespace LADRlib.Data
                 else
                     this.VirtualDataLists.Add(VDL.Clone());
             }
+            ClearCachedValues();
 		}
 
 		/// <summary>
@@ -437,6 +437,7 @@ namespace LADRlib.Data
 				{
 					this.Masses.Remove(DL);
 				}
+				this.VirtualDataLists.RemoveAll(delegate(VirtualDataList VDL) { return (VDL.SourceMass == aMass); });
 				ClearCachedValues();
 			}
 		}
@@ -535,12 +536,15 @@ namespace LADRlib.Data
             if (VDL == null)
                 throw new Exception("Programming Error: The VirtualDataList object cannot be null.");
 
-            if (VirtualDataListCache.ContainsKey(VDL))
-                return (VirtualDataListCache[VDL]);
+            lock (LockingObject)
+            {
+                if (VirtualDataListCache.ContainsKey(VDL))
+                    return (VirtualDataListCache[VDL]);
 
-            DataList DL = CreateVirtualDataList(VDL);
-            VirtualDataListCache.Add(VDL, DL);
-            return (DL);
+                DataList DL = CreateVirtualDataList(VDL);
+                VirtualDataListCache.Add(VDL, DL);
+                return (DL);
+            }
         }
 
 		private VirtualDataList GetVirtualDataListObject(Isotope aMass)
@@ -1257,7 +1261,7 @@ namespace LADRlib.Data
         public void ClearCachedValues()
         {
             // While loading, caches are left alone because points are still arriving; setting
-            // LoadingData back to false rebuilds the mass index instead.
+            // LoadingData back to false clears them then.
             if (LoadingData) 
                 return;
 
@@ -1266,6 +1270,7 @@ namespace LADRlib.Data
 
             _ListOfMasses = null;
             _ListOfElements = null;
+            _NumDataPoints = null;
             _HasBeenSorted = false;
 
             foreach (DataList DL in this.Masses)
