@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using LADRlib.Chem;
 using LADRlib.MathLib;
@@ -376,11 +377,11 @@ namespace LADRlib.Data
         public override string ToString()
         {
             List<string> Fields = new List<string>();
-            // Values are formatted with the current culture. In cultures whose decimal separator
-            // is a comma, the fields run into the separators.
-            Fields.Add(RatioCPS.ToString());
-            Fields.Add(TimePoint.ToString());
-            Fields.Add(DownHoleCorrection.ToString());
+            // Values are formatted with the invariant culture, so the decimal separator never
+            // runs into the field separators.
+            Fields.Add(RatioCPS.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(TimePoint.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(DownHoleCorrection.ToString(CultureInfo.InvariantCulture));
             return string.Join(",", Fields);
         }
     }
