@@ -311,7 +311,7 @@ namespace LADRlib.DataIO
                                 // These strings are matched against the values that
                                 // ModularOptionsToLoadingOptions compares when reading the setting
                                 // back.
-                                DataLoadingOptions.GetOption("Profile.FileLoading.ThermoFisher_XSeriesIIPlasmaLab2.DataType").Set("Count");
+                                DataLoadingOptions.GetOption("Profile.FileLoading.ThermoFisher_XSeriesIIPlasmaLab2.DataType").Set("Counts");
                                 break;
 
                             case DataPointDataType.CPS:
