@@ -431,6 +431,12 @@ namespace LADRlib.DataIO
                 }
             }
 
+            if (i < FlexHeaders.Count)
+            {
+                ErrorMessage = "Flexible data row count length was less than the flexible header count.";
+                return false;
+            }
+
             // copy data
 
             this.Headers = FlexHeaders.ToArray();
@@ -591,6 +597,18 @@ namespace LADRlib.DataIO
             {
                 clone.SweepTimes_Numeric = new double[this.SweepTimes_Numeric.GetUpperBound(0) + 1];
                 Array.Copy(this.SweepTimes_Numeric, clone.SweepTimes_Numeric, this.SweepTimes_Numeric.GetUpperBound(0) + 1);
+            }
+
+            if (PerMassUncertaintyTypes != null)
+            {
+                clone.PerMassUncertaintyTypes = new LADRlib.Data.DataPointUncertaintyType[this.PerMassUncertaintyTypes.GetUpperBound(0) + 1];
+                Array.Copy(this.PerMassUncertaintyTypes, clone.PerMassUncertaintyTypes, this.PerMassUncertaintyTypes.GetUpperBound(0) + 1);
+            }
+
+            if (EstimatedDwellTimes_Numeric != null)
+            {
+                clone.EstimatedDwellTimes_Numeric = new double[this.EstimatedDwellTimes_Numeric.GetUpperBound(0) + 1];
+                Array.Copy(this.EstimatedDwellTimes_Numeric, clone.EstimatedDwellTimes_Numeric, this.EstimatedDwellTimes_Numeric.GetUpperBound(0) + 1);
             }
 
             if (FlexData != null)
