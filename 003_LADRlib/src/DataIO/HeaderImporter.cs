@@ -44,9 +44,11 @@ namespace LADRlib.DataIO.Importers
                     return "'[" + Mass.A.ToString() + Mass.SymbolString + "]+'";
 
                 case HeaderImporterTypes.StandardElementMass:
-                case HeaderImporterTypes.QTegra:
                 case HeaderImporterTypes.Element:
                     return Mass.SymbolString + Mass.A.ToString();
+
+                case HeaderImporterTypes.QTegra:
+                    return Mass.A.ToString() + Mass.SymbolString;
 
                 case HeaderImporterTypes.MassNumber:
                     return Mass.ExactA.ToString();
@@ -94,7 +96,7 @@ namespace LADRlib.DataIO.Importers
                         else if ( m1 == null && m2 != null ) {
                             return m2;
                         }
-                        else if ( m1.Equals( m2 ) ) {
+                        else if ( m1 == null || m1.Equals( m2 ) ) {
                             return m1;
                         }
                         else {
@@ -200,10 +202,11 @@ namespace LADRlib.DataIO.Importers
                         }
                     }
                     if ( FoundCustom ) {
-                        // This may return null for a tag with nothing else, and the next line then
-                        // throws.
+                        // This may return null for a tag with nothing else.
                         Isotope o5 = StandardElementMassStringSplit( Input.Replace( FoundString, "" ), HeaderMassElementOrder.ElementMass, RoundOff: false );
-                        o5.CustomSymbolName = FoundString;
+                        if ( o5 != null ) {
+                            o5.CustomSymbolName = FoundString;
+                        }
                         return o5;
                     }
 
