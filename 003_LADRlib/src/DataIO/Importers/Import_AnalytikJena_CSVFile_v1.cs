@@ -109,7 +109,7 @@ namespace LADRlib.DataIO.Importers
                     }
                     if (endDataLine < 0)
                     {
-                        endDataLine = temparray.GetUpperBound(0) - 1;
+                        endDataLine = temparray.GetUpperBound(0);
                     }
                     int SweepCount = endDataLine - startDataLine + 1;
 

@@ -110,8 +110,8 @@ namespace LADRlib.DataIO.Importers
                     }
                     if (endDataLine < 0)
                     {
-                        // With no blank line, the final line is left out of the block.
-                        endDataLine = temparray.GetUpperBound(0) - 1;
+                        // With no blank line, the block runs to the final line.
+                        endDataLine = temparray.GetUpperBound(0);
                     }
                     int SweepCount = endDataLine - startDataLine + 1;
 
