@@ -252,8 +252,8 @@ namespace LADRlib.DataIO.Importers {
 
                             if ( ElementDelim1 != "" && ValueString != "" ) {
                                 // Convert.ToDecimal throws on a non-numeric mass and uses the
-                                // current culture.
-                                decimal b = Convert.ToDecimal( ElementDelim1 );
+                                // invariant culture.
+                                decimal b = Convert.ToDecimal( ElementDelim1, System.Globalization.CultureInfo.InvariantCulture );
                                 b = Math.Round( b, 0, MidpointRounding.AwayFromZero );
 
                                 // Loop through, looking for the correct index
