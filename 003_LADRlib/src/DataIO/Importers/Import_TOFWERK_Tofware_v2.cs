@@ -165,10 +165,9 @@ namespace LADRlib.DataIO.Importers
 			if (DataLastLineIndex < 0)
 				DataLastLineIndex = FileLines.GetUpperBound(0);
 
-			// This is one less than the number of rows from DataFirstLineIndex to
-			// DataLastLineIndex, and the loop below stops before DataLastLineIndex, so the final
-			// data row is never read.
-			var DataRowsCount = DataLastLineIndex - DataFirstLineIndex;
+			// This is the number of rows from DataFirstLineIndex to DataLastLineIndex, and the
+			// loop below reads up to and including DataLastLineIndex.
+			var DataRowsCount = DataLastLineIndex - DataFirstLineIndex + 1;
 
 			//'Next, extract data.
 			//'First, just create the storage space to avoid problems with empty lines:
@@ -176,10 +175,11 @@ namespace LADRlib.DataIO.Importers
 
             //'Next, add non-empty data rows:
             T.SweepTimes = new string[DataRowsCount];
-            // With no data rows this array is empty and the assignment throws an
-            // IndexOutOfRangeException.
-            T.SweepTimes[0] = "0.000";
-			for (int i = DataFirstLineIndex; i < DataLastLineIndex; i++)
+            // With no data rows this array is empty, so the first entry is only set when a
+            // row exists.
+            if (DataRowsCount > 0)
+                T.SweepTimes[0] = "0.000";
+			for (int i = DataFirstLineIndex; i <= DataLastLineIndex; i++)
 			{
                 string[] FileLineElements = FileLines[i].Trim().Split(CH);
 				if (FileLineElements.Length != 0 && !string.IsNullOrEmpty(FileLineElements[0]))
