@@ -111,15 +111,15 @@ namespace LADRlib.DataIO.Importers
 
             if (DataListEnd < 0) { DataListEnd = Lines.GetUpperBound(0); } // Not found so assume the rest of the file is data
 
-            // The exclusive end means the last data row before the blank line is not read. Zero
+            // The end index is inclusive, so the last data row before the blank line is read. Zero
             // rows makes the next assignment throw.
-            int NumDataRows = DataListEnd - DataListStart;
+            int NumDataRows = DataListEnd - DataListStart + 1;
             Template.Data = new string[NumHeaders, NumDataRows];
             Template.SweepTimes = new string[NumDataRows];
             // This value is overwritten by the first data row that is not skipped.
             Template.SweepTimes[0] = "0.000"; // Fix from Finnigan, no more matter for the element data
 
-            for (int i = DataListStart; i < DataListEnd; i++)
+            for (int i = DataListStart; i <= DataListEnd; i++)
             {
                 string[] splitLine1 = Lines[i].Trim().Split(new char[] { Delimiter }, StringSplitOptions.RemoveEmptyEntries);
                 if (splitLine1.Length == 0) { continue; }
