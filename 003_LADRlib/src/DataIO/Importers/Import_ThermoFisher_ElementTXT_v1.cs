@@ -113,15 +113,14 @@ namespace LADRlib.DataIO.Importers
 
             //Parse
             if (lastDataLine < 0) lastDataLine = fileContents.GetUpperBound(0);
-            // The last line is exclusive, giving one fewer sweep than the number of lines in the
-            // block.
-            int numberOfSweeps = lastDataLine - firstDataLine;
+            // The last line is inclusive, giving one sweep for each line in the block.
+            int numberOfSweeps = lastDataLine - firstDataLine + 1;
             currentTemplate.Data = new string[numberOfDataColumns, numberOfSweeps];
             currentTemplate.SweepTimes = new string[numberOfSweeps];
             // This placeholder is overwritten if the first data row is parsed.
             currentTemplate.SweepTimes[0] = "0.000";
 
-            for (int i = firstDataLine; i < lastDataLine; i++)
+            for (int i = firstDataLine; i <= lastDataLine; i++)
             {
                 string[] splitLine = fileContents[i].Trim().Split(new char[]{separator}, StringSplitOptions.RemoveEmptyEntries);
                 if ((splitLine.Length == 0) || (string.IsNullOrEmpty(splitLine[0]))) continue;
