@@ -102,13 +102,12 @@ namespace LADRlib.DataIO.Importers
 
             if (DataListEnd < 0) { DataListEnd = Lines.GetUpperBound(0); } // Not found so assume the rest of the file is data
 
-            // The end line is left out, so this is one less than the inclusive count and the last
-            // data row before the blank line is never read.
-            int NumDataRows = DataListEnd - DataListStart;
+            // The end line is inclusive, so the last data row before the blank line is read too.
+            int NumDataRows = DataListEnd - DataListStart + 1;
             Template.Data = new string[NumHeaders, NumDataRows];
             Template.SweepTimes = new string[NumDataRows];
 
-            for (int i = DataListStart; i < DataListEnd; i++)
+            for (int i = DataListStart; i <= DataListEnd; i++)
             {
                 string[] splitLine1 = Lines[i].Trim().Split(new char[] { Delimiter }, StringSplitOptions.RemoveEmptyEntries);
                 if (splitLine1.Length == 0) { continue; }
