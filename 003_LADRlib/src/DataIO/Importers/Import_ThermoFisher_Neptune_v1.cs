@@ -138,9 +138,9 @@ namespace LADRlib.DataIO.Importers
 
             //Parse
             if (lastDataLine < 0) lastDataLine = fileContents.GetUpperBound(0);
-            // The last line is exclusive, so the number of sweeps is one fewer than the number of
-            // lines in the block.
-            int numberOfSweeps = lastDataLine - firstDataLine;
+            // The last line is inclusive, so the number of sweeps equals the number of lines in
+            // the block.
+            int numberOfSweeps = lastDataLine - firstDataLine + 1;
             currentTemplate.Data = new string[numberOfDataColumns, numberOfSweeps];
             currentTemplate.SweepTimes = new string[numberOfSweeps];
 
@@ -149,7 +149,7 @@ namespace LADRlib.DataIO.Importers
             // Each row's time of day, in HH:mm:ss:fff form, is converted to seconds elapsed since
             // the first row.
             DateTime firstSweepTime = DateTime.ParseExact(firstLineTimeStamp, timeFormat, System.Globalization.CultureInfo.InvariantCulture);
-            for (int i = firstDataLine; i < lastDataLine; i++)
+            for (int i = firstDataLine; i <= lastDataLine; i++)
             {
                 string[] splitLine = fileContents[i].Trim().Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
                 if ((splitLine.Length == 0) || (string.IsNullOrEmpty(splitLine[0]))) continue;
