@@ -21,7 +21,7 @@ namespace LADRlib.DataIO.Importers
         /// <summary>
         /// Default timestamp format for US-English system time.
         /// </summary>
-        public static string TimestampFormat_US_en = "M/dd/yyyy h:mm:ss tt";
+        public static string TimestampFormat_US_en = "M/d/yyyy h:mm:ss tt";
 
         /// <summary>
         /// Character encoding to use when reading files. Default is ASCII (smallest number of bytes per character)

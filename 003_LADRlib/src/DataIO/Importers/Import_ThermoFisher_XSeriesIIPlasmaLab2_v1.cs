@@ -18,7 +18,7 @@ namespace LADRlib.DataIO.Importers
         /// Single-digit day and hour are allowed, unlike the Qtegra formats.
         /// </summary>
         public static string TimestampFormat_AU_en = "d/MM/yyyy h:mm:ss tt";
-        public static string TimestampFormat_US_en = "M/dd/yyyy h:mm:ss tt";
+        public static string TimestampFormat_US_en = "M/d/yyyy h:mm:ss tt";
 
         /// <summary>
         /// Character encoding to use when reading files. Default is ASCII (smallest number of bytes per character)
