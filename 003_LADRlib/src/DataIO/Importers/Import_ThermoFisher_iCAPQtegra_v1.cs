@@ -215,14 +215,13 @@ namespace LADRlib.DataIO.Importers
             {
                 DataEnd = FileContents.GetUpperBound(0);
             }
-            // DataEnd is the last data row, but this count and the loop below both exclude it, so
-            // the final row is dropped.
-            int nRows = DataEnd - DataStart;
+            // DataEnd is the last data row, and this count and the loop below both include it.
+            int nRows = DataEnd - DataStart + 1;
             template.Data = new string[nMasses, nRows];
             template.SweepTimes = new string[nRows];
             // Pre-filled so the first sweep time is never null, even when row 0 is blank.
             template.SweepTimes[0] = "0.000";
-            for (int i = DataStart; i < DataEnd; i++)
+            for (int i = DataStart; i <= DataEnd; i++)
             {
                 // RemoveEmptyEntries shifts later values left when a cell is empty, so values then
                 // land under the wrong mass.
