@@ -177,15 +177,15 @@ namespace LADRlib.DataIO.Importers
 
             //Parse
             if (lastDataLine < 0) lastDataLine = fileContents.GetUpperBound(0);
-            // The last line is excluded from the count and from the loop below, so a block from
-            // line 10 to line 14 yields 4 sweeps.
-            int numberOfSweeps = lastDataLine - firstDataLine;
+            // The last line is included in the count and in the loop below, so a block from
+            // line 10 to line 14 yields 5 sweeps.
+            int numberOfSweeps = lastDataLine - firstDataLine + 1;
             currentTemplate.Data = new string[numberOfDataColumns, numberOfSweeps];
             currentTemplate.SweepTimes = new string[numberOfSweeps];
             // This placeholder is overwritten if the first data row is parsed.
             currentTemplate.SweepTimes[0] = "0.000";
 
-            for (int i = firstDataLine; i < lastDataLine; i++)
+            for (int i = firstDataLine; i <= lastDataLine; i++)
             {
                 string[] splitLine = fileContents[i].Trim().Split(new char[]{separator}, StringSplitOptions.RemoveEmptyEntries);
                 if ((splitLine.Length == 0) || (string.IsNullOrEmpty(splitLine[0]))) continue;
