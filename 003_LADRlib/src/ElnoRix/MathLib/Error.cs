@@ -111,7 +111,7 @@ namespace LADRlib.MathLib
         /// </summary>
         public bool SearchErrorTreeForString(string SearchString)
         {
-            if (System.Globalization.CultureInfo.InvariantCulture.CompareInfo.IndexOf(Description, SearchString, System.Globalization.CompareOptions.IgnoreCase) >= 0)
+            if (System.Globalization.CultureInfo.InvariantCulture.CompareInfo.IndexOf(Description ?? "", SearchString, System.Globalization.CompareOptions.IgnoreCase) >= 0)
                 return true;
             return false;
         }
@@ -223,7 +223,7 @@ namespace LADRlib.MathLib
                 hash = hash * 31 + NegativeError.GetHashCode();
                 hash = hash * 31 + TypeOfError.GetHashCode();
                 hash = hash * 31 + ErrorCalc.GetHashCode();
-                hash = hash * 31 + Description.GetHashCode();
+                hash = hash * 31 + (Description ?? "").GetHashCode();
                 hash = hash * 31 + NumReadings.GetHashCode();
                 hash = hash * 31 + ConfidenceInterval.GetHashCode();
                 return hash;
@@ -261,7 +261,7 @@ namespace LADRlib.MathLib
         public int CompareTo(ErrorHistoryItem other)
         {
             if (ParentNodeID == other.ParentNodeID)
-                return Description.CompareTo(other.Description);
+                return string.Compare(Description, other.Description);
             else
                 return ParentNodeID.CompareTo(other.ParentNodeID);
         }
@@ -1120,13 +1120,15 @@ namespace LADRlib.MathLib
             unchecked
             {
                 int hash = 17;
+                // Errors whose values are all NaN are equal, so they share one hash.
+                if (double.IsNaN(PositiveError) & double.IsNaN(NegativeError))
+                    return hash;
                 hash = hash * 31 + PositiveError.GetHashCode();
                 hash = hash * 31 + NegativeError.GetHashCode();
                 hash = hash * 31 + TypeOfError.GetHashCode();
                 hash = hash * 31 + ErrorCalc.GetHashCode();
                 hash = hash * 31 + NumReadings.GetHashCode();
                 hash = hash * 31 + ConfidenceInterval.GetHashCode();
-                hash = hash * 31 + Description.GetHashCode();
                 // The history adds to the hash only when present, matching how equality treats a
                 // missing history.
                 if (this.ErrorHistory != null)
