@@ -523,7 +523,7 @@ namespace LADRlib.MathLib
             // With no error, the result is a zero relative error with CustomCalc and an empty
             // description.
             if (this.Error == null) { return new Error(0, ErrorType.Relative, ErrorCalculation.CustomCalc, ""); }
-            Error te = new Error(this.Error.NegativeErrorToRelative(this.Number), this.Error.NegativeErrorToRelative(this.Number));
+            Error te = new Error(this.Error.PositiveErrorToRelative(this.Number), this.Error.NegativeErrorToRelative(this.Number));
             te.TypeOfError = ErrorType.Relative;
             te.ErrorCalc = this.Error.ErrorCalc;
             te.Description = this.Error.Description;
@@ -539,7 +539,7 @@ namespace LADRlib.MathLib
             // With no error, the result is a zero absolute error with CustomCalc and an empty
             // description.
             if (this.Error == null) {return new Error(0, ErrorType.Absolute, ErrorCalculation.CustomCalc, ""); }
-            Error te = new Error(this.Error.NegativeErrorToAbsolute(this.Number), this.Error.NegativeErrorToAbsolute(this.Number));
+            Error te = new Error(this.Error.PositiveErrorToAbsolute(this.Number), this.Error.NegativeErrorToAbsolute(this.Number));
             te.TypeOfError = ErrorType.Absolute;
             te.ErrorCalc = this.Error.ErrorCalc;
             te.Description = this.Error.Description;
