@@ -119,7 +119,7 @@ namespace LADRlib.Misc
         {
             try
             {
-                using (var FileStream = new FileStream(Filename, FileMode.Open))
+                using (var FileStream = new FileStream(Filename, FileMode.Open, FileAccess.Read))
                 {
                     XmlSerializer IXmlSerialiseable = XmlSerializer.FromTypes(new Type[] { typeof(ColourMap) })[0];
                     // Deserialised nodes are put in place directly. AddNode and Sort do not run,
