@@ -390,10 +390,12 @@ namespace LADRlib.Plotting
         private double MapPxYtoY_Log(int PxY, bool Flip)
         {
 
-            // Pixels outside the plot are clamped to the Y limits. This check uses raw screen
-            // pixels even when Flip is false.
-            if (PxY > ChartBounds.Bottom) { return MinY; }
-            if (PxY < ChartBounds.Top) { return MaxY; }
+            // Pixels outside the plot are clamped to the Y limits. Flipped input is checked against
+            // screen pixels, unflipped input against offsets from zero.
+            if (Flip && PxY > ChartBounds.Bottom) { return MinY; }
+            if (Flip && PxY < ChartBounds.Top) { return MaxY; }
+            if (!Flip && PxY > ChartBounds.Height) { return MaxY; }
+            if (!Flip && PxY < 0) { return MinY; }
 
             if (RangeY == 0) { return MinY; }
             if (ChartBounds.Height == 0) { return MinY; }
@@ -551,9 +553,8 @@ namespace LADRlib.Plotting
         private double PlotLogInverse(double y)
         {
             if (double.IsNaN(y) || double.IsInfinity(y)) { return 0; }
-            // An input at or below 0 gives 0 instead of a value between 0 and 1. Log pixels below
-            // log10(MinY) therefore read back as 0.
-            if (y <= 0) { return 0; }
+            // Inputs far below 0 give 0, since 10^y would underflow to 0 there anyway.
+            if (y < -LogInverseLimit) { return 0; }
             if (y > LogInverseLimit) { return double.MaxValue; }
             return Math.Pow(10, y);
         }
@@ -1005,8 +1006,9 @@ namespace LADRlib.Plotting
         {
             double Spacing = Math.Abs(Num1 - Num2);
             if (Spacing == 0) { return 0; }
-            // This gives the digits needed for a gap: 0.05 needs 2 and 0.5 needs 1. Abs also makes
-            // large gaps return a positive count, so 500 gives 3.
+            // A whole-number gap needs no digits, so 500 gives 0.
+            if (Spacing >= 1 && Spacing == Math.Floor(Spacing)) { return 0; }
+            // This gives the digits needed for any other gap: 0.05 needs 2, and 0.5 and 2.5 need 1.
             return Convert.ToInt32(Math.Ceiling(Math.Abs(Math.Log10(Spacing))));
         }
 
