@@ -365,6 +365,7 @@ namespace LADRlib.Imaging
                     output.CustomColourMap = GlobalCustomColourMap.Clone();
                     output.Scale = GlobalScale;
                     output.Resolution = GlobalResolution;
+                    output.Binning = GlobalBinning;
                     output.Format = GlobalFormat;
                 }
             }
