@@ -99,12 +99,12 @@ namespace LADRlib.InterferenceTable
 
                     // Checks the multiplied rate first; for example with a multiplier of 10, 20
                     // cps of interference against a 150 cps signal raises the warning. The plain
-                    // comparison below runs only when this one fails.
+                    // comparison below runs on its own as well.
                     if ((InterferingCountRate * thresholdMultiplier) > MassResult.NDSS.Mean_MassA_FullTerm_CPS)
                     {
                         MassResult.DetectionLimitInterferenceWarning = true;
                     }
-                    else if (InterferingCountRate > MassResult.NDSS.Mean_MassA_FullTerm_CPS)
+                    if (InterferingCountRate > MassResult.NDSS.Mean_MassA_FullTerm_CPS)
                     {
                         //This next step is based on the idea that DL_cps < DL_counts if t_bkg < t_integration.
                         //So if DL_counts was valid, then it can't be larger than DL_cps. If DL_cps < interference... then DL_counts & DL_cps are too small
