@@ -282,7 +282,7 @@ namespace LADRlib.LogBook
                             // Add the last vertex of the previous ablation as the first line in the intended geometry
                             // This is a "patch" to deal with the fact that GeoStar gives intended geometry with an
                             // offset start position by adding on the start of the previous ablation.
-                            if (Misc.Parsing.ValidHeader(Headers, Params.HeaderNameIntendedX) && Misc.Parsing.ValidHeader(Headers, Params.HeaderNameIntendedY) && i > 0)
+                            if (Misc.Parsing.ValidHeader(Headers, Params.HeaderNameIntendedX) && Misc.Parsing.ValidHeader(Headers, Params.HeaderNameIntendedY) && i > 1)
                             {
                                 string ValX = CSVData[i - 1][Misc.Parsing.HeaderIndex(Headers, Params.HeaderNameIntendedX)];
                                 string ValY = CSVData[i - 1][Misc.Parsing.HeaderIndex(Headers, Params.HeaderNameIntendedY)];
