@@ -30,6 +30,11 @@ namespace LADRlib.MathLib
         {
             List<Error> Result = new List<Error>();
 
+            if (HistoryItemList == null)
+            {
+                return Result;
+            }
+
             foreach (ErrorHistoryItem Item1 in HistoryItemList)
             {
                 if (Item1.ParentNodeID == ParentNodeID)  // get just the level below
@@ -168,8 +173,8 @@ namespace LADRlib.MathLib
         }
 
         /// <summary>
-        /// Combines item hashes in list order. For example, one item with hash 5 gives 17 * 31 + 5
-        /// = 532.
+        /// Combines item hashes regardless of list order. For example, one item with hash 5 gives
+        /// 17 + 5 = 22.
         /// </summary>
         public override int GetHashCode()
         {
@@ -181,7 +186,7 @@ namespace LADRlib.MathLib
                 {
                     if (EHI != null)
                     {
-                        hash = hash * 31 + EHI.GetHashCode();
+                        hash = unchecked(hash + EHI.GetHashCode());
                     }
                 }
             }

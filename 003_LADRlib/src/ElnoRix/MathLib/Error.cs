@@ -419,7 +419,7 @@ namespace LADRlib.MathLib
             if (System.Globalization.CultureInfo.InvariantCulture.CompareInfo.IndexOf(Description, SearchString, System.Globalization.CompareOptions.IgnoreCase) >= 0)
                 return true;
 
-            if (ErrorHistory == null)
+            if (ErrorHistory == null || ErrorHistory.HistoryItemList == null)
                 return false;
 
             foreach (var myErrorHistoryItem in ErrorHistory.HistoryItemList)
@@ -440,7 +440,7 @@ namespace LADRlib.MathLib
             if (PositiveError == 0 & NegativeError == 0)
                 return true;
 
-            if (ErrorHistory == null)
+            if (ErrorHistory == null || ErrorHistory.HistoryItemList == null)
                 return false;
 
             foreach (var myErrorHistoryItem in ErrorHistory.HistoryItemList)
