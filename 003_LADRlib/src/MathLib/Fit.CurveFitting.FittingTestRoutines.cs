@@ -314,9 +314,9 @@ namespace LADRlib.MathLib
                 float y1 = (float)(nHeight - FitE.Compute(i));
                 float y2 = (float)(nHeight - FitE.Compute(j));
 
-                // This draw has no try block, unlike the source and linear curves, so a failing
-                // segment here propagates out of the method.
-                G.DrawLine(Pens.Blue, new PointF(i, y1), new PointF(j, y2));
+                // As with the source and linear curves, a segment that GDI+ refuses to draw is
+                // skipped and the loop carries on.
+                try { G.DrawLine(Pens.Blue, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             G.DrawString("Source: " + Source.ToString(), SystemFonts.DefaultFont, Brushes.Red, new Point(5, 20));
@@ -387,7 +387,7 @@ namespace LADRlib.MathLib
                 float y1 = (float)(nHeight / 2 - Source.Compute(i));
                 float y2 = (float)(nHeight / 2 - Source.Compute(j));
 
-                G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             foreach (DataPoint dp in dataList.MassData)
@@ -403,7 +403,7 @@ namespace LADRlib.MathLib
                 int j = i + Step;
                 float y1 = (float)(nHeight / 2 - FitL.Compute((double)i).Number);
                 float y2 = (float)(nHeight / 2 - FitL.Compute((double)j).Number);
-                G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             for (int i = 0; i < nWidth - Step - 1; i += Step)
@@ -482,7 +482,7 @@ namespace LADRlib.MathLib
                 float y1 = (float)(nHeight / 2 - Source.Compute(i));
                 float y2 = (float)(nHeight / 2 - Source.Compute(j));
 
-                G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             foreach (DataPoint dp in dataList.MassData)
@@ -496,7 +496,7 @@ namespace LADRlib.MathLib
                 int j = i + Step;
                 float y1 = (float)(nHeight / 2 - FitL.Compute((double)i).Number);
                 float y2 = (float)(nHeight / 2 - FitL.Compute((double)j).Number);
-                G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             for (int i = 0; i < nWidth - Step - 1; i += Step)
@@ -582,7 +582,7 @@ namespace LADRlib.MathLib
                 float y1 = (float)(nHeight * 3 / 4 - Source.Compute(i));
                 float y2 = (float)(nHeight * 3 / 4 - Source.Compute(j));
 
-                G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.Red, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             foreach (DataPoint dp in dataList.MassData)
@@ -596,7 +596,7 @@ namespace LADRlib.MathLib
                 int j = i + Step;
                 float y1 = (float)(nHeight * 3 / 4 - FitL.Compute((double)i).Number);
                 float y2 = (float)(nHeight * 3 / 4 - FitL.Compute((double)j).Number);
-                G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2));
+                try { G.DrawLine(Pens.LightGreen, new PointF(i, y1), new PointF(j, y2)); } catch { }
             }
 
             for (int i = 0; i < nWidth - Step - 1; i += Step)
