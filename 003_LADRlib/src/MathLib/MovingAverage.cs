@@ -105,6 +105,11 @@ namespace LADRlib.MathLib
                     // Clear the bins marking the start of a new bin
                     BinItem1.Clear();
                     BinItem2.Clear();
+                    if (i > 0)
+                    {
+                        BinItem1.Add(SortedValues[i - 1].Item1);
+                        BinItem2.Add(SortedValues[i - 1].Item2);
+                    }
                 }
                 // Regardless of if the bin was filled or just integrated, we have not added any items to the active bin this go through
                 BinItem1.Add(SortedValues[i].Item1);
