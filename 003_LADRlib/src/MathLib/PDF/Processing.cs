@@ -192,6 +192,7 @@ namespace LADRlib.MathLib.PDF
 
                     if (Math.Abs(Values[i]) <= Math.Abs(minnonzero))
                     {
+                        if (Math.Abs(Values[i]) < Math.Abs(minnonzero)) { minnonzeroerror = 0.0; }
                         minnonzero = Values[i];
                         // Absolute error from a percentage: value 50 with 2% error gives 1.0. The
                         // error kept is the largest among values tied for smallest magnitude.
@@ -932,8 +933,9 @@ namespace LADRlib.MathLib.PDF
             }
             PDF nextPDF = new PDF(nextcur, ThePDF.Xs, ThePDF.CM);
 
-            // The budget falls by the number of curves actually kept, which is zero if the fit
-            // failed; recursion still ends because the area check or later fits decide it.
+            // The budget falls by the number of curves actually kept; if the fit kept none,
+            // stripping stops here.
+            if (bestcurve.Count <= 0) { return bestcurve; }
             List<GaussianFitEquation> recursion = PeakStripMultipleGaussianCurves(nextPDF, RemainingMaxNumber - bestcurve.Count, DumpDebug);
 
             bestcurve.AddRange(recursion);
