@@ -247,9 +247,8 @@ namespace LADRlib.MathLib
 
 
         /// <summary>
-        /// Subtracts every intersecting period from MainTP, recursing on each remaining piece. The
-        /// result can contain duplicate pieces when several periods overlap MainTP, because each
-        /// flagged period starts its own branch.
+        /// Subtracts every intersecting period from MainTP: the first one is removed, then the
+        /// rest are subtracted from each remaining piece in turn.
         /// </summary>
         public static List<TimePeriod> SubtractTimePeriods(TimePeriod MainTP, List<TimePeriod> RemoveThese)
         {
@@ -264,12 +263,10 @@ namespace LADRlib.MathLib
                 return new List<TimePeriod>() { MainTP };
 
             List<TimePeriod> Final = new List<TimePeriod>();
-            foreach (TimePeriod TPa in FlaggedForRemoval)
+            TimePeriod TPa = FlaggedForRemoval[0];
+            foreach (TimePeriod TPb in SubtractTimePeriod(MainTP, TPa))
             {
-                foreach (TimePeriod TPb in SubtractTimePeriod(MainTP, TPa))
-                {
-                    Final.AddRange(SubtractTimePeriods(TPb, FlaggedForRemoval));
-                }
+                Final.AddRange(SubtractTimePeriods(TPb, FlaggedForRemoval.Skip(1).ToList()));
             }
 
             return Final;
@@ -349,7 +346,7 @@ namespace LADRlib.MathLib
 
         /// <summary>
         /// Events are ordered by time, then list A before list B, then On before Off. Two events
-        /// that are equal on all three never return 0.
+        /// that are equal on all three return 0.
         /// </summary>
         int IComparable<TimePeriodEvent>.CompareTo(TimePeriodEvent other)
         {
@@ -366,6 +363,8 @@ namespace LADRlib.MathLib
                 return 1;
             }
 
+            if (this.Event == other.Event)
+                return 0;
             if (this.Event == EventType.Off)
                 return 1;
             return -1; //Prioritizes "ON"
