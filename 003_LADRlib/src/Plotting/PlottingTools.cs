@@ -751,7 +751,7 @@ namespace LADRlib.Plotting
             }
             else
             {
-                newMPP = new MassPlotProperties(aMass, LADRlibSystem.SystemConfig.DefaultMassColouration.GetPlotProperties(aMass));
+                newMPP = new MassPlotProperties(aMass, LADRlibSystem.SystemConfig.DefaultMassColouration.GetPlotProperties(aMass).Clone());
             }
 
             MassAppearances.Add(newMPP);
@@ -801,7 +801,7 @@ namespace LADRlib.Plotting
             }
             else
             {
-                newRPP = new  RatioPlotProperties(aRatio, LADRlibSystem.SystemConfig.DefaultMassColouration.GetPlotProperties(aRatio));
+                newRPP = new  RatioPlotProperties(aRatio, LADRlibSystem.SystemConfig.DefaultMassColouration.GetPlotProperties(aRatio).Clone());
             }
             RatioAppearances.Add(newRPP);
             return newRPP.Appearance;
