@@ -45,11 +45,12 @@ namespace LADRlib.Plotting
 
             // A flat series would make the range zero and the scale infinite, so it is widened by
             // 10% each way; with all values 10 this gives 9 to 11. When every value is 0 the range
-            // stays zero.
+            // becomes 0 to 1.
             if(dMin == dMax)
             {
-                dMin = dMin - (dMin * 0.1);
-                dMax = dMax + (dMax * 0.1);
+                dMin = dMin - Math.Abs(dMin * 0.1);
+                dMax = dMax + Math.Abs(dMax * 0.1);
+                if (dMin == dMax) { dMax = dMin + 1; }
             }
 
             Double dRangeValue = dMax - dMin;
@@ -187,11 +188,10 @@ namespace LADRlib.Plotting
             Double dMinX, dMaxX, dMinY, dMaxY;
             dMinX = Xs.Min();  dMaxX = Xs.Max();
 
-            //Trap zeros in x values
-            if (dMinX == 0 & dMaxX == 0)
+            //Trap equal x values
+            if (dMinX == dMaxX)
             {
-                dMinX = 0;
-                dMaxX = 1;
+                dMaxX = dMinX + 1;
             }
 
             Double dRangeX = dMaxX - dMinX;
@@ -208,9 +208,9 @@ namespace LADRlib.Plotting
             }
 
             // Adds 10% of each end's own size rather than of the range; for Y from 2 to 10 the
-            // axis runs 1.8 to 11. For zero or negative values the padding shrinks or reverses.
-            dMinY = dMinY - (dMinY * 0.1);//A small amount of padding on the Y axis.
-            dMaxY = dMaxY + (dMaxY * 0.1);
+            // axis runs 1.8 to 11. For zero values the padding is zero.
+            dMinY = dMinY - Math.Abs(dMinY * 0.1);//A small amount of padding on the Y axis.
+            dMaxY = dMaxY + Math.Abs(dMaxY * 0.1);
 
             Double dRangeY = dMaxY - dMinY;
             Double PixelsPerValueY = (Double)rctBounds.Height / (Double)dRangeY;
