@@ -62,8 +62,11 @@ namespace LADRlib.Plotting
             // values with a deviation of 2 give 0.698.
             Double dBin = 3.49*dSampleStandardDev*Math.Pow(dSampleSize,-1.0/3.0);
             // The span is divided by the bin width and rounded up; when every value is equal the
-            // deviation is 0, the result is infinite or undefined, and the conversion behaves
-            // accordingly.
+            // deviation is 0, so a single bin is returned instead.
+            if (!(dBin > 0))
+            {
+                return 1;
+            }
             Int32 iNoOfBins = Convert.ToInt32(Math.Ceiling((Dict[Statistic.Max] - Dict[Statistic.Min])/dBin));
             // At least one bin is always returned.
             if(iNoOfBins < 1)
