@@ -586,7 +586,7 @@ namespace LADRlib.Processing.AAS
             {
                 long minProjSweep = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(spike.OriginalSpikeData.MinimumTimepoint);
                 double minTime = WorkingProject.ProjectData.GetMinimumTimeAtProjectSweep(minProjSweep);
-                long maxProjSweep = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(spike.OriginalSpikeData.MinimumTimepoint);
+                long maxProjSweep = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(spike.OriginalSpikeData.MaximumTimepoint);
                 double maxTime = WorkingProject.ProjectData.GetMaximumTimeAtProjectSweep(maxProjSweep);
                 foundSpikes_TPs.Add(new MathLib.TimePeriod(minTime, maxTime));
             }
@@ -716,6 +716,11 @@ namespace LADRlib.Processing.AAS
             if (AASMasses.Count > 0)
             {
                 IS = aQS.GetInternalStandard(AASMasses[0]);
+                if (IS == null)
+                {
+                    ErrorMessage = "Unable to identify IS for mass " + AASMasses[0].ToString();
+                    return false;
+                }
                 foreach (Chem.Isotope test in AASMasses)
                 {
                     // Every major mass must share the first mass's internal standard. One mismatch

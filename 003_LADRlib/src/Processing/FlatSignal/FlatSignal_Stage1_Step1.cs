@@ -35,6 +35,11 @@ namespace LADRlib.Processing.FlatSignal
             // rather than reaching the "at least 1 mass" message.
             List<Isotope> MasssToScan = FlatSignalHelpers.GetMajorElementMasses(WorkingProject, aQS);
             Isotope IS = aQS.GetInternalStandard(MasssToScan[0]);
+            if(IS == null)
+            {
+                ErrorMessage = "Unable to identify IS for mass " + MasssToScan[0].ToString();
+                return false;
+            }
 
             //Validate the ISs for all the masses to scan
             foreach(Isotope aIso in MasssToScan)
