@@ -110,9 +110,9 @@ namespace LADRlib.Processing.AAS
             int StartDist = 0;
             // The last start index leaves at least MinTimeperiodDataPoints points after it. For
             // example, 100 points with a minimum of 10 gives start indices 0 to 89. If the data is
-            // shorter than the minimum, NumSteps is zero or negative and the array allocation
-            // throws.
-            int EndDist = SourceData.Count - 1 - Settings.MinTimeperiodDataPoints;
+            // shorter than the minimum, EndDist is held so that NumSteps is zero and no start
+            // index is searched.
+            int EndDist = Math.Max(StartDist - 1, SourceData.Count - 1 - Settings.MinTimeperiodDataPoints);
             int NumSteps = EndDist - StartDist + 1;
             // One slot per start index, so each parallel iteration writes only its own slot and
             // needs no locking.
