@@ -203,11 +203,10 @@ namespace LADRlib.Processing.AAS
                 }
 
                 double dThisStd2 = 0;
-                // This reads from the copy being written, so points before i already hold smoothed
-                // values and feed into later averages.
+                // This reads from the unsmoothed source, so each average uses only raw values.
                 for (int k = Index1; k <= IndexN; k++)
                 {
-                    dThisStd2 = dThisStd2 + SmoothedISData.MassData[k].GetCPSdbl();
+                    dThisStd2 = dThisStd2 + ISData.MassData[k].GetCPSdbl();
                 }
                 dThisStd2 = dThisStd2 / ((IndexN - Index1) + 1);
                 SmoothedISData.MassData[i].SetCPS(new Value(dThisStd2));
@@ -256,7 +255,7 @@ namespace LADRlib.Processing.AAS
                     }
 
                     double dThisStd2 = 0;
-                    // Unlike the IS pass, this reads from the unsmoothed list, so each average
+                    // As in the IS pass, this reads from the unsmoothed list, so each average
                     // uses only raw values.
                     for (int k = Index1; k <= IndexN; k++)
                     {
