@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using LADRlib.MathLib;
@@ -84,31 +85,31 @@ namespace LADRlib.Processing.AAS
         /// <returns></returns>
         public string ToString()
         {
-            // Numbers are formatted with the current culture. Where the decimal separator is a
-            // comma, the fields cannot be told apart in the CSV output.
+            // Decimal numbers are formatted with the invariant culture, so the decimal separator
+            // is never a comma and the fields can be told apart in the CSV output.
             List<String> Fields = new List<string>();
             Fields.Add(ProjectSweepNumber.ToString());
             Fields.Add(LocalSweepNumber.ToString());
-            Fields.Add(ProjectTime.ToString());
-            Fields.Add(LocalTime.ToString());
+            Fields.Add(ProjectTime.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(LocalTime.ToString(CultureInfo.InvariantCulture));
             // This throws if Mass or IS is null.
             Fields.Add(Mass.ToString());
             Fields.Add(IS.ToString());
-            Fields.Add(Mass_Counts.ToString());
-            Fields.Add(IS_Counts.ToString());
-            Fields.Add(Mass_IS_Ratio_Initial.ToString());
-            Fields.Add(Mass_IS_Ratio_AfterCleanup.ToString());
-            Fields.Add(Mass_TheoRSD.ToString());
-            Fields.Add(IS_TheoRSD.ToString());
-            Fields.Add(Mass_TheoRSD_for_RatioToIS.ToString());
-            Fields.Add(IS_TheoRSD_for_RatioToIS.ToString());
+            Fields.Add(Mass_Counts.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(IS_Counts.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_IS_Ratio_Initial.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_IS_Ratio_AfterCleanup.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(IS_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(IS_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
             Fields.Add(WindowStart.ToString());
             Fields.Add(WindowEnd.ToString());
             Fields.Add(WindowSize.ToString());
-            Fields.Add(Mass_Calc_RSD_For_RatioToIS.ToString());
-            Fields.Add(Mass_RatioTheoCalc.ToString());
-            Fields.Add(Factor.ToString());
-            Fields.Add(Mass_RatioTheoAdjCalc.ToString());
+            Fields.Add(Mass_Calc_RSD_For_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_RatioTheoCalc.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Factor.ToString(CultureInfo.InvariantCulture));
+            Fields.Add(Mass_RatioTheoAdjCalc.ToString(CultureInfo.InvariantCulture));
             return String.Join(",", Fields.ToArray());
         }
     }

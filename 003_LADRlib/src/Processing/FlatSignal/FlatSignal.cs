@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LADRlib.Analysis;
@@ -700,25 +701,25 @@ namespace LADRlib.Processing.FlatSignal
 
             items.Add(ProjectSweepNumber.ToString());
             items.Add(LocalSweepNumber.ToString());
-            items.Add(ProjectTime.ToString());
-            items.Add(LocalTime.ToString());
+            items.Add(ProjectTime.ToString(CultureInfo.InvariantCulture));
+            items.Add(LocalTime.ToString(CultureInfo.InvariantCulture));
             items.Add(Mass.ToString());
             items.Add(IS.ToString());
-            items.Add(Mass_Counts.ToString());
-            items.Add(IS_Counts.ToString());
-            items.Add(Mass_IS_Ratio_Initial.ToString());
-            items.Add(Mass_IS_Ratio_AfterCleanup.ToString());
-            items.Add(Mass_TheoRSD.ToString());
-            items.Add(IS_TheoRSD.ToString());
-            items.Add(Mass_TheoRSD_for_RatioToIS.ToString());
-            items.Add(IS_TheoRSD_for_RatioToIS.ToString());
+            items.Add(Mass_Counts.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_Counts.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_IS_Ratio_Initial.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_IS_Ratio_AfterCleanup.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
             items.Add(WindowStart.ToString());
             items.Add(WindowEnd.ToString());
             items.Add(WindowSize.ToString());
-            items.Add(Mass_Calc_RSD_For_RatioToIS.ToString());
-            items.Add(Mass_RatioTheoCalc.ToString());
-            items.Add(Factor.ToString());
-            items.Add(Mass_RatioTheoAdjCalc.ToString());
+            items.Add(Mass_Calc_RSD_For_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_RatioTheoCalc.ToString(CultureInfo.InvariantCulture));
+            items.Add(Factor.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_RatioTheoAdjCalc.ToString(CultureInfo.InvariantCulture));
 
             return String.Join(",", items.ToArray());
         }
