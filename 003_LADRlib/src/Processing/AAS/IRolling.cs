@@ -590,13 +590,13 @@ namespace LADRlib.Processing.AAS
         public RSDWindow(int Midpoint, int Width, int MaxLength)
         {
             // With an odd width the window is centred: a midpoint of 10 and width of 5 gives 8 to
-            // 12. With an even width one extra index is added at the end: a width of 4 gives 8 to
-            // 12, which is 5 indices.
+            // 12. With an even width one index is dropped at the end: a width of 4 gives 8 to
+            // 11, which is 4 indices.
             int StartIndex = Midpoint - System.Convert.ToInt32(System.Math.Floor(Width / 2d));
             int EndIndex = Midpoint + System.Convert.ToInt32(System.Math.Floor(Width / 2d));
             if (Width % 2 == 0)
             {
-                EndIndex++;
+                EndIndex--;
             }
             // Clipping at either edge shrinks the window instead of shifting it. With a midpoint
             // of 1 and width of 5, the window is 0 to 3.

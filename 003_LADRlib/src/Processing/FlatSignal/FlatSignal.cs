@@ -613,7 +613,7 @@ namespace LADRlib.Processing.FlatSignal
         public int End;
 
         /// <summary>
-        /// The window spans floor(Width/2) points on each side of Midpoint, with one extra on the
+        /// The window spans floor(Width/2) points on each side of Midpoint, with one fewer on the
         /// right when Width is even, and is clipped to [0, MaxLength-1]. For example, Midpoint 1,
         /// Width 7 and MaxLength 10 give 0 to 4.
         /// </summary>
@@ -621,7 +621,7 @@ namespace LADRlib.Processing.FlatSignal
         {
             int WindowStart = Midpoint - (int)Math.Floor(Width / 2.0);
             int WindowEnd = Midpoint + (int)Math.Floor(Width / 2.0);
-            if (Width % 2 == 0) { WindowEnd++; }
+            if (Width % 2 == 0) { WindowEnd--; }
 
             if (WindowStart < 0) { WindowStart = 0; }
             if (WindowEnd > MaxLength - 1) { WindowEnd = MaxLength - 1; }
