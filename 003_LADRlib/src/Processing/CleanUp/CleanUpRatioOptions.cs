@@ -268,7 +268,7 @@ namespace LADRlib.Processing.CleanUp
 
         public override int GetHashCode()
         {
-            return HashCode;
+            return ComputeHashCode();
         }
 
         /// <summary>
