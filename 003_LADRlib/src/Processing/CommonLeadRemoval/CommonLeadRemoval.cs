@@ -680,11 +680,11 @@ namespace LADRlib.Processing.CommonLeadRemoval
                 //Get the common Pb composition
                 IsotopeSystem CommonLeadComposition = GetCommonPbComp(WorkingProject, aQS, RM, out ErrorMessage);
 
-                // A missing composition does not stop the routine. This ratio's spans stay
-                // uncorrected, and the loop moves on to the next ratio.
+                // A missing composition stops the routine with false.
                 if (CommonLeadComposition == null)
                 {
                     ErrorMessage = "No common lead composition available. " + ErrorMessage;
+                    return false;
                 }
                 else
                 {
@@ -1202,11 +1202,11 @@ namespace LADRlib.Processing.CommonLeadRemoval
                 //Get the common Pb composition
                 IsotopeSystem CommonLeadComposition = GetCommonPbComp(WorkingProject, aQS, RM, out ErrorMessage);
 
-                // A missing composition leaves this ratio's spans uncorrected, and the loop
-                // continues with the next ratio.
+                // A missing composition stops the routine with false.
                 if (CommonLeadComposition == null)
                 {
                     ErrorMessage = "No common lead composition available. " + ErrorMessage;
+                    return false;
                 }
                 else
                 {
@@ -1631,11 +1631,11 @@ namespace LADRlib.Processing.CommonLeadRemoval
                 //Get the common Pb composition
                 IsotopeSystem CommonLeadComposition = GetCommonPbComp(WorkingProject, aQS, RM, out ErrorMessage);
 
-                // A missing composition leaves this ratio's spans uncorrected, and the loop
-                // continues with the next ratio.
+                // A missing composition stops the routine with false.
                 if (CommonLeadComposition == null)
                 {
                     ErrorMessage = "No common lead composition available. " + ErrorMessage;
+                    return false;
                 }
                 else
                 {
