@@ -567,7 +567,7 @@ namespace LADRlib.Processing.FlatSignal
                 long ABS = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MinimumTimepoint);
                 double ABST = WorkingProject.ProjectData.GetMinimumTimeAtProjectSweep(ABS);
 
-                long ABE = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MinimumTimepoint);
+                long ABE = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MaximumTimepoint);
                 double ABET = WorkingProject.ProjectData.GetMaximumTimeAtProjectSweep(ABE);
                 TimePeriod Spiketp = new TimePeriod(ABST, ABET);
                 SpikeTPList.Add(Spiketp);
