@@ -175,10 +175,9 @@ namespace LADRlib.Processing.FlatSignal
                 double TempSum = 0.0;
                 for (int j = FirstInd; j <= LastInd; j++)
                 {
-                    // Reads from SmoothedISData, which is overwritten at index i as the loop
-                    // advances, so windows after the first take in values that were already
-                    // smoothed.
-                    TempSum += this.SmoothedISData.MassData[j].GetCPSdbl();
+                    // Reads from the unsmoothed ISData, so every window averages raw values even
+                    // though SmoothedISData is overwritten at index i as the loop advances.
+                    TempSum += this.ISData.MassData[j].GetCPSdbl();
                 }
                 // Divides by the real window size after clamping, which is smaller than
                 // 2*StepClump+1 only when the list is shorter than the window.
