@@ -161,7 +161,7 @@ namespace LADRlib.Processing.FlatSignal
 
             // There is one slot per candidate start index. Each parallel iteration writes only its
             // own slot i, so no locking is needed when collecting results.
-            int ParallelIterations = EndingIndex - StartingIndex + 1;
+            int ParallelIterations = Math.Max(0, EndingIndex - StartingIndex + 1);
             TimePeriod[] FlatSignalIntervals;
             FlatSignalIntervals = new TimePeriod[ParallelIterations];
 
