@@ -258,12 +258,14 @@ namespace LADRlib.Processing.FlatSignal
                 if (!ContainsTraceOfLowNoise & MinSignalNoise > 0)
                     return double.NaN;
 
+                if (SignalTime.Count == 0)
+                    return double.MaxValue;
+
                 //This fit should be reasonable due to it generally operating on flat region (signals windowed)
                 LinearFitEquation LFE = FlatSignalProcessing.GenerateSignalDropoffCorrection(SignalTime, SignalCounts);
                 
                 // Removes the linear trend over the window so the remaining drop does not spread
-                // the distribution. This assumes the window is mostly flat, and SignalTime[0]
-                // throws if the window has no points.
+                // the distribution. This assumes the window is mostly flat.
                 FlatSignalProcessing.RemoveSignalDropoff(SignalTime, SignalCounts, SignalErr, LFE, SignalTime[0], MinSignalNoise);            
             }
           
