@@ -31,9 +31,14 @@ namespace LADRlib.Processing.FlatSignal
             ErrorMessage = "";
             DecisionTree = new FlatSignalDecisionNode();
 
-            // Index 0 is read before any count check, so an empty major-element list throws here
-            // rather than reaching the "at least 1 mass" message.
+            // An empty major-element list stops here with the "at least 1 mass" message before
+            // index 0 is read.
             List<Isotope> MasssToScan = FlatSignalHelpers.GetMajorElementMasses(WorkingProject, aQS);
+            if(MasssToScan.Count < 1)
+            {
+                ErrorMessage = "Unable to process Flat Signal. At least 1 major element mass, not including the IS, is required.";
+                return false;
+            }
             Isotope IS = aQS.GetInternalStandard(MasssToScan[0]);
             if(IS == null)
             {
