@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using BrightIdeasSoftware;
 using LADRlib;
 using LADRlib.Chem;
+using LADRlib.Data;
+using LADRlib.DataIO;
 using LADRlib.Processing;
 using LADRlib.Util;
 using LorsaNor;
@@ -149,6 +151,33 @@ namespace LADR.Tests
 
                 Assert.Null(Failure);
                 Assert.Contains(LADRlibSystem.SystemLog.GetLog(), I => I.HelpfulMessage.StartsWith("Test4 - Phase2 - Cache Hitting: "));
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void OverlapOperationWithNoOperatorLeavesTheDataAsItWas()
+        {
+            using (LADRMainForm Main = new LADRMainForm())
+            {
+                Main.Show();
+                Project Pen = new Project { CurrentWorkingProfile = Main.FormProfile };
+                Assert.True(Pen.ImportDataFiles(new[] { Path.Combine("data", "import", "agilent_masshunter.csv") }, DataFileFormats.Agilent_MassHunter_v1, out int Bad, out string Error), Error);
+                Main.FormProject.AddDataFiles(Pen.OriginalDataFiles);
+                Assert.True(Main.FormProject.AutomaticTimingTemplates(out Error), Error);
+                Assert.True(Main.FormProject.LoadData(out Error), Error);
+                DataList Target = Main.FormProject.ProjectData.GetMassDataList(Main.FormProject.ProjectData.ListOfMasses[0]);
+                double[] Counts = Target.MassData.Select(D => D.Counts.Number).ToArray();
+
+                var Window = new ModalDialog<Form>(F =>
+                {
+                    UI.Find<ComboBox>(F, "cbOperator").SelectedIndex = 0;
+                    F.Close();
+                }, F => F.Text.StartsWith("Overlap Operations"));
+                Choose(Main, "overlapOperationsToolStripMenuItem1");
+                Window.Verify();
+
+                Assert.Equal(Counts, Target.MassData.Select(D => D.Counts.Number));
                 Main.Close();
             }
         }

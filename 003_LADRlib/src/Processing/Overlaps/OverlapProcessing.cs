@@ -148,11 +148,10 @@ namespace LADRlib.Processing.Overlaps
                     case Operator.Multiply:
                         NewCPS = TgtCPS * ModifiedSrcCPS;
                         break;
-                    // With no operator, NewCPS stays 0, so every target point is written as zero
-                    // counts.
+                    // With no operator, the target point is skipped and keeps its old value.
                     case Operator.None:
                         // Nothing for now for this - requires more thought, as it would necessitate a change on a non-target non-source mass
-                        break;
+                        continue;
                 }
                 // A negative result is still written to the data. It is only flagged as a warning.
                 if (NewCPS < 0)
