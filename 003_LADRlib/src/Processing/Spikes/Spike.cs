@@ -129,7 +129,7 @@ namespace LADRlib.Processing.Spikes
         }
 
         // just return the element and time span;
-        public string ToString()
+        public override string ToString()
         {
             if (OriginalSpikeData == null)
                 return "[Invalid Spike]";
