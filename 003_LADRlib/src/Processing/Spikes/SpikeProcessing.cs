@@ -788,7 +788,7 @@ namespace LADRlib.Processing.Spikes
                             // 10, 40, 35, 12 passes, but 10, 40, 8, 12 fails.
                             if (((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() > ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max())
                             {
-                                var EdgeMax = ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max();
+                                var EdgeMax = Math.Max(1.0, ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max());
                                 // The ratio uses the weaker spike point over the higher edge. For
                                 // example, min(40, 35) / 12 ≈ 2.92.
                                 var CurrentSpike = ((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
@@ -1208,7 +1208,7 @@ namespace LADRlib.Processing.Spikes
                             // at the ends count as 0.
                             if (((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() > ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max())
                             {
-                                var EdgeMax = ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max();
+                                var EdgeMax = Math.Max(1.0, ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max());
                                 var CurrentSpike = ((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
                                 // The error comes from the larger edge value. EdgeMax 25 gives 5 /
                                 // 25 = 0.2 before the minimum floor is applied.
