@@ -367,7 +367,7 @@ namespace LADRlib
                     // from ElementA, because the counts came from that mass.
                     if (Proxies != null && Proxies.IsEnabledA() && Proxies.ProxyA.BackgroundRule == ProxyBackgroundRule.UseComputed)
                     { // if proxy..
-                        if (ElementA_BackgroundField != null) ElementABkg = GetBackgroundValue(ElementA_ProxyBackgroundField, Proxies.ProxyA.Proxy.SourceMass, ElementDataPnt.TimePoint);
+                        if (ElementA_ProxyBackgroundField != null) ElementABkg = GetBackgroundValue(ElementA_ProxyBackgroundField, Proxies.ProxyA.Proxy.SourceMass, ElementDataPnt.TimePoint);
                         else ElementABkg = GetBackgroundValue(Proxies.ProxyA.Proxy.SourceMass, ElementDataPnt.TimePoint);
                     }
                     else
@@ -379,7 +379,7 @@ namespace LADRlib
                     double ElementBBkg = 0;
                     if (Proxies != null && Proxies.IsEnabledB() && Proxies.ProxyB.BackgroundRule == ProxyBackgroundRule.UseComputed)
                     { // if proxy..
-                        if (ElementB_BackgroundField != null) ElementBBkg = GetBackgroundValue(ElementB_ProxyBackgroundField, Proxies.ProxyB.Proxy.SourceMass, ElementBDataPnt.TimePoint);
+                        if (ElementB_ProxyBackgroundField != null) ElementBBkg = GetBackgroundValue(ElementB_ProxyBackgroundField, Proxies.ProxyB.Proxy.SourceMass, ElementBDataPnt.TimePoint);
                         else ElementBBkg = GetBackgroundValue(Proxies.ProxyB.Proxy.SourceMass, ElementBDataPnt.TimePoint);
                     }
                     else
@@ -392,14 +392,16 @@ namespace LADRlib
                     DenominatorTerm.Bkg_CPS = ElementBBkg;
 
                     // gather interference correction terms for A:
+                    bool MissingCorr = false;
                     NumeratorTerm.SetInterferenceCorrections(ElementA_Overlaps.Count);
                     // The correction point is paired to the A time point, not to a B time point.
                     // This holds for both numerator and denominator corrections.
                     for (int i = 0; i < ElementA_Overlaps.Count; i++)
                     {
-                        // GetDataPoint may return null here if no point pairs. DataPointCorr is
-                        // then dereferenced without a check.
+                        // GetDataPoint may return null here if no point pairs. The output point
+                        // for this A point is then dropped.
                         DataPoint DataPointCorr = ElementA_OverlapConstituentDataSources[i].GetDataPoint(ElementDataPnt, PairingStrategy);
+                        if (DataPointCorr == null) { MissingCorr = true; break; }
 
                         double BkgCorr = 0;
                         if (ElementA_OverlapConstituentEffBackField[i] != null)
@@ -427,6 +429,7 @@ namespace LADRlib
                         // The denominator interference is therefore sampled at the numerator's
                         // time.
                         DataPoint DataPointCorr = ElementB_OverlapConstituentDataSources[i].GetDataPoint(ElementDataPnt, PairingStrategy);
+                        if (DataPointCorr == null) { MissingCorr = true; break; }
 
                         double BkgCorr = 0;
                         if (ElementB_OverlapConstituentEffBackField[i] != null)
@@ -455,7 +458,7 @@ namespace LADRlib
                         DenominatorTerm
                         );
 
-                    NormDataPoints.Add(NormDataPnt);
+                    if (!MissingCorr) NormDataPoints.Add(NormDataPnt);
                 }
             }
 
