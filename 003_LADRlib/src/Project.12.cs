@@ -489,11 +489,10 @@ namespace LADRlib
 				TimePeriod lastInGroup = currentGroup[currentGroup.Count - 1];
 
 				AnalysisLogEntry preAnalysis = AnalysisLog.GetAnalysisAhead(lastInGroup.MidPoint);
-				if (preAnalysis != null)
 				{
 					// An analysis whose mid point lies strictly between the end of the group and
 					// the start of this period starts a new group.
-					if (preAnalysis.GetTotalIntegrationSpan().MidPoint > lastInGroup.EndTime & preAnalysis.GetTotalIntegrationSpan().MidPoint < datum.StartTime)
+					if (preAnalysis != null && (preAnalysis.GetTotalIntegrationSpan().MidPoint > lastInGroup.EndTime & preAnalysis.GetTotalIntegrationSpan().MidPoint < datum.StartTime))
 					{
 						currentGroup = new List<TimePeriod>();
 						currentGroup.Add(datum);
