@@ -165,8 +165,8 @@ namespace LADRlib
                     tempCal.CompType = CalibrationComputationType.Linear;
                     tempCal.SetIntegrationPeriods(aTS);
                     // Checked before the "Count - 2" branch, so with exactly two groups group 0
-                    // takes this path and the end of the last pair is handled by the i == Count -
-                    // 1 branch.
+                    // takes this path, and when the last group is extrapolated it also runs to the
+                    // project maximum.
                     if (i == 0)
                     {
                         List<TimePeriod> nTS = aMass_TimeSpanGroups[1];
@@ -176,12 +176,12 @@ namespace LADRlib
                             // When nothing was measured before the first standard group, the first
                             // linear pair is stretched back to the project minimum instead of
                             // adding a constant piece.
-                            tempCal.TimeValidity.SetTimePeriod(new TimePeriod(this.ProjectData.MinimumTimepoint, nTS[0].StartTime));
+                            tempCal.TimeValidity.SetTimePeriod(new TimePeriod(this.ProjectData.MinimumTimepoint, (aMass_TimeSpanGroups.Count == 2 && LastIsExtrapolated) ? this.ProjectData.MaximumTimepoint : nTS[0].StartTime));
                             tempCal.SetName("First Extrapolated");
                         }
                         else
                         {
-                            tempCal.TimeValidity.SetTimePeriod(new TimePeriod(aTS[0].StartTime, nTS[0].StartTime));
+                            tempCal.TimeValidity.SetTimePeriod(new TimePeriod(aTS[0].StartTime, (aMass_TimeSpanGroups.Count == 2 && LastIsExtrapolated) ? this.ProjectData.MaximumTimepoint : nTS[0].StartTime));
                             // Analyses exist before the first standard, so a constant calibration
                             // from the first group alone covers the project minimum up to that
                             // group.
@@ -541,9 +541,9 @@ namespace LADRlib
                             // shifts the later columns.
                             output.Append(FoundSample.SourceFilename);
                             output.Append(",");
-                            output.Append(FileRelative.StartTime.ToString("F9"));
+                            output.Append(FileRelative.StartTime.ToString("F9", System.Globalization.CultureInfo.InvariantCulture));
                             output.Append(",");
-                            output.Append(FileRelative.EndTime.ToString("F9"));
+                            output.Append(FileRelative.EndTime.ToString("F9", System.Globalization.CultureInfo.InvariantCulture));
                             output.Append(",");
                             output.Append(JoinStat);
                             output.Append(",");
@@ -568,6 +568,7 @@ namespace LADRlib
         }
         public bool ImportAnalysisListFromFile(string Filename, out string ErrorMessage)
         {
+            List<AnalysisLogEntry> ExistingEntries = new List<AnalysisLogEntry>(this.AnalysisLog.AnalysisList);
             try {
                 byte[] txt = IO.ReadAllBytes(Filename);
                 List<List<string>> lCSVArray;
@@ -715,10 +716,11 @@ namespace LADRlib
             }
             catch (Exception ex)
             {
-                // On any failure every analysis log entry is removed, including ones that existed
-                // before the import.
+                // On any failure the analysis log entries added by this import are removed; ones
+                // that existed before the import are kept.
                 foreach (AnalysisLogEntry theAO in new List<AnalysisLogEntry>(this.AnalysisLog.AnalysisList))
                 {
+                    if (ExistingEntries.Exists(e => ReferenceEquals(e, theAO))) continue;
                     ANLYS_RemoveAnalysisLogEntry(theAO);
                 }
                 ErrorMessage = "Unable to import Analysis Log entries." + Environment.NewLine + Environment.NewLine + ex.Message;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -318,6 +319,24 @@ namespace LADR.Tests
                 UI.Call(Main, "clearDetectedSpikesToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Empty(P.SpikeRemoval.SpikeHistory);
                 Assert.Equal(Spiked, Point().Counts.Number);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void AFailedAnalysisListImportKeepsTheEntriesThatWereThere()
+        {
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                Project P = Main.FormProject;
+                var Before = P.AnalysisLog.AnalysisList.ToList();
+                // The row's end time is not a number.
+                string ListFile = Path.Combine(Path.GetTempPath(), "LADR.Tests.AnalysisList.csv");
+                File.WriteAllText(ListFile, "DataIdent,Start,End\r\nUNK.csv,11,end\r\n");
+
+                Assert.False(P.ImportAnalysisListFromFile(ListFile, out string Error));
+                Assert.Contains("Invalid end time", Error);
+                Assert.Equal(Before, P.AnalysisLog.AnalysisList);
                 Main.Close();
             }
         }

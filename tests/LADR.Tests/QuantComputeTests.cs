@@ -187,5 +187,20 @@ namespace LADR.Tests
             Assert.Equal(1000, PbPb.ComputeAgeParentDaughter(Pb207, Pb206, Ratio), 3);
             Assert.Equal(1000, PbPb.ComputeAgeParentDaughter(Pb206, Pb207, 1 / Ratio), 3);
         }
+
+        [Fact]
+        public void SeparateCalibrationsOfTwoStandardGroupsReachTheProjectEnd()
+        {
+            Project Pr = MakeProject(QuantCalcType.IS, null, out QuantSetup QS, out AnalysisLogEntry Analysis);
+
+            // The standard integrated as two groups, 21-26 s and 29-34 s, with nothing measured
+            // after them: the linear pair is extrapolated to the end, where the unknown lies.
+            Pr.ANLYS_RemoveAnalysisLogEntry(Analysis);
+            Pr.Calibrations.UpdateWorkingTimePeriod(Pr.Calibrations.WorkingTimeSpans[0], new TimePeriod(21, 26));
+            Assert.True(Pr.Calibrations.AddWorkingTimePeriod(new TimePeriod(29, 34), "STD1"));
+            Assert.True(Pr.CreateSeparateCalibrationCurves_Traces(QS, Sr88, new LaserParams(), true, out string Error), Error);
+
+            Assert.Contains(Pr.Calibrations.CalibrationList, C => C.Mass.Equals(Sr88) && C.TimeValidity.ValidForTimePoint(70));
+        }
     }
 }
