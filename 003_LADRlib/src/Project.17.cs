@@ -82,7 +82,7 @@ namespace LADRlib
                 }
                 else
                 {
-                    TimePeriodsToReRemove.AddRange(AnalysisLog.AnalysisList[i].IntegrationPeriods);
+                    TimePeriodsToReApply.AddRange(AnalysisLog.AnalysisList[i].IntegrationPeriods);
                 }
             }
 

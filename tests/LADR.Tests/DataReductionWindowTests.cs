@@ -324,6 +324,27 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void DeletingTheStandardsAnalysisKeepsTheSpikeRemovedFromTheUnknown()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                Project P = Main.FormProject;
+                TimePeriod Signal = P.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                Func<DataPoint> Point = () => P.ProjectData.GetMassDataList(Sr88, Signal.MidPoint - 0.25, Signal.MidPoint + 0.25).MassData[0];
+                double Spiked = Point().Counts.Number * 10;
+                Point().Counts = new Value(Spiked);
+                P.ClearAllCachedValues();
+                UI.Call(Main, "clearAndRunDetectionToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                P.ANLYS_RemoveAnalysisLogEntries(new List<AnalysisLogEntry> { P.AnalysisLog.AnalysisList[0] });
+
+                Assert.Contains(P.SpikeRemoval.SpikeHistory, S => S.Element.Equals(Sr88) && Math.Abs(S.Location() - Point().TimePoint) < 0.001);
+                Assert.InRange(Point().Counts.Number, Spiked / 20, Spiked / 5);
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void AFailedAnalysisListImportKeepsTheEntriesThatWereThere()
         {
             using (LADRMainForm Main = OpenProject(false, false))
