@@ -676,7 +676,7 @@ namespace LADRlib
                 SelectedIntegrationPeriods.AddRange(CleanIntervals);
             }
             if (aQS.QuantOptions.GetOption("AAS.002.TraceElements.IntervalSelection").StringValue == "Inclusions" | 
-                (aQS.QuantOptions.GetOption("AAS.002.TraceElements.IntervalSelection").StringValue == "Both" && InclusionIntervals.Count > 0))
+                (aQS.QuantOptions.GetOption("AAS.002.TraceElements.IntervalSelection").StringValue == "Both" && CleanIntervals.Count <= 0))
             {
                 // add Inclusion results
                 SelectedIntegrationPeriods.AddRange(InclusionIntervals);
