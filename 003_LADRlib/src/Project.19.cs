@@ -105,7 +105,7 @@ namespace LADRlib
                 QuantResultObject YRatioResult = null;
 
                 // The quantified result may be configured for the inverse ratio. In that case the
-                // mean is inverted below, but the standard deviation is not rescaled.
+                // mean is inverted below and the standard deviation is rescaled to match.
                 var ratiosX = CurrentQS.UPbDatingOptions.GetRatiosForRatio(TheConcordia.XaxisRatio);
                 if (ratiosX.Count <= 0)
                 {
@@ -150,6 +150,7 @@ namespace LADRlib
                     if (ratioFlippedX == true)
                     {
                         AnalysisGroup.XratiosMean = 1.0d / AnalysisGroup.XratiosMean;
+                        AnalysisGroup.XratiosStdDev = AnalysisGroup.XratiosStdDev * AnalysisGroup.XratiosMean * AnalysisGroup.XratiosMean;
                     }
 
                     Value YValue = YRatioResult.GetConcentrationWithUncertainty(UncertaintyType.U1, 1.0);
@@ -159,6 +160,7 @@ namespace LADRlib
                     if (ratioFlippedY == true)
                     {
                         AnalysisGroup.YratiosMean = 1.0d / AnalysisGroup.YratiosMean;
+                        AnalysisGroup.YratiosStdDev = AnalysisGroup.YratiosStdDev * AnalysisGroup.YratiosMean * AnalysisGroup.YratiosMean;
                     }
                 }
                 else
@@ -378,11 +380,11 @@ namespace LADRlib
             var Ratio = SRM.GetRatio(ref_r);
             // When the SRM only holds B/A, that ratio is fetched and flipped so PreciseRatio is
             // expressed as A/B.
-            if (Ratio.Equals(null))
+            if (Ratio is null)
             {
                 ref_r = ref_r.Flip();
                 Ratio = SRM.GetRatio(ref_r);
-                if (Ratio.Equals(null))
+                if (Ratio is null)
                 {
                     ErrorMessage = "Unable to find ratio value on SRM (\"" + SRM.UniqueName + "\")";
                     return NormData;
