@@ -71,7 +71,7 @@ namespace LADRlib
                             if (setup == null || IsQuantSetupCompatibleWithProject(setup, out reason) == false)
                             {
                                 QuantSetup setup2 = CurrentWorkingProfile.QuantificationSetups.GetByName(e.MineralName);
-                                if (setup2 != null & IsQuantSetupCompatibleWithProject(setup2, out reason) == true)
+                                if (setup2 != null && IsQuantSetupCompatibleWithProject(setup2, out reason) == true)
                                 {
                                     if (setup != null)
                                     {
@@ -404,7 +404,7 @@ namespace LADRlib
                         continue;
                     }
 
-                    if (qs.GetQuantSetupUnit(model.Mass).DownHoleModel != model.ModelType)
+                    if (qs.GetQuantSetupUnit(model.Mass) == null || qs.GetQuantSetupUnit(model.Mass).DownHoleModel != model.ModelType)
                     {
                         badDHModelList.Add(model);
                         continue;
@@ -693,6 +693,7 @@ namespace LADRlib
             }
             // Indices are removed from the highest down. Removing a lower index first would shift
             // the positions of the later ones.
+            indiciesToRemove.Sort();
             for (int i = indiciesToRemove.Count - 1; i >= 0; i--)
             {
                 TargetList.RemoveAt(indiciesToRemove[i]);
