@@ -219,14 +219,14 @@ namespace LADRlib
                     }
                     else
                     {
-                        // Each group starts at sweep i and ends at sweep i + SweepStep - 1, which
-                        // can run past max. Example: min 2, max 11, SweepStep 4 gives starts 2, 6
-                        // and 10, and the last group covers sweeps 10 to 13.
+                        // Each group starts at sweep i and ends at sweep i + SweepStep - 1, capped
+                        // at max. Example: min 2, max 11, SweepStep 4 gives starts 2, 6
+                        // and 10, and the last group covers sweeps 10 to 11.
                         for (long i = min; i <= max; i += SweepStep)
                         {
                             TimePeriod newIPD = new TimePeriod(
                                 ProjectData.GetMinimumTimeAtProjectSweep(i),
-                                ProjectData.GetMaximumTimeAtProjectSweep(i + SweepStep - 1));
+                                ProjectData.GetMaximumTimeAtProjectSweep(Math.Min(i + SweepStep - 1, max)));
                             AnalysisLogEntry newAnalysis = analysis.Clone();
                             // Each split piece gets a new hash code and a "_Sweep#" suffix on its
                             // name, numbered by its starting sweep. This tells the pieces cut from
@@ -287,8 +287,11 @@ namespace LADRlib
 
 
                 QuantSetupUnit anSQS = aQS.GetQuantSetupUnit(aM);
-                // The result is looked up through anSQS before any null check, yet anSQS is tested
-                // for null further down.
+                // Masses without a setup unit have no result key and are skipped.
+                if (anSQS == null)
+                {
+                    continue;
+                }
                 QuantResultObject aQRO = aQROR.GetResult(anSQS.GetRatioResultKey());
 
                 if (!backgroundMassesOK.Contains(aM))
