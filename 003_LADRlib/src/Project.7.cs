@@ -151,7 +151,8 @@ namespace LADRlib
                         {
                             // This indexes the row without checking its length, so a short row
                             // throws here rather than producing an error message.
-                            LogBookSampleOrder.Add(UniversalFile[i][Misc.Parsing.HeaderIndex(DataHeaders, "dataident")]);
+                            string OrderIdent = UniversalFile[i][Misc.Parsing.HeaderIndex(DataHeaders, "dataident")];
+                            if (!LogBookSampleOrder.Contains(OrderIdent)) { LogBookSampleOrder.Add(OrderIdent); }
                         }
                 }
                 //remove anything that doesn't match from list
@@ -164,8 +165,8 @@ namespace LADRlib
                     if (!LogBookSampleOrder.Contains(LogBookFileOrder[i])) { LogBookFileOrder.RemoveAt(i); }
                 }
 
-                // Duplicate DataIdent values can make the two filtered lists differ in length,
-                // because each list is filtered by membership only.
+                // Duplicate DataIdent values are recorded only once in the sample order, so the
+                // two filtered lists, each filtered by membership, have matching lengths.
                 if (LogBookSampleOrder.Count != LogBookFileOrder.Count) { ErrorMessage = "Programming error. The order comparison between the ledger and the data files is not matching the lists correctly."; return false; }
                 for (int i = 0; i < LogBookFileOrder.Count; i++)
                 {
@@ -197,10 +198,11 @@ namespace LADRlib
                     if (!UniversalFile[i][0].StartsWith(MetaIdentifier))
                     {
                         // This checks only that the row has as many cells as there are compulsory
-                        // headers, not that it reaches each column's index. A later column past
-                        // the row's end can still throw.
+                        // headers, not that it reaches each column's index. Missing trailing
+                        // cells are then filled with empty values.
                         if (UniversalFile[i].Count < CompulsoryHeadersCount) { ErrorMessage = "Problem on line #" + (i + 1).ToString() + " expected at least " + CompulsoryHeadersCount.ToString() + " values."; return false; }
                         List<string> justTheValues = UniversalFile[i];
+                        while (justTheValues.Count < DataHeaders.Count) { justTheValues.Add(""); }
                         //find the file
                         var DataIdentWanted = justTheValues[Misc.Parsing.HeaderIndex(DataHeaders, "dataident")];
                         Data.FileEntryMetaData foundTarget = null;
@@ -608,9 +610,9 @@ namespace LADRlib
                                                     {
                                                         if (!Misc.Parsing.TryParseDouble(UncString, out Unc))
                                                         {
-                                                            // An unparseable uncertainty throws an exception
-                                                            // instead of returning false with a message.
-                                                            throw new Exception("Unable to convert string value to double for Internal Standard uncertainty for column: " + Element + UncertaintyChar.ToString());
+                                                            // An unparseable uncertainty returns false with a message.
+                                                            ErrorMessage = "Problem with line " + (i + 1).ToString() + ". Unable to convert string value to double for Internal Standard uncertainty for column: " + Element + UncertaintyChar.ToString();
+                                                            return false;
                                                         }
                                                     }
                                                 }
@@ -706,15 +708,15 @@ namespace LADRlib
             }
 
             // An import that matched no rows is treated as a failure, and the ledger is cleared.
-            // This check runs only on the real pass, because the validation pass never fills the
-            // ledger.
-            if (ParseOnly == false)
-                if (LogBookLedger.Log.Count <= 0)
-                {
-                    ErrorMessage = "The file was opened but no entires could be matched to the loaded files.";
-                    LogBookLedger.Reset();
-                    return false;
-                }
+            // This check counts recorded spans, so the validation pass of a load (which creates
+            // the missing entries as the load does) rejects such a file before the ledger is
+            // reset. A plain parse, which may come before the data files are loaded, skips it.
+            if (UsedTimePeriods.Count <= 0 && (ParseOnly == false || CreateMissingEntries))
+            {
+                ErrorMessage = "The file was opened but no entires could be matched to the loaded files.";
+                if (ParseOnly == false) { LogBookLedger.Reset(); }
+                return false;
+            }
 
             ErrorMessage = "";
             return true;
