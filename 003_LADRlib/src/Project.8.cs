@@ -75,6 +75,11 @@ namespace LADRlib
                 ErrorMessage = "File is empty."; return false;
             }
 
+            if (IU.Count < 4)
+            {
+                ErrorMessage = "File does not contain the expected header rows."; return false;
+            }
+
             //Process the header
             List<int> ColumnsWithNumbers = new List<int>();
             List<ElementSymbol> EncounteredIsotopes = new List<ElementSymbol>();
@@ -109,7 +114,7 @@ namespace LADRlib
                     List<string> CSVLine = IU[i];
                     // At least 13 cells are needed because index 12 (ablation type) is the highest
                     // fixed column read below. Element columns past the end of a shorter row are
-                    // not checked against the row length.
+                    // skipped.
                     if (CSVLine.Count >= 13 && !(string.IsNullOrEmpty(CSVLine[0]) | string.IsNullOrWhiteSpace(CSVLine[0])))
                     {
                         string FN = CSVLine[0].ToLowerInvariant();
@@ -235,7 +240,7 @@ namespace LADRlib
                                 // stripped, e.g. "12.5%" gives 12.5. Empty or non-numeric cells
                                 // add no composition, so Compositions stays null when no element
                                 // value parses.
-                                if (Parsing.TryParseDouble(CSVLine[col].Trim().Trim().ToLowerInvariant().Trim(new char[] { '%' }), out dbl))
+                                if (col < CSVLine.Count && Parsing.TryParseDouble(CSVLine[col].Trim().Trim().ToLowerInvariant().Trim(new char[] { '%' }), out dbl))
                                 {
                                     if (LBE.Compositions == null)
                                         LBE.Compositions = new List<Composition>();
@@ -672,7 +677,7 @@ namespace LADRlib
                 DateTime letm = TIE.ParsedAblationEndTime(LogMeta.TimeStampFormat);
                 if (lstm != DateTime.MinValue & letm != DateTime.MinValue)
                 {
-                    double abl_start_dt = (lstm - reftime).TotalSeconds;
+                    double abl_start_dt = ProjectData.MinimumTimepoint + (lstm - reftime).TotalSeconds;
                     double abl_end_dt = abl_start_dt + (letm - lstm).TotalSeconds;
                     // The known ablation span is stored relative to the sample span start, not in
                     // project time.
@@ -680,7 +685,7 @@ namespace LADRlib
                 }
                 else if (lstm != DateTime.MinValue)
                 {
-                    double abl_start_dt = (lstm - reftime).TotalSeconds;
+                    double abl_start_dt = ProjectData.MinimumTimepoint + (lstm - reftime).TotalSeconds;
                     // With only an ablation start known, the end is taken from SampleSpan.EndTime,
                     // which is already in project time, before the sample start is subtracted.
                     double abl_end_dt = TLBE.SampleSpan.EndTime;
