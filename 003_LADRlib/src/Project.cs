@@ -376,11 +376,7 @@ namespace LADRlib
         public bool ShouldSerializeLaserLogFileDataFile()
         { return Mask.LogBook; }
 
-        /// <summary>
-        /// This ShouldSerialize method is named for "Maps", but the member above is named Images.
-        /// XmlSerializer only uses ShouldSerializeX for a member named X.
-        /// </summary>
-        public bool ShouldSerializeMaps()
+        public bool ShouldSerializeImages()
         { return Mask.Images; }
 
         #endregion
@@ -824,7 +820,15 @@ namespace LADRlib
                         MassRatioResultKey aResultKey = new MassRatioResultKey(anIso);
 
                         //list the RMs required by the QS for this isotope
-                        List<string> Required_SRMs = QS.GetQuantSetupUnit(anIso).StandardReferenceMaterials;
+                        QuantSetupUnit QSUnit = QS.GetQuantSetupUnit(anIso);
+                        if (QSUnit == null)
+                        {
+                            ValidationResult singleresult = ValidationResult.Warning;
+                            Messages.Add("No quant setup unit for trace element analysis. QS: \"" + QS.UniqueName + "\", Mass: " + anIso.ToString());
+                            if (singleresult > Result) { Result = singleresult; }
+                            continue;
+                        }
+                        List<string> Required_SRMs = QSUnit.StandardReferenceMaterials;
 
                         //foreach RM, we then need to find all the unique laser params in which it is measured.
                         foreach (string aSRM in Required_SRMs)
