@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using LADRlib;
+using LADRlib.Analysis;
 using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.DataIO;
+using LADRlib.MathLib;
 using LADRlib.Util;
 using Xunit;
 
@@ -85,6 +87,10 @@ namespace LADR.Tests
             {
                 Profile P = NewProfileWithAnRM();
                 Project Original = NewProjectWithData(P);
+                // A period taken out of the Si29 calibration of setup "QS1".
+                QuantSetup QS = new QuantSetup { UniqueName = "QS1" };
+                MassRatioResultKey Si29 = new MassRatioResultKey(new Isotope(ElementSymbol.Si, 29));
+                Original.Calibrations.ExcludeTimeperiod(QS, Si29, new TimePeriod(0.5, 1.5));
                 string Filename = InDir("saved.la");
 
                 Assert.True(ProjectManager.SaveAs(Original, Filename, out string Error), Error);
@@ -93,6 +99,7 @@ namespace LADR.Tests
 
                 Assert.Equal(Filename, ProjectManager.CurrentWorkingFilename);
                 Assert.Equal(10, Reopened.ProjectData.NumDataPoints);
+                Assert.True(Reopened.Calibrations.ExclusionPeriods.IsExcluded(QS, Si29, new TimePeriod(0.5, 1.5)));
                 Assert.True(IO.FilesContentsAreEqual(SaveAsXml(Original, "original.xml"), SaveAsXml(Reopened, "reopened.xml")));
             }
             finally

@@ -525,7 +525,7 @@ namespace LADRlib.RuleSet
         public bool ShouldSerializeExclusionsByQS() { return ((ExclusionsByQS != null) && (ExclusionsByQS.Count > 0)); }
 
         [System.Xml.Serialization.XmlElement(ElementName = "EBQS")]
-        private List<PerQSExclusionPeriods> ExclusionsByQS = new List<PerQSExclusionPeriods>();
+        public List<PerQSExclusionPeriods> ExclusionsByQS = new List<PerQSExclusionPeriods>();
         public CalibrationExclusionPeriods() { }
 
         public void Clear()
