@@ -143,7 +143,7 @@ namespace LADRlib.RuleSet
                 
                 ApplicableTimePeriods.Clear();
                 ApplicableTimePeriods.AddRange(NewTPs);
-            } while (Consolodated);
+            } while (Consolodated && ApplicableTimePeriods.Count > 1);
         }
         
         public int GetLastIndex()
