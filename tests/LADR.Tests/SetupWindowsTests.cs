@@ -134,6 +134,16 @@ namespace LADR.Tests
             Assert.Equal(0.11, Glass.Compositions.Single(C => C.Element.Symbol == ElementSymbol.Ca).WeightPercent.Error.PositiveError, 6);
         }
 
+        [Fact]
+        public void OxideConcentrationTypedInTheEditorKeepsTheElementsShareOfTheOxide()
+        {
+            // What the editor's grid does with a value typed in "wt% oxide": two sodium atoms
+            // are 74.2 % of the mass of Na2O.
+            Composition Na = new Composition(ElementSymbol.Na);
+            Na.SetCompositionValue("13.4", CompositionDisplayType.WeightPercentCompound);
+            Assert.InRange(Na.WeightPercent.Number, 9.94, 9.95);
+        }
+
         /// <summary>
         /// A stand-in for the GeoReM web site on this machine: the list of materials, the page
         /// that links the chosen material's file, and the file.

@@ -388,7 +388,7 @@ namespace LADRlib.SRM
                 // Denominator is the formula mass of the oxide built from the element and oxygen
                 // counts returned by CompoundRatios.
                 double Denom = (double)dat.ExactA * ElementCount + (double)OxygenData.ExactA * OxygenWithoutOxygenCountersCount;
-                double Factor = (double)dat.ExactA / Denom;
+                double Factor = (double)dat.ExactA * ElementCount / Denom;
                 // A zero denominator would give an infinite or NaN factor; in that case
                 // WeightPercent keeps its old value.
                 if ((!Double.IsInfinity(Factor)) & (!Double.IsNaN(Factor)))
