@@ -129,8 +129,7 @@ namespace LADRlib.DataIO
 
         /// <summary>
         /// False for an empty or null name, or one already in use. Renaming to the same name
-        /// succeeds without touching anything. OldName must exist, or the lookup returns null and
-        /// the assignment throws.
+        /// succeeds without touching anything. An OldName that no template has gives false.
         /// </summary>
         public bool UpdateName(string OldName, string NewName)
         {
@@ -149,7 +148,12 @@ namespace LADRlib.DataIO
                 return false;
             }
 
-            GetTemplateByName(OldName).UniqueName = NewName;
+            TimingTemplate cTT = GetTemplateByName(OldName);
+            if (cTT == null)
+            {
+                return false;
+            }
+            cTT.UniqueName = NewName;
 
             return true;
         }

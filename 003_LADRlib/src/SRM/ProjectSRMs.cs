@@ -147,7 +147,9 @@ namespace LADRlib.SRM
                 if (OldName == NewName) { return true; }  //not null - no need to change the name.... returns true since the name is already what is desired
                 // The new name must not match any existing SRM after lower-casing and trimming.
                 if (!CheckName(NewName)) { return false; }
-                GetByName(OldName).UniqueName = NewName;
+                SRM cSRM = GetByName(OldName);
+                if (cSRM == null) { return false; }
+                cSRM.UniqueName = NewName;
                 // The cache is keyed by the transformed old name, so that entry must be dropped or
                 // lookups by the old name would still find the renamed SRM.
                 if (_Cache_SRMLookupCache.ContainsKey(TransformName(OldName))) { _Cache_SRMLookupCache.Remove(TransformName(OldName)); }
