@@ -212,8 +212,9 @@ namespace LADRlib.SRM
         /// <param name="IncludeNonEssentialItems">If true, checks user provided strings for differences, in addition to the natural properties of the SRM</param>
         public bool StandardEquals(SRM otherSRM, bool IncludeNonEssentialItems)
         {
-            // This SRM is locked first and then the other; comparing two SRMs both ways at once
-            // from two threads locks them in opposite order.
+            // A shared lock is taken first, so only one comparison at a time holds two SRM locks;
+            // this SRM is then locked before the other.
+            lock (PairLock)
             lock (LockingObject)
             {
                 lock (otherSRM.LockingObject)
@@ -382,6 +383,7 @@ namespace LADRlib.SRM
 
         #region "Element Lookup"
         private readonly object LockingObject = new object();
+        private static readonly object PairLock = new object();
         private Dictionary<ElementSymbol, Composition> _Cache_CompLookup = new Dictionary<ElementSymbol, Composition>();
         
         public void ClearLookupCache()
@@ -738,6 +740,7 @@ namespace LADRlib.SRM
         {
             ErrorMessage = "";
             FileType = ImportType.Unknown;
+            if (Lines.Length == 0) { ErrorMessage = "File contains no data."; return false; }
             // GeoReM is known by the fixed opening sentence of its first line.
             if (Lines[0].StartsWith("Our criteria for the \"GeoReM preferred values\""))
             {
@@ -1037,7 +1040,7 @@ namespace LADRlib.SRM
                 {
                     Note += STD.Properties.Notes + Environment.NewLine;
                 }
-                Note = Note.Trim();
+                Note = (Note ?? "").Trim();
                 Note += "Imported From Iolite Standard File: " + Path.GetFileName(Filename);
                 this.LastEdited = DateTime.UtcNow;
                 foreach(Iolite4JsonResult R in STD.Results)
@@ -1206,7 +1209,7 @@ namespace LADRlib.SRM
                 {
                     Note += STD_URL + Environment.NewLine;
                 }
-                Note = Note.Trim();
+                Note = (Note ?? "").Trim();
                 Note += "Imported From Iolite Standard File: " + Path.GetFileName(Filename);
                 this.LastEdited = DateTime.UtcNow;
                 // Data rows split on tabs with empty fields removed, so an empty column shifts the
@@ -1469,6 +1472,7 @@ namespace LADRlib.SRM
                 this.LastEdited = DateTime.UtcNow;
                 this.Compositions.Clear();
                 this.Compositions.AddRange(UpdatedComps);
+                this.ClearLookupCache();
                 ErrorMessage = "";
                 return true;
             }
@@ -1655,6 +1659,7 @@ namespace LADRlib.SRM
             {
                 this.Compositions.Clear();
                 this.Compositions.AddRange(UpdatedComps);
+                this.ClearLookupCache();
                 this.Ratios.Clear();
                 this.Ratios.AddRange(UpdatedRatios);
                 this.Note = Header + Footer;
