@@ -39,7 +39,7 @@ namespace LADRlib.Util
             {
                 if (!(aBitmap.PixelFormat == PixelFormat.Format24bppRgb) & !(aBitmap.PixelFormat == PixelFormat.Format32bppArgb))
                 {
-                    aBitmap = ImageToFormat(aBitmap, PixelFormat.Format24bppRgb);
+                    aBitmap = ImageToFormat((Image)aBitmap.Clone(), PixelFormat.Format24bppRgb);
                 }
                 
                 Rectangle Rect = new Rectangle(0, 0, aBitmap.Width, aBitmap.Height);
@@ -133,7 +133,7 @@ namespace LADRlib.Util
             {
                 if (!(aBitmap.PixelFormat == PixelFormat.Format24bppRgb) & !(aBitmap.PixelFormat == PixelFormat.Format32bppArgb))
                 {
-                    aBitmap = ImageToFormat(aBitmap, PixelFormat.Format24bppRgb);
+                    aBitmap = ImageToFormat((Image)aBitmap.Clone(), PixelFormat.Format24bppRgb);
                 }
 
                 Rectangle Rect = new Rectangle(0, 0, aBitmap.Width, aBitmap.Height);
