@@ -32,7 +32,7 @@ namespace LADRlib.Util
         {
             StringBuilder SB = new StringBuilder();
             SB.Append("\"");
-            SB.Append(String.Join("\",\"", Line.ToArray()));
+            SB.Append(String.Join("\",\"", Line.Select(x => (x ?? string.Empty).Replace("\"", "\"\"")).ToArray()));
             SB.Append("\"");
             return SB.ToString();
         }
@@ -209,7 +209,7 @@ namespace LADRlib.Util
 
         private static void AddCellValue(string s, List<string> record)
         {
-            record.Add(string.Format("{0}{1}{0}", '"', s));
+            record.Add(string.Format("{0}{1}{0}", '"', s.Replace("\"", "\"\"")));
         }
 
         private static void BuildRow(ExcelWorksheet worksheet, List<string> currentRow, int currentRowNum, int maxColumnNumber)
@@ -273,6 +273,10 @@ namespace LADRlib.Util
                             currentRow.Clear();
                         }
                     }
+                }
+                else
+                {
+                    throw new Exception("Worksheet \"" + WorkSheetName + "\" not found.");
                 }
                 return MS.ToArray();
             }
