@@ -71,13 +71,9 @@ namespace LADRlib.Util
                 return 1;
             }
 
-            // Example: on 8 cores Max is 7. NumMasses above 7 is returned instead, so the result
-            // can exceed the core count.
+            // Example: on 8 cores Max is 7, whatever the number of masses, so the result stays
+            // below the core count.
             int Max = Environment.ProcessorCount - 1; //Take everything except one CPU -- this is needed so the computer remains functional during high load
-            if (Max < NumMasses)
-            {
-                return NumMasses;
-            }
             return Max;
 
         }
@@ -99,13 +95,9 @@ namespace LADRlib.Util
                 return 1;
             }
 
-            // Same rule as the load case: 8 cores with 12 masses gives 12 threads, and 8 cores
+            // Same rule as the load case: 8 cores with 12 masses gives 7 threads, and 8 cores
             // with 3 masses gives 7.
             int Max = Environment.ProcessorCount - 1; //Take everything except one CPU -- this is needed so the computer remains functional during high load
-            if (Max < NumMasses)
-            {
-                return NumMasses;
-            }
             return Max;            
         }
 
