@@ -135,7 +135,7 @@ namespace LADRlib.Util
             SB.Append("---" + Environment.NewLine);
 
             SB.Append("Exception Stack Trace: " + Environment.NewLine + Environment.NewLine);
-            if (TheException != null)
+            if (TheException != null && TheException.StackTrace != null)
             {
                 // An exception that was never thrown has a null StackTrace, and Trim would then
                 // fail.
