@@ -187,10 +187,10 @@ namespace LADRlib.Util
 
         private static void Shuffle<T>(IList<T> list, Random rnd)
         {
-            // Each pass swaps the head with a random index below i; this is not the Fisher-Yates
-            // form and does not give every order the same chance.
-            for (var i = list.Count; i > 0; i--)
-                Swap(list, 0, rnd.Next(0, i));
+            // Each pass swaps index i with a random index from 0 to i inclusive (Fisher-Yates), so
+            // every order has the same chance.
+            for (var i = list.Count - 1; i > 0; i--)
+                Swap(list, i, rnd.Next(0, i + 1));
         }
 
         private static void Swap<T>(IList<T> list, int i, int j)
