@@ -30,20 +30,25 @@ namespace LADRlib.Util
             return output;
         }
 
+        private static readonly Random SharedRandom = new Random();
+
         ///<summary>Method that creates a code of 128 random uppercase letters</summary>
         public static string GenerateUniqueHashCode()
         {
             int NumSymbols = 128;
-            // A new Random is seeded from the system clock, so calls within the same clock tick
-            // can produce the same code.
-            System.Random rand = new Random();
+            // One generator is shared by all calls, so calls within the same clock tick continue
+            // one sequence instead of each restarting the same clock-seeded sequence.
+            System.Random rand = SharedRandom;
             System.Text.StringBuilder OutputBuilder = new System.Text.StringBuilder();
             char MyChar;
-            for (int i = 0; i < NumSymbols; i++)
+            lock (rand)
             {
-                // 65 is 'A'. NextDouble is below 1, so the value is at most 90, 'Z'.
-                MyChar = Convert.ToChar( Convert.ToInt32(Math.Floor(26 * rand.NextDouble() + 65)) );
-                OutputBuilder.Append(MyChar);
+                for (int i = 0; i < NumSymbols; i++)
+                {
+                    // 65 is 'A'. NextDouble is below 1, so the value is at most 90, 'Z'.
+                    MyChar = Convert.ToChar( Convert.ToInt32(Math.Floor(26 * rand.NextDouble() + 65)) );
+                    OutputBuilder.Append(MyChar);
+                }
             }
 
             return OutputBuilder.ToString();
