@@ -111,8 +111,8 @@ namespace LADRlib.Util
                             reqStream.Write(headerbytes, 0, headerbytes.Length);
                         }
                         // With PostParams set, one boundary is written after the last field to
-                        // open the first file part; file parts themselves write no leading
-                        // boundary, so a second file part has no boundary in front of it.
+                        // open the first file part; every later file part writes its own leading
+                        // boundary.
                         reqStream.Write(startBoundaryBytes, 0, startBoundaryBytes.Length);
                     }
 
@@ -121,11 +121,15 @@ namespace LADRlib.Util
                     string fileTemplate = "Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n";
                     if (PostFiles != null)
                     {
+                        bool boundaryWritten = PostParams != null;
                         foreach (var item in PostFiles)
                         {
+                            if (!boundaryWritten)
+                                reqStream.Write(startBoundaryBytes, 0, startBoundaryBytes.Length);
+                            boundaryWritten = false;
                             var mimeType = MimeMapping.GetMimeMapping(item.Item2);
                             // The filename sent is the whole local path, URL-encoded.
-                            string header = string.Format(fileTemplate, HttpUtility.UrlEncode(item.Item1), HttpUtility.UrlEncode(item.Item2), HttpUtility.UrlEncode(mimeType));
+                            string header = string.Format(fileTemplate, HttpUtility.UrlEncode(item.Item1), HttpUtility.UrlEncode(item.Item2), mimeType);
                             byte[] headerbytes = System.Text.Encoding.ASCII.GetBytes(header);
                             reqStream.Write(headerbytes, 0, headerbytes.Length);
                             using (FileStream fileStream = new FileStream(item.Item2, FileMode.Open, FileAccess.Read))
