@@ -65,8 +65,9 @@ namespace LorsaNor
 			// level 2 never pop up.
 			ErrorLevel _ErrorThreshold = (ErrorLevel)LorsaNor_Settings.Default.ActionLogPanelLastNotificationThreshold;
 
-			//Ignore it if it's only supposed to be informational... or it already got displayed.
-			if(e.NewItem.Level < _ErrorThreshold || e.NewItem.Displayed == true)
+			//Don't pop it up if it's only supposed to be informational... or it already got displayed.
+			bool _ShowDialog = e.ShowDialogueBoxes && !(e.NewItem.Level < _ErrorThreshold || e.NewItem.Displayed == true);
+			if(!_ShowDialog && !e.UpdateGUIList)
 				return;
 
 			Form TopLevelForm = FindForm();
@@ -83,7 +84,7 @@ namespace LorsaNor
 				return;
 			}
 
-			if(e.ShowDialogueBoxes)
+			if(_ShowDialog)
 			{
 				CrossThreadDialogManager.PrepareForPopup();
 				using(ActionLogDialog dlg = new ActionLogDialog(WorkingProject, e.NewItem))
