@@ -733,7 +733,7 @@ namespace LorsaNor.AnalysisLog
             // later entries are tried, so repeated searches step forward. There is no wrap: with
             // no later match the search moves on to analysis names.
             bool StartAfterCurrent = false;
-            if (WorkingProject.LogBookLedger.Log[ControlState_LogBookIndex].SampleName.ToLowerInvariant().Contains(txt))
+            if (CurrentLogBookObject != null && CurrentLogBookObject.SampleName.ToLowerInvariant().Contains(txt))
                 StartAfterCurrent = true;
             foreach (LADRlib.LogBook.LogBookEntry LE in WorkingProject.LogBookLedger.Log)
             {
@@ -817,7 +817,7 @@ namespace LorsaNor.AnalysisLog
             if ((txt.StartsWith("+") | txt.StartsWith("-")) && ControlState_AnalysisLogIndex >= 0
                 &&   LADRlib.Misc.Parsing.TryParseInt(txt.Substring(1), out Delta) )
             {
-                    int NewIndex = ControlState_AnalysisLogIndex;
+                    int NewIndex = ControlState_LogBookIndex;
                     if (txt.StartsWith("+"))
                         NewIndex += Delta;
                     if (txt.StartsWith("-"))
