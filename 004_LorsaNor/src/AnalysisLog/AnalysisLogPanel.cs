@@ -192,7 +192,7 @@ namespace LorsaNor.AnalysisLog
                     //If both of these set of data are from the same sample, keep the current manual zoom level
                     // (could be set for this particular segment, but that's not important right now)
                     dataChart1.UpdateGUI();
-                else
+                else if (SampleContainingAnalyis is not null)
                     //otherwise move to the sample we are considering now.
                     dataChart1.SetTimeRange(SampleContainingAnalyis.SampleSpan, analysisLogNavigator1.AutomaticZoom);
             }
@@ -995,10 +995,10 @@ namespace LorsaNor.AnalysisLog
                             // sample is removed.
                             TimePeriod newIP = new TimePeriod(prevIP.StartTime + (double)Form.TimeShiftValue, prevIP.EndTime + (double)Form.TimeShiftValue);
 
-                            if (!newIP.Intersects(PriorSample.SampleSpan))
+                            if (PriorSample is not null && !newIP.Intersects(PriorSample.SampleSpan))
                                 //Remove the IP if the new time isn't inside the sample.
                                 WorkingProject.ANLYS_RemoveAnalysisLogIntegrationPeriod(aEntry, prevIP, false);
-                            else
+                            else if (PriorSample is not null)
                             {
                                 //Restrain the IP to start and end inside the sample.
                                 if (newIP.EndTime > PriorSample.SampleSpan.EndTime)
