@@ -332,10 +332,9 @@ namespace LorsaNor.AnalysisLog
 
 		internal double BulkStatisticsValueGetter(OLVColumn col, object o)
 		{
-			// With no Backgrounds.WorkingTimeSpans, every cell of the upper table shows 0, even
-			// though its stats were pooled from the analysis log. A mass with no entry in the row
-			// falls through to -1.0 below.
-			if (WorkingProject.Backgrounds.WorkingTimeSpans.Count <= 0)
+			// With no analysis log entries, every cell of the upper table shows 0. A mass with no
+			// entry in the row falls through to -1.0 below.
+			if (!WorkingProject.AnalysisLog.AnalysisList.Any())
 				return 0;
 
 			StatsObjectRow SOR = (StatsObjectRow)o;
@@ -400,13 +399,13 @@ namespace LorsaNor.AnalysisLog
 			LADRlib.Chem.Isotope WorkingMass = (LADRlib.Chem.Isotope)e.Column.Tag;
 			LADRlib.Data.DataList ListOfValues = new LADRlib.Data.DataList();
 
-			// The pooled list here is built from Backgrounds.WorkingTimeSpans, not from the
-			// analysis log periods that feed the table.
-			foreach (LADRlib.MathLib.TimePeriod BP in WorkingProject.Backgrounds.WorkingTimeSpans)
-			{
-				LADRlib.Data.DataList DataForMass = WorkingProject.ProjectData.GetMassDataList(WorkingMass, BP.StartTime, BP.EndTime);
-				ListOfValues.Add(DataForMass.MassData);	//combine lists
-			}
+			// The pooled list here is built from the analysis log periods that feed the table.
+			foreach (LADRlib.Analysis.AnalysisLogEntry AnalysisEntry in WorkingProject.AnalysisLog.AnalysisList)
+				foreach (LADRlib.MathLib.TimePeriod BP in AnalysisEntry.IntegrationPeriods)
+				{
+					LADRlib.Data.DataList DataForMass = WorkingProject.ProjectData.GetMassDataList(WorkingMass, BP.StartTime, BP.EndTime);
+					ListOfValues.Add(DataForMass.MassData);	//combine lists
+				}
 
 			List<LADRlib.MathLib.Value> CountsList = ListOfValues.DataCounts;
 			// With no values, no menu is shown and the item's Tag keeps the list from the previous
