@@ -470,7 +470,7 @@ namespace LorsaNor.AnalysisLog
                     _ErrCol.Text = aMass.ToString() + "±";
                     _ErrCol.DisplayIndex = _i;
                     _ErrCol.Tag = aMass;
-                    _ErrCol.IsEditable = true;
+                    _ErrCol.IsEditable = !this.ViewOnly;
 
                     _ErrCol.AspectGetter = delegate (object x)
                     {
