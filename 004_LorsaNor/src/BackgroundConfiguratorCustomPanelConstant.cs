@@ -41,6 +41,7 @@ namespace LorsaNor
                 olvConstantBackgroundTable.Enabled = false;
             } else {
                 WorkingBackgroundObject = BackgroundObject;
+                olvConstantBackgroundTable.Enabled = true;
                 RebuildTempModel();
             }
         }
