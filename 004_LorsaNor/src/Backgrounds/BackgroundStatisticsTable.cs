@@ -270,6 +270,7 @@ namespace LorsaNor.Backgrounds
                         LADRlib.Data.DataList mData = WorkingProject.ProjectData.GetMassDataList(iso);
                         // Statistics are computed for this period's own time range only.
                         LADRlib.Data.DataStatsSummary aDSS = mData.GetStats(new LADRlib.MathLib.TimePeriod(TPOR.StartTime, TPOR.EndTime));
+                        if (aDSS.Stats_Counts != null)
                         {
                             // Falls back to CPS: Mean when the summary table has no selection yet.
                             string StatToAdd = "CPS: Mean";
