@@ -104,7 +104,7 @@ namespace LorsaNor.Backgrounds
                     // Replace with updated Time Prd 
                     TimePeriod NewTp = new TimePeriod( NewStart, TP.EndTime );
                     WorkingProject.Backgrounds.UpdateWorkingTimePeriod( TP, NewTp );
-                    UpdateGUI();
+                    TimeperiodsChanged();
                 };
 
             olvCol_LocalTime_Start.AspectPutter = delegate(object x, object NewValue)
@@ -124,7 +124,7 @@ namespace LorsaNor.Backgrounds
                         // sample. If no sample contains the span, the edit is dropped.
                         TimePeriod NewTp = new TimePeriod( Sample.GetSampleSpanAbsoluteTimepoint( NewStart ), TP.EndTime );
                         WorkingProject.Backgrounds.UpdateWorkingTimePeriod( TP, NewTp );
-                        UpdateGUI();
+                        TimeperiodsChanged();
                     }
                 };
 
@@ -145,7 +145,7 @@ namespace LorsaNor.Backgrounds
                 // Replace with updated Time Prd 
                 TimePeriod NewTp = new TimePeriod( TP.StartTime, NewEnd );
                 WorkingProject.Backgrounds.UpdateWorkingTimePeriod( TP, NewTp );
-                UpdateGUI();
+                TimeperiodsChanged();
             };
 
             olvCol_LocalTime_End.AspectPutter = delegate( object x, object NewValue )
@@ -165,7 +165,7 @@ namespace LorsaNor.Backgrounds
                     
                     TimePeriod NewTp = new TimePeriod( TP.StartTime, AbsEnd );
                     WorkingProject.Backgrounds.UpdateWorkingTimePeriod( TP, NewTp );
-                    UpdateGUI();
+                    TimeperiodsChanged();
                 }
             };
 
@@ -187,7 +187,7 @@ namespace LorsaNor.Backgrounds
                     // Replace with updated Time Prd 
                     TimePeriod NewTp = new TimePeriod(TP.StartTime, TP.StartTime + NewDuration);
                     WorkingProject.Backgrounds.UpdateWorkingTimePeriod(TP, NewTp);
-                    UpdateGUI();
+                    TimeperiodsChanged();
                 };
 
             GUIHelpers.ConfigureTimeColumn(olvCol_Start);
@@ -323,7 +323,7 @@ namespace LorsaNor.Backgrounds
             }
 
             UpdateDefaultBackgrounds();
-            UpdateGUI();
+            TimeperiodsChanged();
         }
 
         private void showOnChartToolStripMenuItem_Click(object sender, EventArgs e)
@@ -422,7 +422,7 @@ namespace LorsaNor.Backgrounds
             }
 
             UpdateDefaultBackgrounds();
-            UpdateGUI();
+            TimeperiodsChanged();
 
             // The warning shows only when nothing at all was added. Partial overlaps are skipped
             // silently.
