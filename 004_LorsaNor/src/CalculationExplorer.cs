@@ -408,19 +408,19 @@ namespace LorsaNor
         {
             RefreshList();
 
-            if (TheResultsObject.UncertaintyU4 != null)
+            if (TheResultsObject != null && TheResultsObject.UncertaintyU4 != null)
             {
                 customTreeView1.RootNode = CustomTreeViewHelper.BuildTree(TheResultsObject.UncertaintyU4);
             }
-            else if (TheResultsObject.UncertaintyU3c != null)
+            else if (TheResultsObject != null && TheResultsObject.UncertaintyU3c != null)
             {
                 customTreeView1.RootNode = CustomTreeViewHelper.BuildTree(TheResultsObject.UncertaintyU3c);
             }
-            else if (TheResultsObject.UncertaintyU2 != null)
+            else if (TheResultsObject != null && TheResultsObject.UncertaintyU2 != null)
             {
                 customTreeView1.RootNode = CustomTreeViewHelper.BuildTree(TheResultsObject.UncertaintyU2);
             }
-            else if (TheResultsObject.UncertaintyU1 != null)
+            else if (TheResultsObject != null && TheResultsObject.UncertaintyU1 != null)
             {
                 customTreeView1.RootNode = CustomTreeViewHelper.BuildTree(TheResultsObject.UncertaintyU1);
             }
