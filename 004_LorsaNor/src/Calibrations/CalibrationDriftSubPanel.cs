@@ -57,6 +57,15 @@ namespace LorsaNor.Calibrations
             // for the chart.
             DriftRows.Clear();
 
+            // A warning label from an earlier call is removed and disposed first, so no old label
+            // is left behind to be shown again with the other controls.
+            if (WarningLabel != null)
+            {
+                this.Controls.Remove(WarningLabel);
+                WarningLabel.Dispose();
+                WarningLabel = null;
+            }
+
             //warning label for no quant ratios
             if (QuantPurpose == QuantificationPurpose.TraceElementAnalysis & !WorkingProject.QuantificationSetups.AnyQuantTraceElements())
             {
@@ -135,16 +144,6 @@ namespace LorsaNor.Calibrations
                 WarningLabel.Visible = true;
 
                 return;
-            }
-
-            //otherwise make sure the warning label is disposed
-            if (WarningLabel != null)
-            {
-                // Once the data is usable, the warning label is removed and disposed before the
-                // other controls are shown again.
-                this.Controls.Remove(WarningLabel);
-                WarningLabel.Dispose();
-                WarningLabel = null;
             }
 
             foreach (Control thisControl in this.Controls)
