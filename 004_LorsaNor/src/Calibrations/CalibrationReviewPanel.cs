@@ -149,198 +149,203 @@ namespace LorsaNor.Calibrations
             // This is set only after the early returns above. While it is set, the mass-list and
             // dropdown handlers ignore the selection changes this method makes.
             UPDATING_GUI = true;
-
-            //Update QS Validation
-            List<Tuple<string, Image>> qSvalidationImages = new List<Tuple<string, Image>>();
-            foreach (QuantSetup qs in WorkingProject.QuantificationSetups.QuantSetups)
+            try
             {
-                string ErrorMessage;
-                // The chooser icon for each setup covers all three types together, unlike the
-                // per-tab checks further down.
-                ValidationResult validate = WorkingProject.ValidateCalibrationCurves(qs.UniqueName, true, true, true, out ErrorMessage);
-                qSvalidationImages.Add(new Tuple<string, Image>(qs.UniqueName, LorsaNor.Helpers.GUIHelpers.GetValidationImage(validate)));
+                //Update QS Validation
+                List<Tuple<string, Image>> qSvalidationImages = new List<Tuple<string, Image>>();
+                foreach (QuantSetup qs in WorkingProject.QuantificationSetups.QuantSetups)
+                {
+                    string ErrorMessage;
+                    // The chooser icon for each setup covers all three types together, unlike the
+                    // per-tab checks further down.
+                    ValidationResult validate = WorkingProject.ValidateCalibrationCurves(qs.UniqueName, true, true, true, out ErrorMessage);
+                    qSvalidationImages.Add(new Tuple<string, Image>(qs.UniqueName, LorsaNor.Helpers.GUIHelpers.GetValidationImage(validate)));
+                }
+                quantSetupChooser1.SetValidationIcons(qSvalidationImages);
+
+                //Update Mass and Ratio Lists
+                UpdateMassRatioDropDowns();
+                UpdateMassAndRatioLists();
+                SetCurrentlySelectedItemsOnDropDownsAndLists();
+
+                //Update Main Chart View Settings
+                switch (ViewStyle)
+                {
+                    case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
+                        GUIHelpers.DeselectToolStripButton(tsbChartView_Summary);
+                        GUIHelpers.SelectToolStripButton(tsbChartView_Mass);
+                        // The curve-model toolbar shows only in the single-item view, and the Show All
+                        // buttons are disabled there.
+                        tsSingleMass.Enabled = true;
+                        tsSingleMass.Visible = true;
+                        tslMassList_ShowAllMasses.Enabled = false;
+                        toolStripButton4.Enabled = false;
+                        toolStripButton5.Enabled = false;
+                        break;
+                    case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
+                        GUIHelpers.SelectToolStripButton(tsbChartView_Summary);
+                        GUIHelpers.DeselectToolStripButton(tsbChartView_Mass);
+                        tsSingleMass.Visible = false;
+                        tslMassList_ShowAllMasses.Enabled = true;
+                        toolStripButton4.Enabled = true;
+                        toolStripButton5.Enabled = true;
+                        break;
+                    default:
+                        break;
+                }
+
+                //Update Which Tabs Are Shown
+                QuantSetup QS = quantSetupChooser1.GetCurrentQS();
+                if (QS != null)
+                {
+                    string ValidationError = "";
+                    tabControl1.ShowToolTips = true;
+                    // Each tab is validated for its own type only, and its tooltip gets that check's
+                    // error text. ValidationError is reused across the three checks, so each tooltip
+                    // assignment must directly follow its own Set call.
+                    tabControl1.Set(tpTraceElementsMassList, TabController.ResultMap(QS.EnableTraceElementQuant, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, true, false, false, out ValidationError)), true);
+                    tpTraceElementsMassList.ToolTipText = ValidationError;
+
+                    tabControl1.Set(tpUPbRatioList, TabController.ResultMap(QS.EnableUPbDating, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, false, true, false, out ValidationError)), true);
+                    tpUPbRatioList.ToolTipText = ValidationError;
+
+                    tabControl1.Set(tpQuantRatios, TabController.ResultMap(QS.EnableQuantRatios, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, false, false, true, out ValidationError)), true);
+                    tpQuantRatios.ToolTipText = ValidationError;
+                }
+
+                //Update Current Mass and Ratio Dropdowns
+                tstripMassListDropdown.Visible = false;
+                tstripUPbRatiosDropdown.Visible = false;
+                tstripQuantRatioListDropdown.Visible = false;
+                switch (GetQuantPurpose())
+                {
+                    case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
+                        // An index of -1 counts as being at the start, so Prev is off when nothing is
+                        // selected. With an empty list, Count - 1 is -1, so Next is off too. With 5
+                        // items, index 0 disables Prev and index 4 disables Next.
+                        tsbMainStrip_PrevElement.Enabled = !(tstripMassListDropdown.SelectedIndex <= 0);
+                        tsbMainStrip_NextElement.Enabled = !(tstripMassListDropdown.SelectedIndex >= (tstripMassListDropdown.Items.Count - 1));
+                        break;
+                    case LADRlib.Analysis.QuantificationPurpose.UPbDating:
+                        tsbMainStrip_PrevElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex <= 0);
+                        tsbMainStrip_NextElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex >= (tstripUPbRatiosDropdown.Items.Count - 1));
+                        break;
+                    case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
+                        tsbMainStrip_PrevElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex <= 0);
+                        tsbMainStrip_NextElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex >= (tstripQuantRatioListDropdown.Items.Count - 1));
+                        break;
+                    default:
+                        break;
+                }
+
+                //Update labels showing current mass or ratio in tabs
+                switch (GetQuantPurpose())
+                {
+                    case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
+                        tstripMassListDropdown.Visible = true;
+
+                        tsbChartView_Mass.Text = "Mass";
+
+                        tsbUpdateAll.Text = "Make All Trace Elements in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
+                        tsbUpdateAll.Enabled = true;
+
+                        if (CurrentlySelectedMass != null)
+                        {
+                            tslMassList_MassName.Text = CurrentlySelectedMass.ToString();
+                            tslMassList_MassName.Visible = true;
+                        }
+                        else tslMassList_MassName.Visible = false;
+
+                        //Update Chart Title and Data
+                        simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
+                        switch (ViewStyle)
+                        {
+                            case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
+                                simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
+                                break;
+                            case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
+                                simpleDataChart1.SetCalibrationViewMultiMassMultiCalibration(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass);
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    case LADRlib.Analysis.QuantificationPurpose.UPbDating:
+                        tstripUPbRatiosDropdown.Visible = true;
+
+                        tsbChartView_Mass.Text = "Ratio";
+
+                        tsbUpdateAll.Text = "Make All UPb Ratios in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
+                        tsbUpdateAll.Enabled = false;
+
+                        if (CurrentlySelectedUPbRatio != null)
+                        {
+                            string RatioAndParams = CurrentlySelectedUPbRatio.aRadiogenicRatio.Name;
+                            string LPString = CurrentlySelectedUPbRatio.Params.ToCompactString();
+                            if (!string.IsNullOrEmpty(LPString)) RatioAndParams += " - " + LPString;
+                            tslUPbList_Ratio.Text = RatioAndParams;
+                            tslMassList_MassName.Visible = true;
+                        }
+                        else tslMassList_MassName.Visible = false;
+
+                        simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
+                        switch (ViewStyle)
+                        {
+                            case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
+                                simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
+                                break;
+                            case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
+                                simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), null, QuantificationPurpose.UPbDating);
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
+                        tstripQuantRatioListDropdown.Visible = true;
+
+                        tsbChartView_Mass.Text = "Ratio";
+
+                        tsbUpdateAll.Text = "Make All Quant Ratios in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
+                        tsbUpdateAll.Enabled = false;
+
+                        if (CurrentlySelectedQuantRatio != null)
+                        {
+                            string RatioAndParams = CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString();
+                            string LPString = CurrentlySelectedQuantRatio.Params.ToCompactString();
+                            if (!string.IsNullOrEmpty(LPString)) RatioAndParams += " - " + LPString;
+                            tslQuantRatioList_Ratio.Text = RatioAndParams;
+                            tslMassList_MassName.Visible = true;
+                        }
+                        else tslMassList_MassName.Visible = false;
+
+                        simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
+                        switch (ViewStyle)
+                        {
+                            case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
+                                simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
+                                break;
+                            case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
+                                // The ratio summary is filtered by the selected ratio's numerator
+                                // mass, or gets null when no ratio is selected.
+                                Isotope m = null;
+                                if (CurrentlySelectedQuantRatio != null)
+                                    m = CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.Mass1;
+                                simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), m, QuantificationPurpose.QuantifiedRatios);
+                                break;
+                            default:
+                                break;
+                        }
+                        break;
+                    default:
+                        break;
+                }
+
             }
-            quantSetupChooser1.SetValidationIcons(qSvalidationImages);
-
-            //Update Mass and Ratio Lists
-            UpdateMassRatioDropDowns();
-            UpdateMassAndRatioLists();
-            SetCurrentlySelectedItemsOnDropDownsAndLists();
-
-            //Update Main Chart View Settings
-            switch (ViewStyle)
+            finally
             {
-                case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
-                    GUIHelpers.DeselectToolStripButton(tsbChartView_Summary);
-                    GUIHelpers.SelectToolStripButton(tsbChartView_Mass);
-                    // The curve-model toolbar shows only in the single-item view, and the Show All
-                    // buttons are disabled there.
-                    tsSingleMass.Enabled = true;
-                    tsSingleMass.Visible = true;
-                    tslMassList_ShowAllMasses.Enabled = false;
-                    toolStripButton4.Enabled = false;
-                    toolStripButton5.Enabled = false;
-                    break;
-                case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
-                    GUIHelpers.SelectToolStripButton(tsbChartView_Summary);
-                    GUIHelpers.DeselectToolStripButton(tsbChartView_Mass);
-                    tsSingleMass.Visible = false;
-                    tslMassList_ShowAllMasses.Enabled = true;
-                    toolStripButton4.Enabled = true;
-                    toolStripButton5.Enabled = true;
-                    break;
-                default:
-                    break;
+                UPDATING_GUI = false;
             }
-
-            //Update Which Tabs Are Shown
-            QuantSetup QS = quantSetupChooser1.GetCurrentQS();
-            if (QS != null)
-            {
-                string ValidationError = "";
-                tabControl1.ShowToolTips = true;
-                // Each tab is validated for its own type only, and its tooltip gets that check's
-                // error text. ValidationError is reused across the three checks, so each tooltip
-                // assignment must directly follow its own Set call.
-                tabControl1.Set(tpTraceElementsMassList, TabController.ResultMap(QS.EnableTraceElementQuant, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, true, false, false, out ValidationError)), true);
-                tpTraceElementsMassList.ToolTipText = ValidationError;
-
-                tabControl1.Set(tpUPbRatioList, TabController.ResultMap(QS.EnableUPbDating, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, false, true, false, out ValidationError)), true);
-                tpUPbRatioList.ToolTipText = ValidationError;
-
-                tabControl1.Set(tpQuantRatios, TabController.ResultMap(QS.EnableQuantRatios, WorkingProject.ValidateCalibrationCurves(QS.UniqueName, false, false, true, out ValidationError)), true);
-                tpQuantRatios.ToolTipText = ValidationError;
-            }
-
-            //Update Current Mass and Ratio Dropdowns
-            tstripMassListDropdown.Visible = false;
-            tstripUPbRatiosDropdown.Visible = false;
-            tstripQuantRatioListDropdown.Visible = false;
-            switch (GetQuantPurpose())
-            {
-                case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
-                    // An index of -1 counts as being at the start, so Prev is off when nothing is
-                    // selected. With an empty list, Count - 1 is -1, so Next is off too. With 5
-                    // items, index 0 disables Prev and index 4 disables Next.
-                    tsbMainStrip_PrevElement.Enabled = !(tstripMassListDropdown.SelectedIndex <= 0);
-                    tsbMainStrip_NextElement.Enabled = !(tstripMassListDropdown.SelectedIndex >= (tstripMassListDropdown.Items.Count - 1));
-                    break;
-                case LADRlib.Analysis.QuantificationPurpose.UPbDating:
-                    tsbMainStrip_PrevElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex <= 0);
-                    tsbMainStrip_NextElement.Enabled = !(tstripUPbRatiosDropdown.SelectedIndex >= (tstripUPbRatiosDropdown.Items.Count - 1));
-                    break;
-                case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
-                    tsbMainStrip_PrevElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex <= 0);
-                    tsbMainStrip_NextElement.Enabled = !(tstripQuantRatioListDropdown.SelectedIndex >= (tstripQuantRatioListDropdown.Items.Count - 1));
-                    break;
-                default:
-                    break;
-            }
-
-            //Update labels showing current mass or ratio in tabs
-            switch (GetQuantPurpose())
-            {
-                case LADRlib.Analysis.QuantificationPurpose.TraceElementAnalysis:
-                    tstripMassListDropdown.Visible = true;
-
-                    tsbChartView_Mass.Text = "Mass";
-
-                    tsbUpdateAll.Text = "Make All Trace Elements in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
-                    tsbUpdateAll.Enabled = true;
-
-                    if (CurrentlySelectedMass != null)
-                    {
-                        tslMassList_MassName.Text = CurrentlySelectedMass.ToString();
-                        tslMassList_MassName.Visible = true;
-                    }
-                    else tslMassList_MassName.Visible = false;
-
-                    //Update Chart Title and Data
-                    simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
-                    switch (ViewStyle)
-                    {
-                        case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
-                            simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
-                            break;
-                        case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
-                            simpleDataChart1.SetCalibrationViewMultiMassMultiCalibration(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMass);
-                            break;
-                        default:
-                            break;
-                    }
-                    break;
-                case LADRlib.Analysis.QuantificationPurpose.UPbDating:
-                    tstripUPbRatiosDropdown.Visible = true;
-
-                    tsbChartView_Mass.Text = "Ratio";
-
-                    tsbUpdateAll.Text = "Make All UPb Ratios in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
-                    tsbUpdateAll.Enabled = false;
-
-                    if (CurrentlySelectedUPbRatio != null)
-                    {
-                        string RatioAndParams = CurrentlySelectedUPbRatio.aRadiogenicRatio.Name;
-                        string LPString = CurrentlySelectedUPbRatio.Params.ToCompactString();
-                        if (!string.IsNullOrEmpty(LPString)) RatioAndParams += " - " + LPString;
-                        tslUPbList_Ratio.Text = RatioAndParams;
-                        tslMassList_MassName.Visible = true;
-                    }
-                    else tslMassList_MassName.Visible = false;
-
-                    simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
-                    switch (ViewStyle)
-                    {
-                        case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
-                            simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
-                            break;
-                        case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
-                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), null, QuantificationPurpose.UPbDating);
-                            break;
-                        default:
-                            break;
-                    }
-                    break;
-                case LADRlib.Analysis.QuantificationPurpose.QuantifiedRatios:
-                    tstripQuantRatioListDropdown.Visible = true;
-
-                    tsbChartView_Mass.Text = "Ratio";
-
-                    tsbUpdateAll.Text = "Make All Quant Ratios in \"" + quantSetupChooser1.GetCurrentQS().UniqueName + "\" The Same";
-                    tsbUpdateAll.Enabled = false;
-
-                    if (CurrentlySelectedQuantRatio != null)
-                    {
-                        string RatioAndParams = CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.ToString();
-                        string LPString = CurrentlySelectedQuantRatio.Params.ToCompactString();
-                        if (!string.IsNullOrEmpty(LPString)) RatioAndParams += " - " + LPString;
-                        tslQuantRatioList_Ratio.Text = RatioAndParams;
-                        tslMassList_MassName.Visible = true;
-                    }
-                    else tslMassList_MassName.Visible = false;
-
-                    simpleDataChart1.SetCalibrationViewStyle(ViewStyle);
-                    switch (ViewStyle)
-                    {
-                        case ChartCalibrationViewStyle.SingleMassMultiCalibrations:
-                            simpleDataChart1.SetCalibrationViewSingleRatioMultiCalibrations(quantSetupChooser1.GetCurrentQS(), CurrentlySelectedMassRatioKey, CurrentlySelectedLaserParams);
-                            break;
-                        case ChartCalibrationViewStyle.MultiMassCalibrationSummary:
-                            // The ratio summary is filtered by the selected ratio's numerator
-                            // mass, or gets null when no ratio is selected.
-                            Isotope m = null;
-                            if (CurrentlySelectedQuantRatio != null)
-                                m = CurrentlySelectedQuantRatio.aQuantRatio.MassRatio.Mass1;
-                            simpleDataChart1.SetCalibrationViewMultiRatioMultiCalibration(quantSetupChooser1.GetCurrentQS(), m, QuantificationPurpose.QuantifiedRatios);
-                            break;
-                        default:
-                            break;
-                    }
-                    break;
-                default:
-                    break;
-            }
-
-            UPDATING_GUI = false;
         }
 
         private void UpdateObjects()
