@@ -196,6 +196,29 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void SavingCalibrationsWithNoCurvesAsksFirst()
+        {
+            using (LADRMainForm Main = OpenProject(true, false))
+            {
+                // With no curves made (an Error, not a Warning) Save shows the problem; No keeps the
+                // window open and nothing is handed back.
+                bool Saved = true;
+                var Window = new ModalDialog<CalibrationsForm>(F =>
+                {
+                    UI.AnswerMessage("Calibration Problem", DialogResult.No);
+                    ClickItem(F, "toolStripButton2");
+                    Saved = F.FormContentSaved;
+                    ClickItem(F, "toolStripButton1");
+                });
+                UI.Call(Main, "btnCalibrations_Click", null, EventArgs.Empty);
+                Window.Verify();
+
+                Assert.False(Saved);
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void ComputedResultsFollowTheCountsAndTheReferenceMaterial()
         {
             using (LADRMainForm Main = OpenProject(true, true))

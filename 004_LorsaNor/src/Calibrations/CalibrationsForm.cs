@@ -164,22 +164,22 @@ namespace LorsaNor.Calibrations
             string calibrationWarning;
 
             // If there is a calibration problem, show warning on save here.
-            if (FormProject.ValidateCalibrationTimeperiods(out calibrationWarning) == ValidationResult.Warning)
+            if (FormProject.ValidateCalibrationTimeperiods(out calibrationWarning) >= ValidationResult.Warning)
             {
                 warningMessage += calibrationWarning + Environment.NewLine;
                 hasWarning = true;
             }
-            if (FormProject.ValidateCommonLead(out calibrationWarning) == ValidationResult.Warning)
+            if (FormProject.ValidateCommonLead(out calibrationWarning) >= ValidationResult.Warning)
             {
                 warningMessage += calibrationWarning + Environment.NewLine;
                 hasWarning = true;
             }
-            if (FormProject.ValidateDownHole(out calibrationWarning) == ValidationResult.Warning)
+            if (FormProject.ValidateDownHole(out calibrationWarning) >= ValidationResult.Warning)
             {
                 warningMessage += calibrationWarning + Environment.NewLine;
                 hasWarning = true;
             }
-            if (FormProject.ValidateCalibrationCurves(out calibrationWarning) == ValidationResult.Warning)
+            if (FormProject.ValidateCalibrationCurves(out calibrationWarning) >= ValidationResult.Warning)
             {
                 warningMessage += calibrationWarning + Environment.NewLine;
                 hasWarning = true;
