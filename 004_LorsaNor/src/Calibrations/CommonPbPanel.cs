@@ -164,7 +164,8 @@ namespace LorsaNor.Calibrations
             // The handler is detached while the combo box is synced to the stored model, so
             // setting SelectedIndex here cannot run the handler. It is reattached right after.
             tsbModelType.SelectedIndexChanged -= TsbModelType_SelectedIndexChanged;
-            switch (quantSetupChooser1.GetCurrentQS().UPbDatingOptions.CommonLead.CorrectionModel)
+            // With no current setup the switch gets null and leaves the combo box as it is.
+            switch (quantSetupChooser1.GetCurrentQS()?.UPbDatingOptions.CommonLead.CorrectionModel)
             {
                 case CommonLeadRemovalModel.v1_207206:
                     tsbModelType.SelectedIndex = 0;
