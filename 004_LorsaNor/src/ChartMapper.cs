@@ -429,9 +429,9 @@ namespace LorsaNor
                 return 0;
             }
 
-            // Logarithm values of zero or below return 0, not the values between 0 and 1 that they
-            // stand for.
-            if (y <= 0)
+            // Logarithm values below the negated limit return 0; other negative values map to the
+            // values between 0 and 1 that they stand for.
+            if (y < -LogInverseLimit)
             {
                 return 0;
             }

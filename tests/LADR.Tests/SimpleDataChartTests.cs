@@ -97,6 +97,15 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void LogAxisReadsAPixelBelowOneBackAsItsValue()
+        {
+            // A log axis from 0.01 to 100 over 400 px, 100 px a decade: the pixel of 0.1 stands for
+            // 0.1, within a pixel's 2.3%.
+            ChartMapper Map = new ChartMapper(0, 10, 0.01, 100, ChartAxisType.Log, new Rectangle(0, 0, 600, 400), 0.45, 0.01);
+            Assert.InRange(Map.MapPxYtoY(Map.MapYtoPxY(0.1)), 0.097, 0.103);
+        }
+
+        [Fact]
         public void DraggingAHighlightEndReportsTheNewTimes()
         {
             SimpleDataChart Chart = MakeChart(MakeProject());
