@@ -23,6 +23,7 @@ namespace LorsaNor.Controls {
                 Control c = ControlBeingCovered.Parent;
                 if (c != null) {
                     c.Controls.Add(this);
+                    this.BringToFront();
                 }
             }
             // The message is set even when ControlToCover is null, though the label is then placed
