@@ -118,25 +118,36 @@ namespace LorsaNor.Controls
             // thread with Invoke, which blocks this thread until that call has run.
             ThreadPool.QueueUserWorkItem(new WaitCallback((o) =>
             {
-                while (Animating)
+                try
                 {
-                    Thread.Sleep(10);
-                    AnimationProgress += 5;
+                    while (Animating)
+                    {
+                        Thread.Sleep(10);
+                        AnimationProgress += 5;
 
+                        this.Invoke(new Action(() =>
+                        {
+                            this.Invalidate();
+                        }));
+                    }
+
+                    // This runs only once progress reaches 100. Clearing the flags lets nodes that
+                    // are collapsing drop their children. Refresh then paints at once, which also
+                    // builds the list hit boxes, since those exist only after animation ends.
                     this.Invoke(new Action(() =>
                     {
-                        this.Invalidate();
+                        ClearExpandingFlag(RootNode);
+                        this.Refresh();
                     }));
                 }
-
-                // This runs only once progress reaches 100. Clearing the flags lets nodes that are
-                // collapsing drop their children. Refresh then paints at once, which also builds
-                // the list hit boxes, since those exist only after animation ends.
-                this.Invoke(new Action(() =>
+                catch (ObjectDisposedException)
                 {
-                    ClearExpandingFlag(RootNode);
-                    this.Refresh();
-                }));
+                    // The control was closed while the animation was running.
+                }
+                catch (InvalidOperationException) when (this.IsDisposed || this.Disposing || !this.IsHandleCreated)
+                {
+                    // The control's handle is gone, so there is nothing left to repaint.
+                }
 
             }));
         }
