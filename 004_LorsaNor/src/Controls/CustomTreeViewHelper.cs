@@ -155,7 +155,8 @@ namespace LorsaNor.Controls
             int dd = ThisNode.Depth + 1;
             double alpha = Alpha;
             double r = (dd) * Xi;
-            int Nn = CountVisibleLeavesOnBranch(ThisNode);
+            // The node's own count is excluded so the children's shares fill the whole wedge.
+            int Nn = CountVisibleLeavesOnBranch(ThisNode) - 1;
 
             foreach (TreeViewNode C in ThisNode.Children)
             {
