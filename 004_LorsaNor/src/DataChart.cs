@@ -91,7 +91,6 @@ namespace LorsaNor
             simpleDataChart.Size = mainBounds.Size;
 
             splitContainer2.Panel1Collapsed = false;
-            splitContainer2.Panel2Collapsed = false;
         }
 
         private void linearToolStripMenuItem_Click(object sender, EventArgs e)
