@@ -323,7 +323,7 @@ namespace LorsaNor
 					//we have the new values, but we need to make sure we stay within the bounds of the chart.
 					double Difference = ModCurrYTop - ModCurrYBottom;
 
-					if( DeltaPx > 0 ) { //moving up
+					if( DeltaPx < 0 ) { //moving up
 											//if the top of the ranges is greater or equal to the top of the chart, then we can only slide so far, else we capture a range we don't want.
 						if( ModCurrYTop >= ChartMaxRange.MaxY ) {
 							ModCurrYTop = ChartMaxRange.MaxY;
@@ -332,7 +332,7 @@ namespace LorsaNor
 							ModCurrYBottom = ModCurrYTop - Difference;
 						}
 					}
-					else if( DeltaPx < 0 ) { // moving down.
+					else if( DeltaPx > 0 ) { // moving down.
 						if( ModCurrYBottom <= ChartMaxRange.MinY ) {
 							ModCurrYBottom = ChartMaxRange.MinY;
 							// Likewise the top follows the pinned bottom, so the span is
