@@ -705,11 +705,11 @@ namespace LorsaNor
             var display = this.DisplayRec_px;
 
             // Example: a world width of 100 over a 10000 px buffer is 0.01 units per pixel; with a
-            // 478 px display the viewport spans 4.78, which the int cast makes 4.
+            // 478 px display the viewport spans 4.78.
             var NumberOfUnitsPerPixel = (double)bounds.Width / WindowRec.Width;
             var NewWidth = display.Width * NumberOfUnitsPerPixel;
 
-            _ViewPortRec = new RectangleF(0, 0, (int)NewWidth, bounds.Height);
+            _ViewPortRec = new RectangleF(0, 0, (float)NewWidth, bounds.Height);
 
             // With LargeChange set to the display width, the scroll thumb covers one display
             // width, and the highest value the user can reach is Maximum - LargeChange + 1.
