@@ -257,12 +257,11 @@ namespace LorsaNor
 
 			if (ControlState_ViewerType == DataChartViewerType.Samples)
 			{ 
-				// ControlState_CurrentIndex must be a valid log index here; this line is not
-				// guarded like the time-range lookup below.
-				LogBookEntry LBE = WorkingProject.LogBookLedger.Log[ControlState_CurrentIndex];
+				// ControlState_CurrentIndex is -1 when the log is empty, and LBE is then null.
+				LogBookEntry LBE = ControlState_CurrentIndex >= 0 ? WorkingProject.LogBookLedger.Log[ControlState_CurrentIndex] : null;
 				// The counter is one-based, so index 4 of 12 entries shows "5/12".
-				toolStripLabel1.Text = "Log Book: " + (ControlState_CurrentIndex + 1).ToString() + "/" + WorkingProject.LogBookLedger.Log.Count.ToString() + " - " + LBE.SampleName;
-				toolStripLabel1.Image = GUIHelpers.GetSampleTypeImage(LBE.MasterLogBookEntryType);
+				toolStripLabel1.Text = "Log Book: " + (ControlState_CurrentIndex + 1).ToString() + "/" + WorkingProject.LogBookLedger.Log.Count.ToString() + " - " + (LBE != null ? LBE.SampleName : "");
+				toolStripLabel1.Image = LBE != null ? GUIHelpers.GetSampleTypeImage(LBE.MasterLogBookEntryType) : null;
 				toolStripLabel1.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
 				toolStripLabel1.ImageScaling = ToolStripItemImageScaling.None;
 
@@ -293,7 +292,7 @@ namespace LorsaNor
 			}
 			else if (ControlState_ViewerType == DataChartViewerType.FileEntries)
 			{
-				toolStripLabel1.Text = "File Entry: " + (ControlState_CurrentIndex + 1).ToString() + "/" + WorkingProject.DataFileMetaData.Count.ToString() + " - " + WorkingProject.DataFileMetaData[ControlState_CurrentIndex].FileName;
+				toolStripLabel1.Text = "File Entry: " + (ControlState_CurrentIndex + 1).ToString() + "/" + WorkingProject.DataFileMetaData.Count.ToString() + " - " + (ControlState_CurrentIndex >= 0 ? WorkingProject.DataFileMetaData[ControlState_CurrentIndex].FileName : "");
 
 				if (ControlState_CurrentIndex <= 0)
 				{
@@ -532,9 +531,9 @@ namespace LorsaNor
 				string CurrentText = "";
 				// EntryName takes precedence over FileName, and entries with neither are skipped
 				// in the loop below. Both sides are lower-cased, so the match ignores case.
-				if (!string.IsNullOrEmpty(WorkingProject.DataFileMetaData[ControlState_CurrentIndex].EntryName))
+				if (ControlState_CurrentIndex >= 0 && !string.IsNullOrEmpty(WorkingProject.DataFileMetaData[ControlState_CurrentIndex].EntryName))
 					CurrentText = WorkingProject.DataFileMetaData[ControlState_CurrentIndex].EntryName.ToLowerInvariant();
-				else if (!string.IsNullOrEmpty(WorkingProject.DataFileMetaData[ControlState_CurrentIndex].FileName))
+				else if (ControlState_CurrentIndex >= 0 && !string.IsNullOrEmpty(WorkingProject.DataFileMetaData[ControlState_CurrentIndex].FileName))
 					CurrentText = WorkingProject.DataFileMetaData[ControlState_CurrentIndex].FileName.ToLowerInvariant();
 
 				if (CurrentText.Contains(SearchInput))
@@ -568,7 +567,7 @@ namespace LorsaNor
 			{
 				bool StartAfterCurrentPos = false;
 
-				if (WorkingProject.LogBookLedger.Log[ControlState_CurrentIndex].SampleName.ToLowerInvariant().Contains(SearchInput))
+				if (ControlState_CurrentIndex >= 0 && !string.IsNullOrEmpty(WorkingProject.LogBookLedger.Log[ControlState_CurrentIndex].SampleName) && WorkingProject.LogBookLedger.Log[ControlState_CurrentIndex].SampleName.ToLowerInvariant().Contains(SearchInput))
 					StartAfterCurrentPos = true;
 
 				foreach (LogBookEntry Entry in WorkingProject.LogBookLedger.Log)
