@@ -2914,11 +2914,13 @@ namespace LorsaNor
             int index = df.GetFileTemplateIndex(LeadingTemplateToCopyFrom);
             string TTName = df.GetTimingTemplateName(index);
 
+            // A source with "<No Template>" (an empty name, which finds no template) passes its
+            // empty name to every selected entry.
             TimingTemplate TT = FormProject.TimingTemplates.GetTemplateByName(TTName);
 
             foreach (FileTemplate ft in olvFileEntryList.SelectedObjects)
             {
-                if (TT.ValidateAgainst(ft))
+                if (TT == null || TT.ValidateAgainst(ft))
                 {
                     DataFile AssociatedDF = FormProject.GetDataFileByFileTemplate(ft);
                     int ftIndex = AssociatedDF.GetFileTemplateIndex(ft);

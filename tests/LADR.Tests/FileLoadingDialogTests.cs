@@ -70,6 +70,24 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void NoTemplateFilledDownReachesEveryPickedEntry()
+        {
+            Profile P = ProfileManager.New();
+            using (FileLoaderForm Loader = new FileLoaderForm(P, ProjectManager.New(P)))
+            {
+                Loader.Show();
+                UI.Call(Loader, "ProcessListOfFilesAsync", (object)new[] { Path.Combine("data", "steps", "std.csv"), Path.Combine("data", "steps", "unk.csv") });
+                Assert.True(UI.WaitFor(() => Loader.FormProject.OriginalDataFiles.Count == 2));
+                // "<No Template>" is picked for the first entry and filled down over both.
+                Loader.FormProject.OriginalDataFiles[0].SetTimingTemplateName(0, "");
+                BrightIdeasSoftware.ObjectListView Entries = UI.Field<BrightIdeasSoftware.ObjectListView>(Loader, "olvFileEntryList");
+                Entries.SelectedObjects = Loader.FormProject.AllFileTemplates;
+                UI.Handle(Loader, "fillDownTimingTemplateToolStripMenuItem_Click");
+                Assert.Equal("", Loader.FormProject.OriginalDataFiles[1].GetTimingTemplateName(0));
+            }
+        }
+
+        [Fact]
         public void ElementChosenForAMassWithoutOneIsApplied()
         {
             Profile P = ProfileManager.New();
