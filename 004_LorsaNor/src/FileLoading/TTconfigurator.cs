@@ -583,6 +583,15 @@ namespace LorsaNor.FileLoading
 
                     foreach (TimingTemplateEntry entry in DwellTimes)
                     {
+                        if (WorkingTT.GetEntry(entry.Mass) == null)
+                        {
+                            LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to load FIN file. " + Environment.NewLine + Environment.NewLine + "Mass " + entry.Mass.ToString() + " from the FIN file is not present in the timing template.");
+                            return;
+                        }
+                    }
+
+                    foreach (TimingTemplateEntry entry in DwellTimes)
+                    {
                         WorkingTT.GetEntry(entry.Mass).DwellTime = entry.DwellTime;
                     }
 
