@@ -136,6 +136,11 @@ namespace LorsaNor.Help
             Process p = new Process();
             p.StartInfo = new ProcessStartInfo();
             p.StartInfo.FileName = FindExecutable(TargetFile);
+            if (String.IsNullOrEmpty(p.StartInfo.FileName))
+            {
+                LADRlibSystem.AddToSystemLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Unable to find an application to open PDF document: \"" + TargetFile + "\"");
+                return;
+            }
             p.StartInfo.Arguments = GetPDFArgs(TargetFile, PageNumber);
             
             p.Start();
