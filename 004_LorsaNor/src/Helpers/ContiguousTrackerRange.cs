@@ -104,9 +104,9 @@ namespace LorsaNor.Helpers
             this.ValidateOrder();
             OtherRange.ValidateOrder();
             if (!(this.SelectionStart_RowIndex == OtherRange.SelectionStart_RowIndex & this.SelectionEnd_RowIndex == OtherRange.SelectionEnd_RowIndex)) return false;
-            // Row spans must match exactly. The test only checks that the other range starts no
-            // later than one column past this one's end, so overlapping ranges also count.
-            return OtherRange.SelectionStart_ColIndex <= this.SelectionEnd_ColIndex + 1;
+            // Row spans must match exactly. The test checks that the column spans touch or leave
+            // no gap between them, so overlapping ranges also count.
+            return OtherRange.SelectionStart_ColIndex <= this.SelectionEnd_ColIndex + 1 && OtherRange.SelectionEnd_ColIndex >= this.SelectionStart_ColIndex - 1;
         }
 
 
@@ -121,7 +121,7 @@ namespace LorsaNor.Helpers
             OtherRange.ValidateOrder();
             if (!(this.SelectionStart_ColIndex== OtherRange.SelectionStart_ColIndex & this.SelectionEnd_ColIndex == OtherRange.SelectionEnd_ColIndex)) return false;
             // Column spans must match exactly. Overlapping ranges also count as adjoining.
-            return OtherRange.SelectionStart_RowIndex <= this.SelectionEnd_RowIndex + 1;
+            return OtherRange.SelectionStart_RowIndex <= this.SelectionEnd_RowIndex + 1 && OtherRange.SelectionEnd_RowIndex >= this.SelectionStart_RowIndex - 1;
         }
 
     }
