@@ -6,7 +6,7 @@ namespace LorsaNor.Helpers
 {
     public class CrossThreadHelper
     {
-        private bool FormShown;
+        private volatile bool FormShown;
 
         public Form FormToShow;
 
@@ -41,8 +41,8 @@ namespace LorsaNor.Helpers
         {
             CrossThreadDialogManager.Remove(this);
             // Invoke needs the handle and the ShowDialog message loop on the background thread, so
-            // wait for Shown first, polling every 100 ms.
-            while (!FormShown)
+            // wait for Shown first, or for the thread to end, polling every 100 ms.
+            while (!FormShown && BGThreadForIt.IsAlive)
             {
                 Thread.Sleep(100);
             }
