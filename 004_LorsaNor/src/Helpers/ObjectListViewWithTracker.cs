@@ -239,7 +239,7 @@ namespace LorsaNor.Helpers
                             if (model_row != null)
                             {
                                 // This is the column's formatted string, not the raw aspect value.
-                                var s = this.AllColumns[col].GetStringValue(model_row);
+                                var s = this.GetColumn(col).GetStringValue(model_row);
                                 CellTexts.Add(s);
                             }
                         }
@@ -301,7 +301,7 @@ namespace LorsaNor.Helpers
                     // Check we can accept it
                     if (!SinglePaste & (RowTarget > Selection.SelectedRanges[0].SelectionEnd_RowIndex | ColTarget > Selection.SelectedRanges[0].SelectionEnd_ColIndex)) continue;
                     // Columns past the last one are dropped even in single-cell mode.
-                    if (ColTarget > this.AllColumns.Count - 1) continue;
+                    if (ColTarget > this.Columns.Count - 1) continue;
 
                     // Get the modelobject for this row
                     object model = this.GetModelObject(RowTarget);
@@ -482,11 +482,12 @@ namespace LorsaNor.Helpers
         /// </summary>
         private void EndSelection()
         {
-            // Dragging is cleared first, then the edge is moved to the last hovered cell, then
-            // listeners are told. This also runs on every left mouse-up and on focus loss, so
-            // NewSelection can fire with nothing changed.
+            // Dragging is cleared first, then, if a drag was in progress, the edge is moved to the
+            // last hovered cell, then listeners are told. This also runs on every left mouse-up and
+            // on focus loss, so NewSelection can fire with nothing changed.
+            bool WasDragging = Dragging;
             Dragging = false;
-            ExtendCurrentSelection();
+            if (WasDragging) ExtendCurrentSelection();
             OnNewSelection();
             
         }
