@@ -32,8 +32,8 @@ namespace LorsaNor.Helpers
             string[] Rows = ExportTableSafelyTABAutoInvoke(olv).Split(new string[] { "\n" }, StringSplitOptions.None);
             for (int r = 0; r < Rows.Length; r++)
             {
-                // Trim strips the "\r" left over from "\r\n" line ends after splitting on "\n".
-                string[] Cols = Rows[r].Trim().Split(new string[] { "\t" }, StringSplitOptions.None);
+                // TrimEnd strips the "\r" left over from "\r\n" line ends after splitting on "\n".
+                string[] Cols = Rows[r].TrimEnd('\r').Split(new string[] { "\t" }, StringSplitOptions.None);
                 for (int c = 0; c < Cols.Length; c++)
                 {
                     // Get cell value
