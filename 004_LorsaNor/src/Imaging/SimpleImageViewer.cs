@@ -90,10 +90,10 @@ namespace LorsaNor.Imaging
                 tslImageInfo.Text = NewImage.Width.ToString() + " × " + NewImage.Height.ToString() + " pixels";
             }
 
-            // Zoom and pan reset only when both the old and new image exist and their sizes
-            // differ. Otherwise the current zoom and center carry over to the new image.
-            if (DisplayImage != null && NewImage != null &&
-                DisplayImage.Size != NewImage.Size)
+            // Zoom and pan reset when the new image exists and there is no old image or their
+            // sizes differ. Otherwise the current zoom and center carry over to the new image.
+            if (NewImage != null &&
+                (DisplayImage == null || DisplayImage.Size != NewImage.Size))
             {
                 ResetZoom();
             }
