@@ -80,11 +80,12 @@ namespace LorsaNor
             double YMax = Values.Max();
 
             // When all values are equal the span would be zero, so both ends are pushed out by 10%
-            // of the value. For example, 50 becomes 45 to 55.
+            // of the value's magnitude, or by 1 when the value is zero. For example, 50 becomes 45 to 55.
             if (YMin == YMax)
             {
-                YMin = YMin - YMin * 0.1;
-                YMax = YMax + YMax * 0.1;
+                double Pad = YMin != 0 ? System.Math.Abs(YMin) * 0.1 : 1;
+                YMin = YMin - Pad;
+                YMax = YMax + Pad;
             }
 
             double YSpan = YMax - YMin;
