@@ -249,6 +249,11 @@ namespace LorsaNor
                             // Allow 10px margin
                             desired += 10;
 
+                            if ((col.MinimumWidth > 0) && (desired < col.MinimumWidth))
+                                desired = col.MinimumWidth;
+                            else if ((col.MaximumWidth > 0) && (desired > col.MaximumWidth))
+                                desired = col.MaximumWidth;
+
                             if (col.Width != desired)
                             {
                                 try
