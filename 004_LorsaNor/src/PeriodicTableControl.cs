@@ -126,7 +126,11 @@ namespace LorsaNor {
 
 
          Font BaseFont = SystemFonts.MenuFont;
-         if (IsSelected) BaseFont = new Font(BaseFont, FontStyle.Bold);
+         if (IsSelected) {
+            Font BoldFont = new Font(BaseFont, FontStyle.Bold);
+            BaseFont.Dispose();
+            BaseFont = BoldFont;
+         }
 
          // The font size follows the smaller side of the box, so the text fits both ways.
          float LargerDimension = new List<int> { BoxRec.Width, BoxRec.Height }.Min();
@@ -158,6 +162,7 @@ namespace LorsaNor {
                g.DrawString(CheckMark, f, Brushes.Black, new PointF(BoxRec.Right - CheckMarkSize.Width - 2, BoxRec.Bottom - CheckMarkSize.Height - 2));
             }
          }
+         BaseFont.Dispose();
       }
 
       #endregion Rendering
