@@ -321,6 +321,7 @@ namespace LorsaNor
             Clone.DisplayString = this.DisplayString;
             Clone.CompleteMessageString = this.CompleteMessageString;
             Clone.Midpoint = this.Midpoint;
+            Clone.DisplayFont = this.DisplayFont;
             Clone.IsExpanded = this.IsExpanded;
             Clone.HitBox = this.HitBox;
             Clone.ClipToChart = this.ClipToChart;
