@@ -814,7 +814,7 @@ namespace LorsaNor.Processing.AAS
                             RenderingNode m2 = new RenderingNode();
                             m2.ElementRec = tempViewRec;
                             m2.OverallTP = ResultsTable[i].SourceTP;
-                            m2.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].QS.UniqueName, new List<TimePeriod>() { ResultsTable[i].Children[j].TP }));
+                            m2.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].GetQSName(), new List<TimePeriod>() { ResultsTable[i].Children[j].TP }));
                             m.Children.Add(m2);
 
                             #region Update Track
@@ -852,7 +852,7 @@ namespace LorsaNor.Processing.AAS
                                     RenderingNode m3 = new RenderingNode();
                                     m3.ElementRec = tempViewRec;
                                     m3.OverallTP = ResultsTable[i].SourceTP;
-                                    m3.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].Children[k].QS.UniqueName, new List<TimePeriod>() { ResultsTable[i].Children[j].Children[k].TP }));
+                                    m3.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].Children[k].GetQSName(), new List<TimePeriod>() { ResultsTable[i].Children[j].Children[k].TP }));
                                     m2.Children.Add(m3);
 
                                     #region Update Track
@@ -890,7 +890,7 @@ namespace LorsaNor.Processing.AAS
                                             RenderingNode m4 = new RenderingNode();
                                             m4.ElementRec = tempViewRec;
                                             m4.OverallTP = ResultsTable[i].SourceTP;
-                                            m4.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].Children[k].Children[l].QS.UniqueName, new List<TimePeriod>() { ResultsTable[i].Children[j].Children[k].Children[l].TP }));
+                                            m4.TimePeriods.Add(new Tuple<string, List<TimePeriod>>(ResultsTable[i].Children[j].Children[k].Children[l].GetQSName(), new List<TimePeriod>() { ResultsTable[i].Children[j].Children[k].Children[l].TP }));
                                             m3.Children.Add(m4);
 
                                             #region Update Track
