@@ -725,6 +725,7 @@ namespace LorsaNor.Processing.AAS
 
             // Restores the newest snapshot, drops it from the list, and reruns AAS.
             CurrentQS.QuantOptions = NewOpt;
+            CreateQSOptionsPanel();
 
             UndoList.RemoveAt(UndoList.Count - 1);
 
