@@ -91,6 +91,10 @@ namespace LorsaNor.Processing
             this.tsbNextPage.Enabled = (CurrentPageOffset < this.CurrentProject.LogBookLedger.Log.Count - PlotsOnLastPage - 1);
             this.tsbLastPage.Enabled = (CurrentPageOffset < this.CurrentProject.LogBookLedger.Log.Count - PlotsOnLastPage - 1);
 
+            for (int ctrlIdx = tableLayoutPanel1.Controls.Count - 1; ctrlIdx >= 0; ctrlIdx--)
+            {
+                tableLayoutPanel1.Controls[ctrlIdx].Dispose();
+            }
             tableLayoutPanel1.Controls.Clear();
             tableLayoutPanel1.ColumnCount = GetColsPerPage();
             tableLayoutPanel1.RowCount = GetRowsPerPage();
@@ -186,9 +190,10 @@ namespace LorsaNor.Processing
 
         private int GetPlotsOnLastPage()
         {
-            // This is zero when the count divides evenly, for example 8 entries at 4 per page.
-            // With 10 entries at 4 per page it is 2.
-            return CurrentProject.LogBookLedger.Log.Count % GetPlotsPerPage();
+            // A full page when the count divides evenly, for example 4 for 8 entries at 4 per
+            // page. With 10 entries at 4 per page it is 2.
+            int Remainder = CurrentProject.LogBookLedger.Log.Count % GetPlotsPerPage();
+            return Remainder == 0 ? GetPlotsPerPage() : Remainder;
         }
 
         private int GetPlotsPerPage()

@@ -167,6 +167,10 @@ namespace LorsaNor.Processing
 
 
             // determine the rows and columns
+            for (int i = tableLayoutPanel1.Controls.Count - 1; i >= 0; i--)
+            {
+                tableLayoutPanel1.Controls[i].Dispose();
+            }
             tableLayoutPanel1.Controls.Clear(); 
             tableLayoutPanel1.ColumnCount = GetColsPerPage();
             tableLayoutPanel1.RowCount = GetRowsPerPage();
@@ -237,8 +241,9 @@ namespace LorsaNor.Processing
         }
         private int GetPlotsOnLastPage()
         {
-            // Zero when the log fills whole pages, e.g. 12 samples at 4 per page.
-            return CurrentProject.LogBookLedger.Log.Count % GetPlotsPerPage();
+            // A full page when the log fills whole pages, e.g. 4 for 12 samples at 4 per page.
+            int remainder = CurrentProject.LogBookLedger.Log.Count % GetPlotsPerPage();
+            return remainder == 0 ? GetPlotsPerPage() : remainder;
         }
         private int GetPlotsPerPage()
         {
@@ -316,9 +321,8 @@ namespace LorsaNor.Processing
         private void tsbLastPage_Click(object sender, EventArgs e)
         {
             int plotsOnLastPage = GetPlotsOnLastPage();
-            // Starts the last page at the first sample after the last full page: with 10 samples
-            // at 4 per page this is 8, showing samples 8 and 9. When the count divides evenly the
-            // result equals Count, and UpdateGUI clamps it to Count - 1.
+            // Starts the last page: with 10 samples at 4 per page this is 8, showing samples 8
+            // and 9, and with 12 samples it is 8, showing samples 8 to 11.
             CurrentPageOffset = CurrentProject.LogBookLedger.Log.Count - plotsOnLastPage;
             UpdateGUI();
         }
