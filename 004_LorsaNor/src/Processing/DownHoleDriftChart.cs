@@ -412,11 +412,11 @@ namespace LorsaNor.Processing
                     if (model.GetAllXs(false).Count > 0)
                     {
                         var Y = 1.0;
-                        if (this.ShowTotalFit)
+                        if (this.ShowTotalFit && TotalFit != null)
                         {
                             Y = TotalFit.Compute(t);
                         }
-                        else
+                        else if (model.TotalFit != null)
                         {
                             Y = model.TotalFit.Compute(t);
                         }
