@@ -214,9 +214,10 @@ namespace LorsaNor.Processing
             // With fewer charts than fit in a row, the spare width is spread over the charts
             // actually present, so a lone chart sits centred.
             if (TargetPanel.Controls.Count < ChartsPerRow) ChartsPerRow = TargetPanel.Controls.Count;
+            if (ChartsPerRow < 1) ChartsPerRow = 1;
             int TotalChartWidth = ChartsPerRow * GetChartSize().Width;
             // (TargetPanel.ClientSize.Width - TotalChartWidth) is the total horizontal width that needs to be spread equally over the charts on that row.
-            int MarginWidth = (int)Math.Floor(0.5 * (TargetPanel.ClientSize.Width - TotalChartWidth) / ChartsPerRow);
+            int MarginWidth = Math.Max(0, (int)Math.Floor(0.5 * (TargetPanel.ClientSize.Width - TotalChartWidth) / ChartsPerRow));
             return new Padding(MarginWidth, 0, MarginWidth, 0);
         }
 
