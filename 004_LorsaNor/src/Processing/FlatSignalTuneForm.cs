@@ -136,6 +136,7 @@ namespace LorsaNor.Processing
 
                 // An unknown name leaves CurrentQS null, which clears both option panels.
                 CurrentQS = NewQS;
+                UndoList.Clear();
                 tslCurrentQS.Text = GetCurrentQSName();
                 CreateQSOptionsPanel();
 
@@ -636,6 +637,7 @@ namespace LorsaNor.Processing
             ModularOptions mo = UndoList[UndoList.Count - 1];
             CurrentQS.QuantOptions = mo;
             UndoList.RemoveAt(UndoList.Count - 1);
+            CreateQSOptionsPanel();
             RunFlatSignal();
         }
         #endregion
@@ -1192,11 +1194,11 @@ namespace LorsaNor.Processing
 
                 //calculate the average of the 75% smallest values.
                 double AverageValue = 0;
-                // Averages the smallest 75% of the values, floored. Example: 10 values average the
-                // 7 smallest.
+                // Averages the smallest 75% of the values, floored but at least one. Example: 10
+                // values average the 7 smallest.
                 if(bgs.Count>0) {
                     bgs.Sort();
-                    int NumToAvg = (int)Math.Floor(bgs.Count * 0.75);
+                    int NumToAvg = Math.Max(1, (int)Math.Floor(bgs.Count * 0.75));
                     var Constrained = new List<double>();
                     for (int i = 0; i < NumToAvg; i++) {
                         Constrained.Add(bgs[i]);

@@ -110,6 +110,7 @@ namespace LorsaNor.Processing.AAS
                 }
 
                 CurrentQS = NewQS;
+                UndoList.Clear();
                 tslCurrentQS.Text = GetCurrentQSName();
                 CreateQSOptionsPanel();
 
