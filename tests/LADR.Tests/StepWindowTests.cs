@@ -173,6 +173,8 @@ namespace LADR.Tests
                 UI.Handle(LaserTimes, "tsbAutoLaserTimes_Click");
                 UI.WaitForWork(F);
                 Assert.Equal(0, Problems.GetItemCount());
+                // The laser times leave the time periods to their own step.
+                Assert.Empty(F.FormProject.Backgrounds.WorkingTimeSpans);
 
                 UI.Handle(UI.Field<AutoTimePeriodsPanel>(F, "autoTimePeriodsPanel1"), "toolStripButton3_Click");
                 UI.WaitForWork(F);

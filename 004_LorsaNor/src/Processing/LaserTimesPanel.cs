@@ -444,7 +444,6 @@ namespace LorsaNor.Processing
                 {
                     AutoTimePeriods.FindAutoTimePeriods(CurrentProject, true, true);
                 }
-                AutoTimePeriods.FindAutoTimePeriods(CurrentProject, true, true);
             });
         }
 
