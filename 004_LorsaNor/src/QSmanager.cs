@@ -326,17 +326,16 @@ namespace LorsaNor
             // cast to int and used as a position in the list from GetValidationImageList, so those
             // enum values must stay in step with that list's image order. The rows are assumed to
             // be QuantSetup; unlike the profile getter there is no null check. Validation here
-            // uses the constructor arguments captured by the lambda, not FormProfile and
-            // FormProject.
+            // uses the form's working copies, FormProfile and FormProject.
             this.olvCol_Project_UName.ImageGetter = delegate (object rowObject)
             {
-                return (int)(rowObject as QuantSetup).Validate(WorkingProfile, WorkingProject, out string _);
+                return (int)(rowObject as QuantSetup).Validate(this.FormProfile, this.FormProject, out string _);
             };
             // The tooltip shows the message from Validate, on the name column only.
             this.olvProjectQSes.CellToolTipGetter = delegate (OLVColumn col, object x)
             {
                 if (col != this.olvCol_Project_UName) return null;
-                (x as QuantSetup).Validate(WorkingProfile, WorkingProject, out string msg);
+                (x as QuantSetup).Validate(this.FormProfile, this.FormProject, out string msg);
                 return msg;
             };
         }
