@@ -114,9 +114,11 @@ namespace LorsaNor
             }
 
             // With the "all" option the start choice is null; otherwise it is the first setup.
+            // SetQS refreshes only on a change, so the new buttons are refreshed here as well.
             if (AllQSOption)
                 SetQS(null);
             else SetQS(CurrentProject.QuantificationSetups.QuantSetups[0]);
+            UpdateGUI();
         }
         private void MakeAndAddQSButton(string ButtonText)
         {
