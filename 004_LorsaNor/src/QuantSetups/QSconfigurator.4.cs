@@ -473,7 +473,15 @@ namespace LorsaNor.QuantSetups
         {
           if (r.MassRatio.Equals(ratio.MassRatio))
           {
-            r.PreciseRatio = new Value(value);
+            try
+            {
+              r.PreciseRatio = new Value(value);
+            }
+            catch
+            {
+              WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+              return;
+            }
             // Mass ratios identify a ratio uniquely within one composition, so only the first
             // match is updated.
             break;
@@ -525,7 +533,15 @@ namespace LorsaNor.QuantSetups
         {
           if (r.MassRatio.Equals(ratio.MassRatio))
           {
-            r.PreciseRatioByMass = new Value(value);
+            try
+            {
+              r.PreciseRatioByMass = new Value(value);
+            }
+            catch
+            {
+              WorkingProject.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv2_Error, "Invalid entry \"" + value + "\". Unable to convert to value.");
+              return;
+            }
             break;
           }
         }
