@@ -868,10 +868,10 @@ namespace LorsaNor.QuantSetups
             // If the last selected item is already at the bottom, the whole move is refused.
             if (WorkingQS.Interferences.InterferenceList.IndexOf(OOs[OOs.Count-1]) >= (WorkingQS.Interferences.InterferenceList.Count-1)) return;
 
-            // Here the items are processed in selection order. When adjacent items are moved down,
-            // a later one can swap back past an earlier one, so this relies on the selection
-            // order.
-            foreach (OverlapOperation o in OOs)
+            // Here the items are processed in reverse selection order, so when adjacent items are
+            // moved down, each one moves into the place left by the one below it. This relies on
+            // the selection order.
+            foreach (OverlapOperation o in Enumerable.Reverse(OOs))
             {
                 int newPos = WorkingQS.Interferences.InterferenceList.IndexOf(o);
                 WorkingQS.Interferences.InterferenceList.Remove(o);
