@@ -159,7 +159,7 @@ namespace LorsaNor.QuantSetups
             switch (EditingTarget)
             {
                 case Target.Profile:
-                    btnCopyToTarget.Click += Profile_CopyProfileToProject_Click;
+                    btnCopyFromTarget.Click += Profile_CopyProfileToProject_Click;
                     break;
 
                 case Target.Project:
