@@ -1191,6 +1191,12 @@ namespace LorsaNor.Results
         /// <returns></returns>
         public string CellGetterUncertaintyAbsolute(QuantResultObject aQRO, AnalysisLogEntry AnalEntry)
         {
+            // A row without a result for the column's mass or ratio shows a blank cell.
+            if (aQRO == null)
+            {
+                return "";
+            }
+
             //Local options reference
             QuantSetup TheQuantSetup = aQRO.TheQuantSetup;
 
@@ -3008,13 +3014,13 @@ namespace LorsaNor.Results
         }
 
         /// <summary>
-        /// Changing units reaches UpdateGUI only through UpdateColumnHeaderIcons, and only when a
-        /// header icon changes.
+        /// Changing units updates the header icons and then redraws the table through UpdateGUI.
         /// </summary>
         private void tscbDisplayUnits_SelectedIndexChanged(object sender, EventArgs e)
         {
             CurrentViewOptions.DisplayUnitsIndex = tscbDisplayUnits.SelectedIndex;
             UpdateColumnHeaderIcons();
+            UpdateGUI();
         }
 
         private void UpdateColumnHeaderIcons()
