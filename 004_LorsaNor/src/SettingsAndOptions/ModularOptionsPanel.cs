@@ -455,8 +455,8 @@ namespace LorsaNor.SettingsAndOptions
                 OptionsBackupForUndo.Add(Options[i].Clone());
             }
             AnyValueChanged = false;
-            // Triggers are appended to any from earlier calls. Nothing in this class ever clears
-            // the list.
+            // Triggers from earlier calls are replaced by the ones given here.
+            Triggers.Clear();
             if (_Triggers != null) { Triggers.AddRange(_Triggers); }
             UpdateGUI();
         }
