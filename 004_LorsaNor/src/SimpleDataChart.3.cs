@@ -291,7 +291,7 @@ namespace LorsaNor
 
         bool IsMouseXWithinAnAllowedHighlightTimeperiod(double dX)
         {
-            return IsTimePointAnAllowedHighlightTimeperiods(MapDataPointXToChartX(dX));
+            return IsTimePointAnAllowedHighlightTimeperiods(MapChartXToDataPointX((int)dX));
         }
 
         bool IsTimePointAnAllowedHighlightTimeperiods(double TimePoint)
