@@ -126,13 +126,12 @@ namespace LorsaNor
                 case ChartDraggingAction.Panning:
                     if(_ManualZoomInEffect)
                     {
-                        // Panning subtracts the delta so the content follows the mouse. X moves by
-                        // twice and Y by 1.5 times the mouse delta: a rightward move of 0.5 data
-                        // units lowers MinX and MaxX by 1.0. Y pans only while a manual zoom is in
-                        // effect.
-                        SetZoomByRangeY(MinY - DataYDelta * 1.5,MaxY - DataYDelta * 1.5, true);
+                        // Panning subtracts the delta so the content follows the mouse. X and Y
+                        // move by the mouse delta: a rightward move of 0.5 data units lowers MinX
+                        // and MaxX by 0.5. Y pans only while a manual zoom is in effect.
+                        SetZoomByRangeY(MinY - DataYDelta,MaxY - DataYDelta, true);
                     }
-                    SetZoomByRangeX( MinX - DataXDelta * 2, MaxX - DataXDelta * 2);
+                    SetZoomByRangeX( MinX - DataXDelta, MaxX - DataXDelta);
                     return;
                 case ChartDraggingAction.DraggingBackgroundBoundary:
                     if (DraggingBackgroundBoundary != null)
