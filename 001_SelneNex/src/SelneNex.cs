@@ -23,6 +23,7 @@ namespace SelneNex
                 {
                     Out = Path.Combine("bin7zip", "x86", "7za.exe");
                 }
+                Out = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Out);
                 if (!File.Exists(Out))
                 {
                     throw new Exception("Invalid deployment, unable to locate 7za.exe at: " + Out);

@@ -27,8 +27,9 @@ namespace GartaRel
                     ResultToReturn = Path.Combine("binNetCDF", "x86", "ncdump.exe");
                 }
 
-                // The path is relative, so it resolves against the current working directory
-                // rather than the executable's folder.
+                // The path is resolved against the application's base folder rather than the
+                // current working directory.
+                ResultToReturn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ResultToReturn);
                 if (!File.Exists(ResultToReturn))
                 {
                     throw new Exception("Invalid deployment, unable to locate ncdump.exe at: " + ResultToReturn);
@@ -207,8 +208,9 @@ namespace GartaRel
                 Process process = System.Diagnostics.Process.Start(ExternalProcess);
 
                 // Stdout is read to the end before WaitForExit; waiting first could block once the
-                // pipe buffer fills. Stderr is redirected but never read, so large error output
-                // may still stall the tool.
+                // pipe buffer fills. Stderr is drained asynchronously, so large error output
+                // cannot stall the tool.
+                process.BeginErrorReadLine();
                 StandardOutput = process.StandardOutput.ReadToEnd();
 
                 process.WaitForExit();

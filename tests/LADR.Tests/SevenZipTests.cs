@@ -12,7 +12,7 @@ namespace LADR.Tests
         public SevenZipTests()
         {
             Directory.CreateDirectory(Dir);
-            // SelneNex finds bin7zip relative to the current directory, which the program sets to its own folder.
+            // The program works from its own folder, which it sets as the current directory at start.
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
         }
 
