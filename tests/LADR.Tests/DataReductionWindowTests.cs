@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -195,6 +196,29 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void SavingCalibrationsWithNoCurvesAsksFirst()
+        {
+            using (LADRMainForm Main = OpenProject(true, false))
+            {
+                // With no curves made (an Error, not a Warning) Save shows the problem; No keeps the
+                // window open and nothing is handed back.
+                bool Saved = true;
+                var Window = new ModalDialog<CalibrationsForm>(F =>
+                {
+                    UI.AnswerMessage("Calibration Problem", DialogResult.No);
+                    ClickItem(F, "toolStripButton2");
+                    Saved = F.FormContentSaved;
+                    ClickItem(F, "toolStripButton1");
+                });
+                UI.Call(Main, "btnCalibrations_Click", null, EventArgs.Empty);
+                Window.Verify();
+
+                Assert.False(Saved);
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void ComputedResultsFollowTheCountsAndTheReferenceMaterial()
         {
             using (LADRMainForm Main = OpenProject(true, true))
@@ -318,6 +342,45 @@ namespace LADR.Tests
                 UI.Call(Main, "clearDetectedSpikesToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Empty(P.SpikeRemoval.SpikeHistory);
                 Assert.Equal(Spiked, Point().Counts.Number);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void DeletingTheStandardsAnalysisKeepsTheSpikeRemovedFromTheUnknown()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                Project P = Main.FormProject;
+                TimePeriod Signal = P.AnalysisLog.AnalysisList[1].IntegrationPeriods[0];
+                Func<DataPoint> Point = () => P.ProjectData.GetMassDataList(Sr88, Signal.MidPoint - 0.25, Signal.MidPoint + 0.25).MassData[0];
+                double Spiked = Point().Counts.Number * 10;
+                Point().Counts = new Value(Spiked);
+                P.ClearAllCachedValues();
+                UI.Call(Main, "clearAndRunDetectionToolStripMenuItem_Click", null, EventArgs.Empty);
+
+                P.ANLYS_RemoveAnalysisLogEntries(new List<AnalysisLogEntry> { P.AnalysisLog.AnalysisList[0] });
+
+                Assert.Contains(P.SpikeRemoval.SpikeHistory, S => S.Element.Equals(Sr88) && Math.Abs(S.Location() - Point().TimePoint) < 0.001);
+                Assert.InRange(Point().Counts.Number, Spiked / 20, Spiked / 5);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void AFailedAnalysisListImportKeepsTheEntriesThatWereThere()
+        {
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                Project P = Main.FormProject;
+                var Before = P.AnalysisLog.AnalysisList.ToList();
+                // The row's end time is not a number.
+                string ListFile = Path.Combine(Path.GetTempPath(), "LADR.Tests.AnalysisList.csv");
+                File.WriteAllText(ListFile, "DataIdent,Start,End\r\nUNK.csv,11,end\r\n");
+
+                Assert.False(P.ImportAnalysisListFromFile(ListFile, out string Error));
+                Assert.Contains("Invalid end time", Error);
+                Assert.Equal(Before, P.AnalysisLog.AnalysisList);
                 Main.Close();
             }
         }

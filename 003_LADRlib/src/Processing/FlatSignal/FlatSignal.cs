@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LADRlib.Analysis;
@@ -566,7 +567,7 @@ namespace LADRlib.Processing.FlatSignal
                 long ABS = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MinimumTimepoint);
                 double ABST = WorkingProject.ProjectData.GetMinimumTimeAtProjectSweep(ABS);
 
-                long ABE = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MinimumTimepoint);
+                long ABE = WorkingProject.ProjectData.GetMinimumProjectSweepAtTime(aSpike.OriginalSpikeData.MaximumTimepoint);
                 double ABET = WorkingProject.ProjectData.GetMaximumTimeAtProjectSweep(ABE);
                 TimePeriod Spiketp = new TimePeriod(ABST, ABET);
                 SpikeTPList.Add(Spiketp);
@@ -612,7 +613,7 @@ namespace LADRlib.Processing.FlatSignal
         public int End;
 
         /// <summary>
-        /// The window spans floor(Width/2) points on each side of Midpoint, with one extra on the
+        /// The window spans floor(Width/2) points on each side of Midpoint, with one fewer on the
         /// right when Width is even, and is clipped to [0, MaxLength-1]. For example, Midpoint 1,
         /// Width 7 and MaxLength 10 give 0 to 4.
         /// </summary>
@@ -620,7 +621,7 @@ namespace LADRlib.Processing.FlatSignal
         {
             int WindowStart = Midpoint - (int)Math.Floor(Width / 2.0);
             int WindowEnd = Midpoint + (int)Math.Floor(Width / 2.0);
-            if (Width % 2 == 0) { WindowEnd++; }
+            if (Width % 2 == 0) { WindowEnd--; }
 
             if (WindowStart < 0) { WindowStart = 0; }
             if (WindowEnd > MaxLength - 1) { WindowEnd = MaxLength - 1; }
@@ -700,25 +701,25 @@ namespace LADRlib.Processing.FlatSignal
 
             items.Add(ProjectSweepNumber.ToString());
             items.Add(LocalSweepNumber.ToString());
-            items.Add(ProjectTime.ToString());
-            items.Add(LocalTime.ToString());
+            items.Add(ProjectTime.ToString(CultureInfo.InvariantCulture));
+            items.Add(LocalTime.ToString(CultureInfo.InvariantCulture));
             items.Add(Mass.ToString());
             items.Add(IS.ToString());
-            items.Add(Mass_Counts.ToString());
-            items.Add(IS_Counts.ToString());
-            items.Add(Mass_IS_Ratio_Initial.ToString());
-            items.Add(Mass_IS_Ratio_AfterCleanup.ToString());
-            items.Add(Mass_TheoRSD.ToString());
-            items.Add(IS_TheoRSD.ToString());
-            items.Add(Mass_TheoRSD_for_RatioToIS.ToString());
-            items.Add(IS_TheoRSD_for_RatioToIS.ToString());
+            items.Add(Mass_Counts.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_Counts.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_IS_Ratio_Initial.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_IS_Ratio_AfterCleanup.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_TheoRSD.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            items.Add(IS_TheoRSD_for_RatioToIS.ToString(CultureInfo.InvariantCulture));
             items.Add(WindowStart.ToString());
             items.Add(WindowEnd.ToString());
             items.Add(WindowSize.ToString());
-            items.Add(Mass_Calc_RSD_For_RatioToIS.ToString());
-            items.Add(Mass_RatioTheoCalc.ToString());
-            items.Add(Factor.ToString());
-            items.Add(Mass_RatioTheoAdjCalc.ToString());
+            items.Add(Mass_Calc_RSD_For_RatioToIS.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_RatioTheoCalc.ToString(CultureInfo.InvariantCulture));
+            items.Add(Factor.ToString(CultureInfo.InvariantCulture));
+            items.Add(Mass_RatioTheoAdjCalc.ToString(CultureInfo.InvariantCulture));
 
             return String.Join(",", items.ToArray());
         }

@@ -110,6 +110,7 @@ namespace LorsaNor.Processing.AAS
                 }
 
                 CurrentQS = NewQS;
+                UndoList.Clear();
                 tslCurrentQS.Text = GetCurrentQSName();
                 CreateQSOptionsPanel();
 
@@ -725,6 +726,7 @@ namespace LorsaNor.Processing.AAS
 
             // Restores the newest snapshot, drops it from the list, and reruns AAS.
             CurrentQS.QuantOptions = NewOpt;
+            CreateQSOptionsPanel();
 
             UndoList.RemoveAt(UndoList.Count - 1);
 
