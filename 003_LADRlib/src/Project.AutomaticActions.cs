@@ -930,10 +930,10 @@ namespace LADRlib
                 // Each task sorts the integration periods of a single list item, so no two tasks
                 // share a list. Log output written by the threads is flushed once all the tasks
                 // have run.
-                Parallel.RunTasks(AnalysisLog.AnalysisList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(AnalysisLog.AnalysisList.Count, (i) =>
                 {
                     AnalysisLog.AnalysisList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else
@@ -950,10 +950,10 @@ namespace LADRlib
 
             if (Parallel.MultiThreadEnabled())
             {
-                Parallel.RunTasks(Calibrations.CalibrationList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(Calibrations.CalibrationList.Count, (i) =>
                 {
                     Calibrations.CalibrationList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else
@@ -970,10 +970,10 @@ namespace LADRlib
 
             if (Parallel.MultiThreadEnabled())
             {
-                Parallel.RunTasks(Backgrounds.BackgroundList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(Backgrounds.BackgroundList.Count, (i) =>
                 {
                     Backgrounds.BackgroundList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else

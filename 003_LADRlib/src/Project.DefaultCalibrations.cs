@@ -127,7 +127,7 @@ namespace LADRlib
             double MinTimeSpansForPoly = MaxPoly * Mass_MinPolyFactor;
             if (aMass_TimeSpanGroups.Count < MinTimeSpansForPoly)
             {
-                MaxPoly = (int)Math.Floor((double)aMass_TimeSpanGroups.Count / Mass_MinPolyFactor);
+                MaxPoly = (int)Math.Floor(aMass_TimeSpanGroups.Count / Mass_MinPolyFactor);
             }
             // The clamp only matters if the factor is negative. With fewer groups than the factor,
             // the floor already gives order 0, a constant.

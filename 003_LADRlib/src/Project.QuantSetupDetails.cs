@@ -180,7 +180,7 @@ namespace LADRlib
                 }
                 else
                 {
-                    Data.NormalisedDataStatsSummary TheStats = this.GetNormDataStats(factMass, factMass_IS, aCalibTimeSpan, (CleanUpRatioOptions)null, Proxies, aQS.Interferences, aQS.GetDataViewKey(MassRatioKey.QuantPurpose));
+                    Data.NormalisedDataStatsSummary TheStats = this.GetNormDataStats(factMass, factMass_IS, aCalibTimeSpan, null, Proxies, aQS.Interferences, aQS.GetDataViewKey(MassRatioKey.QuantPurpose));
 
                     //Now we'll determine which ratio to use as the reference
                     double RefCountRatio = 0;

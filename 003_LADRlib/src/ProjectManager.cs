@@ -465,7 +465,7 @@ namespace LADRlib
         }
         private static void StartMonitoringCompressionProcess(Int64 TotalStreamLength)
         {
-            double TotalLengthMB = (double)TotalStreamLength / (double)(1024 * 1024);
+            double TotalLengthMB = (double)TotalStreamLength / (1024 * 1024);
             ThreadPool.QueueUserWorkItem(o =>
             {
                 while (TaskControl.IsActive && !TaskControl.Abort)

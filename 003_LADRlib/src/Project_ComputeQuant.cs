@@ -346,7 +346,7 @@ public partial class Project
 			CalcRatioMean_AtMean = longCollate.Mean.OUT_SAM_EL_Concentration;
 			CalcRatio_AtMean = longCollate.Mean.IN_SAM_Ratio;
 			// Mean curve value, for example a sum of 50 over 25 sweeps gives 2.
-			CalcCurveAtMean = DEBUG_CompareToRawCalibs / (double)longCollate.IndividualSweeps.Count;
+			CalcCurveAtMean = DEBUG_CompareToRawCalibs / longCollate.IndividualSweeps.Count;
 			CalcYield = longCollate.Mean.IN_STD_CalCurve;
 			CalcDownhole = longCollate.Mean.IN_SAM_DownHoleFactor;
 		}
