@@ -145,8 +145,7 @@ namespace LADRlib
                     //*****
                     if (calibration.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                     {
-                        Isotope m1 = calibration.Mass;
-                        QuantSetupUnit unit = setup.GetQuantSetupUnit(m1);
+                        QuantSetupUnit unit = setup.GetQuantSetupUnit(calibration.Mass);
                         if (unit == null)
                         {
 							calibrationToRemove.Add(calibration);
@@ -839,9 +838,7 @@ namespace LADRlib
             }
 
             //*****
-            int Sig_Background = Backgrounds.WorkingTimeSpans.Count;
-            int Sig_Analysis = AnalysisLog.AnalysisList.Count;
-            this.AddToActionLog(ErrorLevel.Lv0_Info, $"Automatic time periods complete. Generated {Sig_Background.ToString()} gas blank time periods and {Sig_Analysis.ToString()} analysis time periods.");
+            this.AddToActionLog(ErrorLevel.Lv0_Info, $"Automatic time periods complete. Generated {Backgrounds.WorkingTimeSpans.Count.ToString()} gas blank time periods and {AnalysisLog.AnalysisList.Count.ToString()} analysis time periods.");
 
             return true;
         }

@@ -416,8 +416,7 @@ namespace LADRlib
                 foreach (TimePeriod TP in TimeSpans)
                 {
                     //Gets a List of NormDataPoints.
-                    List<NormDataPoint> N = this.GetNormDataList(ElementA, ElementB, TP, CleanUpOptions, Proxies, Interferences, DataViewKey);
-                    NormDPs.AddRange(N);
+                    NormDPs.AddRange(this.GetNormDataList(ElementA, ElementB, TP, CleanUpOptions, Proxies, Interferences, DataViewKey));
                 }
 
                 double Uncorr = 1;//No longer needed

@@ -328,7 +328,6 @@ namespace LADRlib
                         }
 
                         double BackgroundValueAtSpanTime = GetBackgroundValue(GasBlankForMass, aMass, BackgroundTimeSpanStat.Stats_Time.Mean);
-                        double MeanSpanCPS = BackgroundTimeSpanStat.Stats_CPS.Mean;
                         double MissfitDistance = Math.Abs(BackgroundValueAtSpanTime - BackgroundTimeSpanStat.Stats_CPS.Mean);
 
                         double dataValue = 0;
@@ -444,11 +443,10 @@ namespace LADRlib
                         {
                             double BackgroundValue = GetBackgroundValue(GasBlankForMass, aMass, checktime);
 
-                            double varianceMultiplier = WiggleTestVariance;
                             double poly_hat = poly.Compute(checktime);
                             // The band scales with the line's own value. If the line drops to zero
                             // or below at some point, the band collapses or inverts there.
-                            double poly_hat_delta = poly_hat * varianceMultiplier;
+                            double poly_hat_delta = poly_hat * WiggleTestVariance;
                             WiggleCheckMissfitUpperLimit = poly_hat + poly_hat_delta;
                             WiggleCheckMissfitLowerLimit = poly_hat - poly_hat_delta;
 

@@ -255,10 +255,8 @@ namespace LADRlib
 
             BenchmarkTiming.Stop("ComputeQuantAnalyses.SECSTDCORR");
             //Finish up! Compute the totals, average concentration, and normaliziaton if needed
-            int count = 0;
             foreach (KeyValuePair<string, QuantResultObjectRow> kvp in QuantResults.ResultStore)
             {
-                count++;
                 // Totals are computed after the secondary-standard corrections, so they include
                 // the corrected values. They must also come before normalisation, which runs in
                 // the next loop.

@@ -403,7 +403,7 @@ namespace LADRlib
 
             // Stage 5: Get the calibrated drift corrected ratios.
             var Results = new List<NormDataPoint>();
-            for (int i = 0, loopTo = NormData.Count - 1; i <= loopTo; i++)
+            for (int i = 0; i < NormData.Count; i++)
             {
                 var Nd = NormData[i];
                 CalibrationObject theCalibration = null;
@@ -817,9 +817,9 @@ namespace LADRlib
             if (QS.EnableUPbDating & QS.UPbDatingOptions.CommonLead.AnyCommonLeadRemoval())
             {
                 var CommonLeadApplyToIntervals = CommonLeadRemoval.GetCommonLeadCorrectionIntervals(this, QS);
-                for (int i = 0, loopTo = CommonLeadApplyToIntervals.Count - 1; i <= loopTo; i++)
+                for (int i = 0; i < CommonLeadApplyToIntervals.Count; i++)
                 {
-                    for (int j = 0, loopTo1 = TargetTPs.Count - 1; j <= loopTo1; j++)
+                    for (int j = 0; j < TargetTPs.Count; j++)
                     {
                         if (CommonLeadApplyToIntervals[i].Intersects(TargetTPs[j]))
                         {

@@ -444,9 +444,7 @@ namespace LADRlib {
             double ltt = LaserTime.Value; //this is the absolute time of the Spike due to laser arrival (from the LaserTimes U-Pb Registry.)
             // The model's relative validity is shifted back to absolute time. Example: a validity
             // of 5 to 40 s with arrival at 120 s gives 125 to 160 s.
-            TimePeriod ValidAbsoluteTime = new TimePeriod(ltt + ModelValidityRelativeToLaserTime.StartTime, ltt + ModelValidityRelativeToLaserTime.EndTime);
-
-            return ValidAbsoluteTime;
+            return new TimePeriod(ltt + ModelValidityRelativeToLaserTime.StartTime, ltt + ModelValidityRelativeToLaserTime.EndTime);
 
 
         }

@@ -74,15 +74,13 @@ namespace LADRlib
 
             // A null QuantFactor is always passed here, so GetQSDetails keeps the ratio's own
             // masses for its statistics.
-            bool RVal = GetQSDetails(
+            return GetQSDetails(
                 aQS, aMass, aMass_IS, MassRatioKey,
                 ParamsMask, LaserParams, SRMstr,
                 aMass_Proxies, aQuantFactor,
                 out aMass_SRM, out aMass_AllTimeSpans, out aMass_TimeSpans,
                 out aMass_AllTimeSpanGroups, out aMass_TimeSpanGroups,
                 out ErrorMessage);
-
-            return RVal;
         }
 
         /// <summary>
