@@ -379,7 +379,7 @@ namespace LADRlib
 			}
 			if (doConcComp && (massBComposition == null || massBComposition.WeightPercent.Number == 0))
 			{
-				TheCalibration.SetYieldCurveErrorCode(1004, "");
+				TheCalibration.SetYieldCurveErrorCode(QuantNotice.MissingSRMData, "");
 				doConcComp = false;
 			}
 
