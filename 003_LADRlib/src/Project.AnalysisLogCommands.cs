@@ -584,22 +584,22 @@ namespace LADRlib
 
                 // Headers are lowercased in place, so column names match ignoring case. Only
                 // dataident, start and end are compulsory.
-                List<string> RequiredIsotopeColumns = lCSVArray[0];
+                List<string> Headers = lCSVArray[0];
                 List<string> NeededFields = new List<string>() { "dataident", "start", "end" };
-                for (int i = 0; i < RequiredIsotopeColumns.Count; i++)
+                for (int i = 0; i < Headers.Count; i++)
                 {
-                    RequiredIsotopeColumns[i] = RequiredIsotopeColumns[i].ToLowerInvariant();
+                    Headers[i] = Headers[i].ToLowerInvariant();
                 }
                 Dictionary<string, int> FieldNames = new Dictionary<string, int>();
-                for (int i = 0; i < RequiredIsotopeColumns.Count; i++)
+                for (int i = 0; i < Headers.Count; i++)
                 {
-                    if (NeededFields.Contains(RequiredIsotopeColumns[i]))
+                    if (NeededFields.Contains(Headers[i]))
                     {
-                        NeededFields.Remove(RequiredIsotopeColumns[i]);
+                        NeededFields.Remove(Headers[i]);
                     }
-                    if (!string.IsNullOrEmpty(RequiredIsotopeColumns[i]))
+                    if (!string.IsNullOrEmpty(Headers[i]))
                     {
-                        FieldNames[RequiredIsotopeColumns[i]] = i;
+                        FieldNames[Headers[i]] = i;
                     }
                 }
                 if (NeededFields.Count > 0)

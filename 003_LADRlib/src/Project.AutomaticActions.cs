@@ -610,19 +610,19 @@ namespace LADRlib
                 }
                 if (allEqual == false)
                 {
-                    List<string> _MassList = new List<string>();
+                    List<string> oldMassList = new List<string>();
                     List<string> newMassList = new List<string>();
 
                     for (int i = 0; i < _CachedMassListForErrorChecking.Count; i++)
                     {
-                        _MassList.Add(_CachedMassListForErrorChecking[i].ToString());
+                        oldMassList.Add(_CachedMassListForErrorChecking[i].ToString());
                     }
                     for (int i = 0; i < MassList.Count; i++)
                     {
                         newMassList.Add(MassList[i].ToString());
                     }
 
-                    LADRlibSystem.ProgramErrors.AddError(new ProgramError("MASS_LIST_MODIFIED", "The mass list has been changed by the program." + Environment.NewLine + "Old List: " + String.Join(",", _MassList.ToArray()) + Environment.NewLine + "New List: " + String.Join(",", newMassList.ToArray()), CurrentWorkingProfile, this, null), CurrentWorkingProfile);
+                    LADRlibSystem.ProgramErrors.AddError(new ProgramError("MASS_LIST_MODIFIED", "The mass list has been changed by the program." + Environment.NewLine + "Old List: " + String.Join(",", oldMassList.ToArray()) + Environment.NewLine + "New List: " + String.Join(",", newMassList.ToArray()), CurrentWorkingProfile, this, null), CurrentWorkingProfile);
                 }
             }
 

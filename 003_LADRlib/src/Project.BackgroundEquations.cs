@@ -85,17 +85,17 @@ namespace LADRlib
         {
             // When no background applies to this mass and time, the value is 0, so callers
             // subtract nothing.
-            BackgroundObject block = GetFirstValidBackground(aMass, TimePoint);
-            if (block == null) { return 0; }
-            return GetBackgroundValue(block, aMass, TimePoint);
+            BackgroundObject aBackground = GetFirstValidBackground(aMass, TimePoint);
+            if (aBackground == null) { return 0; }
+            return GetBackgroundValue(aBackground, aMass, TimePoint);
         }
         
         public double GetBackgroundValue(string BackgroundName, Isotope aMass, double TimePoint)
         {
-            BackgroundObject block = this.Backgrounds.GetByName(BackgroundName);
+            BackgroundObject aBackground = this.Backgrounds.GetByName(BackgroundName);
             // This overload throws for an unknown name, while the mass/time overload returns 0.
-            if (block == null) { throw new Exception("Unknown gas blank model name."); }
-            return GetBackgroundValue(block, aMass, TimePoint);
+            if (aBackground == null) { throw new Exception("Unknown gas blank model name."); }
+            return GetBackgroundValue(aBackground, aMass, TimePoint);
         }
         
         /// <summary>
@@ -518,15 +518,15 @@ namespace LADRlib
         }
         public void CAL_CopyTimePeriodToCalibrationStandards(TimePeriod CurrentTP)
         {
-            LogBookEntry CurrentAnalysis = this.LogBookLedger.GetContainingSample(CurrentTP);
-            if (CurrentAnalysis == null)
+            LogBookEntry ContainingSample = this.LogBookLedger.GetContainingSample(CurrentTP);
+            if (ContainingSample == null)
             {
                 this.AddToActionLog(LADRlib.ActionLog.ErrorLevel.Lv1_Warning, "Unable to copy time period to all calibration standards, containing log book entry is null.");
                 return;
             }
             // The period is turned into an offset within its own log book entry, then placed at
             // the same offset in every calibration standard.
-            TimePeriod RelativeSpan = CurrentAnalysis.GetSampleSpanRelativeTimeperiod(CurrentTP);
+            TimePeriod RelativeSpan = ContainingSample.GetSampleSpanRelativeTimeperiod(CurrentTP);
 
             foreach (LogBookEntry LBE in this.LogBookLedger.Log)
             {

@@ -682,11 +682,11 @@ namespace LADRlib
             LogBookEntry LEntry = aQROR.TheLogBookEntry;
             QuantSetup QS = aQROR.TheQuantificationSetup;
             AnalysisLogEntry ALE = aQROR.TheAnalysisObject;
-            SRM.SRM HopefullyTheRMName = aQROR.TheSRM;
+            SRM.SRM TheRM = aQROR.TheSRM;
 
             //Check for Errors:
             if (LEntry == null) { aQROR.AddTopLevelError("Programming Error: AnalysisLogEntry integration time periods lie outside the LogBook.", QuantificationPurpose.QuantifiedRatios); return; }
-            if (LEntry.LogBookEntryType.IsAStandard() && HopefullyTheRMName == null) { 
+            if (LEntry.LogBookEntryType.IsAStandard() && TheRM == null) { 
                 aQROR.AddTopLevelError("Programming Error: SampleLogEntry is a standard without an SRM: \"" + LEntry.SRMName + "\".", QuantificationPurpose.QuantifiedRatios); 
                 return; 
             }

@@ -432,11 +432,11 @@ namespace LADRlib
                     // scaled.
                     if (aQRO.PerSweepResults != null)
                     {
-                        foreach (QuantResultSweepObject sif in aQRO.PerSweepResults)
+                        foreach (QuantResultSweepObject SweepResult in aQRO.PerSweepResults)
                         {
-                            sif.Concentration = sif.Concentration * anSQS.MatrixCorrectionFactor.Number;
-                            sif.DetLimConcentration = sif.DetLimConcentration * anSQS.MatrixCorrectionFactor.Number;
-                            sif.RatioCPS = sif.RatioCPS * anSQS.MatrixCorrectionFactor.Number;
+                            SweepResult.Concentration = SweepResult.Concentration * anSQS.MatrixCorrectionFactor.Number;
+                            SweepResult.DetLimConcentration = SweepResult.DetLimConcentration * anSQS.MatrixCorrectionFactor.Number;
+                            SweepResult.RatioCPS = SweepResult.RatioCPS * anSQS.MatrixCorrectionFactor.Number;
                         }
                     }
                 }

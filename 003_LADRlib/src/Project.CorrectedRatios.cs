@@ -31,10 +31,10 @@ namespace LADRlib
         public void ComputeConcordiaAnalysisGroup(QuantSetup CurrentQS, Concordia TheConcordia, TimePeriod ValidTimeperiod,
             AnalysisLogEntry CurrentSelectedObject,
             out ConcordiaPlotRatioGroup AnalysisGroup,
-            out List<double> XaxixRatios, out List<double> YaxixRatios)
+            out List<double> PlotXRatios, out List<double> PlotYRatios)
         {
-            XaxixRatios = new List<double>();
-            YaxixRatios = new List<double>();
+            PlotXRatios = new List<double>();
+            PlotYRatios = new List<double>();
             AnalysisGroup = new ConcordiaPlotRatioGroup();
 
             // Any missing period, concordia or undefined axis mass leaves every output empty.
@@ -59,8 +59,8 @@ namespace LADRlib
                 var SearchResult = from nd in YaxisRatios where nd.ProjectSweepNumber == XaxisRatios[xindex].ProjectSweepNumber select XaxisRatios[xindex].ProjectSweepNumber;
                 if (SearchResult.Count() > 0)
                 {
-                    XaxixRatios.Add(XaxisRatios[xindex].RatioCPS);
-                    YaxixRatios.Add((from yr in YaxisRatios where yr.ProjectSweepNumber == XaxisRatios[xindex].ProjectSweepNumber select yr.RatioCPS).First());
+                    PlotXRatios.Add(XaxisRatios[xindex].RatioCPS);
+                    PlotYRatios.Add((from yr in YaxisRatios where yr.ProjectSweepNumber == XaxisRatios[xindex].ProjectSweepNumber select yr.RatioCPS).First());
                     YaxisRatios.RemoveAt((from yindex in Enumerable.Range(0, YaxisRatios.Count) where YaxisRatios[yindex].ProjectSweepNumber == XaxisRatios[xindex].ProjectSweepNumber select yindex).First());
                 }
             }
@@ -78,20 +78,20 @@ namespace LADRlib
 
                 foreach (MathLib.TimePeriod TP in CurrentSelectedObject.IntegrationPeriods)
                 {
-                    var XaixRatios = GetDriftCorrectedRatios(CurrentQS, TheConcordia.XaxisRatio.Mass1, TheConcordia.XaxisRatio.Mass2, QuantificationPurpose.UPbDating, TP, out errormsg);
-                    var YaixRatios = GetDriftCorrectedRatios(CurrentQS, TheConcordia.YaxisRatio.Mass1, TheConcordia.YaxisRatio.Mass2, QuantificationPurpose.UPbDating, TP, out errormsg);
-                    XaxisRatiosForAnalysisGroup.AddRange(XaixRatios);
-                    YaxisRatiosForAnalysisGroup.AddRange(YaixRatios);
+                    var XaxisRatiosForTP = GetDriftCorrectedRatios(CurrentQS, TheConcordia.XaxisRatio.Mass1, TheConcordia.XaxisRatio.Mass2, QuantificationPurpose.UPbDating, TP, out errormsg);
+                    var YaxisRatiosForTP = GetDriftCorrectedRatios(CurrentQS, TheConcordia.YaxisRatio.Mass1, TheConcordia.YaxisRatio.Mass2, QuantificationPurpose.UPbDating, TP, out errormsg);
+                    XaxisRatiosForAnalysisGroup.AddRange(XaxisRatiosForTP);
+                    YaxisRatiosForAnalysisGroup.AddRange(YaxisRatiosForTP);
 
                     //# We make sure that the Analysis Group points are unique, removing any 'duplicate' sweeps from the plotted list.
-                    for (int xindex = 0; xindex < XaixRatios.Count; xindex++)
+                    for (int xindex = 0; xindex < XaxisRatiosForTP.Count; xindex++)
                     {
-                        var SearchResult = from nd in YaixRatios where nd.ProjectSweepNumber == XaixRatios[xindex].ProjectSweepNumber select XaixRatios[xindex].ProjectSweepNumber;
+                        var SearchResult = from nd in YaxisRatiosForTP where nd.ProjectSweepNumber == XaxisRatiosForTP[xindex].ProjectSweepNumber select XaxisRatiosForTP[xindex].ProjectSweepNumber;
                         if (SearchResult.Count() > 0)
                         {
-                            AnalysisGroup.Xratios.Add(XaixRatios[xindex].RatioCPS);
-                            AnalysisGroup.Yratios.Add((from yr in YaixRatios where yr.ProjectSweepNumber == XaixRatios[xindex].ProjectSweepNumber select yr.RatioCPS).First());
-                            YaixRatios.RemoveAt((from yindex in Enumerable.Range(0, YaixRatios.Count) where YaixRatios[yindex].ProjectSweepNumber == XaixRatios[xindex].ProjectSweepNumber select yindex).First());
+                            AnalysisGroup.Xratios.Add(XaxisRatiosForTP[xindex].RatioCPS);
+                            AnalysisGroup.Yratios.Add((from yr in YaxisRatiosForTP where yr.ProjectSweepNumber == XaxisRatiosForTP[xindex].ProjectSweepNumber select yr.RatioCPS).First());
+                            YaxisRatiosForTP.RemoveAt((from yindex in Enumerable.Range(0, YaxisRatiosForTP.Count) where YaxisRatiosForTP[yindex].ProjectSweepNumber == XaxisRatiosForTP[xindex].ProjectSweepNumber select yindex).First());
                         }
                     }
 
@@ -168,16 +168,16 @@ namespace LADRlib
                     string QuantModelType = Options.GetOption("Quant.AnalysisComputationStyle").StringValue;
                     bool NegativeCapped = false;
 
-                    var NegativeRatios = new List<double>(XaxisRatiosForAnalysisGroup.Count);
+                    var RatiosNumerators = new List<double>(XaxisRatiosForAnalysisGroup.Count);
                     var RatiosDenominators = new List<double>(XaxisRatiosForAnalysisGroup.Count);
                     var RatiosForCalc = new List<double>(XaxisRatiosForAnalysisGroup.Count);
-                    var RatiosSweepGasCorrections = new List<double>(XaxisRatiosForAnalysisGroup.Count);
+                    var RatiosDownHoleCorrections = new List<double>(XaxisRatiosForAnalysisGroup.Count);
                     var RatiosDriftCorrections = new List<double>(XaxisRatiosForAnalysisGroup.Count);
                     foreach (NormDataPoint nd in XaxisRatiosForAnalysisGroup)
                     {
-                        NegativeRatios.Add(nd.TermA.GetFullTerm());
+                        RatiosNumerators.Add(nd.TermA.GetFullTerm());
                         RatiosDenominators.Add(nd.TermB.GetFullTerm());
-                        RatiosSweepGasCorrections.Add(nd.DownHoleCorrection);
+                        RatiosDownHoleCorrections.Add(nd.DownHoleCorrection);
                         // The drift factor is recovered as the final ratio divided by the raw A/B
                         // ratio after down-hole correction. For example, 0.06 / (3000 / 50000 /
                         // 1.2) = 1.2.
@@ -195,17 +195,17 @@ namespace LADRlib
                         }
                     }
 
-                    var NormaliingX = false;
-                    var NegativeRatiosY = new List<double>(YaxisRatiosForAnalysisGroup.Count);
+                    var NegativeCappedY = false;
+                    var RatiosYNumerators = new List<double>(YaxisRatiosForAnalysisGroup.Count);
                     var RatiosYDenominators = new List<double>(YaxisRatiosForAnalysisGroup.Count);
                     var RatiosYForCalc = new List<double>(YaxisRatiosForAnalysisGroup.Count);
-                    var RatiosYSweepGasCorrections = new List<double>(YaxisRatiosForAnalysisGroup.Count);
+                    var RatiosYDownHoleCorrections = new List<double>(YaxisRatiosForAnalysisGroup.Count);
                     var RatiosYDriftCorrections = new List<double>(YaxisRatiosForAnalysisGroup.Count);
                     foreach (NormDataPoint nd in YaxisRatiosForAnalysisGroup)
                     {
-                        NegativeRatiosY.Add(nd.TermA.GetFullTerm());
+                        RatiosYNumerators.Add(nd.TermA.GetFullTerm());
                         RatiosYDenominators.Add(nd.TermB.GetFullTerm());
-                        RatiosYSweepGasCorrections.Add(nd.DownHoleCorrection);
+                        RatiosYDownHoleCorrections.Add(nd.DownHoleCorrection);
                         RatiosYDriftCorrections.Add(nd.RatioCPS / (nd.TermA.GetFullTerm() / nd.TermB.GetFullTerm() / nd.DownHoleCorrection));
 
                         if (nd.IsValid())
@@ -214,7 +214,7 @@ namespace LADRlib
                         }
                         else
                         {
-                            NormaliingX = true;
+                            NegativeCappedY = true;
                         }
                     }
 
@@ -225,8 +225,8 @@ namespace LADRlib
                         // In ratio-of-means, the mean numerator over the mean denominator is
                         // divided by the mean down-hole factor and multiplied by the mean drift
                         // factor, instead of averaging the per-sweep ratios.
-                        AnalysisGroup.XratiosMean = ValueStats.Mean(NegativeRatios) / ValueStats.Mean(RatiosDenominators);
-                        AnalysisGroup.XratiosMean /= ValueStats.Mean(RatiosSweepGasCorrections);
+                        AnalysisGroup.XratiosMean = ValueStats.Mean(RatiosNumerators) / ValueStats.Mean(RatiosDenominators);
+                        AnalysisGroup.XratiosMean /= ValueStats.Mean(RatiosDownHoleCorrections);
                         AnalysisGroup.XratiosMean *= ValueStats.Mean(RatiosDriftCorrections);
                         AnalysisGroup.XratiosStdDev = ValueStats.StandardDeviation(RatiosForCalc);
                     }
@@ -245,22 +245,22 @@ namespace LADRlib
 
                     // The Y axis switches on its own invalid-sweep flag, so X and Y can use
                     // different averaging styles.
-                    if ((QuantModelType == "RatioOfMeans" | NormaliingX == true))
+                    if ((QuantModelType == "RatioOfMeans" | NegativeCappedY == true))
                     {
-                        AnalysisGroup.YratiosMean = ValueStats.Mean(NegativeRatiosY) / ValueStats.Mean(RatiosYDenominators);
-                        AnalysisGroup.YratiosMean /= ValueStats.Mean(RatiosYSweepGasCorrections);
+                        AnalysisGroup.YratiosMean = ValueStats.Mean(RatiosYNumerators) / ValueStats.Mean(RatiosYDenominators);
+                        AnalysisGroup.YratiosMean /= ValueStats.Mean(RatiosYDownHoleCorrections);
                         AnalysisGroup.YratiosMean *= ValueStats.Mean(RatiosYDriftCorrections);
                         AnalysisGroup.YratiosStdDev = ValueStats.StandardDeviation(RatiosYForCalc);
                     }
                     else
                     {
-                        Value VDownHoleCorrectedRatios3 = ValueStats.MeanWithStdDev(RatiosYForCalc);
-                        if (!(VDownHoleCorrectedRatios3 is null))
+                        Value VDownHoleCorrectedRatiosY = ValueStats.MeanWithStdDev(RatiosYForCalc);
+                        if (!(VDownHoleCorrectedRatiosY is null))
                         {
-                            AnalysisGroup.YratiosMean = VDownHoleCorrectedRatios3.Number;
-                            if (!(VDownHoleCorrectedRatios3.Error is null))
+                            AnalysisGroup.YratiosMean = VDownHoleCorrectedRatiosY.Number;
+                            if (!(VDownHoleCorrectedRatiosY.Error is null))
                             {
-                                AnalysisGroup.YratiosStdDev = VDownHoleCorrectedRatios3.Error.SymmetricError;
+                                AnalysisGroup.YratiosStdDev = VDownHoleCorrectedRatiosY.Error.SymmetricError;
                             }
                         }
                     }
@@ -529,7 +529,7 @@ namespace LADRlib
                 return result;
             }
 
-            var SterrorDriftCorrectedPoints = new List<NormDataPoint>();
+            var AllDriftCorrectedPoints = new List<NormDataPoint>();
             foreach (TimePeriod Span in TimeSpans)
             {
                 var DriftCorrectedDataPoints = GetCorrectedNormDataListFromModel(ElementA, ElementB, Span, aDHFM, Proxies, CleanUpOptions, Interferences, DataViewKey, out ErrorMessage);
@@ -538,7 +538,7 @@ namespace LADRlib
                     return new NormalisedDataStatsSummary();
                 }
 
-                SterrorDriftCorrectedPoints.AddRange(DriftCorrectedDataPoints);
+                AllDriftCorrectedPoints.AddRange(DriftCorrectedDataPoints);
             }
 
             var HetroExcessMultiplier = 1.0d;
@@ -549,7 +549,7 @@ namespace LADRlib
                 MinSystemNoise = Options.GetOption("Quant.MinSystemNoise").DoubleValue;
             }
 
-            var innerResult = new NormalisedDataStatsSummary(ElementA, ElementB, new TimePeriod(TimeSpans[0].StartTime, TimeSpans[TimeSpans.Count - 1].EndTime), SterrorDriftCorrectedPoints, MinSystemNoise, HetroExcessMultiplier, new NormDataPointUncertaintyType(this.ProjectData, ElementA, ElementB));
+            var innerResult = new NormalisedDataStatsSummary(ElementA, ElementB, new TimePeriod(TimeSpans[0].StartTime, TimeSpans[TimeSpans.Count - 1].EndTime), AllDriftCorrectedPoints, MinSystemNoise, HetroExcessMultiplier, new NormDataPointUncertaintyType(this.ProjectData, ElementA, ElementB));
             NormDataStatsCache.Set_NormalisedDataStats(ElementA, ElementB, TimeSpans, CleanUpOptions, aDHFM, Proxies, Interferences, innerResult, DataViewKey);
             return innerResult;
 
@@ -686,8 +686,8 @@ namespace LADRlib
                 return null;
             }
 
-            RawDataCleanUpVersion CleanUpV1 = RawDataCleanUpVersion.None;
-            RawDataCleanUpVersion CleanUpV2 = RawDataCleanUpVersion.None;
+            RawDataCleanUpVersion CleanUpMassA = RawDataCleanUpVersion.None;
+            RawDataCleanUpVersion CleanUpMassB = RawDataCleanUpVersion.None;
             var RatioV = RatioCleanUpVersion.v1;
 
             var AnalysisComputationStyle = Options.GetOption("Quant.AnalysisComputationStyle").StringValue;
@@ -695,8 +695,8 @@ namespace LADRlib
             // is cleared for lead below.
             if (AnalysisComputationStyle == "RatioOfMeans")
             {
-                CleanUpV1 = RawDataCleanUpVersion.v0;
-                CleanUpV2 = RawDataCleanUpVersion.v0;
+                CleanUpMassA = RawDataCleanUpVersion.v0;
+                CleanUpMassB = RawDataCleanUpVersion.v0;
             }
 
             var IR = new IsotopeRatio(ElementA, ElementB);
@@ -749,16 +749,16 @@ namespace LADRlib
                                 {
                                     if (ElementA.Symbol == ElementSymbol.Pb)
                                     {
-                                        CleanUpV1 = RawDataCleanUpVersion.None;
+                                        CleanUpMassA = RawDataCleanUpVersion.None;
                                     }
 
                                     if (ElementB.Symbol == ElementSymbol.Pb)
                                     {
-                                        CleanUpV2 = RawDataCleanUpVersion.None;
+                                        CleanUpMassB = RawDataCleanUpVersion.None;
                                     }
                                 }
 
-                                return GetDefaultNormDataCleanUpOptions(CleanUpV1, CleanUpV2, RatioV, QS);
+                                return GetDefaultNormDataCleanUpOptions(CleanUpMassA, CleanUpMassB, RatioV, QS);
                             }
                         }
 
@@ -795,7 +795,7 @@ namespace LADRlib
 
                             if (CleanUp == true)
                             {
-                                return GetDefaultNormDataCleanUpOptions(CleanUpV1, CleanUpV2, RatioV, QS);
+                                return GetDefaultNormDataCleanUpOptions(CleanUpMassA, CleanUpMassB, RatioV, QS);
                             }
                         }
 

@@ -312,18 +312,18 @@ namespace LADRlib {
             for (int i = 0; i < NormData.Count; i++) {
                 // Each point is cloned before it is corrected, so the uncorrected list passed in
                 // is never changed. That list may be one the cache already holds.
-                NormDataPoint adp = NormData[i].Clone();
-                CorrectedData.Add(adp);
-                // Despite the name, this is time relative to laser arrival, which is the axis the
+                NormDataPoint CorrectedPoint = NormData[i].Clone();
+                CorrectedData.Add(CorrectedPoint);
+                // This is time relative to laser arrival, which is the axis the
                 // model fit is evaluated on. Using the raw time point would evaluate the fit far
                 // outside its range.
-                double AbsoluteTime = adp.TimePoint - LaserTime.Value;
-                double correctionfactor = aDHFM.TotalFit.Compute(AbsoluteTime);
+                double TimeSinceLaserArrival = CorrectedPoint.TimePoint - LaserTime.Value;
+                double correctionfactor = aDHFM.TotalFit.Compute(TimeSinceLaserArrival);
                 // The ratio is divided by the fitted value at that time. Example: a ratio of 2.0
                 // with a factor of 1.25 becomes 1.6. A factor of zero gives infinity or NaN,
                 // because nothing guards against it here.
-                adp.RatioCPS = adp.RatioCPS / correctionfactor;
-                adp.DownHoleCorrection = correctionfactor;
+                CorrectedPoint.RatioCPS = CorrectedPoint.RatioCPS / correctionfactor;
+                CorrectedPoint.DownHoleCorrection = correctionfactor;
             }
 
             return CorrectedData;
@@ -441,10 +441,10 @@ namespace LADRlib {
             TimePeriod ModelValidityRelativeToLaserTime = ThisDHFM.GetModelValidityPeriodRelativeToLaserTime(false);
             if (ModelValidityRelativeToLaserTime == null) return null;
 
-            double ltt = LaserTime.Value; //this is the absolute time of the Spike due to laser arrival (from the LaserTimes U-Pb Registry.)
+            double LaserArrivalTime = LaserTime.Value; //this is the absolute time of the Spike due to laser arrival (from the LaserTimes U-Pb Registry.)
             // The model's relative validity is shifted back to absolute time. Example: a validity
             // of 5 to 40 s with arrival at 120 s gives 125 to 160 s.
-            return new TimePeriod(ltt + ModelValidityRelativeToLaserTime.StartTime, ltt + ModelValidityRelativeToLaserTime.EndTime);
+            return new TimePeriod(LaserArrivalTime + ModelValidityRelativeToLaserTime.StartTime, LaserArrivalTime + ModelValidityRelativeToLaserTime.EndTime);
 
 
         }

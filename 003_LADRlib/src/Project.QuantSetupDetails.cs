@@ -53,21 +53,21 @@ namespace LADRlib
 
             Analysis.QuantFactor aQuantFactor = null;
 
-            var nSRMs = QuantRatio.StandardReferenceMaterials;
+            var RMNames = QuantRatio.StandardReferenceMaterials;
             // Exactly one reference material is accepted. Zero or more than one fails here with a
             // message, before any time-span work.
-            if ((nSRMs == null) || (nSRMs.Count <= 0))
+            if ((RMNames == null) || (RMNames.Count <= 0))
             {
                 ErrorMessage = "Undefined SRM for \"" + QuantRatio.ToString() + "\" in QS \"" + aQS.UniqueName + "\".";
                 return false;
             }
-            if (nSRMs.Count > 1)
+            if (RMNames.Count > 1)
             {
                 ErrorMessage = "Multi-standard calibration curves are not yet supported. Unable to create calibrations for \"" + QuantRatio.ToString() + "\" in QS \"" + aQS.UniqueName + "\".";
                 return false;
             }
 
-            string SRMstr = nSRMs[0];
+            string SRMstr = RMNames[0];
 
             Analysis.MassRatioResultKey MassRatioKey = QuantRatio.GetRatioResultKey();
             LADRlib.LogBook.LaserParamsMask ParamsMask = aQS.GetCalibrationsParamsMask(MassRatioKey);

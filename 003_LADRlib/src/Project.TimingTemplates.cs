@@ -24,8 +24,8 @@ namespace LADRlib
 
         public ValidationResult ValidateQuantSetupsAAS(Profile WorkingProfile, out string HelpfulMessage)
         {
-            List<string> MAYBE = new List<string>();
-            ValidationResult R2 = ValidationResult.OK;
+            List<string> HelpfulMessages = new List<string>();
+            ValidationResult FunctionResult = ValidationResult.OK;
             // An empty project is an error, not a pass.
             if (QuantificationSetups.QuantSetups.Count <= 0)
             {
@@ -34,20 +34,20 @@ namespace LADRlib
             }
             foreach (QuantSetup PQS in QuantificationSetups.QuantSetups)
             {
-                string Res;
-                ValidationResult R1 = PQS.ValidateTraceElementsAAS(WorkingProfile, this, out Res);
-                if (R1 != ValidationResult.OK)
+                string Message;
+                ValidationResult SetupResult = PQS.ValidateTraceElementsAAS(WorkingProfile, this, out Message);
+                if (SetupResult != ValidationResult.OK)
                 {
                     // Blank messages are left out so the joined text has no empty lines.
-                    if (!string.IsNullOrEmpty(Res) & !string.IsNullOrWhiteSpace(Res))
-                    { MAYBE.Add(Res); }
+                    if (!string.IsNullOrEmpty(Message) & !string.IsNullOrWhiteSpace(Message))
+                    { HelpfulMessages.Add(Message); }
                     // The worst result across all setups is kept, which relies on ValidationResult
                     // being ordered by severity.
-                    if (R1 > R2) { R2 = R1; }
+                    if (SetupResult > FunctionResult) { FunctionResult = SetupResult; }
                 }
             }
-            HelpfulMessage = string.Join(Environment.NewLine, MAYBE).Trim();
-            return R2;
+            HelpfulMessage = string.Join(Environment.NewLine, HelpfulMessages).Trim();
+            return FunctionResult;
         }
 
 
@@ -252,9 +252,9 @@ namespace LADRlib
             // added under whatever name LazyAdd gives it, and is then renamed back to the old name
             // so the files keep their references.
             this.TimingTemplates.TimingTemplates.Remove(T1);
-            string u = this.TimingTemplates.LazyAdd(NewTT);
+            string AddedName = this.TimingTemplates.LazyAdd(NewTT);
             NewTT.UniqueName = T1.UniqueName;
-            return RenameTT(NewTT.UniqueName, u);
+            return RenameTT(NewTT.UniqueName, AddedName);
         }
 
         public bool RenameTT(string OldName, string NewName)
@@ -273,11 +273,11 @@ namespace LADRlib
             return true;
         }
 
-        public bool AreTimingTemplatesValid(List<TimingTemplate> QSes)
+        public bool AreTimingTemplatesValid(List<TimingTemplate> TTs)
         {
-            foreach (TimingTemplate qs in QSes)
+            foreach (TimingTemplate aTT in TTs)
             {
-                if (!IsTimingTemplateValid(qs)) { return false; }
+                if (!IsTimingTemplateValid(aTT)) { return false; }
             }
             return true;
         }
@@ -301,10 +301,10 @@ namespace LADRlib
         }
         public TimingTemplate NewTT()
         {
-            TimingTemplate qs = new TimingTemplate();
-            qs.UniqueName = "New TT";
-            TimingTemplates.LazyAdd(qs);
-            return qs;
+            TimingTemplate TT = new TimingTemplate();
+            TT.UniqueName = "New TT";
+            TimingTemplates.LazyAdd(TT);
+            return TT;
         }
 
         public void RemoveTT(string UniqueName)
@@ -333,27 +333,27 @@ namespace LADRlib
             List<string> names = new List<string>();
             // Indices are turned into names before anything is removed, because each removal would
             // shift the positions the later indices refer to.
-            foreach (int mm in Indexes)
+            foreach (int Index in Indexes)
             {
-                if (mm >= 0 && mm < TimingTemplates.TimingTemplates.Count)
-                { names.Add(TimingTemplates.TimingTemplates[mm].UniqueName); }
+                if (Index >= 0 && Index < TimingTemplates.TimingTemplates.Count)
+                { names.Add(TimingTemplates.TimingTemplates[Index].UniqueName); }
             }
             RemoveTTs(names);
         }
         public void RemoveTTs(List<string> TTs)
         {
             if (TTs == null) { return; }
-            foreach (string qs in TTs)
+            foreach (string TTName in TTs)
             {
-                RemoveTT(qs);
+                RemoveTT(TTName);
             }
         }
         public void RemoveTTs(List<TimingTemplate> TTs)
         {
             if (TTs == null) { return; }
-            foreach (TimingTemplate qs in TTs)
+            foreach (TimingTemplate TT in TTs)
             {
-                RemoveTT(qs.UniqueName);
+                RemoveTT(TT.UniqueName);
             }
         }
 

@@ -767,12 +767,12 @@ namespace LADRlib
 
             // figure out what QSs we need
             List<string> RequiredQSs = this.AnalysisLog.GetAllQuantSetups();
-            foreach (string aQS in RequiredQSs)
+            foreach (string aQSName in RequiredQSs)
             {
                 string singlemessage;
                 // All three parts are validated for each QS: trace elements, U-Pb ratios and
                 // quantified ratios.
-                ValidationResult singleresult = ValidateCalibrationCurves(aQS, true, true, true, out singlemessage);
+                ValidationResult singleresult = ValidateCalibrationCurves(aQSName, true, true, true, out singlemessage);
                 // Each QS message is added even when it is empty. A QS that passes can therefore
                 // add a blank line to the joined message.
                 Messages.Add(singlemessage);

@@ -606,9 +606,9 @@ namespace LADRlib
                     //SourceFiles
                     if (ProjectToSave.OriginalDataFilesModified || Directory.GetFiles(DirLayout.SourceFiles).Length != ProjectToSave.OriginalDataFiles.Count)
                     {
-                        if (!DirLayout.ResetSrc(out string Op))
+                        if (!DirLayout.ResetSrc(out string ResetError))
                         {
-                            SavingErrors.Add("Error Saving Source Files: " + Op);
+                            SavingErrors.Add("Error Saving Source Files: " + ResetError);
                         }
                         else
                         {
@@ -1222,7 +1222,7 @@ namespace LADRlib
             {
                 if (ExcludeFilesBeingSaved && LADRlibPaths.IsFileBeingSaved(s))
                     continue;
-                if (LADRlibPaths.ParseFragmentFilename(s, out string FragmentGUID, out string Math5))
+                if (LADRlibPaths.ParseFragmentFilename(s, out string FragmentGUID, out string FragmentStamp))
                 {
                     if (GUID == FragmentGUID)
                         ProjectFragments.Add(s);

@@ -38,9 +38,9 @@ public partial class Project
 
 		double sysnoise = Options.GetOption("Quant.MinSystemNoise").DoubleValue;
 		bool DEBUG_PER_SWEEP = LADRlibSystem.DEVELOPMENT_VERSION;
-		// Because PIP is always true, the per-sweep collation and the per-sweep result list are
+		// Because KeepPerSweepResults is always true, the per-sweep collation and the per-sweep result list are
 		// built whatever computation style is chosen.
-		bool PIP = true;
+		bool KeepPerSweepResults = true;
 
 		CurveFitStyle AnalysisComputationStyle;
 		switch (Options.GetOption("Quant.AnalysisComputationStyle").StringValue)
@@ -203,7 +203,7 @@ public partial class Project
 			// collation happens separately, interval by interval.
 			ourDataPoints.AddRange(thisNDPList);
 
-			if ((AnalysisComputationStyle == CurveFitStyle.Sweeps) || DEBUG_PER_SWEEP || PIP)
+			if ((AnalysisComputationStyle == CurveFitStyle.Sweeps) || DEBUG_PER_SWEEP || KeepPerSweepResults)
 			{
 				// Sweeps are collated only when the yield curve has no error. Otherwise the
 				// collator stays empty and the error is reported after the stats summary.
@@ -318,9 +318,9 @@ public partial class Project
 		double CalcYield = double.NaN;
 		double CalcDownhole = double.NaN;
 
-		if ((AnalysisComputationStyle == CurveFitStyle.Sweeps) || DEBUG_PER_SWEEP || PIP)
+		if ((AnalysisComputationStyle == CurveFitStyle.Sweeps) || DEBUG_PER_SWEEP || KeepPerSweepResults)
 		{
-			if (PIP)
+			if (KeepPerSweepResults)
 			{
 				// Per-sweep results are added in the same order as IndividualSweeps. The
 				// detection-limit loop further down indexes both lists with the same i.
@@ -775,20 +775,20 @@ public partial class Project
 		{
 			// Each interference term is scaled by the influence factor at the same index. This
 			// relies on the overlap list and the factor list having the same order and length.
-			var thing = ovsA[i].GetEffectiveMultiplierUncertainty;
-			double ff = ndss.MassA_InterferenceInfluenceFactors[i];
-			thing = thing.Scale(ff);
-			thing.Description = thing.Description + " (Scaled by " + ff.ToString() + ")";
-			ourSignalErrors.Add(thing);
+			var intUncert = ovsA[i].GetEffectiveMultiplierUncertainty;
+			double InfluenceFactor = ndss.MassA_InterferenceInfluenceFactors[i];
+			intUncert = intUncert.Scale(InfluenceFactor);
+			intUncert.Description = intUncert.Description + " (Scaled by " + InfluenceFactor.ToString() + ")";
+			ourSignalErrors.Add(intUncert);
 		}
 
 		for (int i = 0; i < ovsB.Count; i++)
 		{
-			var thing = ovsB[i].GetEffectiveMultiplierUncertainty;
-			double ff = ndss.MassB_InterferenceInfluenceFactors[i];
-			thing = thing.Scale(ff);
-			thing.Description = thing.Description + " (Scaled by " + ff.ToString() + ")";
-			ourSignalErrors.Add(thing);
+			var intUncert = ovsB[i].GetEffectiveMultiplierUncertainty;
+			double InfluenceFactor = ndss.MassB_InterferenceInfluenceFactors[i];
+			intUncert = intUncert.Scale(InfluenceFactor);
+			intUncert.Description = intUncert.Description + " (Scaled by " + InfluenceFactor.ToString() + ")";
+			ourSignalErrors.Add(intUncert);
 		}
 
 		// The budgets nest: U1 is inside U2, U2 can be inside U3a, U3a is inside U3b, and U3b is
