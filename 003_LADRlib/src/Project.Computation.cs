@@ -155,7 +155,7 @@ namespace LADRlib
 
                 AddToActionLog(ErrorLevel.Lv0_Info, "Launching multi-threaded calculation on " + Parallel.GetGlobalNumThreads().ToString() + " threads.");
                 // Each index handles one analysis entry. Once Abort is set, the remaining
-                // iterations return at once, and the results initialised at 93 stay as they were.
+                // iterations return at once, and the results initialised above stay as they were.
                 Parallel.ParallelFor(0, ALEsToCompute.Count, i =>
                 {
                     if (TaskControl.Abort) return;
@@ -181,7 +181,7 @@ namespace LADRlib
             }
             BenchmarkTiming.Stop("ComputeQuantAnalyses.ComputeAnalysisObject");
 
-            // Every ComputeAnalysisObject call raises progress by one, so the total set at 143 is
+            // Every ComputeAnalysisObject call raises progress by one, so the total set by StartTrackingProgress is
             // reached once each analysis has run, whatever the number of setups per analysis.
             TaskControl.StopTrackingProgress();
 
