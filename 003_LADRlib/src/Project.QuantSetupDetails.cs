@@ -53,36 +53,34 @@ namespace LADRlib
 
             Analysis.QuantFactor aQuantFactor = null;
 
-            var nSRMs = QuantRatio.StandardReferenceMaterials;
+            var RMNames = QuantRatio.StandardReferenceMaterials;
             // Exactly one reference material is accepted. Zero or more than one fails here with a
             // message, before any time-span work.
-            if ((nSRMs == null) || (nSRMs.Count <= 0))
+            if ((RMNames == null) || (RMNames.Count <= 0))
             {
                 ErrorMessage = "Undefined SRM for \"" + QuantRatio.ToString() + "\" in QS \"" + aQS.UniqueName + "\".";
                 return false;
             }
-            if (nSRMs.Count > 1)
+            if (RMNames.Count > 1)
             {
                 ErrorMessage = "Multi-standard calibration curves are not yet supported. Unable to create calibrations for \"" + QuantRatio.ToString() + "\" in QS \"" + aQS.UniqueName + "\".";
                 return false;
             }
 
-            string SRMstr = nSRMs[0];
+            string SRMstr = RMNames[0];
 
             Analysis.MassRatioResultKey MassRatioKey = QuantRatio.GetRatioResultKey();
             LADRlib.LogBook.LaserParamsMask ParamsMask = aQS.GetCalibrationsParamsMask(MassRatioKey);
 
             // A null QuantFactor is always passed here, so GetQSDetails keeps the ratio's own
             // masses for its statistics.
-            bool RVal = GetQSDetails(
+            return GetQSDetails(
                 aQS, aMass, aMass_IS, MassRatioKey,
                 ParamsMask, LaserParams, SRMstr,
                 aMass_Proxies, aQuantFactor,
                 out aMass_SRM, out aMass_AllTimeSpans, out aMass_TimeSpans,
                 out aMass_AllTimeSpanGroups, out aMass_TimeSpanGroups,
                 out ErrorMessage);
-
-            return RVal;
         }
 
         /// <summary>
@@ -180,7 +178,7 @@ namespace LADRlib
                 }
                 else
                 {
-                    Data.NormalisedDataStatsSummary TheStats = this.GetNormDataStats(factMass, factMass_IS, aCalibTimeSpan, (CleanUpRatioOptions)null, Proxies, aQS.Interferences, aQS.GetDataViewKey(MassRatioKey.QuantPurpose));
+                    Data.NormalisedDataStatsSummary TheStats = this.GetNormDataStats(factMass, factMass_IS, aCalibTimeSpan, null, Proxies, aQS.Interferences, aQS.GetDataViewKey(MassRatioKey.QuantPurpose));
 
                     //Now we'll determine which ratio to use as the reference
                     double RefCountRatio = 0;

@@ -155,7 +155,7 @@ namespace LADRlib
 
                 AddToActionLog(ErrorLevel.Lv0_Info, "Launching multi-threaded calculation on " + Parallel.GetGlobalNumThreads().ToString() + " threads.");
                 // Each index handles one analysis entry. Once Abort is set, the remaining
-                // iterations return at once, and the results initialised at 93 stay as they were.
+                // iterations return at once, and the results initialised above stay as they were.
                 Parallel.ParallelFor(0, ALEsToCompute.Count, i =>
                 {
                     if (TaskControl.Abort) return;
@@ -181,7 +181,7 @@ namespace LADRlib
             }
             BenchmarkTiming.Stop("ComputeQuantAnalyses.ComputeAnalysisObject");
 
-            // Every ComputeAnalysisObject call raises progress by one, so the total set at 143 is
+            // Every ComputeAnalysisObject call raises progress by one, so the total set by StartTrackingProgress is
             // reached once each analysis has run, whatever the number of setups per analysis.
             TaskControl.StopTrackingProgress();
 
@@ -255,10 +255,8 @@ namespace LADRlib
 
             BenchmarkTiming.Stop("ComputeQuantAnalyses.SECSTDCORR");
             //Finish up! Compute the totals, average concentration, and normaliziaton if needed
-            int count = 0;
             foreach (KeyValuePair<string, QuantResultObjectRow> kvp in QuantResults.ResultStore)
             {
-                count++;
                 // Totals are computed after the secondary-standard corrections, so they include
                 // the corrected values. They must also come before normalisation, which runs in
                 // the next loop.
@@ -684,11 +682,11 @@ namespace LADRlib
             LogBookEntry LEntry = aQROR.TheLogBookEntry;
             QuantSetup QS = aQROR.TheQuantificationSetup;
             AnalysisLogEntry ALE = aQROR.TheAnalysisObject;
-            SRM.SRM HopefullyTheRMName = aQROR.TheSRM;
+            SRM.SRM TheRM = aQROR.TheSRM;
 
             //Check for Errors:
             if (LEntry == null) { aQROR.AddTopLevelError("Programming Error: AnalysisLogEntry integration time periods lie outside the LogBook.", QuantificationPurpose.QuantifiedRatios); return; }
-            if (LEntry.LogBookEntryType.IsAStandard() && HopefullyTheRMName == null) { 
+            if (LEntry.LogBookEntryType.IsAStandard() && TheRM == null) { 
                 aQROR.AddTopLevelError("Programming Error: SampleLogEntry is a standard without an SRM: \"" + LEntry.SRMName + "\".", QuantificationPurpose.QuantifiedRatios); 
                 return; 
             }

@@ -145,8 +145,7 @@ namespace LADRlib
                     //*****
                     if (calibration.QuantPurpose == QuantificationPurpose.TraceElementAnalysis)
                     {
-                        Isotope m1 = calibration.Mass;
-                        QuantSetupUnit unit = setup.GetQuantSetupUnit(m1);
+                        QuantSetupUnit unit = setup.GetQuantSetupUnit(calibration.Mass);
                         if (unit == null)
                         {
 							calibrationToRemove.Add(calibration);
@@ -611,19 +610,19 @@ namespace LADRlib
                 }
                 if (allEqual == false)
                 {
-                    List<string> _MassList = new List<string>();
+                    List<string> oldMassList = new List<string>();
                     List<string> newMassList = new List<string>();
 
                     for (int i = 0; i < _CachedMassListForErrorChecking.Count; i++)
                     {
-                        _MassList.Add(_CachedMassListForErrorChecking[i].ToString());
+                        oldMassList.Add(_CachedMassListForErrorChecking[i].ToString());
                     }
                     for (int i = 0; i < MassList.Count; i++)
                     {
                         newMassList.Add(MassList[i].ToString());
                     }
 
-                    LADRlibSystem.ProgramErrors.AddError(new ProgramError("MASS_LIST_MODIFIED", "The mass list has been changed by the program." + Environment.NewLine + "Old List: " + String.Join(",", _MassList.ToArray()) + Environment.NewLine + "New List: " + String.Join(",", newMassList.ToArray()), CurrentWorkingProfile, this, null), CurrentWorkingProfile);
+                    LADRlibSystem.ProgramErrors.AddError(new ProgramError("MASS_LIST_MODIFIED", "The mass list has been changed by the program." + Environment.NewLine + "Old List: " + String.Join(",", oldMassList.ToArray()) + Environment.NewLine + "New List: " + String.Join(",", newMassList.ToArray()), CurrentWorkingProfile, this, null), CurrentWorkingProfile);
                 }
             }
 
@@ -839,9 +838,7 @@ namespace LADRlib
             }
 
             //*****
-            int Sig_Background = Backgrounds.WorkingTimeSpans.Count;
-            int Sig_Analysis = AnalysisLog.AnalysisList.Count;
-            this.AddToActionLog(ErrorLevel.Lv0_Info, $"Automatic time periods complete. Generated {Sig_Background.ToString()} gas blank time periods and {Sig_Analysis.ToString()} analysis time periods.");
+            this.AddToActionLog(ErrorLevel.Lv0_Info, $"Automatic time periods complete. Generated {Backgrounds.WorkingTimeSpans.Count.ToString()} gas blank time periods and {AnalysisLog.AnalysisList.Count.ToString()} analysis time periods.");
 
             return true;
         }
@@ -930,10 +927,10 @@ namespace LADRlib
                 // Each task sorts the integration periods of a single list item, so no two tasks
                 // share a list. Log output written by the threads is flushed once all the tasks
                 // have run.
-                Parallel.RunTasks(AnalysisLog.AnalysisList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(AnalysisLog.AnalysisList.Count, (i) =>
                 {
                     AnalysisLog.AnalysisList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else
@@ -950,10 +947,10 @@ namespace LADRlib
 
             if (Parallel.MultiThreadEnabled())
             {
-                Parallel.RunTasks(Calibrations.CalibrationList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(Calibrations.CalibrationList.Count, (i) =>
                 {
                     Calibrations.CalibrationList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else
@@ -970,10 +967,10 @@ namespace LADRlib
 
             if (Parallel.MultiThreadEnabled())
             {
-                Parallel.RunTasks(Backgrounds.BackgroundList.Count, new System.Action<int>((i) =>
+                Parallel.RunTasks(Backgrounds.BackgroundList.Count, (i) =>
                 {
                     Backgrounds.BackgroundList[i].IntegrationPeriods.Sort();
-                }));
+                });
                 ActionLogHelper.FlushThreads(ProjectActionLog, true, false);
             }
             else
