@@ -385,8 +385,7 @@ namespace LADR
             List<string> Items = Recent.GetItems();
             foreach (string Filename in Items)
             {
-                string File = Filename;
-                Menu.DropDownItems.Add(File, null, delegate { Open(File); });
+                Menu.DropDownItems.Add(Filename, null, delegate { Open(Filename); });
             }
             if (Items.Count == 0)
                 Menu.DropDownItems.Add(new ToolStripMenuItem("(none)") { Enabled = false });

@@ -297,9 +297,8 @@ namespace LADR
             // The folder is created first if needed, so that Process.Start has an existing folder
             // to open.
             LADRlib.ProjectManager.CreatePreviousProjectPath();
-            string PreviousProjectPathname = LADRlib.ProjectManager.PreviousProjectPathname;
 
-            System.Diagnostics.Process.Start(PreviousProjectPathname);
+            System.Diagnostics.Process.Start(LADRlib.ProjectManager.PreviousProjectPathname);
         }
 
         private void saveAProfileCloneToolStripMenuItem_Click(object sender, System.EventArgs e)
