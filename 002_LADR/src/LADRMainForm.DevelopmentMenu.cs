@@ -233,7 +233,7 @@ namespace LADR
                     // The timestamp is only accurate to the second, so two saves with the same tag
                     // within one second go to the same filename. Only the file name is passed
                     // through MakeFilenameSafe; the desktop folder path is used as returned.
-                    string DesktopSavePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), LADRlib.Util.LADRlibPaths.MakeFilenameSafe("TestFit_" + (string)PB.Tag + "_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png"));
+                    string DesktopSavePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), LADRlib.Util.LADRlibPaths.MakeFilenameSafe("TestFit_" + PB.Tag + "_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png"));
                     PB.Image.Save(DesktopSavePath, System.Drawing.Imaging.ImageFormat.Png);
                 }
                 catch (System.Exception EX)
