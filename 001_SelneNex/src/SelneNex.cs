@@ -81,10 +81,10 @@ namespace SelneNex
                 }
                 // These are the 6 signature bytes that start every 7z archive; any read failure
                 // below also counts as "not a 7z file".
-                byte[] mytype = { 0x37, 0x7A, 0xBC, 0xAF, 0x27, 0x1C };
+                byte[] Signature = { 0x37, 0x7A, 0xBC, 0xAF, 0x27, 0x1C };
                 for (int i = 0; i < 6; i++)
                 {
-                    if (b[i] != mytype[i])
+                    if (b[i] != Signature[i])
                     {
                         return false;
                     }
