@@ -201,11 +201,11 @@ namespace GartaRel
         {
             try
             {
-                ProcessStartInfo ExternalProcess = FormatNcDumpProcess();
-                ExternalProcess.Arguments = Arguments;
-                ExternalProcess.WorkingDirectory = WorkingDirectory;
+                ProcessStartInfo StartInfo = FormatNcDumpProcess();
+                StartInfo.Arguments = Arguments;
+                StartInfo.WorkingDirectory = WorkingDirectory;
 
-                Process process = System.Diagnostics.Process.Start(ExternalProcess);
+                Process process = System.Diagnostics.Process.Start(StartInfo);
 
                 // Stdout is read to the end before WaitForExit; waiting first could block once the
                 // pipe buffer fills. Stderr is drained asynchronously, so large error output
