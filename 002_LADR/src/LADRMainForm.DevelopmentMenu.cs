@@ -233,7 +233,7 @@ namespace LADR
                     // The timestamp is only accurate to the second, so two saves with the same tag
                     // within one second go to the same filename. Only the file name is passed
                     // through MakeFilenameSafe; the desktop folder path is used as returned.
-                    string DesktopSavePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), LADRlib.Util.LADRlibPaths.MakeFilenameSafe("TestFit_" + (string)PB.Tag + "_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png"));
+                    string DesktopSavePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), LADRlib.Util.LADRlibPaths.MakeFilenameSafe("TestFit_" + PB.Tag + "_" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".png"));
                     PB.Image.Save(DesktopSavePath, System.Drawing.Imaging.ImageFormat.Png);
                 }
                 catch (System.Exception EX)
@@ -297,9 +297,8 @@ namespace LADR
             // The folder is created first if needed, so that Process.Start has an existing folder
             // to open.
             LADRlib.ProjectManager.CreatePreviousProjectPath();
-            string PreviousProjectPathname = LADRlib.ProjectManager.PreviousProjectPathname;
 
-            System.Diagnostics.Process.Start(PreviousProjectPathname);
+            System.Diagnostics.Process.Start(LADRlib.ProjectManager.PreviousProjectPathname);
         }
 
         private void saveAProfileCloneToolStripMenuItem_Click(object sender, System.EventArgs e)
