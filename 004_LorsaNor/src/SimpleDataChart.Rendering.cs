@@ -1319,7 +1319,7 @@ namespace LorsaNor
                     foreach (double XM in XMajorTicks)
                     {
 
-                        float x = (float)this.AncillaryChartMapper.MapXtoPxX(XM);
+                        float x = this.AncillaryChartMapper.MapXtoPxX(XM);
 
                         // NOTE: Sync this logic with above for RangeX
                         string xformat = "N0";
@@ -1444,7 +1444,7 @@ namespace LorsaNor
                             texp = "";
                         }
 
-                        int cy = (int)this.AncillaryChartMapper.MapYtoPxY(yMajor);
+                        int cy = this.AncillaryChartMapper.MapYtoPxY(yMajor);
 
                         var logTickSize = GDIHelper.MeasureStringExponent(g, tbase, texp, sizeFont);
 
@@ -1480,7 +1480,7 @@ namespace LorsaNor
                 using (Pen p = new Pen(Color.FromArgb(196, Color.Magenta), LineWidth * 2.0F))
                 {
                     
-                    int ymap1 = (int)this.AncillaryChartMapper.MapYtoPxY(thresholdPosition);
+                    int ymap1 = this.AncillaryChartMapper.MapYtoPxY(thresholdPosition);
                     // The threshold line is drawn only when it falls strictly inside the secondary
                     // panel.
                     if (ymap1 > AncillaryChartBounds.Top && ymap1 < AncillaryChartBounds.Bottom)

@@ -832,7 +832,7 @@ namespace LorsaNor.QuantSetups
             // The formula and tolerance percentage are stored only for the by-formula style. Other
             // styles keep their earlier values.
             WorkingQS.Applicability.ChemicalFormula = tbApp_ByFormula.Text;
-            WorkingQS.Applicability.FormulaTolerance_pc = (double)(double)nudApp_Formula_Tolerance.Value;
+            WorkingQS.Applicability.FormulaTolerance_pc = (double)nudApp_Formula_Tolerance.Value;
             break;
           case 3: // always applies to any sample
             WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Composition;
