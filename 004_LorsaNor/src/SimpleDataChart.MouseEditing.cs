@@ -120,9 +120,7 @@ namespace LorsaNor
         PointF MapDataPointToChart(DataPoint DP) 
         {
             double ChartYPoint = MapDataPointXToChartX(DP.TimePoint);
-            double DPyVal = DP.GetCPSdbl();
-
-            double ChartXPoint = MapDataPointYToChartY(DPyVal);
+            double ChartXPoint = MapDataPointYToChartY(DP.GetCPSdbl());
 
             return new PointF((float)ChartYPoint, (float)ChartXPoint);
         }
@@ -628,8 +626,6 @@ namespace LorsaNor
                     }
                     if (CanDrag) {
                         double TPDragMove = MapChartXToDataPointX(e.X) - MapChartXToDataPointX(DraggingActionStart.X);
-                        double CPSStartMove = MapChartYToDataPointY(e.Y);
-                        double CPSEndMove = MapChartYToDataPointY(DraggingActionStart.Y);
                         OnGlobalDrag(new GlobalDragEventArgs(TPDragMove));
                     }
 					break;

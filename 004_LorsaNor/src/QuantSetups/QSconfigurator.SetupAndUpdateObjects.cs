@@ -100,8 +100,7 @@ namespace LorsaNor.QuantSetups
         QuantSetupUnit unit = (QuantSetupUnit)x;
         if (x != null)
         {
-          bool exclude = (bool)newValue;
-          unit.ExcludeFromTotal = exclude;
+          unit.ExcludeFromTotal = (bool)newValue;
           OnWasEdited();
         }
       });
