@@ -658,12 +658,11 @@ namespace LorsaNor
                             boctat.BGObject.CompType = LADRlib.Background.CalCompTypeHelper.ToCompType(Order);
                             if (BGinit != boctat.BGObject.CompType)
                             {
-                                // "after" holds the previous type's text and "before" the new one.
                                 // The rename swaps the old type text in the unique name for the
                                 // new text.
-                                string after = LADRlib.Background.CalCompTypeHelper.ToString(BGinit);
-                                string before = LADRlib.Background.CalCompTypeHelper.ToString(boctat.BGObject.CompType);
-                                string newStr = boctat.BGObject.UniqueName.Replace(after, before);
+                                string before = LADRlib.Background.CalCompTypeHelper.ToString(BGinit);
+                                string after = LADRlib.Background.CalCompTypeHelper.ToString(boctat.BGObject.CompType);
+                                string newStr = boctat.BGObject.UniqueName.Replace(before, after);
 
                                 // The name is updated by its old unique name, so this must run
                                 // before anything else changes UniqueName.

@@ -119,10 +119,10 @@ namespace LorsaNor
         //Returns a Point converted to pixel values
         PointF MapDataPointToChart(DataPoint DP) 
         {
-            double ChartYPoint = MapDataPointXToChartX(DP.TimePoint);
-            double ChartXPoint = MapDataPointYToChartY(DP.GetCPSdbl());
+            double ChartXPoint = MapDataPointXToChartX(DP.TimePoint);
+            double ChartYPoint = MapDataPointYToChartY(DP.GetCPSdbl());
 
-            return new PointF((float)ChartYPoint, (float)ChartXPoint);
+            return new PointF((float)ChartXPoint, (float)ChartYPoint);
         }
 
         double MapChartYToDataPointY(int Y){
@@ -514,19 +514,19 @@ namespace LorsaNor
 					// The index is checked again because the list may have been replaced or
 					// shortened while dragging.
 					if ((TimeperiodEdit != null) && HighlightTimeperiods != null && TimeperiodEdit.TimePeriodIndex >= 0 && TimeperiodEdit.TimePeriodIndex < HighlightTimeperiods.Count) {
-						TimePeriod TPorg = null;
+						TimePeriod ResizedTimeperiod = null;
 						//LeftBoundary
 						if (TimeperiodEdit.Editing == HighlightTimeperiodEditTime.StartTime) {
 							// The boundary is placed at the last tracked mouse position, not at
 							// e.Location.
-							TPorg = new TimePeriod(MapChartXToDataPointX(CurrentMousePosition.X), TimeperiodEdit.TimeperiodToEdit.EndTime);
+							ResizedTimeperiod = new TimePeriod(MapChartXToDataPointX(CurrentMousePosition.X), TimeperiodEdit.TimeperiodToEdit.EndTime);
 						//Right Boundary
 						} else if (TimeperiodEdit.Editing == HighlightTimeperiodEditTime.EndTime) {
-							TPorg = new TimePeriod(TimeperiodEdit.TimeperiodToEdit.StartTime, MapChartXToDataPointX(CurrentMousePosition.X));
+							ResizedTimeperiod = new TimePeriod(TimeperiodEdit.TimeperiodToEdit.StartTime, MapChartXToDataPointX(CurrentMousePosition.X));
 						}
-						// TPorg is null only when Editing is neither boundary; the early return
+						// ResizedTimeperiod is null only when Editing is neither boundary; the early return
 						// leaves TimeperiodEdit and the drag state set.
-						if (TPorg == null){
+						if (ResizedTimeperiod == null){
 							return;
 						}
 						if (!AllowEditedHighlightTimeperiodsToOverlap)
@@ -534,7 +534,7 @@ namespace LorsaNor
 							for (int i = 0; i < HighlightTimeperiods.Count; i++) {
 								// A resize that would overlap another period is discarded entirely
 								// and the original period stays unchanged.
-								if (i != TimeperiodEdit.TimePeriodIndex && TPorg.Intersects(HighlightTimeperiods[i])) {
+								if (i != TimeperiodEdit.TimePeriodIndex && ResizedTimeperiod.Intersects(HighlightTimeperiods[i])) {
 									CurrentDraggingAction = ChartDraggingAction.None;
 									TimeperiodEdit = null;
 									Invalidate();
@@ -542,7 +542,7 @@ namespace LorsaNor
 								}
 							}
 						}
-						if (AllowedHighlightTimeperiods != null && AllowedHighlightTimeperiods.Count > 0 && !IsTimeperiodAnAllowedHighlightTimeperiods(TPorg))
+						if (AllowedHighlightTimeperiods != null && AllowedHighlightTimeperiods.Count > 0 && !IsTimeperiodAnAllowedHighlightTimeperiods(ResizedTimeperiod))
 						{
 							CurrentDraggingAction = ChartDraggingAction.None;
 							TimeperiodEdit = null;
@@ -551,10 +551,10 @@ namespace LorsaNor
 						}
                         // The list is updated before the event is raised, so handlers see the new
                         // value both in the list and in NewTimeperiodValue.
-                        HighlightTimeperiods[TimeperiodEdit.TimePeriodIndex] = TPorg;
+                        HighlightTimeperiods[TimeperiodEdit.TimePeriodIndex] = ResizedTimeperiod;
                         var ChangedArgsEdited = new HighlightTimeperiodChangedEventArgs(HighlightTimeperiods, TimeperiodAction.Editing);
                         ChangedArgsEdited.OldTimeperiodValue = TimeperiodEdit.TimeperiodToEdit; 
-                        ChangedArgsEdited.NewTimeperiodValue = TPorg;
+                        ChangedArgsEdited.NewTimeperiodValue = ResizedTimeperiod;
                         CurrentDraggingAction = ChartDraggingAction.None;
 						OnHighlightTimeperiodChanged(ChangedArgsEdited);
 					}
@@ -566,7 +566,7 @@ namespace LorsaNor
                             // checks find it non-null.
                             HighlightTimeperiods = new List<TimePeriod>();
                         }
-                        var TimeperiodToAadd = new TimePeriod(CurrentSelection.TP1, CurrentSelection.TP2);
+                        var TimeperiodToAdd = new TimePeriod(CurrentSelection.TP1, CurrentSelection.TP2);
                         // Drags narrower than 5 pixels count as clicks and add nothing. This is
                         // checked before overlap so that clicks never trigger rejection.
                         if (CurrentSelection_px.Width < 5) {
@@ -578,7 +578,7 @@ namespace LorsaNor
                         var AddArgsEdited = new HighlightTimeperiodChangedEventArgs(HighlightTimeperiods, TimeperiodAction.Adding);
                         if (!AllowNewHighlightTimeperiodsToOverlap) {
 							for (int i = 0; i < HighlightTimeperiods.Count; i++) {
-								if (TimeperiodToAadd.Intersects(HighlightTimeperiods[i])) {
+								if (TimeperiodToAdd.Intersects(HighlightTimeperiods[i])) {
                                     ClearSelection();
                                     RequestRedraw();
                                     CurrentDraggingAction = ChartDraggingAction.None;
@@ -586,7 +586,7 @@ namespace LorsaNor
                                 }
                             }
                         }
-						if (AllowedHighlightTimeperiods != null && AllowedHighlightTimeperiods.Count > 0 && !IsTimeperiodAnAllowedHighlightTimeperiods(TimeperiodToAadd))
+						if (AllowedHighlightTimeperiods != null && AllowedHighlightTimeperiods.Count > 0 && !IsTimeperiodAnAllowedHighlightTimeperiods(TimeperiodToAdd))
 						{
                             ClearSelection();
                             RequestRedraw();
@@ -595,7 +595,7 @@ namespace LorsaNor
                         }
 						ClearSelection();
 						AddArgsEdited.OldTimeperiodValue = null; 
-                        AddArgsEdited.NewTimeperiodValue = TimeperiodToAadd;
+                        AddArgsEdited.NewTimeperiodValue = TimeperiodToAdd;
 						// The new period is not inserted here; it is only passed to handlers
 						// through the event arguments.
 						OnHighlightTimeperiodChanged(AddArgsEdited);

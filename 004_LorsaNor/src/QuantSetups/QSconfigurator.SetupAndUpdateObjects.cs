@@ -354,8 +354,8 @@ namespace LorsaNor.QuantSetups
       olvCol_ElMap_Element.ImageGetter = ((rowObject) =>
       {
         string vMessage;
-        QuantSetupElementMappingUnit ovOp = (QuantSetupElementMappingUnit)rowObject;
-        ValidationResult tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        QuantSetupElementMappingUnit mapUnit = (QuantSetupElementMappingUnit)rowObject;
+        ValidationResult tVCode = mapUnit.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return (int)tVCode;
       });
       olvElementMapping.CellToolTipGetter = ((OLVObject, x) =>
@@ -364,8 +364,8 @@ namespace LorsaNor.QuantSetups
           return null;
 
         string vMessage;
-        QuantSetupElementMappingUnit ovOp = (QuantSetupElementMappingUnit)x;
-        ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        QuantSetupElementMappingUnit mapUnit = (QuantSetupElementMappingUnit)x;
+        mapUnit.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return vMessage;
       });
       #endregion
