@@ -100,8 +100,7 @@ namespace LorsaNor.QuantSetups
         QuantSetupUnit unit = (QuantSetupUnit)x;
         if (x != null)
         {
-          bool exclude = (bool)newValue;
-          unit.ExcludeFromTotal = exclude;
+          unit.ExcludeFromTotal = (bool)newValue;
           OnWasEdited();
         }
       });
@@ -355,8 +354,8 @@ namespace LorsaNor.QuantSetups
       olvCol_ElMap_Element.ImageGetter = ((rowObject) =>
       {
         string vMessage;
-        QuantSetupElementMappingUnit ovOp = (QuantSetupElementMappingUnit)rowObject;
-        ValidationResult tVCode = ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        QuantSetupElementMappingUnit mapUnit = (QuantSetupElementMappingUnit)rowObject;
+        ValidationResult tVCode = mapUnit.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return (int)tVCode;
       });
       olvElementMapping.CellToolTipGetter = ((OLVObject, x) =>
@@ -365,8 +364,8 @@ namespace LorsaNor.QuantSetups
           return null;
 
         string vMessage;
-        QuantSetupElementMappingUnit ovOp = (QuantSetupElementMappingUnit)x;
-        ovOp.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
+        QuantSetupElementMappingUnit mapUnit = (QuantSetupElementMappingUnit)x;
+        mapUnit.Validate(WorkingProfile, WorkingProject, WorkingQS, out vMessage);
         return vMessage;
       });
       #endregion
@@ -832,7 +831,7 @@ namespace LorsaNor.QuantSetups
             // The formula and tolerance percentage are stored only for the by-formula style. Other
             // styles keep their earlier values.
             WorkingQS.Applicability.ChemicalFormula = tbApp_ByFormula.Text;
-            WorkingQS.Applicability.FormulaTolerance_pc = (double)(double)nudApp_Formula_Tolerance.Value;
+            WorkingQS.Applicability.FormulaTolerance_pc = (double)nudApp_Formula_Tolerance.Value;
             break;
           case 3: // always applies to any sample
             WorkingQS.Applicability.AppStyle = QSApplicabilityStyle.Composition;
