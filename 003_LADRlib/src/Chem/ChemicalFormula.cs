@@ -550,7 +550,7 @@ namespace LADRlib.Chem
                 RetVal *= Math.Pow(Cfc.Element.NaturalAbundancePercent, Cfc.NumberOfAtoms);
             }
 
-            return RetVal / ((double)this.NumberOfAtoms);
+            return RetVal / this.NumberOfAtoms;
         }
 
         /// <summary>

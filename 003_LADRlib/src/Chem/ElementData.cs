@@ -61,7 +61,7 @@ namespace LADRlib.Chem
 	
 		public int CompareTo(ElementData OtherElement)
 		{
-			if(OtherElement == (ElementData)null)
+			if(OtherElement == null)
 			    return 0;
 			return this.Z.CompareTo(OtherElement.Z);
 		}	
@@ -92,7 +92,7 @@ namespace LADRlib.Chem
 		{
 			if(obj == null) return false;
 			ElementData therecord = obj as ElementData;
-			if(therecord == (ElementData)null)
+			if(therecord == null)
 				return false;
 			else
 				return StandardEquals(therecord);

@@ -82,10 +82,10 @@ namespace LADRlib.Chem
         public int CompareTo(IsotopeAbundance OtherAbundance)
         {
             // A null other ranks below this one, and a missing Mass on either side also returns 1.
-            if (OtherAbundance == (IsotopeAbundance) null)
+            if (OtherAbundance == null)
                 return 1; // we assume that all elements are ahead of null
 
-            if (this.Mass == (Isotope) null | OtherAbundance.Mass == (Isotope) null)
+            if (this.Mass == null | OtherAbundance.Mass == null)
                 return 1;
             if (ReferenceEquals(this, OtherAbundance))
                 return 0;
@@ -121,7 +121,7 @@ namespace LADRlib.Chem
         {
             if (obj == null) return false;
             IsotopeAbundance therecord = obj as IsotopeAbundance;
-            if (therecord == (IsotopeAbundance) null)
+            if (therecord == null)
                 return false;
             else
                 return StandardEquals(therecord);
@@ -141,15 +141,15 @@ namespace LADRlib.Chem
         /// </summary>
         private bool StandardEquals(IsotopeAbundance OtherAbundance)
         {
-            if (this.Mass == (Isotope) null)
-                return OtherAbundance.Mass == (Isotope) null;
+            if (this.Mass == null)
+                return OtherAbundance.Mass == null;
             return this.Mass.Equals(OtherAbundance.Mass);
         }
 
         public override int GetHashCode()
         {
             int hash = 17;
-            if (this.Mass != (Isotope) null)
+            if (this.Mass != null)
                 hash = hash*31 + this.Mass.GetHashCode();
             return hash;
         }
@@ -163,9 +163,9 @@ namespace LADRlib.Chem
             public bool Equals(IsotopeAbundance x, IsotopeAbundance y)
             {
                 if (ReferenceEquals(x, y)) return true;
-                if (x == (IsotopeAbundance) null && y == (IsotopeAbundance) null) return true;
-                if (x == (IsotopeAbundance) null) return false;
-                if (y == (IsotopeAbundance) null) return false;
+                if (x == null && y == null) return true;
+                if (x == null) return false;
+                if (y == null) return false;
                 return x.Equals(y);
             }
 

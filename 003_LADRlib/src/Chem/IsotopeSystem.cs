@@ -424,7 +424,7 @@ namespace LADRlib.Chem
                         {
                             if (NewRatios[y].MassRatio.Mass1 == NewRatios[x].MassRatio.Mass2)
                             {
-                                NewRatios[x].MassRatio.Mass2 = (Isotope)DenomenatorMass.Clone();
+                                NewRatios[x].MassRatio.Mass2 = DenomenatorMass.Clone();
                                 NewRatios[x].PreciseRatio =
                                     ValueMath.Multiply(
                                         NewRatios[x].PreciseRatio,

@@ -185,7 +185,7 @@ namespace LADRlib.DataIO
                     OV_SweepTime = LoadedTemplate.GetSweepTimeValueInSeconds(0);
                 }
 
-                double SweepMeasure = (double)this.SweepTime;
+                double SweepMeasure = this.SweepTime;
                 // The tolerance is format specific, because files round or jitter timing
                 // differently.
                 if (!TimePointComparison.Equals(OV_SweepTime, SweepMeasure, DataFileFormatsHelper.GetSweepTimeJitter(SourceFormat)))    return false;

@@ -1101,7 +1101,7 @@ namespace LADRlib.MathLib
             // Return true if the fields match:
             if (!(Other is Error))
                 return false;
-            var OtherAsError = (Error)Other as Error;
+            var OtherAsError = Other as Error;
             return StandardEquals(OtherAsError);
         }
 

@@ -180,8 +180,8 @@ namespace LADRlib.MathLib
             }
             // Divides by the number of stored points; an empty list gives NaN rather than an
             // exception.
-            double DataAverage = (double)(DataTotal / (double)dataList.MassData.Count);
-            double FitAverage = (double)(FitTotal / (double)dataList.MassData.Count);
+            double DataAverage = DataTotal / (double)dataList.MassData.Count;
+            double FitAverage = FitTotal / (double)dataList.MassData.Count;
 
             // Plot the data and the fit
             Bitmap imgResult = new Bitmap((int)Math.Ceiling(nWidth), (int)Math.Ceiling(nHeight));
@@ -375,7 +375,7 @@ namespace LADRlib.MathLib
 
             // This gray line marks y = 0; every y coordinate below is measured from it as Height/2
             // minus the value.
-            G.DrawLine(Pens.LightGray, (int)0, Convert.ToInt32(nHeight / 2), (int)imgResult.Width - 1, Convert.ToInt32(nHeight / 2));
+            G.DrawLine(Pens.LightGray, 0, Convert.ToInt32(nHeight / 2), imgResult.Width - 1, Convert.ToInt32(nHeight / 2));
             G.DrawString("Zero", SystemFonts.MenuFont, Brushes.LightGray, new PointF((float)(imgResult.Width - 30), (float)(Convert.ToInt32(nHeight / 2))));
 
             G.DrawRectangle(Pens.Black, 0, 0, imgResult.Width - 1, imgResult.Height - 1);
@@ -470,7 +470,7 @@ namespace LADRlib.MathLib
             G.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             G.Clear(Color.White);
 
-            G.DrawLine(Pens.LightGray, (int)0, Convert.ToInt32(nHeight / 2), (int)imgResult.Width - 1, Convert.ToInt32(nHeight / 2));
+            G.DrawLine(Pens.LightGray, 0, Convert.ToInt32(nHeight / 2), imgResult.Width - 1, Convert.ToInt32(nHeight / 2));
             G.DrawString("Zero", SystemFonts.MenuFont, Brushes.LightGray, new PointF((float)(imgResult.Width - 30), (float)(Convert.ToInt32(nHeight / 2))));
 
             G.DrawRectangle(Pens.Black, 0, 0, imgResult.Width - 1, imgResult.Height - 1);
@@ -570,7 +570,7 @@ namespace LADRlib.MathLib
 
             // nHeight is a double, so nHeight * 3 / 4 does not truncate; Height 401 gives 300.75,
             // which Convert.ToInt32 rounds to 301.
-            G.DrawLine(Pens.LightGray, (int)0, Convert.ToInt32(nHeight * 3 / 4), (int)imgResult.Width - 1, Convert.ToInt32(nHeight * 3 / 4));
+            G.DrawLine(Pens.LightGray, 0, Convert.ToInt32(nHeight * 3 / 4), imgResult.Width - 1, Convert.ToInt32(nHeight * 3 / 4));
             G.DrawString("Zero", SystemFonts.MenuFont, Brushes.LightGray, new PointF((float)(imgResult.Width - 30), (float)(Convert.ToInt32(nHeight * 3 / 4))));
 
             G.DrawRectangle(Pens.Black, 0, 0, imgResult.Width - 1, imgResult.Height - 1);

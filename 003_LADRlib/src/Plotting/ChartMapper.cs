@@ -192,7 +192,7 @@ namespace LADRlib.Plotting
                 SymLogInverseLimit = Math.Abs(PlotSymLog((double.MaxValue * SymLog_C)));
             }
             SymLogRange = PlotSymLog(MaxY) - PlotSymLog(MinY);
-            if (SymLogRange != 0) { SymLogFactorY = (double)ChartBounds.Height / (double)SymLogRange; }
+            if (SymLogRange != 0) { SymLogFactorY = (double)ChartBounds.Height / SymLogRange; }
         }
         #endregion
 

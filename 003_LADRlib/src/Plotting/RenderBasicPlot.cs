@@ -213,7 +213,7 @@ namespace LADRlib.Plotting
             dMaxY = dMaxY + Math.Abs(dMaxY * 0.1);
 
             Double dRangeY = dMaxY - dMinY;
-            Double PixelsPerValueY = (Double)rctBounds.Height / (Double)dRangeY;
+            Double PixelsPerValueY = (Double)rctBounds.Height / dRangeY;
 
             Single PointSize = 5.0F;
             // All markers go into one path and are filled in a single call at the end.

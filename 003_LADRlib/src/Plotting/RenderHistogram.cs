@@ -274,7 +274,7 @@ namespace LADRlib.Plotting
 
                             // Adding 1 makes the axis reach past the largest count; a peak of 340
                             // gives 4 steps and an axis of 400, so no bar fills the whole length.
-                            Int32 NoLines = (Int32)(iMaxBins / StepSize) + 1;
+                            Int32 NoLines = (iMaxBins / StepSize) + 1;
                             VectorSize = (StepSize * NoLines);
 
                             // Labels run from 1 to NoLines-1, so neither zero nor the axis end

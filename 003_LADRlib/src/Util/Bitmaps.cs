@@ -90,7 +90,7 @@ namespace LADRlib.Util
                     H1++;
                     for (int x = 0; x < W; x++)
                     {
-                        pixelP = (byte*)(void*)(IntPtr)bmpData.Scan0 + y * bmpData.Stride;
+                        pixelP = (byte*)(void*)bmpData.Scan0 + y * bmpData.Stride;
                         byte R = pixelP[x * Nch];
                         byte G = pixelP[x * Nch + 1];
                         byte B = pixelP[x * Nch + 2];
@@ -158,7 +158,7 @@ namespace LADRlib.Util
                 {
                     for (int x = 0; x < W; x++)
                     {
-                        pixelP = (byte*)(void*)(IntPtr)bmpData.Scan0 + y * bmpData.Stride;
+                        pixelP = (byte*)(void*)bmpData.Scan0 + y * bmpData.Stride;
                         byte R = pixelP[x * Nch];
                         byte G = pixelP[x * Nch + 1];
                         byte B = pixelP[x * Nch + 2];

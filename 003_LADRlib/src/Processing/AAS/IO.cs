@@ -140,7 +140,7 @@ namespace LADRlib.Processing.AAS
 
                     // The swatch is a square half the bitmap height, centred vertically. For H =
                     // 40 the swatch is 20 pixels high with 10 pixels of padding.
-                    int bsize = (int)(H / 2);
+                    int bsize = H / 2;
                     int xpad = bsize / 2;
                     int xloc = xpad;
                     foreach (Tuple<String, Color, Plotting.CustomFillStyles.FillStyle> legend in GetColourLegend())

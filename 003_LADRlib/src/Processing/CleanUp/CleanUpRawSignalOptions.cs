@@ -205,9 +205,9 @@ namespace LADRlib.Processing.CleanUp
                 case RawDataCleanUpVersion.v0:
                     return "[Raw: V0]" + ForcedStats;
                 case RawDataCleanUpVersion.v1:
-                    return "[Raw: V1 - RejectionThreshold: " + ((double)v1_RejectionThreshold).ToString("F3") + "%; StdDevMultiplier: " + ((double)v1_StdDevMultiplier).ToString("F3") + "; MinSignalError: " + ((double)v1_MinSignalError).ToString("F3") + "; SmoothingBreakPoints(#): " + SmoothingBPs.ToString() + "]" + ForcedStats;
+                    return "[Raw: V1 - RejectionThreshold: " + v1_RejectionThreshold.ToString("F3") + "%; StdDevMultiplier: " + v1_StdDevMultiplier.ToString("F3") + "; MinSignalError: " + v1_MinSignalError.ToString("F3") + "; SmoothingBreakPoints(#): " + SmoothingBPs.ToString() + "]" + ForcedStats;
                 case RawDataCleanUpVersion.v2:
-                    return "[Raw: V2 - NumPasses: " + v2_NumPasses.ToString() + "; SignalCleanUpThreshold: " + ((double)v2_SignalCleanUpThreshold).ToString("F3") + "; MinSignalError: " + ((double)v2_MinSignalError).ToString("F3") + "; SmoothingBreakPoints(#): " + SmoothingBPs.ToString() + "]" + ForcedStats;
+                    return "[Raw: V2 - NumPasses: " + v2_NumPasses.ToString() + "; SignalCleanUpThreshold: " + v2_SignalCleanUpThreshold.ToString("F3") + "; MinSignalError: " + v2_MinSignalError.ToString("F3") + "; SmoothingBreakPoints(#): " + SmoothingBPs.ToString() + "]" + ForcedStats;
             }
 
         }

@@ -210,7 +210,7 @@ namespace LADRlib.Processing.Spikes
                 }
 
                 //The tested data point must differ from the points on either side of it and be the largest of the three.
-                if ((Current != Before) && (Current != After) && ((List<double>)(new List<double> { Before, Current, After })).Max() == Current)
+                if ((Current != Before) && (Current != After) && (new List<double> { Before, Current, After }).Max() == Current)
                 {
                     //
                     //Median
@@ -485,7 +485,7 @@ namespace LADRlib.Processing.Spikes
                 }
 
                 //The tested data point must differ from the points on either side of it and be the largest of the three.
-                if ((Current != Before) && (Current != After) && ((List<double>)(new List<double> { Before, Current, After })).Max() == Current)
+                if ((Current != Before) && (Current != After) && (new List<double> { Before, Current, After }).Max() == Current)
                 {
                     //
                     //Median
@@ -778,20 +778,20 @@ namespace LADRlib.Processing.Spikes
                 {
                     // Either spike point may be the larger one, but one of them must hold the
                     // maximum of the four-point window.
-                    if (((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Max() == FirstSpikePart | ((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Max() == SecondSpikePart)
+                    if ((new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Max() == FirstSpikePart | (new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Max() == SecondSpikePart)
                     {
                         // One of the outer points must hold the window minimum. At the list ends,
                         // the missing neighbour reads as 0, so this test passes there.
-                        if (((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Min() == BeforeSpike | ((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Min() == AfterSpike)
+                        if ((new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Min() == BeforeSpike | (new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Min() == AfterSpike)
                         {
                             // Both spike points must rise above both outer points. For example,
                             // 10, 40, 35, 12 passes, but 10, 40, 8, 12 fails.
-                            if (((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() > ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max())
+                            if ((new List<double> { SecondSpikePart, FirstSpikePart }).Min() > (new List<double> { BeforeSpike, AfterSpike }).Max())
                             {
-                                var EdgeMax = Math.Max(1.0, ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max());
+                                var EdgeMax = Math.Max(1.0, (new List<double> { BeforeSpike, AfterSpike }).Max());
                                 // The ratio uses the weaker spike point over the higher edge. For
                                 // example, min(40, 35) / 12 ≈ 2.92.
-                                var CurrentSpike = ((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
+                                var CurrentSpike = (new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
                                 // The counting error is based on the edge, not on the median as in
                                 // the single-spike scan. For EdgeMax 100, error = 10 / 100 = 0.1.
                                 double error = Math.Sqrt(EdgeMax) / EdgeMax;
@@ -1055,7 +1055,7 @@ namespace LADRlib.Processing.Spikes
                 }
 
                 //The tested data point must differ from the points on either side of it and be the largest of the three.
-                if ((Current != Before) && (Current != After) && ((List<double>)(new List<double> { Before, Current, After })).Max() == Current)
+                if ((Current != Before) && (Current != After) && (new List<double> { Before, Current, After }).Max() == Current)
                 {
                     //
                     //Median
@@ -1200,16 +1200,16 @@ namespace LADRlib.Processing.Spikes
                 //The smaller spike part must be larger than the larger outside edge.
                 if ((BeforeSpike != FirstSpikePart) && (AfterSpike != SecondSpikePart))
                 {
-                    if (((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Max() == FirstSpikePart | ((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Max() == SecondSpikePart)
+                    if ((new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Max() == FirstSpikePart | (new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Max() == SecondSpikePart)
                     {
-                        if (((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Min() == BeforeSpike | ((List<double>)(new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike })).Min() == AfterSpike)
+                        if ((new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Min() == BeforeSpike | (new List<double> { BeforeSpike, FirstSpikePart, SecondSpikePart, AfterSpike }).Min() == AfterSpike)
                         {
                             // Both spike points must exceed both outer values. Missing neighbours
                             // at the ends count as 0.
-                            if (((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() > ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max())
+                            if ((new List<double> { SecondSpikePart, FirstSpikePart }).Min() > (new List<double> { BeforeSpike, AfterSpike }).Max())
                             {
-                                var EdgeMax = Math.Max(1.0, ((List<double>)new List<double> { BeforeSpike, AfterSpike }).Max());
-                                var CurrentSpike = ((List<double>)new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
+                                var EdgeMax = Math.Max(1.0, (new List<double> { BeforeSpike, AfterSpike }).Max());
+                                var CurrentSpike = (new List<double> { SecondSpikePart, FirstSpikePart }).Min() / EdgeMax;
                                 // The error comes from the larger edge value. EdgeMax 25 gives 5 /
                                 // 25 = 0.2 before the minimum floor is applied.
                                 double error = Math.Sqrt(EdgeMax) / EdgeMax;
