@@ -17,8 +17,7 @@ namespace LADRlib
         {
             get
             {
-                string A = Base.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + "*";
-                return A;
+                return Base.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar + "*";
             }
         }
 

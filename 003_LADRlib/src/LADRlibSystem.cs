@@ -27,8 +27,7 @@ namespace LADRlib
         public static string GetProgramErrorLogFile()
         {
             string ErrorPath_1 = LADRlibPaths.LADRlibDebugDumpFolder();
-            string ErrorPath_2 = Path.Combine(ErrorPath_1, "error_log.txt");
-            return ErrorPath_2;
+            return Path.Combine(ErrorPath_1, "error_log.txt");
         }
 
 

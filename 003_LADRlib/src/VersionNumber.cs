@@ -34,8 +34,7 @@ namespace LADRlib
             string[] V1 = VersionNum.Split(new char[] { '.' });
             if(V1.Length >= 2)
             {
-                string O = V1[0] + "." + V1[1];
-                return O;
+                return V1[0] + "." + V1[1];
             }
             else
             {

@@ -1752,8 +1752,7 @@ namespace LADRlib.Processing.AAS
                 }
             }
 
-            bool Result = Flag;
-            return Result;
+            return Flag;
         }
 
         public static bool GenericAssess(List<double> Values, List<double> TimeValues, List<double> CountingUncertainty, AAS_Stage1_Settings Settings)
