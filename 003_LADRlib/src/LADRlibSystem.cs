@@ -26,8 +26,8 @@ namespace LADRlib
 
         public static string GetProgramErrorLogFile()
         {
-            string ErrorPath_1 = LADRlibPaths.LADRlibDebugDumpFolder();
-            return Path.Combine(ErrorPath_1, "error_log.txt");
+            string DebugDumpFolder = LADRlibPaths.LADRlibDebugDumpFolder();
+            return Path.Combine(DebugDumpFolder, "error_log.txt");
         }
 
 

@@ -1536,7 +1536,7 @@ namespace LADRlib.Processing.AAS
                 return;
             }
 
-            bool NotDestroyer = false;
+            bool Done = false;
             int lastInputCount;
             do
             {
@@ -1546,17 +1546,17 @@ namespace LADRlib.Processing.AAS
                 Input = Output;
                 if (Output.Count <= 1)
                 {
-                    NotDestroyer = true;
+                    Done = true;
                 }
                 else
                 {
                     if (Output.Count == lastInputCount)
                     {
-                        NotDestroyer = true;
+                        Done = true;
                     }            
                 }
 
-            } while (NotDestroyer == false);
+            } while (Done == false);
         }
 
         /// <summary>

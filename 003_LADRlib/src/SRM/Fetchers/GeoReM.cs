@@ -58,27 +58,27 @@ namespace LADRlib.SRM.Fetchers
                 {
                     // Text between the end of the opening select tag and the closing tag, i.e. the
                     // sequence of option elements.
-                    string monsterkill = response.Substring(startind + startpattern.Length,endind-startind-startpattern.Length);
+                    string OptionsText = response.Substring(startind + startpattern.Length,endind-startind-startpattern.Length);
                     
                     // Read position inside the option text; each pass moves it past one closing
                     // option tag.
-                    int monsterkillerkiller = 0;
-                    while(monsterkillerkiller < monsterkill.Length)
+                    int ReadPosition = 0;
+                    while(ReadPosition < OptionsText.Length)
                     {
                         string LT = "<option value=\"";
                         string GT = "\"";
 
                         // Value is the text between 'option value="' and the next quote. For
                         // '<option value="X1">Name</option>' this gives "X1".
-                        int ltind = monsterkill.IndexOf(LT, monsterkillerkiller);
-                        int gtind = monsterkill.IndexOf(GT, ltind + LT.Length);
+                        int ltind = OptionsText.IndexOf(LT, ReadPosition);
+                        int gtind = OptionsText.IndexOf(GT, ltind + LT.Length);
 
                         string val = "";
                         if (ltind > 0 && gtind > 0)
                         {
                             int nextstart = ltind + LT.Length;
                             int strsize = gtind - ltind - LT.Length;
-                            val = monsterkill.Substring(nextstart,strsize);
+                            val = OptionsText.Substring(nextstart,strsize);
                         }
 
                         string LT2 = "\">";
@@ -86,19 +86,19 @@ namespace LADRlib.SRM.Fetchers
 
                         // Display name is the text between '">' and '</option>', searched from the
                         // value's closing quote, giving "Name" in the example above.
-                        int ltind2 = monsterkill.IndexOf(LT2, gtind);
-                        int gtind2 = monsterkill.IndexOf(GT2, ltind2 + LT2.Length);
+                        int ltind2 = OptionsText.IndexOf(LT2, gtind);
+                        int gtind2 = OptionsText.IndexOf(GT2, ltind2 + LT2.Length);
 
                         string nam = "";
                         if (ltind2 > 0 && gtind2 > 0)
                         {
                             int nextstart = ltind2 + LT2.Length;
                             int strsize = gtind2 - ltind2 - LT2.Length;
-                            nam = monsterkill.Substring(nextstart, strsize);
+                            nam = OptionsText.Substring(nextstart, strsize);
                         }
 
                         // Advance past this option so the next IndexOf finds the following one.
-                        monsterkillerkiller = gtind2 + 1;
+                        ReadPosition = gtind2 + 1;
 
                         // The first option missing either a value or a name ends the loop; options
                         // after it are not read.
