@@ -26,9 +26,8 @@ namespace LADRlib
 
         public static string GetProgramErrorLogFile()
         {
-            string ErrorPath_1 = LADRlibPaths.LADRlibDebugDumpFolder();
-            string ErrorPath_2 = Path.Combine(ErrorPath_1, "error_log.txt");
-            return ErrorPath_2;
+            string DebugDumpFolder = LADRlibPaths.LADRlibDebugDumpFolder();
+            return Path.Combine(DebugDumpFolder, "error_log.txt");
         }
 
 

@@ -1,921 +1,613 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-
-using LADRlib.Misc;
-using LADRlib.MathLib;
+using System.Windows.Forms;
 
 namespace LADRlib.Util
 {
-    #region MODULAR OPTION FACTORY CLASS
-
     /// <summary>
-    /// Each overload builds an option, runs the matching SetUp method, and optionally adds a
-    /// description. The SetUp methods throw if the default is outside the limits or not in the
-    /// allowed list, so a bad default fails when the option is created.
+    /// Defines a set of generic options that can be saved to XML and use anywhere in the software
     /// </summary>
-    public static class ModularOptionFactory
-    {
-        static public ModularOption ModularOptionValue(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, Value _Value)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpValueOption(_Name, _Value, null, null);
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionValue(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, Value _Value, double? _MinValue, double? _MaxValue)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpValueOption(_Name, _Value, _MinValue, _MaxValue);
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionValue(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, Value _Value, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpValueOption(_Name, _Value, null, null);
-            O.Description = _Description;
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionValue(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, Value _Value, double? _MinValue, double? _MaxValue, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpValueOption(_Name, _Value, _MinValue, _MaxValue);
-            O.Description = _Description;
-
-            return O;
-        }
-
-
-
-        static public ModularOption ModularOptionString(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, String _Value)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpStringOption(_Name, _Value, null);
-
-            return O;
-        }
-        static public ModularOption ModularOptionString(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, String _Value, List<string> _EnumValues)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpStringOption(_Name, _Value, _EnumValues);
-
-            return O;
-        }
-        static public ModularOption ModularOptionString(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, String _Value, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpStringOption(_Name, _Value, null);
-            O.Description = _Description;
-
-            return O;
-        }
-        static public ModularOption ModularOptionString(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, String _Value, List<string> _EnumValues, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpStringOption(_Name, _Value, _EnumValues);
-            O.Description = _Description;
-
-            return O;
-        }
-
-
-        static public ModularOption ModularOptionInt(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, int _Value)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpIntegerOption(_Name, _Value, null, null);
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionInt(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, int _Value, int? _MinValue, int? _MaxValue)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpIntegerOption(_Name, _Value, _MinValue, _MaxValue);
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionInt(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, int _Value, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpIntegerOption(_Name, _Value, null, null);
-            O.Description = _Description;
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionInt(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, int _Value, int? _MinValue, int? _MaxValue, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpIntegerOption(_Name, _Value, _MinValue, _MaxValue);
-            O.Description = _Description;
-
-            return O;
-        }
-
-
-
-        static public ModularOption ModularOptionDbl(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, double _Value)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpDoubleOption(_Name, _Value, null, null);
-
-            return O;
-        }
-        static public ModularOption ModularOptionDbl(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, double _Value, double? _MinValue, double? _MaxValue)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpDoubleOption(_Name, _Value, _MinValue, _MaxValue);
-
-            return O;
-        }
-        static public ModularOption ModularOptionDbl(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, double _Value, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpDoubleOption(_Name, _Value, null, null);
-            O.Description = _Description;
-
-            return O;
-        }
-
-        static public ModularOption ModularOptionDbl(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, double _Value, double? _MinValue, double? _MaxValue, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpDoubleOption(_Name, _Value, _MinValue, _MaxValue);
-            O.Description = _Description;
-
-            return O;
-        }
-
-
-        static public ModularOption ModularOptionBool(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, bool _Value)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpBooleanOption(_Name, _Value);
-
-            return O;
-        }
-        static public ModularOption ModularOptionBool(ModularOptionStatus _Status, ModularOptionBehaviour _Behaviour, string _Name, bool _Value, string _Description)
-        {
-            ModularOption O = new ModularOption() { Status = _Status, Behaviour = _Behaviour };
-
-            O.SetUpBooleanOption(_Name, _Value);
-            O.Description = _Description;
-
-            return O;
-        }
-    }
-    #endregion MODULAR OPTION FACTORY CLASS
-
-
-    #region MODULAR OPTION CLASS
-
+    /// <remarks>
+    /// For options to work in the options editor and also be passable between libraries, the options need to be in a Util assembly
+    /// </remarks>
     [Serializable]
-    public class ModularOption : IComparable
+    public class ModularOptions
     {
-        public ModularOptionStatus Status;
-        public ModularOptionBehaviour Behaviour;
-        public string Name;
         /// <summary>
-        /// The lowered name is cached on first read and never refreshed. Changing Name afterwards
-        /// leaves NameAsLower returning the old text, and reading it while Name is null throws.
+        /// Lookup of options by lower case name; null when it needs to be rebuilt
         /// </summary>
-        private string _NameAsLower = null;
-        [System.Xml.Serialization.XmlIgnore]
-        public string NameAsLower
-        {
-            get
-            {
-                if (_NameAsLower == null)
-                    _NameAsLower = Name.ToLowerInvariant();
+        private Dictionary<string, ModularOption> SearchDictionary;
 
-                return _NameAsLower;
+        /// <summary>
+        /// The options
+        /// </summary>
+        public List<ModularOption> Options = new List<ModularOption>();
+
+        /// <summary>
+        /// Any comments that may be shown when options are displayed in the options editor
+        /// </summary>
+        /// <remarks>
+        /// When options are edited here by hand, XML comments are not obeyed, so it can't adhere to a normal comment standard. That's why this was added- so when options are edited
+        /// by hand or in the editor, all the information about the options stored in that options object is still near.
+        /// </remarks>
+        public string EditingComments = "Options can be edited here by hand or by using the options editor in the software. Min-Max ranges are re-checked when the file is " +
+            "loaded and are only shown here for convenience.";
+
+        /// <summary>
+        /// Identifies the intended use of the options.
+        /// </summary>
+        public ModularOptionsUse Use;
+
+        /// <summary>
+        /// Default constructor, empty use and list of options
+        /// </summary>
+        public ModularOptions() {}
+
+        /// <summary>
+        /// Constructor; empty list of options
+        /// </summary>
+        public ModularOptions(ModularOptionsUse _Use) { Use = _Use; }
+
+        /// <summary>
+        /// Create a copy of the object
+        /// </summary>
+        /// <remarks>
+        /// Copy construct the options because we want to be able to take this object and use it anywhere, regardless of whether the calling code will release.
+        /// This way we don't need
+        /// to store in some location and risk being left with a purged object.
+        /// </remarks>
+        public ModularOptions Clone()
+        {
+            ModularOptions retVal = new ModularOptions();
+            retVal.Use = this.Use;
+
+            retVal.Options = new List<ModularOption>(Options.Count);
+
+            for (int ii = 0; ii < Options.Count; ii++)
+            { retVal.Options.Add(Options[ii].Clone()); }
+
+            // This rebuilds the lookup on this object, not on retVal; the copy starts with no
+            // lookup and is searched by linear scan until its own BuildSearchDictionary is called.
+            BuildSearchDictionary();
+
+            return retVal;
+        }
+
+        /// <summary>
+        /// Determine if an option is set by the options being used
+        /// </summary>
+        /// <param name="Option">The specific option we're looking for</param>
+        /// <returns>True if there's an option with the same name. False otherwise.</returns>
+        public bool IsOptionSet(ModularOption Option)
+        {
+            return IsOptionSet(Option.Name);
+        }
+
+        /// <summary>
+        /// Determine if an option is set by the options being used
+        /// </summary>
+        /// <param name="Name">The option we're looking for by name</param>
+        /// <returns>True if there's an option with the same name. False otherwise.</returns>
+        public bool IsOptionSet(string Name)
+        {
+            // Names are compared in lower case with the invariant culture, so "Foo.Bar" and
+            // "FOO.bar" count as the same option; a null Name throws here.
+            string LowerName = Name.ToLowerInvariant();
+
+            // A null SearchDictionary means it is stale; every mutation in this class sets it to
+            // null, and lookups fall back to a linear scan until BuildSearchDictionary is called
+            // again.
+            if(SearchDictionary != null)
+            { return SearchDictionary.ContainsKey(LowerName); }
+
+            for (int ii = 0; ii < Options.Count; ii++)
+            {
+                if (Options[ii].NameAsLower == LowerName)
+                { return true; }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Add an option to the options model, replacing any option with the same name
+        /// </summary>
+        /// <param name="Option">The option we want to add</param>
+        public void AddOption(ModularOption Option)
+        {
+            // Removing first keeps at most one option per case-insensitive name. The option is
+            // cloned, so later changes to the caller's instance do not reach this collection.
+            RemoveOption(Option.Name);
+            Options.Add(Option.Clone());
+            SearchDictionary = null;
+        }
+
+        /// <summary>
+        /// Ensures that this object as a copy of an option, this is used when validating whether saved options have defaults.
+        /// </summary>
+        /// <remarks>
+        /// With the extensibility enabled in this class (replacing options and defaults in PreLAMDA), users can save
+        /// options but not have the PreLAMDA defaults. When a module or the middle tier requests an option that isn't
+        /// there, there isn't enough information for the software to react and fix the issue. As such, we need to
+        /// run this check at load time
+        /// </remarks>
+        /// <param name="DefaultOption">The option that we want to validate exists</param>
+        public void ValidateOption(ModularOption DefaultOption)
+        {
+            // Options missing from the loaded set are added straight from the default, keeping the
+            // default value.
+            if(!IsOptionSet(DefaultOption))
+            {
+                // Adds directly rather than through AddOption, since IsOptionSet has just shown
+                // there is nothing to replace.
+                Options.Add(DefaultOption.Clone());
+                SearchDictionary = null;
+                return;
+            }
+
+            ModularOption LoadedOption = GetOption(DefaultOption);
+            ModularOption TempOption = DefaultOption.Clone();
+            // Keeps the loaded value but takes everything else (behaviour, lockability and the
+            // rest) from the default, so a saved option picks up changes made to its default
+            // definition.
+            TempOption.Set(LoadedOption.GetValue());
+            // AddOption removes the loaded entry by name and adds a clone, so the stored option is
+            // not the TempOption instance.
+            this.AddOption(TempOption);
+        }
+
+        /// <summary>
+        /// Get an option by name
+        /// </summary>
+        /// <param name="Option">The option we want to request by name</param>
+        /// <returns>The option, or null if it's not found</returns>
+        public ModularOption GetOption(ModularOption Option)
+        {
+            return GetOption(Option.Name);
+        }
+
+        /// <summary>
+        /// Creates the search dictionary of options
+        /// </summary>
+        public void BuildSearchDictionary()
+        {
+            // Reuses the existing dictionary when there is one. Later duplicates by lower-case
+            // name overwrite earlier ones, so with duplicates in Options the lookup holds the last
+            // one while the linear scan in GetOption returns the first.
+            if (SearchDictionary == null)
+            { 
+                
+                SearchDictionary = new Dictionary<string, ModularOption>();
+
+            }
+            else
+            {
+                SearchDictionary.Clear();
+            }
+
+            for (int ii = 0; ii < Options.Count; ii++)
+            {
+                SearchDictionary[Options[ii].NameAsLower] = Options[ii];
             }
         }
 
-        public ModularOptionType TypeOfOption;
-        public string Description;
+        /// <summary>
+        /// Get an option by name
+        /// </summary>
+        /// <param name="Name">The name of the option</param>
+        /// <returns>The option, or null if it's not found</returns>
+        public ModularOption GetOption(string Name)
+        {
+            string LowerName = Name.ToLowerInvariant();
 
-        
+            if (SearchDictionary != null)
+            {
+                ModularOption retVal = null;
+                // TryGetValue leaves retVal null when the name is missing, which gives the
+                // documented null return.
+                SearchDictionary.TryGetValue(LowerName, out retVal);
+                return retVal;
+            }
+
+            for (int ii = 0; ii < Options.Count; ii++)
+            {
+                if (Options[ii].NameAsLower == LowerName)
+                { return Options[ii]; }
+            }
+            return null;
+        }
 
         /// <summary>
-        /// The defaults here are the same values Reset assigns.
+        /// Removes options for a given module
         /// </summary>
-        public bool LockableInProject = true;
-        public string StringValue = "";
-        public double DoubleValue = 0;
-        public bool BooleanValue = false;
-        public int IntegerValue = 0;
-        public Value ValueValue = null;
+        /// <remarks>
+        /// Really used for modules to make them manage their own options and remove old options that are no longer valid. This
+        /// way when something changes in the code the options wont get checked if they don't exist. This may not catch all errors, but it will at least be faster
+        /// since we won't lug around a bunch of bad or redundant options.
+        /// </remarks>
+        /// <param name="ModuleName">The name of the module, and the name of the folder that holds its options</param>
+        public void RemoveModuleOptions(string ModuleName)
+        {
+            string LowerModuleName = ModuleName.ToLowerInvariant();
+            // Iterates backwards so RemoveAt does not shift options that have not been checked
+            // yet.
+            for (int ii = this.Options.Count - 1; ii >= 0; ii--)
+            {
+                // This is a plain prefix match, so a module name "Abc" also removes options of a
+                // module named "Abcd" unless the names include a separator.
+                if (this.Options[ii].NameAsLower.StartsWith(LowerModuleName))
+                {
+                    this.Options.RemoveAt(ii);
+                    SearchDictionary = null;
+                }
+            }
+        }
 
         /// <summary>
-        /// IsNullable makes a null list serialize as an explicit nil element. The ShouldSerialize
-        /// method below skips it when it is null.
+        /// Get a list of options satisfying a search for the beginning of the name. The options are sorted alphabetically.
+        /// Name isn't case sensitive
         /// </summary>
-        [System.Xml.Serialization.XmlElement(IsNullable = true)]
-        public List<string> StringEnumValues;
-
-        public int? MinIntegerValue;
-        public int? MaxIntegerValue;
-        public double? MinDoubleValue;
-        public double? MaxDoubleValue;
-        public double? MinValueValue;
-        public double? MaxValueValue;
-
-        /// <summary>
-        /// The XmlSerializer calls these ShouldSerializeX methods by naming convention. Each one
-        /// writes a field only when it belongs to the current TypeOfOption, which keeps the saved
-        /// data limited to the active type.
-        /// </summary>
-        public bool ShouldSerializeStringValue()
+        /// <param name="SearchTerm">The name we're looking for</param>
+        /// <returns>A list of options that has names that start with the text, or an empty list if nothing found. The options are sorted.</returns>
+        public List<ModularOption> FilterStartsWith(string SearchTerm)
         {
-            return TypeOfOption == ModularOptionType.String;
-        }
-
-        public bool ShouldSerializeDoubleValue()
-        {
-            return TypeOfOption == ModularOptionType.Double;
-        }
-
-        public bool ShouldSerializeBooleanValue()
-        {
-            return TypeOfOption == ModularOptionType.Boolean;
-        }
-
-        public bool ShouldSerializeIntegerValue()
-        {
-            return TypeOfOption == ModularOptionType.Integer;
-        }
-
-        public bool ShouldSerializeValueValue()
-        {
-            return TypeOfOption == ModularOptionType.Value;
-        }
-
-        public bool ShouldSerializeStringEnumValues()
-        {
-            return TypeOfOption == ModularOptionType.String && StringEnumValues != null;
-        }
-
-        public bool ShouldSerializeMinIntegerValue()
-        {
-            return TypeOfOption == ModularOptionType.Integer;
-        }
-
-        public bool ShouldSerializeMaxIntegerValue()
-        {
-            return TypeOfOption == ModularOptionType.Integer;
-        }
-
-        public bool ShouldSerializeMinDoubleValue()
-        {
-            return TypeOfOption == ModularOptionType.Double;
-        }
-
-        public bool ShouldSerializeMaxDoubleValue()
-        {
-            return TypeOfOption == ModularOptionType.Double;
-        }
-
-        public bool ShouldSerializeMinValueValue()
-        {
-            return TypeOfOption == ModularOptionType.Value;
-        }
-
-        public bool ShouldSerializeMaxValueValue()
-        {
-            return TypeOfOption == ModularOptionType.Value;
-        }
-
-        public ModularOption()
-        {
+            List<ModularOption> retVal = new List<ModularOption>();
+            string LowerSearchTerm = SearchTerm.ToLowerInvariant();
             
-        }
-
-        /// <summary>
-        /// Copies every field, but clears the ones the current type does not use. The result
-        /// therefore matches what the ShouldSerialize methods would write. ValueValue and the
-        /// allowed list are copied into new objects, not shared.
-        /// </summary>
-        public ModularOption Clone()
-        {
-            ModularOption Copy = new ModularOption();
-
-            Copy.Status = this.Status;
-            Copy.Name = this.Name;
-            Copy.TypeOfOption = this.TypeOfOption;
-            Copy.Behaviour = this.Behaviour;
-            Copy.Description = this.Description;
-            Copy.LockableInProject = this.LockableInProject;
-            Copy.StringValue = this.StringValue;
-            Copy.DoubleValue = this.DoubleValue;
-            Copy.BooleanValue = this.BooleanValue;
-            Copy.IntegerValue = this.IntegerValue;
-
-            //Deep copy
-
-            if (this.ValueValue != null)
-                Copy.ValueValue = ValueValue.Clone();
-
-            if (StringEnumValues != null)
+            for (int ii = 0; ii < Options.Count; ii++)
             {
-                Copy.StringEnumValues = new List<string>();
-                Copy.StringEnumValues.AddRange(this.StringEnumValues);
-            }
-
-            Copy.MinIntegerValue = MinIntegerValue;
-            Copy.MaxIntegerValue = MaxIntegerValue;
-            Copy.MinDoubleValue = MinDoubleValue;
-            Copy.MaxDoubleValue = MaxDoubleValue;
-            Copy.MinValueValue = MinValueValue;
-            Copy.MaxValueValue = MaxValueValue;
-
-            //Set the option that is not used to default, these will not be serialized
-
-            if (TypeOfOption != ModularOptionType.String)
-            {
-                Copy.StringValue = "";
-                Copy.StringEnumValues = null;
-            }
-
-            if (TypeOfOption != ModularOptionType.Integer)
-            {
-                Copy.IntegerValue = 0;
-                Copy.MinIntegerValue = null;
-                Copy.MaxIntegerValue = null;
-            }
-
-            if (TypeOfOption != ModularOptionType.Double)
-            {
-                Copy.DoubleValue = 0.0;
-                Copy.MinDoubleValue = null;
-                Copy.MaxDoubleValue = null;
-            }
-
-            if (TypeOfOption != ModularOptionType.Boolean)
-            {
-                Copy.BooleanValue = false;
-            }
-
-            if (TypeOfOption != ModularOptionType.Value)
-            {
-                Copy.ValueValue = null;
-                Copy.MinValueValue = null;
-                Copy.MaxValueValue = null;
-            }
-
-            return Copy;
-        }
-
-        /// <summary>
-        /// Checks the default against the limits before anything is changed, so a failure leaves
-        /// the option untouched. _Value must not be null. The stored value is a clone, so later
-        /// changes to the caller's object do not affect the option.
-        /// </summary>
-        public void SetUpValueOption(string _Name, Value _Value, double? _MinValue, double? _MaxValue)
-        {
-            if (_MinValue != null)
-                if (_Value.Number < _MinValue)
-                    throw new Exception("Programming error, the Value(" + _Value.Number.ToString() + ") is less than the specified MinValue(" + _MinValue.ToString() + ").");
-
-            if (_MaxValue != null)
-                if (_Value.Number > _MaxValue)
-                    throw new Exception("Programming error, the Value(" + _Value.Number.ToString() + ") is more than the specified MaxValue(" + _MaxValue.ToString() + ").");
-
-
-            // Reset runs after validation and before the new fields are assigned, so nothing left
-            // over from a previous type survives.
-            Reset();
-
-            Name = _Name;
-            TypeOfOption = ModularOptionType.Value;
-            ValueValue = _Value.Clone();
-            MinValueValue = _MinValue;
-            MaxValueValue = _MaxValue;
-        }
-            
-
-        /// <summary>
-        /// The default must appear in _EnumValues, compared case-insensitively. A null list means
-        /// any text is allowed. An empty list always throws, because the default cannot be found in
-        /// it.
-        /// </summary>
-        public void SetUpStringOption(string _Name, string _Value, List<string> _EnumValues)
-        {
-            if (_EnumValues != null)
-            {
-                //_EnumValues must contain the default value
-                bool Found = false;
-                for (var i = 0; i < _EnumValues.Count; i++)
-                    if (_EnumValues[i].ToLowerInvariant() == _Value.ToLowerInvariant())
-                    {
-                        Found = true;
-                        break;
-                    }
-
-                if (!Found)
-                    throw new Exception("Programming error, the Value(" + _Value + ") was not found in the list of allowed values.");
-            }
-
-
-            Reset();
-
-            Name = _Name;
-            TypeOfOption = ModularOptionType.String;
-            StringValue = _Value;
-            // The list is copied, so later changes to the caller's list do not alter the allowed
-            // values.
-            if (_EnumValues != null)
-            {
-                StringEnumValues = new List<string>();
-                StringEnumValues.AddRange(_EnumValues);
-            }
-        }
-
-        /// <summary>
-        /// The limits are inclusive: a default equal to Min or Max is accepted.
-        /// </summary>
-        public void SetUpIntegerOption(string _Name, int _Value, int? _MinValue, int? _MaxValue)
-        {
-            if (_MinValue != null)
-                if (_Value < _MinValue)
-                    throw new Exception("Programming error, the Value(" + _Value.ToString() + ") is less than the specified MinValue(" + _MinValue.ToString() + ").");
-
-            if (_MaxValue != null)
-                if (_Value > _MaxValue)
-                    throw new Exception("Programming error, the Value(" + _Value.ToString() + ") is more than the specified MaxValue(" + _MaxValue.ToString() + ").");
-
-
-            Reset();
-
-            Name = _Name;
-            TypeOfOption = ModularOptionType.Integer;
-            IntegerValue = _Value;
-            MinIntegerValue = _MinValue;
-            MaxIntegerValue = _MaxValue;
-        }
-
-        public void SetUpDoubleOption(string _Name, double _Value, double? _MinValue, double? _MaxValue)
-        {
-            if (_MinValue != null)
-                if (_Value < _MinValue)
-                    throw new Exception("Programming error, the Value(" + _Value.ToString() + ") is less than the specified MinValue(" + _MinValue.ToString() + ").");
-
-            if (_MaxValue != null)
-                if (_Value > _MaxValue)
-                    throw new Exception("Programming error, the Value(" + _Value.ToString() + ") is more than the specified MaxValue(" + _MaxValue.ToString() + ").");
-
-
-            Reset();
-
-            Name = _Name;
-            TypeOfOption = ModularOptionType.Double;
-            DoubleValue = _Value;
-            MinDoubleValue = _MinValue;
-            MaxDoubleValue = _MaxValue;
-        }
-
-        public void SetUpBooleanOption(string _Name, bool _Value)
-        {
-            Reset();
-
-            Name = _Name;
-            TypeOfOption = ModularOptionType.Boolean;
-            BooleanValue = _Value;
-        }
-
-
-
-        /// <summary>
-        /// Defaults to three decimal places for Double options.
-        /// </summary>
-        public string Get()
-        {
-            return Get(3);
-        }
-
-        /// <summary>
-        /// The decimal places are clamped to 0..17 and only affect Double options. For example,
-        /// 1234.5 with 2 gives "1,234.50" in a culture that uses comma grouping, because the "N"
-        /// format adds group separators.
-        /// </summary>
-        public string Get(int NumDecimalPlaces)
-        {
-            if (NumDecimalPlaces < 0)
-                NumDecimalPlaces = 0;
-
-            if (NumDecimalPlaces > 17)
-                NumDecimalPlaces = 17;
-
-
-            switch (TypeOfOption)
-            {
-                case ModularOptionType.String:
-                    return StringValue;
-                case ModularOptionType.Integer:
-                    return IntegerValue.ToString();
-                case ModularOptionType.Double:
-                    return DoubleValue.ToString("N" + NumDecimalPlaces.ToString());
-                case ModularOptionType.Boolean:
-                    return BooleanValue.ToString();
-                case ModularOptionType.Value:
-                    if (ValueValue == null)
-                        return "";
-                    else
-                        return ValueValue.ToString();
-                default:
-                    return "--";
-            }
-        }
-
-        /// <summary>
-        /// Text that fails to parse is ignored and the option keeps its value. For Value options,
-        /// the Value constructor interprets the text, and Set rejects the result if IsValid is
-        /// false.
-        /// </summary>
-        public void SetFromString(string _Value)
-        {
-            switch (TypeOfOption)
-            {
-                case ModularOptionType.String:
-                    Set(_Value);
-                    break;
-                case ModularOptionType.Double:
-                    {
-                        if (Parsing.TryParseDouble(_Value, out double parsedDouble))
-                            Set(parsedDouble);
-                        break;
-                    }
-                case ModularOptionType.Integer:
-                    {
-                        if (Parsing.TryParseInt(_Value, out int parsedInt))
-                            Set(parsedInt);
-                        break;
-                    }
-                case ModularOptionType.Boolean:
-                    {
-                        if (bool.TryParse(_Value, out bool parsedBool))
-                            Set(parsedBool);
-                        break;
-                    }
-                case ModularOptionType.Value:
-                    {
-                        Value v = new Value(_Value);
-                        Set(v);
-                        break;
-                    }
-            }
-        }
-
-        /// <summary>
-        /// Nullable numeric types count as numeric. For example, int? gives true, while string and
-        /// bool give false.
-        /// </summary>
-        public static bool IsNumericType(Type type)
-        {
-            switch (Type.GetTypeCode(type))
-            {
-                case TypeCode.Byte:
-                case TypeCode.SByte:
-                case TypeCode.UInt16:
-                case TypeCode.UInt32:
-                case TypeCode.UInt64:
-                case TypeCode.Int16:
-                case TypeCode.Int32:
-                case TypeCode.Int64:
-                case TypeCode.Decimal:
-                case TypeCode.Double:
-                case TypeCode.Single:
-                    return true;
-                case TypeCode.Object:
-                    // Unwraps Nullable<T> and tests T.
-                    if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>))
-                        return IsNumericType(Nullable.GetUnderlyingType(type));
-
-                    return false;
-                default:
-                    return false;
-            }
-        }
-
-        //returns true if the internal value has changed
-        public bool Set(object _Value)  //not using generics so user can quickly do Set(someNumber/TextBox.Text/someValue);
-        {
-            if (TypeOfOption == ModularOptionType.Double)
-            {
-                // Only numeric CLR types are accepted. A string such as TextBox text returns false
-                // here, so text input goes through SetFromString. The number is converted via its
-                // ToString and then parsed back.
-                if (IsNumericType(_Value.GetType()))
+                if (Options[ii].NameAsLower.StartsWith(LowerSearchTerm))
                 {
-                    double v = 0.0;
-                    if (!Parsing.TryParseDouble(_Value.ToString(), out v))
-                        return false;
-                    // Clamping to the limits is skipped in the development build, so values
-                    // outside the range are stored there as given.
-                    if (!LADRlibSystem.DEVELOPMENT_VERSION)
-                    {
-                        if (MaxDoubleValue != null && v > (double)MaxDoubleValue)
-                            v = (double)MaxDoubleValue;
-
-                        if (MinDoubleValue != null && v < (double)MinDoubleValue)
-                            v = (double)MinDoubleValue;
-                    }
-                     
-                    if (DoubleValue != v)
-                    {
-                        DoubleValue = v;
-                        return true;
-                    }
+                    retVal.Add(Options[ii]);
                 }
-
-                return false;
             }
 
-            if (TypeOfOption == ModularOptionType.Integer)
-            {
-                if (IsNumericType(_Value.GetType()))
-                {
-                    int v = 0;
-                    // A non-integral number such as 2.5 gives text that TryParseInt is expected to
-                    // reject, and then false is returned without any change.
-                    if (!Parsing.TryParseInt(_Value.ToString(), out v))
-                        return false;
+            // Sorting relies on ModularOption's own comparison; the filters return the stored
+            // instances, not copies.
+            retVal.Sort();
 
-                    if (!LADRlibSystem.DEVELOPMENT_VERSION)
-                    {
-                        // The maximum is applied before the minimum, so if Min > Max the result
-                        // ends at Min.
-                        if (MaxIntegerValue != null && v > MaxIntegerValue)
-                            v = (int)MaxIntegerValue;
-
-                        if (MinIntegerValue != null && v < MinIntegerValue)
-                            v = (int)MinIntegerValue;
-                    }
-
-                    if (IntegerValue != v)
-                    {
-                        IntegerValue = v;
-                        return true;
-                    }
-                }
-
-                return false;
-            }
-
-            if (TypeOfOption == ModularOptionType.String)
-            {
-                if (_Value is string)
-                {
-                    string v = (string)_Value;
-
-                    if (StringEnumValues != null)
-                    {
-                        // The set-up step copies a list that must hold the default, so a non-null
-                        // list normally has at least one entry. An empty list would leave nothing
-                        // to fall back on.
-                        if (StringEnumValues.Count <= 0)   //this should be impossible
-                            throw new Exception("If StringEnumValues is not null, it must contain at least one valid string.");
-
-                        bool foundNew = false;
-                        bool foundOld = false;
-
-                        // Matching is case-insensitive, but the caller's casing is stored.
-                        // Set("a") against the entry "A" stores "a".
-                        for (var i = 0; i < StringEnumValues.Count; i++)
-                        {
-                            if (StringEnumValues[i].ToLowerInvariant() == v.ToLowerInvariant())
-                                foundNew = true;
-
-                            if (StringEnumValues[i].ToLowerInvariant() == StringValue.ToLowerInvariant())
-                                foundOld = true;
-
-                            if (foundNew && foundOld)
-                                break;
-                        }
-
-                        // If the new text is not in the allowed list, the current value is kept
-                        // when it is itself allowed. Otherwise the first list entry replaces it.
-                        // For example, with list { A | B } and stored "B", Set("x") returns false
-                        // and "B" stays. With stored "z", Set("x") stores "A".
-                        if (!foundNew)
-                        {
-                            if (foundOld)
-                                return false; //silently return if the new string is not allowed but the old is. This simplifies the UI interface code
-                            else
-                                v = StringEnumValues[0];
-                        }
-                    } 
-                    
-                    // Strings longer than 10240 characters are refused without changing the stored
-                    // value. This check runs after the allowed-list step, so an entry from the
-                    // list is also subject to it.
-                    if (v.Length > 10240) //10K chars max, we cannot have unbounded lenghts unfortunately as MDO files on hard drive could get corrupted and then cause programs to malfunction
-                        return false; 
-
-                    if (StringValue != v)
-                    {
-                        StringValue = v;
-                        return true;
-                    }
-                }
-
-                return false;
-            }
-
-            if (TypeOfOption == ModularOptionType.Boolean)
-            {
-                if (_Value is bool)
-                {
-                    bool v = (bool)_Value;
-                    if (v != BooleanValue)
-                    {
-                        BooleanValue = v;
-                        return true;
-                    }
-                }
-
-                return false;
-            }
-
-            if (TypeOfOption == ModularOptionType.Value)
-            {
-                if (_Value is Value)
-                {
-                    Value v = (Value)_Value;
-                    // A null argument fails the "is Value" test above, so this branch is reached
-                    // only for non-null objects.
-                    if (v == null)
-                        return false;
-                    if (!v.IsValid())
-                        return false;
-
-                    if (!LADRlibSystem.DEVELOPMENT_VERSION)
-                    {
-                        // The clamp writes into the caller's Value object, and that same object is
-                        // then stored without being cloned.
-                        if (MinValueValue != null && v.Number < (double)MinValueValue)
-                            v.Number = (double)MinValueValue;
-
-                        if (MaxValueValue != null && v.Number > (double)MaxValueValue)
-                            v.Number = (double)MaxValueValue;
-                    }
-
-                    // This compares with the Value type's != operator, as defined by that type.
-                    if (ValueValue != v)
-                    {
-                        ValueValue = v;
-                        return true;
-                    }
-                }
-
-                return false;
-            }
-
-            // Reached only when TypeOfOption holds a value that none of the branches above handle.
-            throw new Exception("Unsupported value type for ModularOption.");
+            return retVal;
         }
 
-        //returns the allowed range ("X - Y", "≤Y" or "≥X") or the allowed strings as string
-        public string Guidance()
+        /// <summary>
+        /// Get a list of options satisfying a search for the end of the name. The options are sorted alphabetically.
+        /// Name isn't case sensitive
+        /// </summary>
+        /// <param name="SearchTerm">The name we're looking for</param>
+        /// <returns>A list of options that has names that end with the text, or an empty list if nothing found. The options are sorted.</returns>
+        public List<ModularOption> FilterEndsWith(string SearchTerm)
         {
-            switch (TypeOfOption)
+            List<ModularOption> retVal = new List<ModularOption>();
+            string LowerSearchTerm = SearchTerm.ToLowerInvariant();
+
+            for (int ii = 0; ii < Options.Count; ii++)
             {
-                case ModularOptionType.String:
-                    if (StringEnumValues != null && StringEnumValues.Count > 0)
-                        return "{ " + string.Join(" | ", StringEnumValues.ToArray()) + " }";
-                    else
-                        return "";
+                if (Options[ii].NameAsLower.EndsWith(LowerSearchTerm))
+                {
+                    retVal.Add(Options[ii]);
+                }
+            }
 
-                case ModularOptionType.Integer:
-                    if (MinIntegerValue != null && MaxIntegerValue != null)
-                        return MinIntegerValue.ToString() + " - " + MaxIntegerValue.ToString();
+            retVal.Sort();
 
-                    if (MaxIntegerValue != null)
-                        return "≤" + MaxIntegerValue.ToString();
+            return retVal;
+        }
 
-                    if (MinIntegerValue != null)
-                        return "≥" + MinIntegerValue.ToString();
+        /// <summary>
+        /// Get a list of options satisfying a search for the containing words. The options are sorted alphabetically.
+        /// Name isn't case sensitive
+        /// </summary>
+        /// <param name="SearchTerm">The name we're looking for</param>
+        /// <returns>A list of options that has names that contain the text, or an empty list if nothing found. The options are sorted.</returns>
+        public List<ModularOption> FilterContains(string SearchTerm)
+        {
+            List<ModularOption> retVal = new List<ModularOption>();
+            string LowerSearchTerm = SearchTerm.ToLowerInvariant();
 
-                    return "";
+            for (int ii = 0; ii < Options.Count; ii++)
+            {
+                if (Options[ii].NameAsLower.Contains(LowerSearchTerm))
+                {
+                    retVal.Add(Options[ii]);
+                }
+            }
 
-                case ModularOptionType.Double:
-                    if (MinDoubleValue != null && MaxDoubleValue != null)
-                        return MinDoubleValue.ToString() + " - " + MaxDoubleValue.ToString();
+            retVal.Sort();
 
-                    if (MaxDoubleValue != null)
-                        return "≤" + MaxDoubleValue.ToString();
+            return retVal;
+        }
 
-                    if (MinDoubleValue != null)
-                        return "≥" + MinDoubleValue.ToString();
+        /// <summary>
+        /// Returns a copy of the module options that are module defaults
+        /// </summary>
+        /// <param name="ModuleName">The module name</param>
+        /// <returns>A copy of the module options that are module defaults</returns>
+        public ModularOptions GetModuleOptions(string ModuleName)
+        {
+            ModularOptions retVal = new ModularOptions(this.Use);
+            string LowerModuleName = ModuleName.ToLowerInvariant();
+            // Iterates backwards, so the options are added in reverse of their stored order.
+            for (int ii = this.Options.Count - 1; ii >= 0; ii--)
+            {
+                if(this.Options[ii].Behaviour == ModularOptionBehaviour.ProfileIsModuleDefault 
+                    && this.Options[ii].NameAsLower.StartsWith(LowerModuleName))
+                {
+                    // Clones so that edits to the returned set leave this one untouched.
+                    retVal.Options.Add(this.Options[ii].Clone());
+                }
+            }
 
-                    return "";
+            retVal.BuildSearchDictionary();
+            return retVal;
+        }
 
-                case ModularOptionType.Boolean:
-                    return "";
-
-                case ModularOptionType.Value:
-                    if (MinValueValue != null && MaxValueValue != null)
-                        return MinValueValue.ToString() + " - " + MaxValueValue.ToString();
-
-                    if (MaxValueValue != null)
-                        return "≤" + MaxValueValue.ToString();
-
-                    if (MinValueValue != null)
-                        return "≥" + MinValueValue.ToString();
-
-                    return "";
-
-                default:
-                    throw new Exception("Option type is not supported.");
+        /// <summary>
+        /// Restores a given module to program defaults
+        /// </summary>
+        /// <param name="ModuleName">The name of the module to restore</param>
+        public void RestoreModuleDefaults(string ModuleName)
+        {
+            string LowerModuleName = ModuleName.ToLowerInvariant();
+            // Only options with ProfileIsModuleDefault behaviour are restored; other options of
+            // the module keep their current values.
+            ModularOptions ProgramDefaults = ModularOptionDefaults.GetAllDefaults();
+            for (int ii = 0; ii < ProgramDefaults.Options.Count; ii++)
+            {
+                if (ProgramDefaults.Options[ii].Behaviour == ModularOptionBehaviour.ProfileIsModuleDefault
+                    && ProgramDefaults.Options[ii].NameAsLower.StartsWith(LowerModuleName))
+                {
+                    this.AddOption(ProgramDefaults.Options[ii]);
+                }
             }
         }
 
         /// <summary>
-        /// Returns the stored value boxed according to the current type. An unknown type throws.
+        /// Search knows Options and remove any options with the given name
         /// </summary>
-        public object GetValue()
+        /// <param name="Name">The name of the option to remove</param>
+        public void RemoveOption(string Name)
         {
-            switch(TypeOfOption)
+            string LowerName = Name.ToLowerInvariant();
+            for(int ii = Options.Count - 1; ii >= 0; ii--)
             {
-                case ModularOptionType.String:
-                    return StringValue;
-                case ModularOptionType.Integer:
-                    return IntegerValue;
-                case ModularOptionType.Double:
-                    return DoubleValue;
-                case ModularOptionType.Boolean:
-                    return BooleanValue;
-                case ModularOptionType.Value:
-                    return ValueValue;
-                default:
-                    throw new Exception("Option type is not supported.");
+                if(Options[ii].NameAsLower == LowerName)
+                {
+                    Options.RemoveAt(ii);
+                    SearchDictionary = null;
+                }
             }
         }
 
         /// <summary>
-        /// Restores every field to its initial state, including LockableInProject. Status,
-        /// Behaviour and Description are left as they are.
+        /// Update all the locked project options given a profile whose values we want the options to take
         /// </summary>
-        private void Reset()
+        /// <param name="WorkingProfile">The profile to get the options from</param>
+        public void UpdateAllLockedProjectOptions(Profile WorkingProfile)
         {
-            Name = "";
-            TypeOfOption = ModularOptionType.String;
-            LockableInProject = true;
-            StringValue = "";
-            DoubleValue = 0.0;
-            BooleanValue = false;
-            IntegerValue = 0;
-            ValueValue = null;
-            StringEnumValues = null;
-            MinIntegerValue = null;
-            MaxIntegerValue = null;
-            MinDoubleValue = null;
-            MaxDoubleValue = null;
-            MinValueValue = null;
-            MaxValueValue = null;
+            if (WorkingProfile == null)
+            { return; }
+
+            // The profile must contain this option; GetOption returns null when it is missing, and
+            // the next line would then throw.
+            ModularOption ShouldLockInProjects = WorkingProfile.Options.GetOption("Profile.Management.LockProjects");
+
+            if (ShouldLockInProjects.BooleanValue == false)
+            { return; }
+
+            for (int ii = 0; ii < WorkingProfile.Options.Options.Count; ii++)
+            {
+                // Only options that are both ProfileIsDefault and lockable are copied, replacing
+                // any project value under the same name.
+                if (WorkingProfile.Options.Options[ii].Behaviour == ModularOptionBehaviour.ProfileIsDefault
+                    && WorkingProfile.Options.Options[ii].LockableInProject)
+                {
+                    this.AddOption(WorkingProfile.Options.Options[ii]);
+                }
+            }
+
+            BuildSearchDictionary();
         }
 
-        #region IComparable Interface
+        #region Reset Options
+        /// <summary>
+        /// Resets the options to defaults for when the program first is used
+        /// </summary>
+        public void ApplyDefaultsToProgram()
+        {
+            // Clearing Options without nulling SearchDictionary is fine here because AddOption
+            // nulls it on its first call. With no matching defaults the lookup is still rebuilt
+            // below, from the empty list.
+            this.Options.Clear();
+            ModularOptions DefaultOpts = ModularOptionDefaults.GetAllDefaults();
+            for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
+            {
+                if (DefaultOpts.Options[ii].Behaviour == ModularOptionBehaviour.Program)
+                {
+                    this.AddOption(DefaultOpts.Options[ii]);
+                }
+            }
+
+            BuildSearchDictionary();
+        }
 
         /// <summary>
-        /// Options are ordered by Name using culture-sensitive string comparison. Null and
-        /// non-option objects sort after this instance. A null Name on this instance throws.
+        /// Resets the options to defaults for new profiles
         /// </summary>
-        public int CompareTo(object obj)
+        public void ApplyDefaultsToProfile()
         {
-            if (obj == null)
-                return -1;
+            this.Options.Clear();
+            ModularOptions DefaultOpts = ModularOptionDefaults.GetAllDefaults();
+            for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
+            {
+                ModularOptionBehaviour optBehavior = DefaultOpts.Options[ii].Behaviour;
+                if (optBehavior == ModularOptionBehaviour.Profile || 
+                    optBehavior == ModularOptionBehaviour.ProfileIsDefault || 
+                    optBehavior == ModularOptionBehaviour.ProfileIsModuleDefault)
+                {
+                    this.AddOption(DefaultOpts.Options[ii]);
+                }
+            }
 
-            if (obj is ModularOption)
-                return Name.CompareTo(((ModularOption)obj).Name);
-
-            return -1;
+            BuildSearchDictionary();
         }
-        #endregion IComparable Interface
 
+        /// <summary>
+        /// Takes current options and checks them against default options for new profile options
+        /// </summary>
+        /// <param name="Defaults">The default options profile used to validate</param>
+        public void ValidateAllDefaults(ModularOptions Defaults)
+        {
+
+            // Drops saved options that no longer exist in the defaults, checking from the end so
+            // RemoveAt is safe.
+            for (int ii = this.Options.Count - 1; ii >= 0; ii--)
+            {
+                if (!Defaults.IsOptionSet(this.Options[ii].Name))
+                {
+                    this.Options.RemoveAt(ii);
+                    SearchDictionary = null;
+                }
+            }
+
+            // Each default is then added if missing or refreshed with its saved value, so
+            // afterwards the set matches Defaults name for name.
+            foreach (ModularOption DefaultOpt in Defaults.Options)
+            {
+                this.ValidateOption(DefaultOpt);
+            }
+
+            BuildSearchDictionary();
+        }
+
+        /// <summary>
+        /// Resets the options to defaults for when the project has different behavior
+        /// </summary>
+        /// <param name="Defaults">The default options profile used to validate</param>
+        public void ApplyDefaults(ModularOptions Defaults)
+        {
+            this.Options.Clear();
+            // Clearing the lookup here keeps it from being searched while it is stale if Defaults
+            // is empty, since AddOption would never run to null it.
+            SearchDictionary = null;
+            foreach (ModularOption DefaultOpt in Defaults.Options)
+            {
+                this.AddOption(DefaultOpt);
+            }
+
+            BuildSearchDictionary();
+        }
+
+        /// <summary>
+        /// Takes current options and checks them against default options for making defaults at the software level
+        /// </summary>
+        public void ValidateDefaultsInProgram()
+        {
+            ModularOptions Defaults = ModularOptionDefaults.GetProgramDefaults();
+            ValidateAllDefaults(Defaults);
+        }
+
+        /// <summary>
+        /// Takes current options and checks them against default options for making defaults at the profile level
+        /// </summary>
+        public void ValidateDefaultsInProfile()
+        {
+            ModularOptions Defaults = ModularOptionDefaults.GetProfileDefaults();
+            ValidateAllDefaults(Defaults);
+        }
+
+        /// <summary>
+        /// Resets the options to defaults for when the project has different behavior
+        /// </summary>
+        /// <param name="ProfileDefaults">Profile options whose ProfileIsDefault options are added</param>
+        /// <remarks>Replaces current options with PreLAMDA project defaults, then adds any profile options that have ProfileIsDefault as behavior</remarks>
+        public void ApplyDefaultsToProject(ModularOptions ProfileDefaults)
+        {
+            this.Options.Clear();
+            ModularOptions DefaultOpts = ModularOptionDefaults.GetAllDefaults();
+            for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
+            {
+                if (DefaultOpts.Options[ii].Behaviour == ModularOptionBehaviour.Project)
+                {
+                    this.AddOption(DefaultOpts.Options[ii]);
+                }
+            }
+
+            // Profile options are added after the project defaults, so a ProfileIsDefault option
+            // replaces a project default with the same name.
+            for (int ii = 0; ii < ProfileDefaults.Options.Count; ii++)
+            {
+                if (ProfileDefaults.Options[ii].Behaviour == ModularOptionBehaviour.ProfileIsDefault)
+                {
+                    this.AddOption(ProfileDefaults.Options[ii]);
+                }
+            }
+
+            BuildSearchDictionary();
+        }
+
+        /// <summary>
+        /// Applies the project defaults over the current options
+        /// </summary>
+        /// <remarks>Merges current options with PreLAMDA project defaults</remarks>
+        public void ApplyDefaultsToProject()
+        {
+            // Unlike the overload with ProfileDefaults, this keeps existing options and only
+            // overwrites or adds Project defaults, which lose their current values.
+            ModularOptions DefaultOpts = ModularOptionDefaults.GetAllDefaults();
+            for (int ii = 0; ii < DefaultOpts.Options.Count; ii++)
+            {
+                if (DefaultOpts.Options[ii].Behaviour == ModularOptionBehaviour.Project)
+                {
+                    this.AddOption(DefaultOpts.Options[ii]);
+                }
+            }
+
+            BuildSearchDictionary();
+        }
+
+        /// <summary>
+        /// Takes current options and checks them against default options for newer project options
+        /// </summary>
+        /// <param name="SourceProfile">The profile whose options are used to validate</param>
+        public void ValidateDefaultsInProject(Profile SourceProfile)
+        {
+            ModularOptions Defaults = ModularOptionDefaults.GetAllDefaults();
+
+            // Pruning compares against all program defaults, not just Project ones, so any option
+            // known to the program survives here.
+            for (int ii = this.Options.Count - 1; ii >= 0; ii--)
+            {
+                if (!Defaults.IsOptionSet(this.Options[ii].Name))
+                {
+                    this.Options.RemoveAt(ii);
+                    SearchDictionary = null;
+                }
+            }
+
+            for (int ii = 0; ii < Defaults.Options.Count; ii++)
+            {
+                if(Defaults.Options[ii].Behaviour == ModularOptionBehaviour.Project)
+                {
+                    this.ValidateOption(Defaults.Options[ii]);
+                } 
+            }
+
+            // Profile defaults are validated after project defaults, so for a shared name the
+            // definition from the profile is the one kept.
+            for (int ii = 0; ii < SourceProfile.Options.Options.Count; ii++)
+            {
+                if (SourceProfile.Options.Options[ii].Behaviour == ModularOptionBehaviour.ProfileIsDefault)
+                {
+                    this.ValidateOption(SourceProfile.Options.Options[ii]);
+                }
+            }
+
+            // Locked profile values are pushed last so they override any value kept by validation.
+            // SourceProfile must not be null here, since it is dereferenced above before this
+            // null-safe call.
+            UpdateAllLockedProjectOptions(SourceProfile);
+            BuildSearchDictionary();
+        }
+        #endregion
     }
-    #endregion MODULAR OPTION CLASS
 }

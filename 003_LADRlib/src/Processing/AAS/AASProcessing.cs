@@ -1536,7 +1536,7 @@ namespace LADRlib.Processing.AAS
                 return;
             }
 
-            bool NotDestroyer = false;
+            bool Done = false;
             int lastInputCount;
             do
             {
@@ -1546,17 +1546,17 @@ namespace LADRlib.Processing.AAS
                 Input = Output;
                 if (Output.Count <= 1)
                 {
-                    NotDestroyer = true;
+                    Done = true;
                 }
                 else
                 {
                     if (Output.Count == lastInputCount)
                     {
-                        NotDestroyer = true;
+                        Done = true;
                     }            
                 }
 
-            } while (NotDestroyer == false);
+            } while (Done == false);
         }
 
         /// <summary>
@@ -1752,8 +1752,7 @@ namespace LADRlib.Processing.AAS
                 }
             }
 
-            bool Result = Flag;
-            return Result;
+            return Flag;
         }
 
         public static bool GenericAssess(List<double> Values, List<double> TimeValues, List<double> CountingUncertainty, AAS_Stage1_Settings Settings)
