@@ -128,20 +128,20 @@ namespace LorsaNor.RadiogenicDating
 			}
 			ChartPadding = (int)((float)ChartPadding * ResolutionFactor);
 			ChartFontSize = (int)Math.Ceiling((float)LADRlib.Plotting.Fonts.SafeFont.Size * ResolutionFactor);
-			float num = 1f;
+			float lineWidthFactor = 1f;
 			if (ResolutionFactor >= 1.5f)
 			{
-				num = 3f;
+				lineWidthFactor = 3f;
 			}
 			else if ((double)ResolutionFactor >= 1.25)
 			{
-				num = 2f;
+				lineWidthFactor = 2f;
 			}
 			else
 			{
-				num = 1f;
+				lineWidthFactor = 1f;
 			}
-			LineWidth *= num;
+			LineWidth *= lineWidthFactor;
 		}
 
 		public void UpdateGUI()
@@ -195,75 +195,75 @@ namespace LorsaNor.RadiogenicDating
 		{
 			try
 			{
-				double item = PlotConcordia.ComputeAgeX(ValueBounds.X);
-				double item2 = PlotConcordia.ComputeAgeX(ValueBounds.X + ValueBounds.Width);
-				double item3 = PlotConcordia.ComputeAgeY(ValueBounds.Y);
-				double item4 = PlotConcordia.ComputeAgeY(ValueBounds.Y + ValueBounds.Height);
-				double num = 1E-06;
-				double num2 = 10000.0;
-				List<double> list = new List<double>();
-				if (!double.IsInfinity(item) & !double.IsNaN(item))
+				double ageAtLeft = PlotConcordia.ComputeAgeX(ValueBounds.X);
+				double ageAtRight = PlotConcordia.ComputeAgeX(ValueBounds.X + ValueBounds.Width);
+				double ageAtBottom = PlotConcordia.ComputeAgeY(ValueBounds.Y);
+				double ageAtTop = PlotConcordia.ComputeAgeY(ValueBounds.Y + ValueBounds.Height);
+				double minAllowedAge = 1E-06;
+				double maxAllowedAge = 10000.0;
+				List<double> ages = new List<double>();
+				if (!double.IsInfinity(ageAtLeft) & !double.IsNaN(ageAtLeft))
 				{
-					if (item < num)
+					if (ageAtLeft < minAllowedAge)
 					{
-						list.Add(num);
+						ages.Add(minAllowedAge);
 					}
-					else if (item > num2)
+					else if (ageAtLeft > maxAllowedAge)
 					{
-						list.Add(num2);
+						ages.Add(maxAllowedAge);
 					}
 					else
 					{
-						list.Add(item);
+						ages.Add(ageAtLeft);
 					}
 				}
-				if (!double.IsInfinity(item2) & !double.IsNaN(item2))
+				if (!double.IsInfinity(ageAtRight) & !double.IsNaN(ageAtRight))
 				{
-					if (item2 < num)
+					if (ageAtRight < minAllowedAge)
 					{
-						list.Add(num);
+						ages.Add(minAllowedAge);
 					}
-					else if (item2 > num2)
+					else if (ageAtRight > maxAllowedAge)
 					{
-						list.Add(num2);
+						ages.Add(maxAllowedAge);
 					}
 					else
 					{
-						list.Add(item2);
+						ages.Add(ageAtRight);
 					}
 				}
-				if (!double.IsInfinity(item3) & !double.IsNaN(item3))
+				if (!double.IsInfinity(ageAtBottom) & !double.IsNaN(ageAtBottom))
 				{
-					if (item3 < num)
+					if (ageAtBottom < minAllowedAge)
 					{
-						list.Add(num);
+						ages.Add(minAllowedAge);
 					}
-					else if (item3 > num2)
+					else if (ageAtBottom > maxAllowedAge)
 					{
-						list.Add(num2);
+						ages.Add(maxAllowedAge);
 					}
 					else
 					{
-						list.Add(item3);
+						ages.Add(ageAtBottom);
 					}
 				}
-				if (!double.IsInfinity(item4) & !double.IsNaN(item4))
+				if (!double.IsInfinity(ageAtTop) & !double.IsNaN(ageAtTop))
 				{
-					if (item4 < num)
+					if (ageAtTop < minAllowedAge)
 					{
-						list.Add(num);
+						ages.Add(minAllowedAge);
 					}
-					else if (item4 > num2)
+					else if (ageAtTop > maxAllowedAge)
 					{
-						list.Add(num2);
+						ages.Add(maxAllowedAge);
 					}
 					else
 					{
-						list.Add(item4);
+						ages.Add(ageAtTop);
 					}
 				}
-				MinAge = list.Min();
-				MaxAge = list.Max();
+				MinAge = ages.Min();
+				MaxAge = ages.Max();
 				if (MinAge == MaxAge)
 				{
 					throw new Exception("No age range.");
@@ -292,45 +292,45 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return result;
 			}
-			List<float> list = new List<float>();
-			List<float> list2 = new List<float>();
+			List<float> quarterXs = new List<float>();
+			List<float> quarterYs = new List<float>();
 			for (int i = 0; i < PixelsOnChart.Count / 4; i++)
 			{
-				list.Add(PixelsOnChart[i].X);
-				list2.Add(PixelsOnChart[i].Y);
+				quarterXs.Add(PixelsOnChart[i].X);
+				quarterYs.Add(PixelsOnChart[i].Y);
 			}
-			if (list.Count < 1)
+			if (quarterXs.Count < 1)
 			{
 				return result;
 			}
-			if (list2.Count < 1)
+			if (quarterYs.Count < 1)
 			{
 				return result;
 			}
-			float value = list.Average();
-			float value2 = list2.Average();
-			list = new List<float>();
-			list2 = new List<float>();
+			float firstQuarterMeanX = quarterXs.Average();
+			float firstQuarterMeanY = quarterYs.Average();
+			quarterXs = new List<float>();
+			quarterYs = new List<float>();
 			for (int j = PixelsOnChart.Count * 3 / 4; j < PixelsOnChart.Count; j++)
 			{
-				list.Add(PixelsOnChart[j].X);
-				list2.Add(PixelsOnChart[j].Y);
+				quarterXs.Add(PixelsOnChart[j].X);
+				quarterYs.Add(PixelsOnChart[j].Y);
 			}
-			if (list.Count < 1)
+			if (quarterXs.Count < 1)
 			{
 				return result;
 			}
-			if (list2.Count < 1)
+			if (quarterYs.Count < 1)
 			{
 				return result;
 			}
-			float value3 = list.Average();
-			float value4 = list2.Average();
-			if (value3 - value == 0f)
+			float lastQuarterMeanX = quarterXs.Average();
+			float lastQuarterMeanY = quarterYs.Average();
+			if (lastQuarterMeanX - firstQuarterMeanX == 0f)
 			{
 				return result;
 			}
-			CachedEstimateConcordiaSlope = (value2 - value4) / (value3 - value);
+			CachedEstimateConcordiaSlope = (firstQuarterMeanY - lastQuarterMeanY) / (lastQuarterMeanX - firstQuarterMeanX);
 			return CachedEstimateConcordiaSlope;
 		}
 
@@ -351,32 +351,32 @@ namespace LorsaNor.RadiogenicDating
 			try
 			{
 				Rectangle chartBounds = GetChartBounds();
-				RectangleF rectangleF = RectangleF.Inflate(ValueBounds, ValueBounds.Width * 0.2f, ValueBounds.Height * 0.2f);
+				RectangleF samplingBounds = RectangleF.Inflate(ValueBounds, ValueBounds.Width * 0.2f, ValueBounds.Height * 0.2f);
 				GetAgeRange(out var MinAge, out var MaxAge);
-				double num = (MaxAge - MinAge) / 1000.0;
-				if (num <= 1E-06)
+				double ageStep = (MaxAge - MinAge) / 1000.0;
+				if (ageStep <= 1E-06)
 				{
-					num = 1E-06;
+					ageStep = 1E-06;
 				}
-				for (double num2 = MinAge; num2 <= MaxAge; num2 += num)
+				for (double age = MinAge; age <= MaxAge; age += ageStep)
 				{
-					Ages.Add(num2);
-					PointF pointF = PlotConcordia.ComputePoint(num2);
-					Values.Add(pointF);
-					if (rectangleF.Contains(pointF))
+					Ages.Add(age);
+					PointF ratioPoint = PlotConcordia.ComputePoint(age);
+					Values.Add(ratioPoint);
+					if (samplingBounds.Contains(ratioPoint))
 					{
-						Point item = MapValueToChart(pointF, ValueBounds, chartBounds);
-						if (PixelsOnChart.Count <= 0 | (num2 == MaxAge))
+						Point pixel = MapValueToChart(ratioPoint, ValueBounds, chartBounds);
+						if (PixelsOnChart.Count <= 0 | (age == MaxAge))
 						{
-							AgesOnChart.Add(num2);
-							ValuesOnChart.Add(pointF);
-							PixelsOnChart.Add(item);
+							AgesOnChart.Add(age);
+							ValuesOnChart.Add(ratioPoint);
+							PixelsOnChart.Add(pixel);
 						}
-						else if (LADRlib.Util.Geometry.DistanceBetween(item, PixelsOnChart[PixelsOnChart.Count - 1]) >= 1.0)
+						else if (LADRlib.Util.Geometry.DistanceBetween(pixel, PixelsOnChart[PixelsOnChart.Count - 1]) >= 1.0)
 						{
-							AgesOnChart.Add(num2);
-							ValuesOnChart.Add(pointF);
-							PixelsOnChart.Add(item);
+							AgesOnChart.Add(age);
+							ValuesOnChart.Add(ratioPoint);
+							PixelsOnChart.Add(pixel);
 						}
 					}
 				}
@@ -396,35 +396,35 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private List<double> GetConcordiaTicks()
 		{
-			List<double> list = new List<double>();
-			int num = 10;
+			List<double> ticks = new List<double>();
+			int tickCount = 10;
 			GetConcordiaPointsAndAges(out var _, out var _, out var AgesOnChart, out var _, out var PixelsOnChart);
 			if (AgesOnChart.Count <= 2)
 			{
-				return list;
+				return ticks;
 			}
-			double num2 = LADRlib.Util.Geometry.PathLength(PixelsOnChart.ToArray()) / (double)num;
-			list.Add(AgesOnChart[0]);
-			double num3 = 0.0;
+			double tickSpacing = LADRlib.Util.Geometry.PathLength(PixelsOnChart.ToArray()) / (double)tickCount;
+			ticks.Add(AgesOnChart[0]);
+			double lengthSinceTick = 0.0;
 			for (int i = 0; i < PixelsOnChart.Count - 1; i++)
 			{
-				num3 += LADRlib.Util.Geometry.DistanceBetween(PixelsOnChart[i], PixelsOnChart[i + 1]);
-				if (num3 > num2)
+				lengthSinceTick += LADRlib.Util.Geometry.DistanceBetween(PixelsOnChart[i], PixelsOnChart[i + 1]);
+				if (lengthSinceTick > tickSpacing)
 				{
-					list.Add(AgesOnChart[i + 1]);
-					num3 = 0.0;
+					ticks.Add(AgesOnChart[i + 1]);
+					lengthSinceTick = 0.0;
 				}
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < ticks.Count; j++)
 			{
-				double num4 = 0.0;
-				num4 = ((j == 0) ? Math.Abs(list[j + 1] - list[j]) : ((j != list.Count - 1) ? Math.Min(Math.Abs(list[j + 1] - list[j]), Math.Abs(list[j - 1] - list[j])) : Math.Abs(list[j - 1] - list[j])));
-				double num5 = 1.0;
-				double num6 = Math.Pow(10.0, Math.Round(Math.Log10(num4) - num5));
-				list[j] = Math.Round(list[j] / num6) * num6;
+				double gapToNeighbour = 0.0;
+				gapToNeighbour = ((j == 0) ? Math.Abs(ticks[j + 1] - ticks[j]) : ((j != ticks.Count - 1) ? Math.Min(Math.Abs(ticks[j + 1] - ticks[j]), Math.Abs(ticks[j - 1] - ticks[j])) : Math.Abs(ticks[j - 1] - ticks[j])));
+				double decadesBelowGap = 1.0;
+				double roundingStep = Math.Pow(10.0, Math.Round(Math.Log10(gapToNeighbour) - decadesBelowGap));
+				ticks[j] = Math.Round(ticks[j] / roundingStep) * roundingStep;
 			}
-			list.Sort();
-			return list;
+			ticks.Sort();
+			return ticks;
 		}
 
 		public void AutoZoomToConcordiaAgesAndRatios(bool IncludeConcordia)
@@ -463,40 +463,40 @@ namespace LorsaNor.RadiogenicDating
 				return;
 			}
 			Rectangle chartBounds = GetChartBounds();
-			float num = chartBounds.Width * chartBounds.Height;
-			float num2 = 1.2f;
-			float num3 = 0.02f;
+			float chartArea = chartBounds.Width * chartBounds.Height;
+			float growthFactor = 1.2f;
+			float minCoverage = 0.02f;
 			GetVisibleConcordiaPointRanges(out var MinX, out var MaxX, out var MinY, out var MaxY);
 			// Coverage is the pixel bounding box of the visible curve points divided by the chart
 			// area. When no curve pixel falls inside the chart, the range sentinels stay at
 			// int.MaxValue and int.MinValue. Each difference then wraps to 1 in unchecked
 			// arithmetic, so an empty view counts as almost zero coverage.
-			if ((float)((MaxX - MinX) * (MaxY - MinY)) / num > num3)
+			if ((float)((MaxX - MinX) * (MaxY - MinY)) / chartArea > minCoverage)
 			{
 				return;
 			}
-			RectangleF rectangleF = RectangleF.Empty;
-			RectangleF rectangleF2 = RectangleF.Empty;
-			RectangleF rectangleF3 = RectangleF.Empty;
-			RectangleF rectangleF4 = RectangleF.Empty;
-			// rectangleF5 holds the starting bounds. Each trial restarts from it, and a trial box
+			RectangleF grownRightDown = RectangleF.Empty;
+			RectangleF grownLeftDown = RectangleF.Empty;
+			RectangleF grownRightUp = RectangleF.Empty;
+			RectangleF grownLeftUp = RectangleF.Empty;
+			// startBounds holds the starting bounds. Each trial restarts from it, and a trial box
 			// stays Empty unless that trial got past the threshold.
-			RectangleF rectangleF5 = (ValueBounds = ValueBounds);
+			RectangleF startBounds = (ValueBounds = ValueBounds);
 			for (int i = 1; i < 20; i++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float num4 = (float)((MaxX - MinX) * (MaxY - MinY)) / num;
-				if (num4 > num3)
+				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				if (coverage > minCoverage)
 				{
-					rectangleF = ValueBounds;
+					grownRightDown = ValueBounds;
 					break;
 				}
-				float num5 = ValueBounds.Width * num2;
-				float num6 = ValueBounds.Height * num2;
+				float newWidth = ValueBounds.Width * growthFactor;
+				float newHeight = ValueBounds.Height * growthFactor;
 				// Y moves down by the added height, so the top edge stays fixed and the box grows
 				// right and downward. Clamping a negative origin to zero shifts the box rather
 				// than shrinking it.
-				ValueBounds = new RectangleF(ValueBounds.X, ValueBounds.Y - (num6 - ValueBounds.Height), num5, num6);
+				ValueBounds = new RectangleF(ValueBounds.X, ValueBounds.Y - (newHeight - ValueBounds.Height), newWidth, newHeight);
 				if (ValueBounds.X < 0f)
 				{
 					ValueBounds.X = 0f;
@@ -506,21 +506,21 @@ namespace LorsaNor.RadiogenicDating
 					ValueBounds.Y = 0f;
 				}
 			}
-			ValueBounds = rectangleF5;
+			ValueBounds = startBounds;
 			for (int j = 1; j < 20; j++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float num7 = (float)((MaxX - MinX) * (MaxY - MinY)) / num;
-				if (num7 > num3)
+				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				if (coverage > minCoverage)
 				{
-					rectangleF2 = ValueBounds;
+					grownLeftDown = ValueBounds;
 					break;
 				}
-				float num8 = ValueBounds.Width * num2;
-				float num9 = ValueBounds.Height * num2;
+				float newWidth = ValueBounds.Width * growthFactor;
+				float newHeight = ValueBounds.Height * growthFactor;
 				// Grows left and downward; the right and top edges stay fixed until the origin
 				// clamp acts.
-				ValueBounds = new RectangleF(ValueBounds.X - (num8 - ValueBounds.Width), ValueBounds.Y - (num9 - ValueBounds.Height), num8, num9);
+				ValueBounds = new RectangleF(ValueBounds.X - (newWidth - ValueBounds.Width), ValueBounds.Y - (newHeight - ValueBounds.Height), newWidth, newHeight);
 				if (ValueBounds.X < 0f)
 				{
 					ValueBounds.X = 0f;
@@ -530,20 +530,20 @@ namespace LorsaNor.RadiogenicDating
 					ValueBounds.Y = 0f;
 				}
 			}
-			ValueBounds = rectangleF5;
+			ValueBounds = startBounds;
 			for (int k = 1; k < 20; k++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float num10 = (float)((MaxX - MinX) * (MaxY - MinY)) / num;
-				if (num10 > num3)
+				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				if (coverage > minCoverage)
 				{
-					rectangleF3 = ValueBounds;
+					grownRightUp = ValueBounds;
 					break;
 				}
-				float num11 = ValueBounds.Width * num2;
-				float num12 = ValueBounds.Height * num2;
+				float newWidth = ValueBounds.Width * growthFactor;
+				float newHeight = ValueBounds.Height * growthFactor;
 				// Grows right and upward from the fixed lower-left corner.
-				ValueBounds = new RectangleF(ValueBounds.X, ValueBounds.Y, num11, num12);
+				ValueBounds = new RectangleF(ValueBounds.X, ValueBounds.Y, newWidth, newHeight);
 				if (ValueBounds.X < 0f)
 				{
 					ValueBounds.X = 0f;
@@ -553,21 +553,21 @@ namespace LorsaNor.RadiogenicDating
 					ValueBounds.Y = 0f;
 				}
 			}
-			ValueBounds = rectangleF5;
+			ValueBounds = startBounds;
 			for (int l = 1; l < 20; l++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float num13 = (float)((MaxX - MinX) * (MaxY - MinY)) / num;
-				if (num13 > num3)
+				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				if (coverage > minCoverage)
 				{
-					rectangleF4 = ValueBounds;
+					grownLeftUp = ValueBounds;
 					break;
 				}
-				float num14 = ValueBounds.Width * num2;
-				float num15 = ValueBounds.Height * num2;
+				float newWidth = ValueBounds.Width * growthFactor;
+				float newHeight = ValueBounds.Height * growthFactor;
 				// Grows left and upward; the right and bottom edges stay fixed until the clamp
 				// acts.
-				ValueBounds = new RectangleF(ValueBounds.X - (num14 - ValueBounds.Width), ValueBounds.Y, num14, num15);
+				ValueBounds = new RectangleF(ValueBounds.X - (newWidth - ValueBounds.Width), ValueBounds.Y, newWidth, newHeight);
 				if (ValueBounds.X < 0f)
 				{
 					ValueBounds.X = 0f;
@@ -577,46 +577,46 @@ namespace LorsaNor.RadiogenicDating
 					ValueBounds.Y = 0f;
 				}
 			}
-			if (!(rectangleF == RectangleF.Empty) || !(rectangleF2 == RectangleF.Empty) || !(rectangleF3 == RectangleF.Empty) || !(rectangleF4 == RectangleF.Empty))
+			if (!(grownRightDown == RectangleF.Empty) || !(grownLeftDown == RectangleF.Empty) || !(grownRightUp == RectangleF.Empty) || !(grownLeftUp == RectangleF.Empty))
 			{
-				float num16 = float.MaxValue;
-				RectangleF rectangleF6 = ValueBounds;
-				if (rectangleF != RectangleF.Empty)
+				float smallestArea = float.MaxValue;
+				RectangleF bestBounds = ValueBounds;
+				if (grownRightDown != RectangleF.Empty)
 				{
-					float num17 = rectangleF.Width * rectangleF.Height;
-					if (num17 < num16)
+					float area = grownRightDown.Width * grownRightDown.Height;
+					if (area < smallestArea)
 					{
-						num16 = num17;
-						rectangleF6 = rectangleF;
+						smallestArea = area;
+						bestBounds = grownRightDown;
 					}
 				}
-				if (rectangleF2 != RectangleF.Empty)
+				if (grownLeftDown != RectangleF.Empty)
 				{
-					float num18 = rectangleF2.Width * rectangleF2.Height;
-					if (num18 < num16)
+					float area = grownLeftDown.Width * grownLeftDown.Height;
+					if (area < smallestArea)
 					{
-						num16 = num18;
-						rectangleF6 = rectangleF2;
+						smallestArea = area;
+						bestBounds = grownLeftDown;
 					}
 				}
-				if (rectangleF3 != RectangleF.Empty)
+				if (grownRightUp != RectangleF.Empty)
 				{
-					float num19 = rectangleF3.Width * rectangleF3.Height;
-					if (num19 < num16)
+					float area = grownRightUp.Width * grownRightUp.Height;
+					if (area < smallestArea)
 					{
-						num16 = num19;
-						rectangleF6 = rectangleF3;
+						smallestArea = area;
+						bestBounds = grownRightUp;
 					}
 				}
-				if (rectangleF4 != RectangleF.Empty)
+				if (grownLeftUp != RectangleF.Empty)
 				{
-					float num20 = rectangleF4.Width * rectangleF4.Height;
-					if (num20 < num16)
+					float area = grownLeftUp.Width * grownLeftUp.Height;
+					if (area < smallestArea)
 					{
-						rectangleF6 = rectangleF4;
+						bestBounds = grownLeftUp;
 					}
 				}
-				ValueBounds = rectangleF6;
+				ValueBounds = bestBounds;
 				// A box that starts at or left of zero is moved left by 2% of its width, so values
 				// at ratio zero sit just inside the left axis.
 				if (ValueBounds.X <= 0f)
@@ -640,23 +640,23 @@ namespace LorsaNor.RadiogenicDating
 				{
 					if (!double.IsNaN(XaxisRatios[i]) && !double.IsInfinity(XaxisRatios[i]) && !double.IsNaN(YaxisRatios[i]) && !double.IsInfinity(YaxisRatios[i]) && !(XaxisRatios[i] < 0.0) && !(YaxisRatios[i] < 0.0))
 					{
-						int num = MapXtoChart(XaxisRatios[i], ValueBounds, chartBounds);
-						if (num < MinX)
+						int pixelX = MapXtoChart(XaxisRatios[i], ValueBounds, chartBounds);
+						if (pixelX < MinX)
 						{
-							MinX = num;
+							MinX = pixelX;
 						}
-						if (num > MaxX)
+						if (pixelX > MaxX)
 						{
-							MaxX = num;
+							MaxX = pixelX;
 						}
-						int num2 = MapYtoChart(YaxisRatios[i], ValueBounds, chartBounds);
-						if (num2 < MinY)
+						int pixelY = MapYtoChart(YaxisRatios[i], ValueBounds, chartBounds);
+						if (pixelY < MinY)
 						{
-							MinY = num2;
+							MinY = pixelY;
 						}
-						if (num2 > MaxY)
+						if (pixelY > MaxY)
 						{
-							MaxY = num2;
+							MaxY = pixelY;
 						}
 					}
 				}
@@ -676,27 +676,27 @@ namespace LorsaNor.RadiogenicDating
 				if (PixelsOnChart.Count > 0)
 				{
 					Rectangle r = Rectangle.Inflate(GetChartBounds(), 1, 1);
-					foreach (Point item in PixelsOnChart)
+					foreach (Point pixel in PixelsOnChart)
 					{
-						if (!r.Contains(item))
+						if (!r.Contains(pixel))
 						{
 							continue;
 						}
-						if (item.X < MinX)
+						if (pixel.X < MinX)
 						{
-							MinX = item.X;
+							MinX = pixel.X;
 						}
-						if (item.X > MaxX)
+						if (pixel.X > MaxX)
 						{
-							MaxX = item.X;
+							MaxX = pixel.X;
 						}
-						if (item.Y < MinY)
+						if (pixel.Y < MinY)
 						{
-							MinY = item.Y;
+							MinY = pixel.Y;
 						}
-						if (item.Y > MaxY)
+						if (pixel.Y > MaxY)
 						{
-							MaxY = item.Y;
+							MaxY = pixel.Y;
 						}
 					}
 				}
@@ -713,14 +713,14 @@ namespace LorsaNor.RadiogenicDating
 
 		public void SetZoomByAges(List<double> AgesMa)
 		{
-			List<double> list = new List<double>();
-			List<double> list2 = new List<double>();
+			List<double> xRatios = new List<double>();
+			List<double> yRatios = new List<double>();
 			foreach (double Age in AgesMa)
 			{
-				list.Add(PlotConcordia.ComputeRatioX(Age));
-				list2.Add(PlotConcordia.ComputeRatioY(Age));
+				xRatios.Add(PlotConcordia.ComputeRatioX(Age));
+				yRatios.Add(PlotConcordia.ComputeRatioY(Age));
 			}
-			SetZoomByRatios(list, list2);
+			SetZoomByRatios(xRatios, yRatios);
 		}
 
 		/// <summary>
@@ -737,46 +737,46 @@ namespace LorsaNor.RadiogenicDating
 				DefaultSafeZoom();
 				return;
 			}
-			double num = double.MaxValue;
-			double num2 = double.MinValue;
-			double num3 = double.MaxValue;
-			double num4 = double.MinValue;
+			double minX = double.MaxValue;
+			double maxX = double.MinValue;
+			double minY = double.MaxValue;
+			double maxY = double.MinValue;
 			for (int i = 0; i < Xs.Count; i++)
 			{
 				if (!(double.IsNaN(Xs[i]) | double.IsInfinity(Xs[i])) && !(double.IsNaN(Ys[i]) | double.IsInfinity(Ys[i])) && !(Xs[i] < 0.0) && !(Ys[i] < 0.0))
 				{
-					if (Xs[i] < num)
+					if (Xs[i] < minX)
 					{
-						num = Xs[i];
+						minX = Xs[i];
 					}
-					if (Xs[i] > num2)
+					if (Xs[i] > maxX)
 					{
-						num2 = Xs[i];
+						maxX = Xs[i];
 					}
-					if (Ys[i] < num3)
+					if (Ys[i] < minY)
 					{
-						num3 = Ys[i];
+						minY = Ys[i];
 					}
-					if (Ys[i] > num4)
+					if (Ys[i] > maxY)
 					{
-						num4 = Ys[i];
+						maxY = Ys[i];
 					}
 				}
 			}
-			double num5 = num2 - num;
-			double num6 = num4 - num3;
-			if (num5 <= 0.0 | (num6 <= 0.0))
+			double spanX = maxX - minX;
+			double spanY = maxY - minY;
+			if (spanX <= 0.0 | (spanY <= 0.0))
 			{
 				DefaultSafeZoom();
 				return;
 			}
-			double num7 = num5 * 0.2;
-			double num8 = num6 * 0.2;
-			num -= num7 / 2.0;
-			num3 -= num8 / 2.0;
-			num5 += num7;
-			num6 += num8;
-			ValueBounds = new RectangleF((float)num, (float)num3, (float)num5, (float)num6);
+			double marginX = spanX * 0.2;
+			double marginY = spanY * 0.2;
+			minX -= marginX / 2.0;
+			minY -= marginY / 2.0;
+			spanX += marginX;
+			spanY += marginY;
+			ValueBounds = new RectangleF((float)minX, (float)minY, (float)spanX, (float)spanY);
 		}
 
 		/// <summary>
@@ -785,19 +785,19 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		public void SetZoomByAgesAndRatios(List<double> AgesMa, List<double> Xs, List<double> Ys)
 		{
-			List<double> list = new List<double>();
-			List<double> list2 = new List<double>();
-			list.AddRange(Xs);
-			list2.AddRange(Ys);
+			List<double> xRatios = new List<double>();
+			List<double> yRatios = new List<double>();
+			xRatios.AddRange(Xs);
+			yRatios.AddRange(Ys);
 			if (AgesMa != null)
 			{
-				foreach (double item in AgesMa)
+				foreach (double age in AgesMa)
 				{
-					list.Add(PlotConcordia.ComputeRatioX(item));
-					list2.Add(PlotConcordia.ComputeRatioY(item));
+					xRatios.Add(PlotConcordia.ComputeRatioX(age));
+					yRatios.Add(PlotConcordia.ComputeRatioY(age));
 				}
 			}
-			SetZoomByRatios(list, list2);
+			SetZoomByRatios(xRatios, yRatios);
 		}
 
 		private Rectangle GetChartBounds()
@@ -827,19 +827,19 @@ namespace LorsaNor.RadiogenicDating
 			{
 				OriginalZoom = ValueBounds;
 			}
-			float num = ValueBounds.Width * Factor;
-			float num2 = ValueBounds.Height * Factor;
-			float num3 = ValueBounds.X + ValueBounds.Width / 2f - num / 2f;
-			float num4 = ValueBounds.Y + ValueBounds.Height / 2f - num2 / 2f;
-			if (num3 < 0f)
+			float newWidth = ValueBounds.Width * Factor;
+			float newHeight = ValueBounds.Height * Factor;
+			float newX = ValueBounds.X + ValueBounds.Width / 2f - newWidth / 2f;
+			float newY = ValueBounds.Y + ValueBounds.Height / 2f - newHeight / 2f;
+			if (newX < 0f)
 			{
-				num3 = 0f;
+				newX = 0f;
 			}
-			if (num4 < 0f)
+			if (newY < 0f)
 			{
-				num4 = 0f;
+				newY = 0f;
 			}
-			ValueBounds = new RectangleF(num3, num4, num, num2);
+			ValueBounds = new RectangleF(newX, newY, newWidth, newHeight);
 			Invalidate();
 		}
 
@@ -867,17 +867,17 @@ namespace LorsaNor.RadiogenicDating
 			PlotHitBoxes.Clear();
 			if (OriginalZoom != RectangleF.Empty)
 			{
-				PlotHitBox item = new PlotHitBox(HitBoxAction.Generic, LorsaNor_Icons_v1.ZoomCancel_16, "Reset Zoom", Font);
-				item.SetAsAutoSize(new Point(chartBounds.Right - 60, chartBounds.Top - 20));
-				item.SetColours(Color.DarkGray, Color.White, Color.Gray);
-				item.ActionParams = new ActionHitBoxActionParams
+				PlotHitBox resetZoomBox = new PlotHitBox(HitBoxAction.Generic, LorsaNor_Icons_v1.ZoomCancel_16, "Reset Zoom", Font);
+				resetZoomBox.SetAsAutoSize(new Point(chartBounds.Right - 60, chartBounds.Top - 20));
+				resetZoomBox.SetColours(Color.DarkGray, Color.White, Color.Gray);
+				resetZoomBox.ActionParams = new ActionHitBoxActionParams
 				{
 					GenericAction = delegate
 					{
 						ResetManualZoom();
 					}
 				};
-				PlotHitBoxes.Add(item);
+				PlotHitBoxes.Add(resetZoomBox);
 			}
 			PlotHitBox zoomInBox = new PlotHitBox(HitBoxAction.Generic, LorsaNor_Icons_v1.ZoomIn_16, "Zoom In", Font);
 			zoomInBox.SetAsAutoSize(new Point(chartBounds.Right - 30, chartBounds.Top - 20));
@@ -939,17 +939,17 @@ namespace LorsaNor.RadiogenicDating
 				// Shared by the ratio groups, tick labels and age standards, so each later label
 				// steers around the earlier ones.
 				List<RectangleF> AllLabelRecs = new List<RectangleF>();
-				int num = (int)(9f * ResolutionFactor);
-				foreach (double agesToShow in AgesToShow)
+				int markerSize = (int)(9f * ResolutionFactor);
+				foreach (double age in AgesToShow)
 				{
-					PointF pointF = PlotConcordia.ComputePoint(agesToShow);
-					int x = MapXtoChart(pointF.X, ValueBounds, chartBounds);
-					int y = MapYtoChart(pointF.Y, ValueBounds, chartBounds);
+					PointF agePoint = PlotConcordia.ComputePoint(age);
+					int x = MapXtoChart(agePoint.X, ValueBounds, chartBounds);
+					int y = MapYtoChart(agePoint.Y, ValueBounds, chartBounds);
 					Point pt = new Point(x, y);
-					RectangleF rectangleF = new RectangleF(pt.X - num / 2, pt.Y - num / 2, num, num);
-					graphics.FillEllipse(Brushes.Black, rectangleF);
+					RectangleF markerRec = new RectangleF(pt.X - markerSize / 2, pt.Y - markerSize / 2, markerSize, markerSize);
+					graphics.FillEllipse(Brushes.Black, markerRec);
 				}
-				ConcordiaPlotRatioGroup ratioGroup = new ConcordiaPlotRatioGroup
+				ConcordiaPlotRatioGroup mainGroup = new ConcordiaPlotRatioGroup
 				{
 					GroupName = "Main",
 					NumRatioBins = NumRatioBins,
@@ -962,10 +962,10 @@ namespace LorsaNor.RadiogenicDating
 				};
 				// The main group is rebuilt from the control's own ratios on every paint, so its
 				// means are recomputed each time. Only this group draws a legend.
-				PlotRatioGroup(graphics, ratioGroup, true, chartBounds, ValueBounds, chartFont, AllLabelRecs);
-				foreach (ConcordiaPlotRatioGroup ratioGroup2 in RatioGroups)
+				PlotRatioGroup(graphics, mainGroup, true, chartBounds, ValueBounds, chartFont, AllLabelRecs);
+				foreach (ConcordiaPlotRatioGroup ratioGroup in RatioGroups)
 				{
-					PlotRatioGroup(graphics, ratioGroup2, false, chartBounds, ValueBounds, chartFont, AllLabelRecs);
+					PlotRatioGroup(graphics, ratioGroup, false, chartBounds, ValueBounds, chartFont, AllLabelRecs);
 				}
 				List<double> concordiaTicks = GetConcordiaTicks();
 				List<RectangleF> previousRecs = new List<RectangleF>();
@@ -975,53 +975,53 @@ namespace LorsaNor.RadiogenicDating
 				// precision of the one before it.
 				for (int i = 0; i < concordiaTicks.Count; i++)
 				{
-					double num2 = concordiaTicks[i];
+					double tickAge = concordiaTicks[i];
 					if (i < concordiaTicks.Count - 1)
 					{
-						double num3 = concordiaTicks[i + 1] - num2;
-						if (num3 >= 50.0)
+						double gapToNextTick = concordiaTicks[i + 1] - tickAge;
+						if (gapToNextTick >= 50.0)
 						{
 							PrecString = "F0";
 						}
-						else if (num3 >= 1.0)
+						else if (gapToNextTick >= 1.0)
 						{
 							PrecString = "F1";
 						}
-						else if (num3 >= 0.1)
+						else if (gapToNextTick >= 0.1)
 						{
 							PrecString = "F2";
 						}
-						else if (num3 >= 0.01)
+						else if (gapToNextTick >= 0.01)
 						{
 							PrecString = "F3";
 						}
-						else if (num3 >= 0.001)
+						else if (gapToNextTick >= 0.001)
 						{
 							PrecString = "F4";
 						}
-						else if (num3 >= 0.0001)
+						else if (gapToNextTick >= 0.0001)
 						{
 							PrecString = "F5";
 						}
 					}
-					bool flag = false;
+					bool overlapsEarlierTick = false;
 					// A tick is skipped when its marker-and-label box meets an earlier tick's box.
 					// Ticks outside ValueBounds give an empty box and are skipped as well.
-					RectangleF currentRec = PlotConcordiaAgeMarkerRectangle(graphics, num2, PrecString, num, chartBounds, ValueBounds);
+					RectangleF currentRec = PlotConcordiaAgeMarkerRectangle(graphics, tickAge, PrecString, markerSize, chartBounds, ValueBounds);
 					if (!(currentRec == RectangleF.Empty))
 					{
-						foreach (RectangleF item in previousRecs)
+						foreach (RectangleF previousRec in previousRecs)
 						{
-							if (item.IntersectsWith(currentRec))
+							if (previousRec.IntersectsWith(currentRec))
 							{
-								flag = true;
+								overlapsEarlierTick = true;
 								break;
 							}
 						}
-						if (!flag)
+						if (!overlapsEarlierTick)
 						{
 							previousRecs.Add(currentRec);
-							PlotConcordiaAgeMarker(graphics, num2, PrecString, num, chartBounds, ValueBounds, AllLabelRecs);
+							PlotConcordiaAgeMarker(graphics, tickAge, PrecString, markerSize, chartBounds, ValueBounds, AllLabelRecs);
 						}
 					}
 				}
@@ -1030,14 +1030,14 @@ namespace LorsaNor.RadiogenicDating
 				case AgeStandardDisplay.Project:
 					foreach (ConcordiaPlotAgeStandard projectAgeStandard in ProjectAgeStandards)
 					{
-						PlotAgeStandard(graphics, projectAgeStandard, (int)((float)num * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
+						PlotAgeStandard(graphics, projectAgeStandard, (int)((float)markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
 					}
 					break;
 				case AgeStandardDisplay.Profile:
 					{
 						foreach (ConcordiaPlotAgeStandard profileAgeStandard in ProfileAgeStandards)
 						{
-							PlotAgeStandard(graphics, profileAgeStandard, (int)((float)num * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
+							PlotAgeStandard(graphics, profileAgeStandard, (int)((float)markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
 						}
 						break;
 					}
@@ -1072,11 +1072,11 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private Rectangle FixZoomDragRectangle()
 		{
-			int num = Math.Abs(DraggingActionStart.X - CurrentMousePosition.X);
-			int num2 = Math.Abs(DraggingActionStart.Y - CurrentMousePosition.Y);
-			int num3 = new List<int> { DraggingActionStart.X, CurrentMousePosition.X }.Min();
-			int num4 = new List<int> { DraggingActionStart.Y, CurrentMousePosition.Y }.Min();
-			return new Rectangle(num3, num4, num, num2);
+			int width = Math.Abs(DraggingActionStart.X - CurrentMousePosition.X);
+			int height = Math.Abs(DraggingActionStart.Y - CurrentMousePosition.Y);
+			int left = new List<int> { DraggingActionStart.X, CurrentMousePosition.X }.Min();
+			int top = new List<int> { DraggingActionStart.Y, CurrentMousePosition.Y }.Min();
+			return new Rectangle(left, top, width, height);
 		}
 
 		/// <summary>
@@ -1086,39 +1086,39 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private void PlotErrors(Graphics g, Rectangle ChartBounds, Color ThisCol, ConcordiaPlotRatioGroup RatioGroup, List<RectangleF> AllLabelRecs, Font ChartFont)
 		{
-			int val = MapXtoChart(RatioGroup.XratiosMean, ValueBounds, ChartBounds);
-			int val2 = 0;
-			int val3 = 0;
+			int centreX = MapXtoChart(RatioGroup.XratiosMean, ValueBounds, ChartBounds);
+			int plusErrorX = 0;
+			int minusErrorX = 0;
 			switch (ErrorCalc)
 			{
 			case ErrorCalcType.StandardDeviation:
-				val2 = MapXtoChart(RatioGroup.XratiosMean + RatioGroup.XratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
-				val3 = MapXtoChart(RatioGroup.XratiosMean - RatioGroup.XratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
+				plusErrorX = MapXtoChart(RatioGroup.XratiosMean + RatioGroup.XratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
+				minusErrorX = MapXtoChart(RatioGroup.XratiosMean - RatioGroup.XratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
 				break;
 			case ErrorCalcType.StandardError:
-				val2 = MapXtoChart(RatioGroup.XratiosMean + RatioGroup.XratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
-				val3 = MapXtoChart(RatioGroup.XratiosMean - RatioGroup.XratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
+				plusErrorX = MapXtoChart(RatioGroup.XratiosMean + RatioGroup.XratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
+				minusErrorX = MapXtoChart(RatioGroup.XratiosMean - RatioGroup.XratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
 				break;
 			}
-			int num = Math.Abs(val2 - val3);
-			int val4 = MapYtoChart(RatioGroup.YratiosMean, ValueBounds, ChartBounds);
-			int val5 = 0;
-			int num2 = 0;
+			int errorWidth = Math.Abs(plusErrorX - minusErrorX);
+			int centreY = MapYtoChart(RatioGroup.YratiosMean, ValueBounds, ChartBounds);
+			int plusErrorY = 0;
+			int minusErrorY = 0;
 			switch (ErrorCalc)
 			{
 			case ErrorCalcType.StandardDeviation:
-				val5 = MapYtoChart(RatioGroup.YratiosMean + RatioGroup.YratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
-				num2 = MapYtoChart(RatioGroup.YratiosMean - RatioGroup.YratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
+				plusErrorY = MapYtoChart(RatioGroup.YratiosMean + RatioGroup.YratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
+				minusErrorY = MapYtoChart(RatioGroup.YratiosMean - RatioGroup.YratiosStdDev * ErrorMultiplier, ValueBounds, ChartBounds);
 				break;
 			case ErrorCalcType.StandardError:
-				val5 = MapYtoChart(RatioGroup.YratiosMean + RatioGroup.YratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
-				num2 = MapYtoChart(RatioGroup.YratiosMean - RatioGroup.YratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
+				plusErrorY = MapYtoChart(RatioGroup.YratiosMean + RatioGroup.YratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
+				minusErrorY = MapYtoChart(RatioGroup.YratiosMean - RatioGroup.YratiosStdErr * ErrorMultiplier, ValueBounds, ChartBounds);
 				break;
 			}
-			int num3 = Math.Abs(val5 - num2);
-			Point point = new Point(val, val4);
-			RectangleF rectangleF = new RectangleF(point.X - num / 2, point.Y - num3 / 2, num, num3);
-			int val6 = 0;
+			int errorHeight = Math.Abs(plusErrorY - minusErrorY);
+			Point point = new Point(centreX, centreY);
+			RectangleF errorRec = new RectangleF(point.X - errorWidth / 2, point.Y - errorHeight / 2, errorWidth, errorHeight);
+			int labelTop = 0;
 			switch (ErrorDisplay)
 			{
 			case ErrorDisplayType.None:
@@ -1145,30 +1145,30 @@ namespace LorsaNor.RadiogenicDating
 							{
 								if (errorEllipse.EllipsePoints != null && errorEllipse.EllipsePoints.Count > 2)
 								{
-									PointF[] array = new PointF[errorEllipse.EllipsePoints.Count + 1];
+									PointF[] outline = new PointF[errorEllipse.EllipsePoints.Count + 1];
 									for (int i = 0; i < errorEllipse.EllipsePoints.Count; i++)
 									{
 										// Same mapping as MapXtoChart and MapYtoChart, but kept in
 										// floating point so the outline stays smooth.
-										double num4 = ChartBounds.Width / ValueBounds.Width;
-										double num5 = (errorEllipse.EllipsePoints[i].Item1 - ValueBounds.X) * num4;
-										float x = (float)((double)ChartBounds.Left + num5);
-										double num6 = ChartBounds.Height / ValueBounds.Height;
-										double num7 = (errorEllipse.EllipsePoints[i].Item2 - ValueBounds.Y) * num6;
-										float num8 = (float)((double)(ChartBounds.Top + ChartBounds.Height) - num7);
-										array[i] = new PointF(x, num8);
+										double scaleX = ChartBounds.Width / ValueBounds.Width;
+										double offsetX = (errorEllipse.EllipsePoints[i].Item1 - ValueBounds.X) * scaleX;
+										float x = (float)((double)ChartBounds.Left + offsetX);
+										double scaleY = ChartBounds.Height / ValueBounds.Height;
+										double offsetY = (errorEllipse.EllipsePoints[i].Item2 - ValueBounds.Y) * scaleY;
+										float y = (float)((double)(ChartBounds.Top + ChartBounds.Height) - offsetY);
+										outline[i] = new PointF(x, y);
 										// Tracks the lowest screen point of the ellipse so the
 										// label is placed below it.
-										if ((int)num8 > val6)
+										if ((int)y > labelTop)
 										{
-											val6 = (int)num8;
+											labelTop = (int)y;
 										}
 									}
 									// Repeating the first point closes the outline.
-									array[errorEllipse.EllipsePoints.Count] = array[0];
+									outline[errorEllipse.EllipsePoints.Count] = outline[0];
 									using (GraphicsPath path = new GraphicsPath())
 									{
-										path.AddLines(array);
+										path.AddLines(outline);
 										g.FillPath(brush, path);
 										g.DrawPath(pen, path);
 									}
@@ -1185,11 +1185,11 @@ namespace LorsaNor.RadiogenicDating
 									stringBuilder.Append("Ystderr: " + RatioGroup.YratiosStdErr.ToString("F6") + Environment.NewLine);
 									stringBuilder.Append("Rho: " + RatioGroup.Rho.ToString("F6") + Environment.NewLine);
 									SizeF sizeF = g.MeasureString(stringBuilder.ToString(), Font);
-									Rectangle rectangle = new Rectangle(new Point(ChartBounds.Left + ChartBounds.Width / 2 - (int)sizeF.Width / 2, ChartBounds.Top + 10), Size.Round(sizeF));
-									Rectangle rect = Rectangle.Inflate(rectangle, 2, 2);
+									Rectangle statsRec = new Rectangle(new Point(ChartBounds.Left + ChartBounds.Width / 2 - (int)sizeF.Width / 2, ChartBounds.Top + 10), Size.Round(sizeF));
+									Rectangle rect = Rectangle.Inflate(statsRec, 2, 2);
 									g.FillRectangle(Brushes.White, rect);
 									g.DrawRectangle(Pens.Red, rect);
-									g.DrawString(stringBuilder.ToString(), Font, Brushes.Red, rectangle.Location);
+									g.DrawString(stringBuilder.ToString(), Font, Brushes.Red, statsRec.Location);
 								}
 							}
 						}
@@ -1205,9 +1205,9 @@ namespace LorsaNor.RadiogenicDating
 					{
 						using (Pen pen2 = new Pen(ThisCol, LineWidth * 2f))
 						{
-							g.DrawLine(pen2, new Point((int)rectangleF.Left, point.Y), new Point((int)rectangleF.Right, point.Y));
-							g.DrawLine(pen2, new Point((int)rectangleF.Left, (int)((float)point.Y - LineWidth * 5f)), new Point((int)rectangleF.Left, (int)((float)point.Y + LineWidth * 5f)));
-							g.DrawLine(pen2, new Point((int)rectangleF.Right, (int)((float)point.Y - LineWidth * 5f)), new Point((int)rectangleF.Right, (int)((float)point.Y + LineWidth * 5f)));
+							g.DrawLine(pen2, new Point((int)errorRec.Left, point.Y), new Point((int)errorRec.Right, point.Y));
+							g.DrawLine(pen2, new Point((int)errorRec.Left, (int)((float)point.Y - LineWidth * 5f)), new Point((int)errorRec.Left, (int)((float)point.Y + LineWidth * 5f)));
+							g.DrawLine(pen2, new Point((int)errorRec.Right, (int)((float)point.Y - LineWidth * 5f)), new Point((int)errorRec.Right, (int)((float)point.Y + LineWidth * 5f)));
 						}
 					}
 					g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
@@ -1219,15 +1219,15 @@ namespace LorsaNor.RadiogenicDating
 					{
 						using (Pen pen3 = new Pen(ThisCol, LineWidth * 2f))
 						{
-							g.DrawLine(pen3, new Point(point.X, (int)rectangleF.Top), new Point(point.X, (int)rectangleF.Bottom));
-							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)rectangleF.Top), new Point((int)((float)point.X - LineWidth * 5f), (int)rectangleF.Top));
-							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)rectangleF.Bottom), new Point((int)((float)point.X - LineWidth * 5f), (int)rectangleF.Bottom));
+							g.DrawLine(pen3, new Point(point.X, (int)errorRec.Top), new Point(point.X, (int)errorRec.Bottom));
+							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)errorRec.Top), new Point((int)((float)point.X - LineWidth * 5f), (int)errorRec.Top));
+							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)errorRec.Bottom), new Point((int)((float)point.X - LineWidth * 5f), (int)errorRec.Bottom));
 						}
 					}
 					g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
 				}
 				// The cross label sits below the lower end of the vertical bar.
-				val6 = (int)rectangleF.Bottom;
+				labelTop = (int)errorRec.Bottom;
 				break;
 			}
 			// With ErrorDisplayType.None the method has already returned, so no label is drawn.
@@ -1237,8 +1237,8 @@ namespace LorsaNor.RadiogenicDating
 			}
 			using (SolidBrush brush3 = new SolidBrush(ThisCol))
 			{
-				SizeF sizeF2 = g.MeasureString(RatioGroup.GroupName, ChartFont);
-				RectangleF currentRec = new RectangleF(new PointF(rectangleF.X + rectangleF.Width / 2f - sizeF2.Width / 2f, val6 + 2), sizeF2);
+				SizeF labelSize = g.MeasureString(RatioGroup.GroupName, ChartFont);
+				RectangleF currentRec = new RectangleF(new PointF(errorRec.X + errorRec.Width / 2f - labelSize.Width / 2f, labelTop + 2), labelSize);
 				while (IntersectsPrevRec(currentRec, AllLabelRecs) && !GiveUpMovingLabel(currentRec, ChartBounds))
 				{
 					currentRec = MoveLabelRec(currentRec);
@@ -1257,34 +1257,34 @@ namespace LorsaNor.RadiogenicDating
 		private void PlotRatioGroup(Graphics g, ConcordiaPlotRatioGroup RatioGroup, bool ShowLegend, Rectangle ChartBounds, RectangleF ValueBounds, Font ChartFont, List<RectangleF> AllLabelRecs)
 		{
 			Pen pen = new Pen(Color.Black, LineWidth);
-			int num = (int)(5f * ResolutionFactor);
-			int num2 = (int)(12f * ResolutionFactor);
-			int num3 = (int)(9f * ResolutionFactor);
-			List<double> list = new List<double>(RatioGroup.Xratios.Count);
-			List<double> list2 = new List<double>(RatioGroup.Xratios.Count);
+			int legendSpacing = (int)(5f * ResolutionFactor);
+			int swatchSize = (int)(12f * ResolutionFactor);
+			int markerSize = (int)(9f * ResolutionFactor);
+			List<double> xRatios = new List<double>(RatioGroup.Xratios.Count);
+			List<double> yRatios = new List<double>(RatioGroup.Xratios.Count);
 			for (int i = 0; i < RatioGroup.Xratios.Count; i++)
 			{
 				if (!(double.IsNaN(RatioGroup.Xratios[i]) | double.IsInfinity(RatioGroup.Xratios[i])) && !(double.IsNaN(RatioGroup.Yratios[i]) | double.IsInfinity(RatioGroup.Yratios[i])) && !(RatioGroup.Xratios[i] < 0.0) && !(RatioGroup.Yratios[i] < 0.0))
 				{
-					list.Add(RatioGroup.Xratios[i]);
-					list2.Add(RatioGroup.Yratios[i]);
+					xRatios.Add(RatioGroup.Xratios[i]);
+					yRatios.Add(RatioGroup.Yratios[i]);
 				}
 			}
 			if (double.IsNaN(RatioGroup.XratiosMean))
 			{
-				Value value = ValueStats.MeanWithStdDev(list);
-				RatioGroup.XratiosMean = value.Number;
-				RatioGroup.XratiosStdDev = value.Error.SymmetricError;
+				Value xStats = ValueStats.MeanWithStdDev(xRatios);
+				RatioGroup.XratiosMean = xStats.Number;
+				RatioGroup.XratiosStdDev = xStats.Error.SymmetricError;
 			}
 			if (double.IsNaN(RatioGroup.YratiosMean))
 			{
-				Value value2 = ValueStats.MeanWithStdDev(list2);
-				RatioGroup.YratiosMean = value2.Number;
-				RatioGroup.YratiosStdDev = value2.Error.SymmetricError;
+				Value yStats = ValueStats.MeanWithStdDev(yRatios);
+				RatioGroup.YratiosMean = yStats.Number;
+				RatioGroup.YratiosStdDev = yStats.Error.SymmetricError;
 			}
 			// Binning applies only when there are more usable points than bins. A single bin draws
 			// the whole group's error display in the first palette colour.
-			if (RatioGroup.NumRatioBins > 0 && list.Count > RatioGroup.NumRatioBins)
+			if (RatioGroup.NumRatioBins > 0 && xRatios.Count > RatioGroup.NumRatioBins)
 			{
 				if (RatioGroup.NumRatioBins == 1)
 				{
@@ -1293,41 +1293,41 @@ namespace LorsaNor.RadiogenicDating
 					return;
 				}
 				// Example: 103 usable points into 10 bins gives ceil(10.3) = 11 points per bin.
-				int binsize = (int)Math.Ceiling((float)list.Count / (float)RatioGroup.NumRatioBins);
-				List<Tuple<Value, Value>> list3 = MovingAverage.MovingAverageBin(MovingAverage.Combine(list, list2), binsize);
-				int num4 = 0;
-				foreach (Tuple<Value, Value> item in list3)
+				int binsize = (int)Math.Ceiling((float)xRatios.Count / (float)RatioGroup.NumRatioBins);
+				List<Tuple<Value, Value>> bins = MovingAverage.MovingAverageBin(MovingAverage.Combine(xRatios, yRatios), binsize);
+				int colourIndex = 0;
+				foreach (Tuple<Value, Value> bin in bins)
 				{
-					string color = ColourHelper.indexcolors[num4];
-					num4++;
-					Color color2 = new Colour(color).ToNativeObject();
+					string colourCode = ColourHelper.indexcolors[colourIndex];
+					colourIndex++;
+					Color binColour = new Colour(colourCode).ToNativeObject();
 					// A bin without a valid mean and error on both axes is skipped but still uses
 					// up a palette colour, which keeps the colours in step with the legend.
-					if (!item.Item1.IsValid() || !item.Item2.IsValid() || item.Item1.Error == null || item.Item2.Error == null)
+					if (!bin.Item1.IsValid() || !bin.Item2.IsValid() || bin.Item1.Error == null || bin.Item2.Error == null)
 					{
 						continue;
 					}
 					if (RatioGroup.ShowStdDevEllipseForBinnedRatios)
 					{
-						int x = MapXtoChart(item.Item1.Number, ValueBounds, ChartBounds);
-						int num5 = MapXtoChart(item.Item1.Number + item.Item1.Error.PositiveError * ErrorMultiplier, ValueBounds, ChartBounds);
-						int num6 = MapXtoChart(item.Item1.Number - item.Item1.Error.NegativeError * ErrorMultiplier, ValueBounds, ChartBounds);
-						int num7 = num5 - num6;
-						int y = MapYtoChart(item.Item2.Number, ValueBounds, ChartBounds);
-						int num8 = MapYtoChart(item.Item2.Number + item.Item2.Error.PositiveError * ErrorMultiplier, ValueBounds, ChartBounds);
-						int num9 = MapYtoChart(item.Item2.Number - item.Item2.Error.NegativeError * ErrorMultiplier, ValueBounds, ChartBounds);
-						int num10 = num8 - num9;
+						int x = MapXtoChart(bin.Item1.Number, ValueBounds, ChartBounds);
+						int plusErrorX = MapXtoChart(bin.Item1.Number + bin.Item1.Error.PositiveError * ErrorMultiplier, ValueBounds, ChartBounds);
+						int minusErrorX = MapXtoChart(bin.Item1.Number - bin.Item1.Error.NegativeError * ErrorMultiplier, ValueBounds, ChartBounds);
+						int ellipseWidth = plusErrorX - minusErrorX;
+						int y = MapYtoChart(bin.Item2.Number, ValueBounds, ChartBounds);
+						int plusErrorY = MapYtoChart(bin.Item2.Number + bin.Item2.Error.PositiveError * ErrorMultiplier, ValueBounds, ChartBounds);
+						int minusErrorY = MapYtoChart(bin.Item2.Number - bin.Item2.Error.NegativeError * ErrorMultiplier, ValueBounds, ChartBounds);
+						int ellipseHeight = plusErrorY - minusErrorY;
 						Point point = new Point(x, y);
 						// An axis-aligned ellipse spanning ErrorMultiplier times each bin's
 						// positive and negative error.
-						RectangleF rectangleF = new RectangleF(point.X - num7 / 2, point.Y - num10 / 2, num7, num10);
+						RectangleF ellipseRec = new RectangleF(point.X - ellipseWidth / 2, point.Y - ellipseHeight / 2, ellipseWidth, ellipseHeight);
 						g.SetClip(ChartBounds);
-						using (SolidBrush brush = new SolidBrush(Color.FromArgb(64, color2)))
+						using (SolidBrush brush = new SolidBrush(Color.FromArgb(64, binColour)))
 						{
-							using (Pen pen2 = new Pen(color2, LineWidth))
+							using (Pen pen2 = new Pen(binColour, LineWidth))
 							{
-								g.FillEllipse(brush, Rectangle.Round(rectangleF));
-								g.DrawEllipse(pen2, Rectangle.Round(rectangleF));
+								g.FillEllipse(brush, Rectangle.Round(ellipseRec));
+								g.DrawEllipse(pen2, Rectangle.Round(ellipseRec));
 							}
 						}
 						g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
@@ -1335,10 +1335,10 @@ namespace LorsaNor.RadiogenicDating
 						{
 							continue;
 						}
-						using (SolidBrush brush2 = new SolidBrush(color2))
+						using (SolidBrush brush2 = new SolidBrush(binColour))
 						{
 							SizeF sizeF = g.MeasureString(RatioGroup.GroupName, ChartFont);
-							RectangleF currentRec = new RectangleF(new PointF(rectangleF.X + rectangleF.Width / 2f - sizeF.Width / 2f, rectangleF.Bottom - sizeF.Height - 2f), sizeF);
+							RectangleF currentRec = new RectangleF(new PointF(ellipseRec.X + ellipseRec.Width / 2f - sizeF.Width / 2f, ellipseRec.Bottom - sizeF.Height - 2f), sizeF);
 							while (IntersectsPrevRec(currentRec, AllLabelRecs) && !GiveUpMovingLabel(currentRec, ChartBounds))
 							{
 								currentRec = MoveLabelRec(currentRec);
@@ -1349,15 +1349,15 @@ namespace LorsaNor.RadiogenicDating
 						}
 						continue;
 					}
-					int x2 = MapXtoChart(item.Item1.Number, ValueBounds, ChartBounds);
-					int y2 = MapYtoChart(item.Item2.Number, ValueBounds, ChartBounds);
-					Point point2 = new Point(x2, y2);
+					int markerX = MapXtoChart(bin.Item1.Number, ValueBounds, ChartBounds);
+					int markerY = MapYtoChart(bin.Item2.Number, ValueBounds, ChartBounds);
+					Point markerCentre = new Point(markerX, markerY);
 					g.SetClip(ChartBounds);
-					RectangleF rectangleF2 = new RectangleF(point2.X - num3 / 2, point2.Y - num3 / 2, num3, num3);
-					using (SolidBrush brush3 = new SolidBrush(color2))
+					RectangleF markerRec = new RectangleF(markerCentre.X - markerSize / 2, markerCentre.Y - markerSize / 2, markerSize, markerSize);
+					using (SolidBrush brush3 = new SolidBrush(binColour))
 					{
-						g.FillRectangle(brush3, rectangleF2);
-						g.DrawRectangle(Pens.Black, Rectangle.Round(rectangleF2));
+						g.FillRectangle(brush3, markerRec);
+						g.DrawRectangle(Pens.Black, Rectangle.Round(markerRec));
 					}
 					g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
 				}
@@ -1365,46 +1365,46 @@ namespace LorsaNor.RadiogenicDating
 				// only a group passed with ShowLegend draws it.
 				if (NumRatioBins > 1 & ShowLegend)
 				{
-					int val = ChartBounds.Left;
-					num4 = 0;
-					foreach (Tuple<Value, Value> item2 in list3)
+					int swatchLeft = ChartBounds.Left;
+					colourIndex = 0;
+					foreach (Tuple<Value, Value> bin in bins)
 					{
-						string color3 = ColourHelper.indexcolors[num4];
-						num4++;
-						Color color4 = new Colour(color3).ToNativeObject();
-						string empty = string.Empty;
-						if (list3.IndexOf(item2) == 0)
+						string colourCode = ColourHelper.indexcolors[colourIndex];
+						colourIndex++;
+						Color swatchColour = new Colour(colourCode).ToNativeObject();
+						string swatchLabel = string.Empty;
+						if (bins.IndexOf(bin) == 0)
 						{
-							empty = "Start";
+							swatchLabel = "Start";
 						}
-						else if (list3.IndexOf(item2) == list3.Count - 1)
+						else if (bins.IndexOf(bin) == bins.Count - 1)
 						{
-							empty = "End";
+							swatchLabel = "End";
 						}
 						// Swatches run left to right above the chart; only the first and the last
 						// carry a Start or End label.
-						Rectangle rectangle = new Rectangle(val, ChartBounds.Top - num - num2, num2, num2);
-						using (SolidBrush brush4 = new SolidBrush(color4))
+						Rectangle swatchRec = new Rectangle(swatchLeft, ChartBounds.Top - legendSpacing - swatchSize, swatchSize, swatchSize);
+						using (SolidBrush brush4 = new SolidBrush(swatchColour))
 						{
 							if (RatioGroup.ShowStdDevEllipseForBinnedRatios)
 							{
-								g.FillEllipse(brush4, rectangle);
-								g.DrawEllipse(pen, rectangle);
+								g.FillEllipse(brush4, swatchRec);
+								g.DrawEllipse(pen, swatchRec);
 							}
 							else
 							{
-								g.FillRectangle(brush4, rectangle);
-								g.DrawRectangle(pen, rectangle);
+								g.FillRectangle(brush4, swatchRec);
+								g.DrawRectangle(pen, swatchRec);
 							}
 						}
-						if (string.IsNullOrEmpty(empty))
+						if (string.IsNullOrEmpty(swatchLabel))
 						{
-							val += num2 + num;
+							swatchLeft += swatchSize + legendSpacing;
 							continue;
 						}
-						SizeF sizeF2 = g.MeasureString(empty, ChartFont);
-						g.DrawString(empty, ChartFont, Brushes.Black, new Point(rectangle.Right + num, rectangle.Top + rectangle.Height / 2 - (int)(sizeF2.Height / 2f)));
-						val += num2 + num + (int)sizeF2.Width + num;
+						SizeF labelSize = g.MeasureString(swatchLabel, ChartFont);
+						g.DrawString(swatchLabel, ChartFont, Brushes.Black, new Point(swatchRec.Right + legendSpacing, swatchRec.Top + swatchRec.Height / 2 - (int)(labelSize.Height / 2f)));
+						swatchLeft += swatchSize + legendSpacing + (int)labelSize.Width + legendSpacing;
 					}
 				}
 			}
@@ -1412,54 +1412,54 @@ namespace LorsaNor.RadiogenicDating
 			{
 				if (ShowLegend & RatioGroup.ShowGraduatedMarkers)
 				{
-					int val2 = ChartBounds.Left;
-					string empty2 = "Start";
-					Rectangle rectangle2 = new Rectangle(val2, ChartBounds.Top - num - num2, num2, num2);
-					g.FillRectangle(Brushes.Red, rectangle2);
-					g.DrawRectangle(pen, rectangle2);
-					SizeF sizeF3 = g.MeasureString(empty2, ChartFont);
-					g.DrawString(empty2, ChartFont, Brushes.Black, new Point(rectangle2.Right + num, rectangle2.Top + rectangle2.Height / 2 - (int)(sizeF3.Height / 2f)));
-					val2 += num2 + num + (int)sizeF3.Width + num;
-					empty2 = "End";
-					rectangle2 = new Rectangle(val2, ChartBounds.Top - num - num2, num2, num2);
-					g.FillRectangle(Brushes.Blue, rectangle2);
-					g.DrawRectangle(pen, rectangle2);
-					sizeF3 = g.MeasureString(empty2, ChartFont);
-					g.DrawString(empty2, ChartFont, Brushes.Black, new Point(rectangle2.Right + num, rectangle2.Top + rectangle2.Height / 2 - (int)(sizeF3.Height / 2f)));
-					val2 += num2 + num + (int)sizeF3.Width + num;
+					int swatchLeft = ChartBounds.Left;
+					string swatchLabel = "Start";
+					Rectangle swatchRec = new Rectangle(swatchLeft, ChartBounds.Top - legendSpacing - swatchSize, swatchSize, swatchSize);
+					g.FillRectangle(Brushes.Red, swatchRec);
+					g.DrawRectangle(pen, swatchRec);
+					SizeF labelSize = g.MeasureString(swatchLabel, ChartFont);
+					g.DrawString(swatchLabel, ChartFont, Brushes.Black, new Point(swatchRec.Right + legendSpacing, swatchRec.Top + swatchRec.Height / 2 - (int)(labelSize.Height / 2f)));
+					swatchLeft += swatchSize + legendSpacing + (int)labelSize.Width + legendSpacing;
+					swatchLabel = "End";
+					swatchRec = new Rectangle(swatchLeft, ChartBounds.Top - legendSpacing - swatchSize, swatchSize, swatchSize);
+					g.FillRectangle(Brushes.Blue, swatchRec);
+					g.DrawRectangle(pen, swatchRec);
+					labelSize = g.MeasureString(swatchLabel, ChartFont);
+					g.DrawString(swatchLabel, ChartFont, Brushes.Black, new Point(swatchRec.Right + legendSpacing, swatchRec.Top + swatchRec.Height / 2 - (int)(labelSize.Height / 2f)));
+					swatchLeft += swatchSize + legendSpacing + (int)labelSize.Width + legendSpacing;
 				}
 				// Points up to 1% outside the view are still drawn so markers at the edge are not
 				// dropped; clipping trims them.
-				RectangleF rectangleF3 = RectangleF.Inflate(ValueBounds, ValueBounds.Width * 0.01f, ValueBounds.Height * 0.01f);
+				RectangleF drawBounds = RectangleF.Inflate(ValueBounds, ValueBounds.Width * 0.01f, ValueBounds.Height * 0.01f);
 				g.SetClip(ChartBounds);
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < xRatios.Count; j++)
 				{
-					PointF pointF = new PointF((float)list[j], (float)list2[j]);
-					if (!rectangleF3.Contains(pointF))
+					PointF ratioPoint = new PointF((float)xRatios[j], (float)yRatios[j]);
+					if (!drawBounds.Contains(ratioPoint))
 					{
 						continue;
 					}
-					int x3 = MapXtoChart(pointF.X, ValueBounds, ChartBounds);
-					int y3 = MapYtoChart(pointF.Y, ValueBounds, ChartBounds);
-					Point pt = new Point(x3, y3);
-					RectangleF rectangleF4 = new RectangleF(pt.X - num3 / 2, pt.Y - num3 / 2, num3, num3);
-					bool flag = false;
+					int x = MapXtoChart(ratioPoint.X, ValueBounds, ChartBounds);
+					int y = MapYtoChart(ratioPoint.Y, ValueBounds, ChartBounds);
+					Point pt = new Point(x, y);
+					RectangleF markerRec = new RectangleF(pt.X - markerSize / 2, pt.Y - markerSize / 2, markerSize, markerSize);
+					bool inSubGroup = false;
 					if (RatioGroup.SubGroups != null)
 					{
-						foreach (ConcordiaPlotRatioGroup ratioGroup in RatioGroup.SubGroups)
+						foreach (ConcordiaPlotRatioGroup subGroup in RatioGroup.SubGroups)
 						{
-							for (int k = 0; k < ratioGroup.N; k++)
+							for (int k = 0; k < subGroup.N; k++)
 							{
 								// A point found in any sub-group, by float comparison of both
 								// ratios, is drawn as a circle; all other points are drawn as
 								// squares.
-								if ((float)ratioGroup.Xratios[k] == pointF.X && (float)ratioGroup.Yratios[k] == pointF.Y)
+								if ((float)subGroup.Xratios[k] == ratioPoint.X && (float)subGroup.Yratios[k] == ratioPoint.Y)
 								{
-									flag = true;
+									inSubGroup = true;
 									break;
 								}
 							}
-							if (flag)
+							if (inSubGroup)
 							{
 								break;
 							}
@@ -1472,13 +1472,13 @@ namespace LorsaNor.RadiogenicDating
 						Colour colour = ColourHelper.PaletteRedBlue((float)j / (float)RatioGroup.Xratios.Count);
 						using (SolidBrush brush5 = new SolidBrush(Color.FromArgb(128, colour.ToNativeObject())))
 						{
-							if (flag)
+							if (inSubGroup)
 							{
-								g.FillEllipse(brush5, Rectangle.Round(rectangleF4));
+								g.FillEllipse(brush5, Rectangle.Round(markerRec));
 							}
 							else
 							{
-								g.FillRectangle(brush5, Rectangle.Round(rectangleF4));
+								g.FillRectangle(brush5, Rectangle.Round(markerRec));
 							}
 						}
 					}
@@ -1486,23 +1486,23 @@ namespace LorsaNor.RadiogenicDating
 					{
 						using (SolidBrush brush6 = new SolidBrush(Color.FromArgb(64, Color.Black)))
 						{
-							if (flag)
+							if (inSubGroup)
 							{
-								g.FillEllipse(brush6, Rectangle.Round(rectangleF4));
+								g.FillEllipse(brush6, Rectangle.Round(markerRec));
 							}
 							else
 							{
-								g.FillRectangle(brush6, Rectangle.Round(rectangleF4));
+								g.FillRectangle(brush6, Rectangle.Round(markerRec));
 							}
 						}
 					}
-					if (flag)
+					if (inSubGroup)
 					{
-						g.DrawEllipse(Pens.Black, Rectangle.Round(rectangleF4));
+						g.DrawEllipse(Pens.Black, Rectangle.Round(markerRec));
 					}
 					else
 					{
-						g.DrawRectangle(Pens.Black, Rectangle.Round(rectangleF4));
+						g.DrawRectangle(Pens.Black, Rectangle.Round(markerRec));
 					}
 				}
 				g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
@@ -1516,25 +1516,25 @@ namespace LorsaNor.RadiogenicDating
 		private bool PlotAgeStandard(Graphics g, ConcordiaPlotAgeStandard Std, int LabelMarkerSize, Rectangle ChartBounds, RectangleF ValueBounds, List<RectangleF> LabelRecs)
 		{
 			Pen pen = new Pen(Color.Black, LineWidth);
-			PointF pointF = PlotConcordia.ComputePoint(Std.Age.Number);
-			if (!ValueBounds.Contains(pointF))
+			PointF agePoint = PlotConcordia.ComputePoint(Std.Age.Number);
+			if (!ValueBounds.Contains(agePoint))
 			{
 				return false;
 			}
 			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
 			{
-				int x = MapXtoChart(pointF.X, ValueBounds, ChartBounds);
-				int y = MapYtoChart(pointF.Y, ValueBounds, ChartBounds);
+				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
+				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
 				Point pt = new Point(x, y);
-				RectangleF rectangleF = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
-				g.FillEllipse(Brushes.Black, rectangleF);
+				RectangleF markerRec = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
+				g.FillEllipse(Brushes.Black, markerRec);
 				if (Std.ShowUncertainty)
 				{
-					PointF pointF2 = PlotConcordia.ComputePoint(Std.Age.Number + Std.Age.Error.PositiveError);
-					PointF pointF3 = PlotConcordia.ComputePoint(Std.Age.Number - Std.Age.Error.NegativeError);
-					List<float> list = new List<float> { pointF2.X, pointF3.X, pointF.X };
-					List<float> list2 = new List<float> { pointF2.Y, pointF3.Y, pointF.Y };
-					RectangleF rect = new RectangleF(list.Min(), list2.Min(), list.Max() - list.Min(), list2.Max() - list2.Min());
+					PointF upperPoint = PlotConcordia.ComputePoint(Std.Age.Number + Std.Age.Error.PositiveError);
+					PointF lowerPoint = PlotConcordia.ComputePoint(Std.Age.Number - Std.Age.Error.NegativeError);
+					List<float> xs = new List<float> { upperPoint.X, lowerPoint.X, agePoint.X };
+					List<float> ys = new List<float> { upperPoint.Y, lowerPoint.Y, agePoint.Y };
+					RectangleF rect = new RectangleF(xs.Min(), ys.Min(), xs.Max() - xs.Min(), ys.Max() - ys.Min());
 					using (SolidBrush brush = new SolidBrush(Color.FromArgb(64, Color.Black)))
 					{
 						g.FillEllipse(brush, rect);
@@ -1549,7 +1549,7 @@ namespace LorsaNor.RadiogenicDating
 				}
 				// The recorded box covers both the marker and the label, so later labels avoid
 				// both.
-				LabelRecs.Add(RectangleF.Union(currentRec, rectangleF));
+				LabelRecs.Add(RectangleF.Union(currentRec, markerRec));
 				// The leader line is drawn before the label box is filled, so only the part
 				// outside the label shows.
 				g.DrawLine(pen, pt, CenterRec(currentRec));
@@ -1566,21 +1566,21 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private Rectangle PlotConcordiaAgeMarkerRectangle(Graphics g, double Age, string PrecString, int LabelMarkerSize, Rectangle ChartBounds, RectangleF ValueBounds)
 		{
-			PointF pointF = PlotConcordia.ComputePoint(Age);
-			if (!ValueBounds.Contains(pointF))
+			PointF agePoint = PlotConcordia.ComputePoint(Age);
+			if (!ValueBounds.Contains(agePoint))
 			{
 				return Rectangle.Empty;
 			}
 			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
 			{
-				int x = MapXtoChart(pointF.X, ValueBounds, ChartBounds);
-				int y = MapYtoChart(pointF.Y, ValueBounds, ChartBounds);
+				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
+				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
 				Point pt = new Point(x, y);
-				RectangleF rectangleF = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
+				RectangleF markerRec = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
 				string s = Age.ToString(PrecString);
 				SizeF sizeF = g.MeasureString(s, font);
-				RectangleF val = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
-				return Rectangle.Round(RectangleF.Union(rectangleF, val));
+				RectangleF labelRec = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
+				return Rectangle.Round(RectangleF.Union(markerRec, labelRec));
 			}
 		}
 
@@ -1590,18 +1590,18 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private bool PlotConcordiaAgeMarker(Graphics g, double Age, string PrecString, int LabelMarkerSize, Rectangle ChartBounds, RectangleF ValueBounds, List<RectangleF> AllLabelRecs)
 		{
-			PointF pointF = PlotConcordia.ComputePoint(Age);
-			if (!ValueBounds.Contains(pointF))
+			PointF agePoint = PlotConcordia.ComputePoint(Age);
+			if (!ValueBounds.Contains(agePoint))
 			{
 				return false;
 			}
 			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
 			{
-				int x = MapXtoChart(pointF.X, ValueBounds, ChartBounds);
-				int y = MapYtoChart(pointF.Y, ValueBounds, ChartBounds);
+				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
+				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
 				Point pt = new Point(x, y);
-				RectangleF rectangleF = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
-				g.FillEllipse(Brushes.Blue, rectangleF);
+				RectangleF markerRec = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
+				g.FillEllipse(Brushes.Blue, markerRec);
 				string text = Age.ToString(PrecString);
 				SizeF sizeF = g.MeasureString(text, font);
 				RectangleF currentRec = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
@@ -1609,7 +1609,7 @@ namespace LorsaNor.RadiogenicDating
 				{
 					currentRec = MoveLabelRec(currentRec);
 				}
-				AllLabelRecs.Add(RectangleF.Union(currentRec, rectangleF));
+				AllLabelRecs.Add(RectangleF.Union(currentRec, markerRec));
 				g.DrawLine(Pens.Blue, pt, CenterRec(currentRec));
 				g.FillRectangle(Brushes.White, currentRec);
 				g.DrawString(text, font, Brushes.Black, currentRec.X, currentRec.Y);
@@ -1631,25 +1631,25 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private RectangleF MoveLabelRec(RectangleF Rec)
 		{
-			float cachedEstimateConcordiaSlope = CachedEstimateConcordiaSlope;
-			PointF pointF = default(PointF);
-			if (cachedEstimateConcordiaSlope < -0.25f && cachedEstimateConcordiaSlope > -4f)
+			float slope = CachedEstimateConcordiaSlope;
+			PointF shift = default(PointF);
+			if (slope < -0.25f && slope > -4f)
 			{
-				pointF = new PointF(2f, -2f);
+				shift = new PointF(2f, -2f);
 			}
-			else if ((double)cachedEstimateConcordiaSlope > 0.25 && cachedEstimateConcordiaSlope < 4f)
+			else if ((double)slope > 0.25 && slope < 4f)
 			{
-				pointF = new PointF(2f, 2f);
+				shift = new PointF(2f, 2f);
 			}
-			else if (Math.Abs(cachedEstimateConcordiaSlope) < 1f)
+			else if (Math.Abs(slope) < 1f)
 			{
-				pointF = new PointF(0f, -2f);
+				shift = new PointF(0f, -2f);
 			}
 			else
 			{
-				pointF = new PointF(2f, 0f);
+				shift = new PointF(2f, 0f);
 			}
-			return new RectangleF(Rec.X + pointF.X, Rec.Y + pointF.Y, Rec.Width, Rec.Height);
+			return new RectangleF(Rec.X + shift.X, Rec.Y + shift.Y, Rec.Width, Rec.Height);
 		}
 
 		/// <summary>
@@ -1665,9 +1665,9 @@ namespace LorsaNor.RadiogenicDating
 		{
 			// Inflating by 1 pixel keeps at least a pixel between labels.
 			Rectangle rect = Rectangle.Inflate(Rectangle.Round(Rec), 1, 1);
-			foreach (RectangleF allRec in AllRecs)
+			foreach (RectangleF previousRec in AllRecs)
 			{
-				if (allRec.IntersectsWith(rect))
+				if (previousRec.IntersectsWith(rect))
 				{
 					return true;
 				}
@@ -1684,111 +1684,111 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private void CreateChartAxes(Graphics g, Rectangle ChartBounds, RectangleF ValueBounds, string Xlabel, string Ylabel)
 		{
-			Pen pen = new Pen(Color.Black, LineWidth);
-			Pen pen2 = new Pen(Color.LightGray, LineWidth);
+			Pen axisPen = new Pen(Color.Black, LineWidth);
+			Pen gridPen = new Pen(Color.LightGray, LineWidth);
 			Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, ChartFontSize, FontStyle.Regular);
-			int num = (int)(3f * ResolutionFactor);
-			double num2 = (double)ValueBounds.Location.X;
-			double num3 = num2 + (double)ValueBounds.Width;
-			double num4 = (double)ValueBounds.Location.Y;
-			double num5 = num4 + (double)ValueBounds.Height;
-			double num6 = ValueBounds.Width;
-			double num7 = ValueBounds.Height;
-			int num8 = (int)(3f * ResolutionFactor);
-			double num9 = num6 / 10.0;
-			num9 = Math.Pow(10.0, Math.Ceiling(Math.Log10(num9)));
-			if (num6 / num9 < 1.0)
+			int axisLabelMargin = (int)(3f * ResolutionFactor);
+			double minX = (double)ValueBounds.Location.X;
+			double maxX = minX + (double)ValueBounds.Width;
+			double minY = (double)ValueBounds.Location.Y;
+			double maxY = minY + (double)ValueBounds.Height;
+			double spanX = ValueBounds.Width;
+			double spanY = ValueBounds.Height;
+			int tickLength = (int)(3f * ResolutionFactor);
+			double stepX = spanX / 10.0;
+			stepX = Math.Pow(10.0, Math.Ceiling(Math.Log10(stepX)));
+			if (spanX / stepX < 1.0)
 			{
-				num9 /= 10.0;
+				stepX /= 10.0;
 			}
-			if (num6 / num9 < 2.0)
+			if (spanX / stepX < 2.0)
 			{
-				num9 /= 5.0;
+				stepX /= 5.0;
 			}
-			else if (num6 / num9 < 4.0)
+			else if (spanX / stepX < 4.0)
 			{
-				num9 /= 4.0;
+				stepX /= 4.0;
 			}
-			else if (num6 / num9 < 5.0)
+			else if (spanX / stepX < 5.0)
 			{
-				num9 /= 2.0;
+				stepX /= 2.0;
 			}
 			string PrecString = "N0";
-			if (num9 < 1.0)
+			if (stepX < 1.0)
 			{
-				PrecString = "N" + ((int)(-1.0 * Math.Floor(Math.Log10(num9)))).ToString();
+				PrecString = "N" + ((int)(-1.0 * Math.Floor(Math.Log10(stepX)))).ToString();
 			}
 			// Starts at the multiple of the step at or below the minimum; the check skips any
 			// value below the minimum.
-			double num10 = Math.Floor(num2 / num9) * num9;
-			while (num10 <= num3)
+			double tickX = Math.Floor(minX / stepX) * stepX;
+			while (tickX <= maxX)
 			{
-				if (!(num10 < num2) && !(num10 > num3))
+				if (!(tickX < minX) && !(tickX > maxX))
 				{
-					int num11 = MapXtoChart(num10, ValueBounds, ChartBounds);
-					g.DrawLine(pen, new Point(num11, ChartBounds.Bottom), new Point(num11, ChartBounds.Bottom + num8));
-					string s = num10.ToString(PrecString);
-					SizeF sizeF = g.MeasureString(s, font);
-					g.DrawString(s, font, Brushes.Black, new Point(num11 - (int)(sizeF.Width / 2f), ChartBounds.Bottom + num8 + 1));
-					g.DrawLine(pen2, new Point(num11, ChartBounds.Top), new Point(num11, ChartBounds.Bottom));
+					int pixelX = MapXtoChart(tickX, ValueBounds, ChartBounds);
+					g.DrawLine(axisPen, new Point(pixelX, ChartBounds.Bottom), new Point(pixelX, ChartBounds.Bottom + tickLength));
+					string tickLabel = tickX.ToString(PrecString);
+					SizeF tickLabelSize = g.MeasureString(tickLabel, font);
+					g.DrawString(tickLabel, font, Brushes.Black, new Point(pixelX - (int)(tickLabelSize.Width / 2f), ChartBounds.Bottom + tickLength + 1));
+					g.DrawLine(gridPen, new Point(pixelX, ChartBounds.Top), new Point(pixelX, ChartBounds.Bottom));
 				}
-				num10 += num9;
+				tickX += stepX;
 			}
 			string text = Xlabel;
-			SizeF sizeF2 = g.MeasureString(text, font);
-			g.DrawString(text, font, Brushes.Black, new Point(ChartBounds.Left + ChartBounds.Width / 2 - (int)sizeF2.Width / 2, base.Height - num - (int)sizeF2.Height));
-			double num12 = num7 / 10.0;
-			num12 = Math.Pow(10.0, Math.Ceiling(Math.Log10(num12)));
-			if (num7 / num12 < 1.0)
+			SizeF axisLabelSize = g.MeasureString(text, font);
+			g.DrawString(text, font, Brushes.Black, new Point(ChartBounds.Left + ChartBounds.Width / 2 - (int)axisLabelSize.Width / 2, base.Height - axisLabelMargin - (int)axisLabelSize.Height));
+			double stepY = spanY / 10.0;
+			stepY = Math.Pow(10.0, Math.Ceiling(Math.Log10(stepY)));
+			if (spanY / stepY < 1.0)
 			{
-				num12 /= 10.0;
+				stepY /= 10.0;
 			}
-			if (num7 / num12 < 2.0)
+			if (spanY / stepY < 2.0)
 			{
-				num12 /= 5.0;
+				stepY /= 5.0;
 			}
-			else if (num7 / num12 < 4.0)
+			else if (spanY / stepY < 4.0)
 			{
-				num12 /= 4.0;
+				stepY /= 4.0;
 			}
-			else if (num7 / num12 < 5.0)
+			else if (spanY / stepY < 5.0)
 			{
-				num12 /= 2.0;
+				stepY /= 2.0;
 			}
 			PrecString = "N0";
-			if (num12 < 1.0)
+			if (stepY < 1.0)
 			{
-				PrecString = "N" + ((int)(-1.0 * Math.Floor(Math.Log10(num12)))).ToString();
+				PrecString = "N" + ((int)(-1.0 * Math.Floor(Math.Log10(stepY)))).ToString();
 			}
-			int num13 = 0;
-			double num14 = Math.Floor(num4 / num12) * num12;
-			while (num14 <= num5)
+			int widestLabel = 0;
+			double tickY = Math.Floor(minY / stepY) * stepY;
+			while (tickY <= maxY)
 			{
-				if (!(num14 < num4) && !(num14 > num5))
+				if (!(tickY < minY) && !(tickY > maxY))
 				{
-					int num15 = MapYtoChart(num14, ValueBounds, ChartBounds);
-					g.DrawLine(pen, new Point(ChartBounds.Left, num15), new Point(ChartBounds.Left - num8, num15));
-					string s2 = num14.ToString(PrecString);
-					SizeF sizeF3 = g.MeasureString(s2, font);
-					if (sizeF3.Width > (float)num13)
+					int pixelY = MapYtoChart(tickY, ValueBounds, ChartBounds);
+					g.DrawLine(axisPen, new Point(ChartBounds.Left, pixelY), new Point(ChartBounds.Left - tickLength, pixelY));
+					string tickLabel = tickY.ToString(PrecString);
+					SizeF tickLabelSize = g.MeasureString(tickLabel, font);
+					if (tickLabelSize.Width > (float)widestLabel)
 					{
-						num13 = (int)sizeF3.Width;
+						widestLabel = (int)tickLabelSize.Width;
 					}
-					g.DrawString(s2, font, Brushes.Black, new Point(ChartBounds.Left - (int)sizeF3.Width - num8 - 1, num15 - (int)(sizeF3.Height / 2f)));
-					g.DrawLine(pen2, new Point(ChartBounds.Left, num15), new Point(ChartBounds.Right, num15));
+					g.DrawString(tickLabel, font, Brushes.Black, new Point(ChartBounds.Left - (int)tickLabelSize.Width - tickLength - 1, pixelY - (int)(tickLabelSize.Height / 2f)));
+					g.DrawLine(gridPen, new Point(ChartBounds.Left, pixelY), new Point(ChartBounds.Right, pixelY));
 				}
-				num14 += num12;
+				tickY += stepY;
 			}
 			text = Ylabel;
-			sizeF2 = g.MeasureString(text, font);
+			axisLabelSize = g.MeasureString(text, font);
 			// Rotating by 270 degrees about this point writes the text upward. Shifting the point
 			// down by half the text width centres the label vertically.
-			PointF location = new PointF(num, ChartBounds.Top + ChartBounds.Height / 2 + (int)(sizeF2.Width / 2f));
+			PointF location = new PointF(axisLabelMargin, ChartBounds.Top + ChartBounds.Height / 2 + (int)(axisLabelSize.Width / 2f));
 			g.TranslateTransform(location.X, location.Y);
 			g.RotateTransform(270f);
 			g.DrawString(text, font, Brushes.Black, new Point(0, 0));
 			g.ResetTransform();
-			g.DrawRectangle(pen, ChartBounds);
+			g.DrawRectangle(axisPen, ChartBounds);
 		}
 
 		private Point MapValueToChart(PointF P, RectangleF ValueBounds, Rectangle ChartBounds)
@@ -1808,9 +1808,9 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return ChartBounds.Left;
 			}
-			double num = (double)ChartBounds.Width / (double)ValueBounds.Width;
-			double num2 = (X - (double)ValueBounds.X) * num;
-			return ChartBounds.Left + (int)num2;
+			double scale = (double)ChartBounds.Width / (double)ValueBounds.Width;
+			double offset = (X - (double)ValueBounds.X) * scale;
+			return ChartBounds.Left + (int)offset;
 		}
 
 		/// <summary>
@@ -1823,9 +1823,9 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return ChartBounds.Bottom;
 			}
-			double num = (double)ChartBounds.Height / (double)ValueBounds.Height;
-			double num2 = (Y - (double)ValueBounds.Y) * num;
-			return ChartBounds.Top + ChartBounds.Height - (int)num2;
+			double scale = (double)ChartBounds.Height / (double)ValueBounds.Height;
+			double offset = (Y - (double)ValueBounds.Y) * scale;
+			return ChartBounds.Top + ChartBounds.Height - (int)offset;
 		}
 
 		private PointF MapChartToValue(Point Px, RectangleF ValueBounds, Rectangle ChartBounds)
@@ -1837,9 +1837,9 @@ namespace LorsaNor.RadiogenicDating
 
 		private double MapChartToX(int PX, RectangleF ValueBounds, Rectangle ChartBounds)
 		{
-			double num = (double)ValueBounds.Width / (double)ChartBounds.Width;
-			double num2 = (double)(PX - ChartBounds.Left) * num;
-			return (double)ValueBounds.X + num2;
+			double scale = (double)ValueBounds.Width / (double)ChartBounds.Width;
+			double offset = (double)(PX - ChartBounds.Left) * scale;
+			return (double)ValueBounds.X + offset;
 		}
 
 		/// <summary>
@@ -1847,9 +1847,9 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private double MapChartToY(double PY, RectangleF ValueBounds, Rectangle ChartBounds)
 		{
-			double num = (double)ValueBounds.Height / (double)ChartBounds.Height;
-			double num2 = ((double)ChartBounds.Height - (PY - (double)ChartBounds.Top)) * num;
-			return (double)ValueBounds.Y + num2;
+			double scale = (double)ValueBounds.Height / (double)ChartBounds.Height;
+			double offset = ((double)ChartBounds.Height - (PY - (double)ChartBounds.Top)) * scale;
+			return (double)ValueBounds.Y + offset;
 		}
 
 		/// <summary>
@@ -1891,7 +1891,7 @@ namespace LorsaNor.RadiogenicDating
 		}
 
 		/// <summary>
-		/// The top pixel maps to the larger ratio Y, so the lower value edge, num4, becomes the new
+		/// The top pixel maps to the larger ratio Y, so the lower value edge, valueBottom, becomes the new
 		/// origin. CurrentDraggingAction is cleared only in KeyUp, so the selection rectangle and
 		/// this zoom keep applying until a key is released.
 		/// </summary>
@@ -1905,11 +1905,11 @@ namespace LorsaNor.RadiogenicDating
 				}
 				Rectangle rectangle = FixZoomDragRectangle();
 				Rectangle chartBounds = GetChartBounds();
-				float num = (float)MapChartToX(rectangle.Left, ValueBounds, chartBounds);
-				float num2 = (float)MapChartToY(rectangle.Top, ValueBounds, chartBounds);
-				float num3 = (float)MapChartToX(rectangle.Right, ValueBounds, chartBounds);
-				float num4 = (float)MapChartToY(rectangle.Bottom, ValueBounds, chartBounds);
-				ValueBounds = new RectangleF(num, num4, Math.Abs(num3 - num), Math.Abs(num4 - num2));
+				float valueLeft = (float)MapChartToX(rectangle.Left, ValueBounds, chartBounds);
+				float valueTop = (float)MapChartToY(rectangle.Top, ValueBounds, chartBounds);
+				float valueRight = (float)MapChartToX(rectangle.Right, ValueBounds, chartBounds);
+				float valueBottom = (float)MapChartToY(rectangle.Bottom, ValueBounds, chartBounds);
+				ValueBounds = new RectangleF(valueLeft, valueBottom, Math.Abs(valueRight - valueLeft), Math.Abs(valueBottom - valueTop));
 				Invalidate();
 			}
 		}
