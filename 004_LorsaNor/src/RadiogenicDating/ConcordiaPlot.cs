@@ -126,14 +126,14 @@ namespace LorsaNor.RadiogenicDating
 			{
 				ResolutionFactor = 10f;
 			}
-			ChartPadding = (int)((float)ChartPadding * ResolutionFactor);
+			ChartPadding = (int)(ChartPadding * ResolutionFactor);
 			ChartFontSize = (int)Math.Ceiling((float)LADRlib.Plotting.Fonts.SafeFont.Size * ResolutionFactor);
 			float lineWidthFactor = 1f;
 			if (ResolutionFactor >= 1.5f)
 			{
 				lineWidthFactor = 3f;
 			}
-			else if ((double)ResolutionFactor >= 1.25)
+			else if (ResolutionFactor >= 1.25)
 			{
 				lineWidthFactor = 2f;
 			}
@@ -403,7 +403,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return ticks;
 			}
-			double tickSpacing = LADRlib.Util.Geometry.PathLength(PixelsOnChart.ToArray()) / (double)tickCount;
+			double tickSpacing = LADRlib.Util.Geometry.PathLength(PixelsOnChart.ToArray()) / tickCount;
 			ticks.Add(AgesOnChart[0]);
 			double lengthSinceTick = 0.0;
 			for (int i = 0; i < PixelsOnChart.Count - 1; i++)
@@ -471,7 +471,7 @@ namespace LorsaNor.RadiogenicDating
 			// area. When no curve pixel falls inside the chart, the range sentinels stay at
 			// int.MaxValue and int.MinValue. Each difference then wraps to 1 in unchecked
 			// arithmetic, so an empty view counts as almost zero coverage.
-			if ((float)((MaxX - MinX) * (MaxY - MinY)) / chartArea > minCoverage)
+			if (((MaxX - MinX) * (MaxY - MinY)) / chartArea > minCoverage)
 			{
 				return;
 			}
@@ -485,7 +485,7 @@ namespace LorsaNor.RadiogenicDating
 			for (int i = 1; i < 20; i++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				float coverage = ((MaxX - MinX) * (MaxY - MinY)) / chartArea;
 				if (coverage > minCoverage)
 				{
 					grownRightDown = ValueBounds;
@@ -510,7 +510,7 @@ namespace LorsaNor.RadiogenicDating
 			for (int j = 1; j < 20; j++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				float coverage = ((MaxX - MinX) * (MaxY - MinY)) / chartArea;
 				if (coverage > minCoverage)
 				{
 					grownLeftDown = ValueBounds;
@@ -534,7 +534,7 @@ namespace LorsaNor.RadiogenicDating
 			for (int k = 1; k < 20; k++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				float coverage = ((MaxX - MinX) * (MaxY - MinY)) / chartArea;
 				if (coverage > minCoverage)
 				{
 					grownRightUp = ValueBounds;
@@ -557,7 +557,7 @@ namespace LorsaNor.RadiogenicDating
 			for (int l = 1; l < 20; l++)
 			{
 				GetVisibleConcordiaPointRanges(out MinX, out MaxX, out MinY, out MaxY);
-				float coverage = (float)((MaxX - MinX) * (MaxY - MinY)) / chartArea;
+				float coverage = ((MaxX - MinX) * (MaxY - MinY)) / chartArea;
 				if (coverage > minCoverage)
 				{
 					grownLeftUp = ValueBounds;
@@ -1030,14 +1030,14 @@ namespace LorsaNor.RadiogenicDating
 				case AgeStandardDisplay.Project:
 					foreach (ConcordiaPlotAgeStandard projectAgeStandard in ProjectAgeStandards)
 					{
-						PlotAgeStandard(graphics, projectAgeStandard, (int)((float)markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
+						PlotAgeStandard(graphics, projectAgeStandard, (int)(markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
 					}
 					break;
 				case AgeStandardDisplay.Profile:
 					{
 						foreach (ConcordiaPlotAgeStandard profileAgeStandard in ProfileAgeStandards)
 						{
-							PlotAgeStandard(graphics, profileAgeStandard, (int)((float)markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
+							PlotAgeStandard(graphics, profileAgeStandard, (int)(markerSize * 1.5f), chartBounds, ValueBounds, AllLabelRecs);
 						}
 						break;
 					}
@@ -1152,10 +1152,10 @@ namespace LorsaNor.RadiogenicDating
 										// floating point so the outline stays smooth.
 										double scaleX = ChartBounds.Width / ValueBounds.Width;
 										double offsetX = (errorEllipse.EllipsePoints[i].Item1 - ValueBounds.X) * scaleX;
-										float x = (float)((double)ChartBounds.Left + offsetX);
+										float x = (float)(ChartBounds.Left + offsetX);
 										double scaleY = ChartBounds.Height / ValueBounds.Height;
 										double offsetY = (errorEllipse.EllipsePoints[i].Item2 - ValueBounds.Y) * scaleY;
-										float y = (float)((double)(ChartBounds.Top + ChartBounds.Height) - offsetY);
+										float y = (float)((ChartBounds.Top + ChartBounds.Height) - offsetY);
 										outline[i] = new PointF(x, y);
 										// Tracks the lowest screen point of the ellipse so the
 										// label is placed below it.
@@ -1206,8 +1206,8 @@ namespace LorsaNor.RadiogenicDating
 						using (Pen pen2 = new Pen(ThisCol, LineWidth * 2f))
 						{
 							g.DrawLine(pen2, new Point((int)errorRec.Left, point.Y), new Point((int)errorRec.Right, point.Y));
-							g.DrawLine(pen2, new Point((int)errorRec.Left, (int)((float)point.Y - LineWidth * 5f)), new Point((int)errorRec.Left, (int)((float)point.Y + LineWidth * 5f)));
-							g.DrawLine(pen2, new Point((int)errorRec.Right, (int)((float)point.Y - LineWidth * 5f)), new Point((int)errorRec.Right, (int)((float)point.Y + LineWidth * 5f)));
+							g.DrawLine(pen2, new Point((int)errorRec.Left, (int)(point.Y - LineWidth * 5f)), new Point((int)errorRec.Left, (int)(point.Y + LineWidth * 5f)));
+							g.DrawLine(pen2, new Point((int)errorRec.Right, (int)(point.Y - LineWidth * 5f)), new Point((int)errorRec.Right, (int)(point.Y + LineWidth * 5f)));
 						}
 					}
 					g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
@@ -1220,8 +1220,8 @@ namespace LorsaNor.RadiogenicDating
 						using (Pen pen3 = new Pen(ThisCol, LineWidth * 2f))
 						{
 							g.DrawLine(pen3, new Point(point.X, (int)errorRec.Top), new Point(point.X, (int)errorRec.Bottom));
-							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)errorRec.Top), new Point((int)((float)point.X - LineWidth * 5f), (int)errorRec.Top));
-							g.DrawLine(pen3, new Point((int)((float)point.X + LineWidth * 5f), (int)errorRec.Bottom), new Point((int)((float)point.X - LineWidth * 5f), (int)errorRec.Bottom));
+							g.DrawLine(pen3, new Point((int)(point.X + LineWidth * 5f), (int)errorRec.Top), new Point((int)(point.X - LineWidth * 5f), (int)errorRec.Top));
+							g.DrawLine(pen3, new Point((int)(point.X + LineWidth * 5f), (int)errorRec.Bottom), new Point((int)(point.X - LineWidth * 5f), (int)errorRec.Bottom));
 						}
 					}
 					g.SetClip(new Rectangle(0, 0, base.Width, base.Height));
@@ -1293,7 +1293,7 @@ namespace LorsaNor.RadiogenicDating
 					return;
 				}
 				// Example: 103 usable points into 10 bins gives ceil(10.3) = 11 points per bin.
-				int binsize = (int)Math.Ceiling((float)xRatios.Count / (float)RatioGroup.NumRatioBins);
+				int binsize = (int)Math.Ceiling((float)xRatios.Count / RatioGroup.NumRatioBins);
 				List<Tuple<Value, Value>> bins = MovingAverage.MovingAverageBin(MovingAverage.Combine(xRatios, yRatios), binsize);
 				int colourIndex = 0;
 				foreach (Tuple<Value, Value> bin in bins)
@@ -1469,7 +1469,7 @@ namespace LorsaNor.RadiogenicDating
 					{
 						// The palette position is the index among kept points divided by the count
 						// before filtering.
-						Colour colour = ColourHelper.PaletteRedBlue((float)j / (float)RatioGroup.Xratios.Count);
+						Colour colour = ColourHelper.PaletteRedBlue((float)j / RatioGroup.Xratios.Count);
 						using (SolidBrush brush5 = new SolidBrush(Color.FromArgb(128, colour.ToNativeObject())))
 						{
 							if (inSubGroup)
@@ -1521,7 +1521,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return false;
 			}
-			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
+			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, ChartFontSize * 0.8f, FontStyle.Regular))
 			{
 				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
 				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
@@ -1542,7 +1542,7 @@ namespace LorsaNor.RadiogenicDating
 					}
 				}
 				SizeF sizeF = g.MeasureString(Std.StandardName, font);
-				RectangleF currentRec = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
+				RectangleF currentRec = new RectangleF(new PointF(pt.X + LabelMarkerSize / 2.5f, pt.Y + LabelMarkerSize / 2.5f), sizeF);
 				while (IntersectsPrevRec(currentRec, LabelRecs) && !GiveUpMovingLabel(currentRec, ChartBounds))
 				{
 					currentRec = MoveLabelRec(currentRec);
@@ -1571,7 +1571,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return Rectangle.Empty;
 			}
-			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
+			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, ChartFontSize * 0.8f, FontStyle.Regular))
 			{
 				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
 				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
@@ -1579,7 +1579,7 @@ namespace LorsaNor.RadiogenicDating
 				RectangleF markerRec = new RectangleF(pt.X - LabelMarkerSize / 2, pt.Y - LabelMarkerSize / 2, LabelMarkerSize, LabelMarkerSize);
 				string s = Age.ToString(PrecString);
 				SizeF sizeF = g.MeasureString(s, font);
-				RectangleF labelRec = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
+				RectangleF labelRec = new RectangleF(new PointF(pt.X + LabelMarkerSize / 2.5f, pt.Y + LabelMarkerSize / 2.5f), sizeF);
 				return Rectangle.Round(RectangleF.Union(markerRec, labelRec));
 			}
 		}
@@ -1595,7 +1595,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return false;
 			}
-			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, (float)ChartFontSize * 0.8f, FontStyle.Regular))
+			using (Font font = new Font(LADRlib.Plotting.Fonts.SafeFontFamilyName, ChartFontSize * 0.8f, FontStyle.Regular))
 			{
 				int x = MapXtoChart(agePoint.X, ValueBounds, ChartBounds);
 				int y = MapYtoChart(agePoint.Y, ValueBounds, ChartBounds);
@@ -1604,7 +1604,7 @@ namespace LorsaNor.RadiogenicDating
 				g.FillEllipse(Brushes.Blue, markerRec);
 				string text = Age.ToString(PrecString);
 				SizeF sizeF = g.MeasureString(text, font);
-				RectangleF currentRec = new RectangleF(new PointF((float)pt.X + (float)LabelMarkerSize / 2.5f, (float)pt.Y + (float)LabelMarkerSize / 2.5f), sizeF);
+				RectangleF currentRec = new RectangleF(new PointF(pt.X + LabelMarkerSize / 2.5f, pt.Y + LabelMarkerSize / 2.5f), sizeF);
 				while (IntersectsPrevRec(currentRec, AllLabelRecs) && !GiveUpMovingLabel(currentRec, ChartBounds))
 				{
 					currentRec = MoveLabelRec(currentRec);
@@ -1770,7 +1770,7 @@ namespace LorsaNor.RadiogenicDating
 					g.DrawLine(axisPen, new Point(ChartBounds.Left, pixelY), new Point(ChartBounds.Left - tickLength, pixelY));
 					string tickLabel = tickY.ToString(PrecString);
 					SizeF tickLabelSize = g.MeasureString(tickLabel, font);
-					if (tickLabelSize.Width > (float)widestLabel)
+					if (tickLabelSize.Width > widestLabel)
 					{
 						widestLabel = (int)tickLabelSize.Width;
 					}
@@ -1808,7 +1808,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return ChartBounds.Left;
 			}
-			double scale = (double)ChartBounds.Width / (double)ValueBounds.Width;
+			double scale = ChartBounds.Width / (double)ValueBounds.Width;
 			double offset = (X - (double)ValueBounds.X) * scale;
 			return ChartBounds.Left + (int)offset;
 		}
@@ -1823,7 +1823,7 @@ namespace LorsaNor.RadiogenicDating
 			{
 				return ChartBounds.Bottom;
 			}
-			double scale = (double)ChartBounds.Height / (double)ValueBounds.Height;
+			double scale = ChartBounds.Height / (double)ValueBounds.Height;
 			double offset = (Y - (double)ValueBounds.Y) * scale;
 			return ChartBounds.Top + ChartBounds.Height - (int)offset;
 		}
@@ -1837,8 +1837,8 @@ namespace LorsaNor.RadiogenicDating
 
 		private double MapChartToX(int PX, RectangleF ValueBounds, Rectangle ChartBounds)
 		{
-			double scale = (double)ValueBounds.Width / (double)ChartBounds.Width;
-			double offset = (double)(PX - ChartBounds.Left) * scale;
+			double scale = (double)ValueBounds.Width / ChartBounds.Width;
+			double offset = (PX - ChartBounds.Left) * scale;
 			return (double)ValueBounds.X + offset;
 		}
 
@@ -1847,8 +1847,8 @@ namespace LorsaNor.RadiogenicDating
 		/// </summary>
 		private double MapChartToY(double PY, RectangleF ValueBounds, Rectangle ChartBounds)
 		{
-			double scale = (double)ValueBounds.Height / (double)ChartBounds.Height;
-			double offset = ((double)ChartBounds.Height - (PY - (double)ChartBounds.Top)) * scale;
+			double scale = (double)ValueBounds.Height / ChartBounds.Height;
+			double offset = (ChartBounds.Height - (PY - ChartBounds.Top)) * scale;
 			return (double)ValueBounds.Y + offset;
 		}
 
