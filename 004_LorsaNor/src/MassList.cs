@@ -297,7 +297,7 @@ namespace LorsaNor
             if (TargetMassIndex >= 0 & TargetMassIndex < WorkingProject.ProjectData.ListOfMasses.Count)
                 SelectMass(WorkingProject.ProjectData.ListOfMasses[TargetMassIndex]);
             else
-                SelectMass((Isotope)null);
+                SelectMass(null);
         }
 
         #region event handling

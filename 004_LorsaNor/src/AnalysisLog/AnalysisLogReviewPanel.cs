@@ -161,12 +161,12 @@ namespace LorsaNor.AnalysisLog
                     // Results are reset to empty before the single entry is computed. If the
                     // computation throws, they are reset again, so the charts never show a partly
                     // computed result.
-                    WorkingProject.QuantResults.InitialiseResults((List<AnalysisLogEntry>)null, WorkingProject);
+                    WorkingProject.QuantResults.InitialiseResults(null, WorkingProject);
                     WorkingProject.ComputeAnalysisObject(CurrentAnalysisObject);
                 }
                 catch (Exception)
                 {
-                    WorkingProject.QuantResults.InitialiseResults((List<AnalysisLogEntry>)null, WorkingProject);
+                    WorkingProject.QuantResults.InitialiseResults(null, WorkingProject);
                 }
             }
 

@@ -222,7 +222,7 @@ namespace LorsaNor.Controls
                     // Integer division sets the indent step. If the measured text height is 15,
                     // NodeHeight is 22, each depth level indents 5 px, the shape is 13 px and the
                     // text starts 17 px past the indent.
-                    int DepthIndent = (int)(DrawX + NodeHeight / 4 * item.SourceTreeNode.Depth);
+                    int DepthIndent = DrawX + NodeHeight / 4 * item.SourceTreeNode.Depth;
 
                     Size ShapeSize = new Size((int)(NodeHeight * 0.6f), (int)(NodeHeight * 0.6f));
 

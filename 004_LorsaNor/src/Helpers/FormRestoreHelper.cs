@@ -618,13 +618,13 @@ namespace LorsaNor.Helpers
 
             Rectangle R1 = MantissaRecs[MantissaRecs.Count - 1];
             R1.X -= ExponentSpace;  // line up abouve the exponent
-            R1.Y += (int)(ExponentSize.Height / 4);
+            R1.Y += ExponentSize.Height / 4;
             MantissaRecs[MantissaRecs.Count - 1] = R1;
 
             // Worked example with an exponent measuring 20 by 16: the space is 15 and the last
             // line moves down 4. The exponent's left edge lands at the line's right edge minus 5,
             // and its top sits 5 above the line's top.
-            ExponentRec = new Rectangle(new Point(R1.Right + ExponentSpace - ExponentSize.Width, R1.Top - (int)(ExponentSize.Height / 3)), ExponentSize);
+            ExponentRec = new Rectangle(new Point(R1.Right + ExponentSpace - ExponentSize.Width, R1.Top - ExponentSize.Height / 3), ExponentSize);
 
             Rectangle BB = ExponentRec;
             foreach (Rectangle R in MantissaRecs)

@@ -753,12 +753,12 @@ namespace LorsaNor.Processing
                                 // the precision and exponent given by the mapper for each tick.
                                 double valTimes10Exp = val / Math.Pow(10, e);
                                 string frontNum = "N" + p.ToString();
-                                string numberSuffix = (string)valTimes10Exp.ToString(frontNum) + "×10";
+                                string numberSuffix = valTimes10Exp.ToString(frontNum) + "×10";
                                 // With more than 3 decimals, the "×10" part moves to a second line
                                 // to keep the label narrow.
                                 if (p > 3)
                                 {
-                                    numberSuffix = (string)valTimes10Exp.ToString(frontNum) + System.Environment.NewLine + "×10";
+                                    numberSuffix = valTimes10Exp.ToString(frontNum) + System.Environment.NewLine + "×10";
                                 }
 
                                 Font f = this.Font;
@@ -808,22 +808,22 @@ namespace LorsaNor.Processing
                     {
                         if (Mass != null)
                         {
-                            leftText = "Drift-Corrected " + ((object)Mass).ToString() + " (CPS / CPS)";
+                            leftText = "Drift-Corrected " + Mass.ToString() + " (CPS / CPS)";
                         }
                         else if (Ratio != null)
                         {
-                            leftText = "Drift-Corrected " + ((object)Ratio).ToString() + " (CPS / CPS) / (CPS / CPS)";
+                            leftText = "Drift-Corrected " + Ratio.ToString() + " (CPS / CPS) / (CPS / CPS)";
                         }
                     }
                     else
                     {
                         if (Mass != null)
                         {
-                            leftText = ((object)Mass).ToString() + " (CPS)";
+                            leftText = Mass.ToString() + " (CPS)";
                         }
                         else if (Ratio != null)
                         {
-                            leftText = ((object)Ratio).ToString() + " (CPS / CPS)";
+                            leftText = Ratio.ToString() + " (CPS / CPS)";
                         }
                     }
 
@@ -857,11 +857,11 @@ namespace LorsaNor.Processing
                     string titleText = "";
                     if (Mass != null)
                     {
-                        titleText += ((object)Mass).ToString() + " ";
+                        titleText += Mass.ToString() + " ";
                     }
                     else if (Ratio != null)
                     {
-                        titleText += ((object)Ratio).ToString() + " ";
+                        titleText += Ratio.ToString() + " ";
                     }
                     titleText += "on RM \"" + RM.UniqueName + "\"";
 
@@ -884,7 +884,7 @@ namespace LorsaNor.Processing
                         // Without a percentage (ratio charts) only the correction method is named.
                         subtitle += "CPb removed by ";
                     }
-                    subtitle += ((object)QS.UPbDatingOptions.CommonLead).ToString();
+                    subtitle += QS.UPbDatingOptions.CommonLead.ToString();
                     subtitle += " for QS \"" + QS.UniqueName + "\"";
 
 

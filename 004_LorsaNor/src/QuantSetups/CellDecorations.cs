@@ -39,7 +39,7 @@ namespace LorsaNor.QuantSetups
 
                 // Paints the subitem's own bounds rather than the overlay rectangle r. _SubItem
                 // must be set before Draw runs.
-                Rectangle bounds = ((ListViewItem.ListViewSubItem)_SubItem).Bounds;
+                Rectangle bounds = _SubItem.Bounds;
 
                 // Shrinking by one pixel keeps the fill inside the cell, so the gridlines on its
                 // right and bottom edges stay visible.
@@ -48,7 +48,7 @@ namespace LorsaNor.QuantSetups
 
                 // Alpha is forced to 255 so the fill fully hides the checkbox.
                 using (SolidBrush greenBrush =
-        new SolidBrush(Color.FromArgb(255, ((ListViewItem)_ListItem).BackColor)))
+        new SolidBrush(Color.FromArgb(255, _ListItem.BackColor)))
                 {
                     g.FillRectangle(greenBrush, bounds);
                 }

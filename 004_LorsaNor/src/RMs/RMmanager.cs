@@ -419,7 +419,7 @@ namespace LorsaNor.RMs
             foreach (object item in OLV.SelectedObjects)
             {
                 var tmp = item as LADRlib.SRM.SRM;
-                if (tmp != null) SRMs.Add((LADRlib.SRM.SRM)tmp);
+                if (tmp != null) SRMs.Add(tmp);
             }
             return SRMs;
         }

@@ -719,7 +719,7 @@ namespace LorsaNor.SettingsAndOptions
         {
             // One wheel notch (delta 120) scrolls one 38 pixel row, and a positive delta scrolls
             // up. Because of integer division, deltas below 120 do not scroll.
-            int Jump = GetRowHeight() * ((int)e.Delta / 120);
+            int Jump = GetRowHeight() * (e.Delta / 120);
             int NewVal = vScrollBar1.Value - Jump;
             if(NewVal > vScrollBar1.Maximum)
             {
