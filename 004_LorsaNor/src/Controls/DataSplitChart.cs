@@ -252,8 +252,7 @@ namespace LorsaNor.Controls
                 ContextMenuStrip ConStrip = Strip.Owner as ContextMenuStrip;
                 if (ConStrip != null)
                 {
-                    SimpleDataChart Chart = ConStrip.SourceControl as SimpleDataChart;
-                    return Chart;
+                    return ConStrip.SourceControl as SimpleDataChart;
                 }
             }
             return null;

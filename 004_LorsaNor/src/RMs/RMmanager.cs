@@ -428,8 +428,7 @@ namespace LorsaNor.RMs
             // Returns null unless exactly one row is selected.
             if (OLV.SelectedIndices.Count == 1)
             {
-                LADRlib.SRM.SRM tmp = OLV.SelectedObject as LADRlib.SRM.SRM;
-                return tmp;
+                return OLV.SelectedObject as LADRlib.SRM.SRM;
             }
             return null;
         }
