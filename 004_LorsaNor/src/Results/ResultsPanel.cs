@@ -57,7 +57,7 @@ namespace LorsaNor.Results
         /// <summary>
         /// Maximum display precision.
         /// </summary>
-        private const int MaxDisplayPrecision = 15;
+        private const int MaxDisplayPrecision = LorsaNor_Consts.MaxDisplayPrecision;
 
         /// <summary>
         /// Colouration enabled?
@@ -2651,7 +2651,7 @@ namespace LorsaNor.Results
         /// </summary>
         private void toolStripButton5_Click(object sender, EventArgs e)
         {
-            if (CurrentViewOptions.DisplayPrecision > 0)
+            if (CurrentViewOptions.DisplayPrecision > LorsaNor_Consts.MinDisplayPrecision)
             {
                 CurrentViewOptions.DisplayPrecision--;
                 UpdateGUI();
@@ -2710,7 +2710,7 @@ namespace LorsaNor.Results
 
             // The precision buttons disable at 0 and at MaxDisplayPrecision (15), matching the
             // limits in the click handlers.
-            if (CurrentViewOptions.DisplayPrecision > 0)
+            if (CurrentViewOptions.DisplayPrecision > LorsaNor_Consts.MinDisplayPrecision)
             {
                 btnDecreasePrecision.Enabled = true;
             }
@@ -2982,7 +2982,7 @@ namespace LorsaNor.Results
 
         private void btnDecreasePrecision_Click(object sender, EventArgs e)
         {
-            if (CurrentViewOptions.DisplayPrecision > 0)
+            if (CurrentViewOptions.DisplayPrecision > LorsaNor_Consts.MinDisplayPrecision)
             {
                 CurrentViewOptions.DisplayPrecision--;
                 UpdateGUI();
