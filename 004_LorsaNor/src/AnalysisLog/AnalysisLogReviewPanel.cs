@@ -921,16 +921,16 @@ namespace LorsaNor.AnalysisLog
 
             if (e.Column == GetColumn("olvcQS"))
             {
-                string selectedt = ((ComboBox)e.Control).Text;
+                string SelectedQSName = ((ComboBox)e.Control).Text;
                 // Choosing "*None*" clears both the setup name and the calibration names.
-                if (selectedt == "*None*")
+                if (SelectedQSName == "*None*")
                 {
                     ale.QuantSetupName = "";
                     ale.CalibrationNames.Clear();
                 }
                 else
                 {
-                    QuantSetup qss = WorkingProject.QuantificationSetups.GetByName(selectedt);
+                    QuantSetup qss = WorkingProject.QuantificationSetups.GetByName(SelectedQSName);
                     string Reason;
                     // The chosen setup is looked up again and rechecked, and is applied only if it
                     // still exists and is compatible.

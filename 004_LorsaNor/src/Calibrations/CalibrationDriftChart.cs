@@ -163,49 +163,49 @@ namespace LorsaNor.Calibrations
             }
 
             //Make a list of percentile decisions
-            List<Tuple<string, double>> RareAwesomeList = new List<Tuple<string, double>>();
+            List<Tuple<string, double>> GridlinePercentages = new List<Tuple<string, double>>();
 
             // Picks the gridline set from half the padded range. For 0.878 to 1.12, x is about
             // 0.121, which selects the ±10%/±20% set.
             double x = Math.Abs((HighestDrift - LowestDrift) / 2); //Half the distance from the bottom to the top
             if (x < 0.05) //From 1.05 to 0.95
             {
-                RareAwesomeList.Add(new Tuple<string, double>("-2%", 0.98));
-                RareAwesomeList.Add(new Tuple<string, double>("-1%", 0.99));
-                RareAwesomeList.Add(new Tuple<string, double>("+1%", 1.01));
-                RareAwesomeList.Add(new Tuple<string, double>("+2%", 1.02));
+                GridlinePercentages.Add(new Tuple<string, double>("-2%", 0.98));
+                GridlinePercentages.Add(new Tuple<string, double>("-1%", 0.99));
+                GridlinePercentages.Add(new Tuple<string, double>("+1%", 1.01));
+                GridlinePercentages.Add(new Tuple<string, double>("+2%", 1.02));
             }
             else if (x < 0.1) //1.1 to 0.9
             {
-                RareAwesomeList.Add(new Tuple<string, double>("-5%", 0.95));
-                RareAwesomeList.Add(new Tuple<string, double>("-2%", 0.98));
-                RareAwesomeList.Add(new Tuple<string, double>("+2%", 1.02));
-                RareAwesomeList.Add(new Tuple<string, double>("+5%", 1.05));
+                GridlinePercentages.Add(new Tuple<string, double>("-5%", 0.95));
+                GridlinePercentages.Add(new Tuple<string, double>("-2%", 0.98));
+                GridlinePercentages.Add(new Tuple<string, double>("+2%", 1.02));
+                GridlinePercentages.Add(new Tuple<string, double>("+5%", 1.05));
             }
             else if (x < 0.5) //1.5 to 0.5
             {
-                RareAwesomeList.Add(new Tuple<string, double>("-20%", 0.80));
-                RareAwesomeList.Add(new Tuple<string, double>("-10%", 0.90));
-                RareAwesomeList.Add(new Tuple<string, double>("+10%", 1.10));
-                RareAwesomeList.Add(new Tuple<string, double>("+20%", 1.20));
+                GridlinePercentages.Add(new Tuple<string, double>("-20%", 0.80));
+                GridlinePercentages.Add(new Tuple<string, double>("-10%", 0.90));
+                GridlinePercentages.Add(new Tuple<string, double>("+10%", 1.10));
+                GridlinePercentages.Add(new Tuple<string, double>("+20%", 1.20));
             }
             else if (x < 1) //2.0 to 0.0
             {
-                RareAwesomeList.Add(new Tuple<string, double>("-50%", 0.50));
-                RareAwesomeList.Add(new Tuple<string, double>("-20%", 0.80));
-                RareAwesomeList.Add(new Tuple<string, double>("+20%", 1.20));
-                RareAwesomeList.Add(new Tuple<string, double>("+50%", 1.50));
+                GridlinePercentages.Add(new Tuple<string, double>("-50%", 0.50));
+                GridlinePercentages.Add(new Tuple<string, double>("-20%", 0.80));
+                GridlinePercentages.Add(new Tuple<string, double>("+20%", 1.20));
+                GridlinePercentages.Add(new Tuple<string, double>("+50%", 1.50));
             }
             else
             {
-                RareAwesomeList.Add(new Tuple<string, double>("-100%", 0.00));
-                RareAwesomeList.Add(new Tuple<string, double>("-50%", 0.50));
-                RareAwesomeList.Add(new Tuple<string, double>("+50%", 1.50));
-                RareAwesomeList.Add(new Tuple<string, double>("+100%", 2.00));
+                GridlinePercentages.Add(new Tuple<string, double>("-100%", 0.00));
+                GridlinePercentages.Add(new Tuple<string, double>("-50%", 0.50));
+                GridlinePercentages.Add(new Tuple<string, double>("+50%", 1.50));
+                GridlinePercentages.Add(new Tuple<string, double>("+100%", 2.00));
             }
 
 
-            foreach (Tuple<string, double> pair in RareAwesomeList)
+            foreach (Tuple<string, double> pair in GridlinePercentages)
             {
                 // Only gridlines strictly inside the range are drawn. In the example above, that
                 // is 0.90 and 1.10.

@@ -350,13 +350,13 @@ namespace LorsaNor.Calibrations
         {
             //Delete selected timeperiods:
             //list needs to be copied because deleting will invalidate the indexes in the selectedindicides list!
-            List<TimePeriod> Deletting_combocopy = new List<TimePeriod>();
+            List<TimePeriod> ToDelete = new List<TimePeriod>();
             foreach (var item in this.CalTimeSpans_TimeperiodList.SelectedObjects)
             {
-                Deletting_combocopy.Add((TimePeriod)item);
+                ToDelete.Add((TimePeriod)item);
             }
 
-            foreach (var item in Deletting_combocopy)
+            foreach (var item in ToDelete)
             {
                 WorkingProject.CAL_RemoveCalibrationWorkingTimeperiod(item);
             }
