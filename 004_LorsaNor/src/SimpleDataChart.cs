@@ -2121,11 +2121,11 @@ namespace LorsaNor
                             SampleAreaBackingGraphic.GraphicAction = BackingGraphicAction.Fill;
                             OverlayGraphic.BackingGraphics.Add(SampleAreaBackingGraphic);
 
-                            var tempnull = ChartProject.LaserTimes.GetAerosolArrivalTime(logBookEntry.SampleSpan);
+                            var AerosolArrivalIfKnown = ChartProject.LaserTimes.GetAerosolArrivalTime(logBookEntry.SampleSpan);
 
-                            if (tempnull != null)
+                            if (AerosolArrivalIfKnown != null)
                             {
-                                double AerosolArrivalTime = tempnull.Value;
+                                double AerosolArrivalTime = AerosolArrivalIfKnown.Value;
                                 var aerosolArrivalRelativTimepoint = logBookEntry.GetSampleSpanRelativeTimepoint(AerosolArrivalTime);
                                 // The stable window is placed relative to the sample's own aerosol
                                 // arrival time, and only when that time is known.
@@ -2475,13 +2475,13 @@ namespace LorsaNor
             {
                 foreach (var logBookEntry in ChartProject.LogBookLedger.Log)
                 {
-                    var tempnullx = ChartProject.LaserTimes.GetAerosolArrivalTime(logBookEntry.SampleSpan);
+                    var AerosolArrivalIfKnown = ChartProject.LaserTimes.GetAerosolArrivalTime(logBookEntry.SampleSpan);
 
-                    if (tempnullx != null)
+                    if (AerosolArrivalIfKnown != null)
                     {
                         // Each sample is shifted so that its aerosol arrival is at time zero,
                         // which lets samples be overlaid.
-                        var AerosolArrivalTime = (double)tempnullx.Value;
+                        var AerosolArrivalTime = (double)AerosolArrivalIfKnown.Value;
 
                         var ALLDataToPlotList = new List<DataList>();
 
