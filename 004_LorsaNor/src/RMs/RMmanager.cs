@@ -419,7 +419,7 @@ namespace LorsaNor.RMs
             foreach (object item in OLV.SelectedObjects)
             {
                 var tmp = item as LADRlib.SRM.SRM;
-                if (tmp != null) SRMs.Add((LADRlib.SRM.SRM)tmp);
+                if (tmp != null) SRMs.Add(tmp);
             }
             return SRMs;
         }
@@ -428,8 +428,7 @@ namespace LorsaNor.RMs
             // Returns null unless exactly one row is selected.
             if (OLV.SelectedIndices.Count == 1)
             {
-                LADRlib.SRM.SRM tmp = OLV.SelectedObject as LADRlib.SRM.SRM;
-                return tmp;
+                return OLV.SelectedObject as LADRlib.SRM.SRM;
             }
             return null;
         }
