@@ -241,7 +241,6 @@ namespace LADR.Tests
                 // The results window lists the unknown's Sr in ppm, and saves it.
                 var Window = new ModalDialog<ResultsForm>(F =>
                 {
-                    ListView Table0 = UI.Field<ListView>(UI.Field<ResultsPanel>(F, "resultsPanel1"), "olvResultsTable");
                     ListView Table = UI.Field<ListView>(UI.Field<ResultsPanel>(F, "resultsPanel1"), "olvResultsTable");
                     int Column = Table.Columns.Cast<ColumnHeader>().Single(C => C.Text == "88Sr").Index;
                     ListViewItem Row = Enumerable.Range(0, Table.Items.Count).Select(I => Table.Items[I]).Single(I => I.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(S => S.Text == "UNK"));
