@@ -62,7 +62,7 @@ namespace LADR.Tests
             }
             Pr.ProjectData.LoadingData = false;
             Pr.StandardReferenceMaterials.LazyAdd(P.StandardReferenceMaterials.StandardReferenceMaterials[0].Clone());
-            // Opening a project sorts its mass colours (fix of 2018-04-17); start sorted so the
+            // Opening a project sorts its mass colours; start sorted so the
             // comparison sees only what the file carries.
             Pr.MassPlottingParams.MassAppearances.Sort();
             return Pr;
