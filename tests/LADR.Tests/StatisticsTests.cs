@@ -130,14 +130,14 @@ namespace LADR.Tests
         [Fact]
         public void NormalisedStatsSeparateObservedRobustAndUndefinedUncertainty()
         {
-            Isotope Cu = null, Ca = null;
+            Isotope MassA = null, MassB = null;
             // Net A 1000, 1100, 900, 1000 over B 10000 (the last B is zero, an invalid ratio).
             List<NormDataPoint> Points = new List<NormDataPoint> { Point(1, 1100, 10000), Point(2, 1200, 10000), Point(3, 1000, 10000), Point(4, 1100, 0) };
             // Fixed 3% and 4% per term: 5% per ratio.
             NormDataPointUncertaintyType Fixed = new NormDataPointUncertaintyType(DataPointUncertaintyType.Fixed, DataPointUncertaintyType.Fixed) { FixedUncertaintyMassA = 0.03, FixedUncertaintyMassB = 0.04 };
             TimePeriod TP = new TimePeriod(0, 5);
 
-            var Stats = new NormalisedDataStatsSummary(Cu, Ca, TP, Points, 1, 1, Fixed);
+            var Stats = new NormalisedDataStatsSummary(MassA, MassB, TP, Points, 1, 1, Fixed);
             Assert.Equal(4, Stats.N);
             Assert.True(Stats.AnyInvalidRatios);
             Assert.True(Stats.StatsB.AnyZeroNumbers);
@@ -162,17 +162,17 @@ namespace LADR.Tests
             Assert.Equal(Stats.RatioOfMeans * 0.1, Ratio.GetAbsoluteError().SymmetricError, Tol);
 
             // Three times the theoretical spread exceeds the observed one: robust.
-            var Robust = new NormalisedDataStatsSummary(Cu, Ca, TP, Points, 1, 3, Fixed);
+            var Robust = new NormalisedDataStatsSummary(MassA, MassB, TP, Points, 1, 3, Fixed);
             Assert.Equal(3 * Theoretical / Math.Sqrt(3), Robust.SignalUncertaintyStdErr.SymmetricError, Tol);
             Assert.True(Robust.SignalUncertaintyStdErr.SearchErrorTreeForString("robust"));
 
             // One ratio has no scatter: the theoretical 5% stands.
-            var Single = new NormalisedDataStatsSummary(Cu, Ca, TP, Points.GetRange(0, 1), 1, 1, Fixed);
+            var Single = new NormalisedDataStatsSummary(MassA, MassB, TP, Points.GetRange(0, 1), 1, 1, Fixed);
             Assert.Equal(5, Single.SignalUncertaintyStdErr.SymmetricError, Tol);
             Assert.True(Single.SignalUncertaintyStdErr.SearchErrorTreeForString("theoretical"));
 
             // An empty period: undefined uncertainty (left out by the calibration) and ratio 0.
-            var Empty = new NormalisedDataStatsSummary(Cu, Ca, TP, new List<NormDataPoint>(), 1, 1, Fixed);
+            var Empty = new NormalisedDataStatsSummary(MassA, MassB, TP, new List<NormDataPoint>(), 1, 1, Fixed);
             Assert.False(Empty.SignalUncertaintyStdErr.IsValid());
             Assert.True(Empty.SignalUncertaintyStdErr.SearchErrorTreeForString("undefined"));
             Assert.Equal(0, Empty.GetRatioWithObservedUncertainty(LADRlib.Calibration.CurveFitStyle.RatioOfMeans, LADRlib.Misc.VarianceType.StandardError).Number);
