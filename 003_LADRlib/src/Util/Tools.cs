@@ -30,25 +30,19 @@ namespace LADRlib.Util
             return output;
         }
 
-        private static readonly Random SharedRandom = new Random();
-
         ///<summary>Method that creates a code of 128 random uppercase letters</summary>
         public static string GenerateUniqueHashCode()
         {
             int NumSymbols = 128;
-            // One generator is shared by all calls, so calls within the same clock tick continue
-            // one sequence instead of each restarting the same clock-seeded sequence.
-            System.Random rand = SharedRandom;
+            // Rand's per-thread generators are seeded from one shared generator, so calls within
+            // the same clock tick do not restart the same clock-seeded sequence.
             System.Text.StringBuilder OutputBuilder = new System.Text.StringBuilder();
             char MyChar;
-            lock (rand)
+            for (int i = 0; i < NumSymbols; i++)
             {
-                for (int i = 0; i < NumSymbols; i++)
-                {
-                    // 65 is 'A'. NextDouble is below 1, so the value is at most 90, 'Z'.
-                    MyChar = Convert.ToChar( Convert.ToInt32(Math.Floor(26 * rand.NextDouble() + 65)) );
-                    OutputBuilder.Append(MyChar);
-                }
+                // 65 is 'A'. NextDouble is below 1, so the value is at most 90, 'Z'.
+                MyChar = Convert.ToChar( Convert.ToInt32(Math.Floor(26 * Rand.NextDouble() + 65)) );
+                OutputBuilder.Append(MyChar);
             }
 
             return OutputBuilder.ToString();
