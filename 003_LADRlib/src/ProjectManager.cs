@@ -432,7 +432,7 @@ namespace LADRlib
         }
         static Process DecompressionProcess;
         static Process CompressionProcess;
-        private static void StartMonitoringDecompressionProcess()
+        private static void StartMonitoringDecompressionProcess(Process DecompressionProcess)
         {
             ThreadPool.QueueUserWorkItem(o =>
             {
@@ -463,7 +463,7 @@ namespace LADRlib
                 }
             });
         }
-        private static void StartMonitoringCompressionProcess(Int64 TotalStreamLength)
+        private static void StartMonitoringCompressionProcess(Process CompressionProcess, Int64 TotalStreamLength)
         {
             double TotalLengthMB = (double)TotalStreamLength / (1024 * 1024);
             ThreadPool.QueueUserWorkItem(o =>
@@ -719,14 +719,15 @@ namespace LADRlib
                     try
                     {
                         XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(Project) })[0];
-                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out CompressionProcess, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage)) return false;
-                        if (CompressionProcess == null) throw new Exception("Unable to establish 7z compression process.");
+                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out Process Compression, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage)) return false;
+                        if (Compression == null) throw new Exception("Unable to establish 7z compression process.");
+                        CompressionProcess = Compression;
                         long EstimatedSizeBytes = ProjectToSave.EstimateSerializationSizeXML();
                         TaskControl.StartTrackingProgress(100);
-                        StartMonitoringCompressionProcess(EstimatedSizeBytes);
-                        xmlser.Serialize(CompressionProcess.StandardInput.BaseStream, ProjectToSave);
+                        StartMonitoringCompressionProcess(Compression, EstimatedSizeBytes);
+                        xmlser.Serialize(Compression.StandardInput.BaseStream, ProjectToSave);
                         TaskControl.StopTrackingProgress();
-                        if (!SelneNex.SelneNex.Finish7zipStreaming(CompressionProcess, out ErrorMessage)) throw new Exception(ErrorMessage);
+                        if (!SelneNex.SelneNex.Finish7zipStreaming(Compression, out ErrorMessage)) throw new Exception(ErrorMessage);
                         //Move file when done
                         LADRlib.Util.IO.MoveWithOverwrite(TempFilename, Filename);
                         xmlser = null;
@@ -984,14 +985,15 @@ namespace LADRlib
             {
                 if (!SelneNex.SelneNex.Is7ZipFile(Filename))
                     throw new Exception("Not a 7zip file.");
-                if (!SelneNex.SelneNex.Begin7zipStreamingDecompression(out DecompressionProcess, Filename, out ErrorMessage)) throw new Exception(ErrorMessage);
+                if (!SelneNex.SelneNex.Begin7zipStreamingDecompression(out Process Decompression, Filename, out ErrorMessage)) throw new Exception(ErrorMessage);
+                DecompressionProcess = Decompression;
                 TaskControl.StartTrackingProgress(100);
-                StartMonitoringDecompressionProcess();
+                StartMonitoringDecompressionProcess(Decompression);
                 XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(Project) })[0];
-                LoadedProject = (Project)xmlser.Deserialize(DecompressionProcess.StandardOutput.BaseStream);
+                LoadedProject = (Project)xmlser.Deserialize(Decompression.StandardOutput.BaseStream);
                 xmlser = null;
                 TaskControl.StopTrackingProgress();
-                if (!SelneNex.SelneNex.Finish7zipStreaming(DecompressionProcess, out ErrorMessage)) throw new Exception(ErrorMessage);
+                if (!SelneNex.SelneNex.Finish7zipStreaming(Decompression, out ErrorMessage)) throw new Exception(ErrorMessage);
                 LADRlibSystem.AddToSystemLog(ErrorLevel.Lv0_Info, "Project loaded from \"" + Filename + "\".");
                 ErrorMessage = "";
                 return true;

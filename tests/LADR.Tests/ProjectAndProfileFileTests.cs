@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using LADRlib;
 using LADRlib.Analysis;
 using LADRlib.Chem;
@@ -106,6 +107,31 @@ namespace LADR.Tests
             {
                 FormatOption.Set(PreviousFormat);
             }
+        }
+
+        [Fact]
+        public void ProjectSavedCompressedWhileARecoveryFileIsSavedIsWhole()
+        {
+            Profile P = NewProfileWithAnRM();
+            Project Large = ProjectManager.New(P);
+            Large.ProjectData.LoadingData = true;
+            for (int i = 0; i < 200000; i++)
+                Large.ProjectData.Add(new Isotope(ElementSymbol.Si, 29), new DataPoint(0.25 + i * 0.01, 1000 + i % 100) { DwellTime = 0.01 });
+            Large.ProjectData.LoadingData = false;
+            string Filename = InDir("large.la");
+            bool Saved = false;
+            string Error = null;
+            Thread Saving = new Thread(() => Saved = ProjectManager.SaveProject(Large, Filename, out Error, IO.FileSaveType.XML7ZIP, false));
+            Saving.Start();
+            // Once 7za has made the file the project streams into it; the autosave's recovery file starts then.
+            while (Saving.IsAlive && !File.Exists(InDir("~SAVING~large.la")))
+                Thread.Sleep(1);
+            Assert.True(ProjectManager.SaveProject(ProjectManager.New(P), InDir("recovery.la"), out string RecoveryError, IO.FileSaveType.XML7ZIP, false), RecoveryError);
+            Saving.Join();
+
+            Assert.True(Saved, Error);
+            Assert.True(ProjectManager.LoadProject(Filename, out Error, out Project Reopened), Error);
+            Assert.Equal(200000, Reopened.ProjectData.NumDataPoints);
         }
 
         /// <summary>
