@@ -436,7 +436,7 @@ namespace LADRlib
         {
             ThreadPool.QueueUserWorkItem(o =>
             {
-                while (TaskControl.IsActive && !TaskControl.Abort)
+                while (true)
                 {
                     if (DecompressionProcess == null)
                         return;
@@ -468,7 +468,7 @@ namespace LADRlib
             double TotalLengthMB = (double)TotalStreamLength / (1024 * 1024);
             ThreadPool.QueueUserWorkItem(o =>
             {
-                while (TaskControl.IsActive && !TaskControl.Abort)
+                while (true)
                 {
                     if (CompressionProcess == null)
                         return;
