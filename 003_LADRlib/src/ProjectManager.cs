@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Numerics;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Threading;
@@ -1049,6 +1050,36 @@ namespace LADRlib
                 return false;
             }
         }
+        /// <summary>
+        /// Lets a binary project file make only the types a project is built of: the library's own,
+        /// and the system values and collections (with their comparers) that hold them.
+        /// </summary>
+        private sealed class ProjectTypesBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> SystemTypes = new HashSet<Type> { typeof(object), typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(System.Drawing.PointF), typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), typeof(ConcurrentDictionary<,>), typeof(Tuple<,>), typeof(Nullable<>) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type Bound = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsProjectType(Bound))
+                    throw new SerializationException("Type \"" + typeName + "\" is not part of a project.");
+                return Bound;
+            }
+
+            private static bool IsProjectType(Type T)
+            {
+                if (T.HasElementType)
+                    return IsProjectType(T.GetElementType());
+                if (T.IsGenericType)
+                {
+                    if (!T.GetGenericArguments().All(IsProjectType))
+                        return false;
+                    T = T.GetGenericTypeDefinition();
+                }
+                return T.Assembly == typeof(Project).Assembly || T.IsPrimitive || T.IsEnum || SystemTypes.Contains(T)
+                    || (T.Assembly == typeof(object).Assembly && T.Namespace == "System.Collections.Generic" && T.Name.Contains("EqualityComparer"));
+            }
+        }
         public static bool LoadProject_BIN(string Filename, out string ErrorMessage, out Project LoadedProject)
         {
             ErrorMessage = "";
@@ -1063,7 +1094,7 @@ namespace LADRlib
             {
                 using (MemoryStream ms = LADRlib.Util.IO.ReadToMemoryStreamFromCompressedFile(Filename))
                 {
-                    BinaryFormatter binser = new BinaryFormatter();
+                    BinaryFormatter binser = new BinaryFormatter { Binder = new ProjectTypesBinder() };
                     LoadedProject = (Project)binser.Deserialize(ms);
                     binser = null;
                 }
