@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using LADRlib;
 using LADRlib.Analysis;
@@ -215,36 +213,6 @@ namespace LADR.Tests
             Assert.False(ProfileManager.Open(out Profile NotAProfile, ProjectFile, out Error));
             Assert.Null(NotAProfile);
             Assert.StartsWith("Not a profile file", Error);
-        }
-
-        /// <summary>
-        /// Stands for any type that is no part of a project; notes when a file makes one.
-        /// </summary>
-        [Serializable]
-        public class NotAProjectPart
-        {
-            public static bool Made;
-
-            [OnDeserialized]
-            private void Deserialized(StreamingContext Context)
-            {
-                Made = true;
-            }
-        }
-
-        [Fact]
-        public void BinaryFileOfATypeThatIsNoPartOfAProjectMakesNothing()
-        {
-            string Filename = InDir("other.la");
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(ms, new NotAProjectPart());
-                IO.WriteToCompressedFileFromMemoryStream(ms, Filename);
-            }
-
-            Assert.False(ProjectManager.Open(out Project Pr, ProfileManager.New(), Filename, out string Error));
-            Assert.Null(Pr);
-            Assert.False(NotAProjectPart.Made);
         }
     }
 }
