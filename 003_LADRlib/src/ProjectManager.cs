@@ -8,6 +8,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Numerics;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Cryptography;
 using System.Threading;
@@ -432,11 +433,11 @@ namespace LADRlib
         }
         static Process DecompressionProcess;
         static Process CompressionProcess;
-        private static void StartMonitoringDecompressionProcess()
+        private static void StartMonitoringDecompressionProcess(Process DecompressionProcess)
         {
             ThreadPool.QueueUserWorkItem(o =>
             {
-                while (TaskControl.IsActive && !TaskControl.Abort)
+                while (true)
                 {
                     if (DecompressionProcess == null)
                         return;
@@ -463,12 +464,12 @@ namespace LADRlib
                 }
             });
         }
-        private static void StartMonitoringCompressionProcess(Int64 TotalStreamLength)
+        private static void StartMonitoringCompressionProcess(Process CompressionProcess, Int64 TotalStreamLength)
         {
             double TotalLengthMB = (double)TotalStreamLength / (1024 * 1024);
             ThreadPool.QueueUserWorkItem(o =>
             {
-                while (TaskControl.IsActive && !TaskControl.Abort)
+                while (true)
                 {
                     if (CompressionProcess == null)
                         return;
@@ -719,14 +720,15 @@ namespace LADRlib
                     try
                     {
                         XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(Project) })[0];
-                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out CompressionProcess, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage)) return false;
-                        if (CompressionProcess == null) throw new Exception("Unable to establish 7z compression process.");
+                        if (!SelneNex.SelneNex.Begin7zipStreamingCompression(out Process Compression, TempFilename, CompressionLevel7zip.mx3, out ErrorMessage)) return false;
+                        if (Compression == null) throw new Exception("Unable to establish 7z compression process.");
+                        CompressionProcess = Compression;
                         long EstimatedSizeBytes = ProjectToSave.EstimateSerializationSizeXML();
                         TaskControl.StartTrackingProgress(100);
-                        StartMonitoringCompressionProcess(EstimatedSizeBytes);
-                        xmlser.Serialize(CompressionProcess.StandardInput.BaseStream, ProjectToSave);
+                        StartMonitoringCompressionProcess(Compression, EstimatedSizeBytes);
+                        xmlser.Serialize(Compression.StandardInput.BaseStream, ProjectToSave);
                         TaskControl.StopTrackingProgress();
-                        if (!SelneNex.SelneNex.Finish7zipStreaming(CompressionProcess, out ErrorMessage)) throw new Exception(ErrorMessage);
+                        if (!SelneNex.SelneNex.Finish7zipStreaming(Compression, out ErrorMessage)) throw new Exception(ErrorMessage);
                         //Move file when done
                         LADRlib.Util.IO.MoveWithOverwrite(TempFilename, Filename);
                         xmlser = null;
@@ -984,14 +986,15 @@ namespace LADRlib
             {
                 if (!SelneNex.SelneNex.Is7ZipFile(Filename))
                     throw new Exception("Not a 7zip file.");
-                if (!SelneNex.SelneNex.Begin7zipStreamingDecompression(out DecompressionProcess, Filename, out ErrorMessage)) throw new Exception(ErrorMessage);
+                if (!SelneNex.SelneNex.Begin7zipStreamingDecompression(out Process Decompression, Filename, out ErrorMessage)) throw new Exception(ErrorMessage);
+                DecompressionProcess = Decompression;
                 TaskControl.StartTrackingProgress(100);
-                StartMonitoringDecompressionProcess();
+                StartMonitoringDecompressionProcess(Decompression);
                 XmlSerializer xmlser = XmlSerializer.FromTypes(new[] { typeof(Project) })[0];
-                LoadedProject = (Project)xmlser.Deserialize(DecompressionProcess.StandardOutput.BaseStream);
+                LoadedProject = (Project)xmlser.Deserialize(Decompression.StandardOutput.BaseStream);
                 xmlser = null;
                 TaskControl.StopTrackingProgress();
-                if (!SelneNex.SelneNex.Finish7zipStreaming(DecompressionProcess, out ErrorMessage)) throw new Exception(ErrorMessage);
+                if (!SelneNex.SelneNex.Finish7zipStreaming(Decompression, out ErrorMessage)) throw new Exception(ErrorMessage);
                 LADRlibSystem.AddToSystemLog(ErrorLevel.Lv0_Info, "Project loaded from \"" + Filename + "\".");
                 ErrorMessage = "";
                 return true;
@@ -1047,6 +1050,36 @@ namespace LADRlib
                 return false;
             }
         }
+        /// <summary>
+        /// Lets a binary project file make only the types a project is built of: the library's own,
+        /// and the system values and collections (with their comparers) that hold them.
+        /// </summary>
+        private sealed class ProjectTypesBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> SystemTypes = new HashSet<Type> { typeof(object), typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(System.Drawing.PointF), typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), typeof(ConcurrentDictionary<,>), typeof(Tuple<,>), typeof(Nullable<>) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type Bound = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsProjectType(Bound))
+                    throw new SerializationException("Type \"" + typeName + "\" is not part of a project.");
+                return Bound;
+            }
+
+            private static bool IsProjectType(Type T)
+            {
+                if (T.HasElementType)
+                    return IsProjectType(T.GetElementType());
+                if (T.IsGenericType)
+                {
+                    if (!T.GetGenericArguments().All(IsProjectType))
+                        return false;
+                    T = T.GetGenericTypeDefinition();
+                }
+                return T.Assembly == typeof(Project).Assembly || T.IsPrimitive || T.IsEnum || SystemTypes.Contains(T)
+                    || (T.Assembly == typeof(object).Assembly && T.Namespace == "System.Collections.Generic" && T.Name.Contains("EqualityComparer"));
+            }
+        }
         public static bool LoadProject_BIN(string Filename, out string ErrorMessage, out Project LoadedProject)
         {
             ErrorMessage = "";
@@ -1061,7 +1094,7 @@ namespace LADRlib
             {
                 using (MemoryStream ms = LADRlib.Util.IO.ReadToMemoryStreamFromCompressedFile(Filename))
                 {
-                    BinaryFormatter binser = new BinaryFormatter();
+                    BinaryFormatter binser = new BinaryFormatter { Binder = new ProjectTypesBinder() };
                     LoadedProject = (Project)binser.Deserialize(ms);
                     binser = null;
                 }
