@@ -115,6 +115,24 @@ namespace LADR.Tests
             Assert.Equal(380, DL.GetStats(Span).Stats_Counts.Mean, Tol);
         }
 
+        [Fact]
+        public void RemovingFromAnEmptiedListDoesNothing()
+        {
+            DataList DL = MakeList();
+            DL.Remove(new TimePeriod(0, 20));
+            Assert.Empty(DL.MassData);
+            DL.Remove(new TimePeriod(0, 20));
+            Assert.Empty(DL.MassData);
+        }
+
+        [Fact]
+        public void AutoViewDataOfAnEmptiedListIsEmpty()
+        {
+            DataList DL = new DataList();
+            DL.CreateDataViewIndex("Cleaned");
+            Assert.Empty(DL.GetViewData(new DataViewKey("Cleaned", DataViewOption.ViewAuto), 0, 10));
+        }
+
         private static NormDataPoint Point(long Sweep, double RawA, double B)
         {
             NormDataPointTerm A = new NormDataPointTerm(1, 1) { Raw_CPS = RawA };

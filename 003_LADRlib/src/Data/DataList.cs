@@ -663,7 +663,7 @@ namespace LADRlib.Data
         /// <param name="Span">Time period to remove all data points from.</param>
         public void Remove(TimePeriod Span)
         {
-            if (MassData == null) { return; }
+            if (MassData == null || MassData.Count <= 0) { return; }
             // The search can return indexes just outside the span because Next and Prev fall back
             // to the other side. Every candidate is therefore checked again with Span.Contains
             // before it is removed.
@@ -1329,10 +1329,9 @@ namespace LADRlib.Data
         public bool AnyDataViewPresent(string ViewKey, TimePeriod aTP)
         {
             int idx = GetDataViewIndex(ViewKey);
-            if (idx < 0) { return false; }
+            if (idx < 0 || MassData.Count <= 0) { return false; }
             // Both ends are looked up with ClosestNext, so the scan covers the points nearest each
-            // end of aTP and may include one just outside the period. A -1 from an empty list
-            // skips the loop only while s is also -1.
+            // end of aTP and may include one just outside the period.
             int s = SearchForDataPointIndex(aTP.StartTime, DataPointSearch.ClosestNext);
             int e = SearchForDataPointIndex(aTP.EndTime, DataPointSearch.ClosestNext);
             for (int i = e; i >= s; i--)
