@@ -133,6 +133,17 @@ namespace LADR.Tests
             Assert.Empty(DL.GetViewData(new DataViewKey("Cleaned", DataViewOption.ViewAuto), 0, 10));
         }
 
+        [Fact]
+        public void CollatedSpanDataLeavesOutInvalidReadingsInStep()
+        {
+            DataList DL = MakeList();
+            DL.MassData[1].Counts = new Value(double.NaN);
+            DL.GetData(new List<TimePeriod> { new TimePeriod(0.5, 5.5) }, out List<double> Counts, out List<double> CPS, out List<double> Times);
+            Assert.Equal(new List<double> { 100, 900, 400, 100 }, Counts);
+            Assert.Equal(Counts, CPS);
+            Assert.Equal(new List<double> { 1, 3, 4, 5 }, Times);
+        }
+
         private static NormDataPoint Point(long Sweep, double RawA, double B)
         {
             NormDataPointTerm A = new NormDataPointTerm(1, 1) { Raw_CPS = RawA };

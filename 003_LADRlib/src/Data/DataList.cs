@@ -1074,19 +1074,16 @@ namespace LADRlib.Data
                 for (int cnt = 0; cnt < Spans.Count; cnt++)
                 {
                     TimePeriod Span = Spans[cnt];
-                    List<Value> Counts;
-                    List<Value> CPS;
-                    List<Value> TimePoints;
-                    this.GetDataCounts(Span.StartTime, Span.EndTime, out Counts, out CPS, out TimePoints);
-                    // Loops over Counts but indexes CPS and TimePoints with the same w.
-                    // GetDataCounts adds to Counts and CPS only when each value is valid, so the
-                    // three lists stay aligned only when every point in the span has valid counts
-                    // and CPS.
-                    for (int w = 0; w < Counts.Count; w++)
+                    // A point with invalid counts or CPS is left out of all three lists, so the
+                    // lists stay aligned: the same index is the same point in each.
+                    foreach (DataPoint DP in this.GetData(Span.StartTime, Span.EndTime))
                     {
-                        CollatedCounts.Add(Counts[w].Number);
-                        CollatedCPS.Add(CPS[w].Number);
-                        CollatedTimePoints.Add(TimePoints[w].Number);
+                        if (DP.Counts.IsValid() && DP.GetCPS().IsValid())
+                        {
+                            CollatedCounts.Add(DP.Counts.Number);
+                            CollatedCPS.Add(DP.GetCPS().Number);
+                            CollatedTimePoints.Add(DP.TimePoint);
+                        }
                     }
                 }
             }
