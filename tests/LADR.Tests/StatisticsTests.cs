@@ -144,6 +144,19 @@ namespace LADR.Tests
             Assert.Equal(new List<double> { 1, 3, 4, 5 }, Times);
         }
 
+        [Fact]
+        public void FilteringOutReadingsRenewsTheListsCaches()
+        {
+            DataList DL = MakeList();
+            Assert.Equal(13, DL.DataCounts.Count);
+            Assert.Equal(900, DL.GetMaxMinStats().MaxCounts);
+            DL.FilterDataPoints(FilterOn.Counts, new FilterParams(0, 200, FilterType.HighPass), true, null, out DataList Removed);
+            Assert.Equal(3, Removed.Count);
+            Assert.Equal(10, DL.DataCounts.Count);
+            Assert.Equal(10, DL.DataTimepoints.Count);
+            Assert.Equal(100, DL.GetMaxMinStats().MaxCounts);
+        }
+
         private static NormDataPoint Point(long Sweep, double RawA, double B)
         {
             NormDataPointTerm A = new NormDataPointTerm(1, 1) { Raw_CPS = RawA };

@@ -1266,10 +1266,10 @@ namespace LADRlib.Data
                         FilteredDataList.Add(MassData[w].Clone());
                         if (RemoveDataPoints)
                         {
-                            // Removing points here does not call ClearCaches, so cached counts,
-                            // time points and stats still describe the data from before the
-                            // filter.
+                            // The caches are cleared with each removal, so cached counts, time
+                            // points and stats never describe the data from before the filter.
                             MassData.RemoveAt(w);
+                            ClearCaches();
                         }
                     }
                 }
