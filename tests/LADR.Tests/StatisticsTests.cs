@@ -157,6 +157,16 @@ namespace LADR.Tests
             Assert.Equal(100, DL.GetMaxMinStats().MaxCounts);
         }
 
+        [Fact]
+        public void FlatRowsShowEachReadingsTime()
+        {
+            DataSet DS = new DataSet();
+            DS.Masses.Add(MakeList());
+            FlatDataRow Row = DS.Collapse(0.5, 3.5).Find(R => R.ProjectSweepNumber == 2);
+            Assert.Equal("400", Row.AspectGetCounts(0));
+            Assert.Equal("2", Row.AspectGetTimePoint(0));
+        }
+
         private static NormDataPoint Point(long Sweep, double RawA, double B)
         {
             NormDataPointTerm A = new NormDataPointTerm(1, 1) { Raw_CPS = RawA };

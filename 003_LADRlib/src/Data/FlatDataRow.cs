@@ -92,15 +92,15 @@ namespace LADRlib.Data
         }
 
         /// <summary>
-        /// Return the summed counts for a given DataPoint at a specified index
+        /// Return the time point for a given DataPoint at a specified index
         /// </summary>
         /// <param name="Index"></param>
-        /// <returns>DataPoint is null return "", DataPointCounts</returns>
+        /// <returns>DataPoint is null return "", DataPointTimePoint</returns>
         public string AspectGetTimePoint(int Index)
         {
             if (DataPoints[Index] == null) return "";
 
-            return DataPoints[Index].Counts.ToString();
+            return DataPoints[Index].TimePoint.ToString();
         }
 
         #endregion
