@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
+using System.Xml.Serialization;
+using LADRlib.Data;
+using LADRlib.Imaging;
 using LADRlib.LogBook;
 using LADRlib.Misc;
 using Xunit;
@@ -59,6 +63,19 @@ namespace LADR.Tests
             Assert.Equal(new List<string> { "10 20 0.5", "30.5 -40" }, Parsing.SplitGeometryList("[10 20 0.5][30.5, -40]"));
             Assert.Equal(new List<string> { "1 2" }, Parsing.SplitGeometryList(" 1  2 "));
             Assert.Empty(Parsing.SplitGeometryList(""));
+        }
+
+        [Fact]
+        public void MappingReadBackFromXmlEqualsTheOriginal()
+        {
+            DataPoint DP = new DataPoint(1.5, 100) { DwellTime = 0.1 };
+            DP.SetGeometry(10, 20, 50, 50, new Beam { Shape = BeamShape.Rectangle }, 200);
+            XmlSerializer Serializer = new XmlSerializer(typeof(DataPoint));
+            StringWriter Writer = new StringWriter();
+            Serializer.Serialize(Writer, DP);
+            DataPoint Read = (DataPoint)Serializer.Deserialize(new StringReader(Writer.ToString()));
+            Assert.Equal(DP.Extras.Mapping, Read.Extras.Mapping);
+            Assert.Equal(DP.Extras.Mapping.GetHashCode(), Read.Extras.Mapping.GetHashCode());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using System;
 
@@ -401,7 +402,7 @@ namespace LADRlib.Data
             {
                 // Each field is folded in with the seed 17 and the multiplier 31. Unchecked lets
                 // the products wrap around instead of throwing on overflow.
-                return ((((((((17 * 31) + X.GetHashCode()) * 31 + Y.GetHashCode()) * 31 + Z.GetHashCode()) * 31 + ScanX.GetHashCode()) * 31 + BeamWidth.GetHashCode()) * 31 + BeamHeight.GetHashCode()) * 31 + BeamDepth.GetHashCode()) * 31 + (BeamShape is null ? 0 : BeamShape.GetHashCode());
+                return ((((((((17 * 31) + X.GetHashCode()) * 31 + Y.GetHashCode()) * 31 + Z.GetHashCode()) * 31 + ScanX.GetHashCode()) * 31 + BeamWidth.GetHashCode()) * 31 + BeamHeight.GetHashCode()) * 31 + BeamDepth.GetHashCode()) * 31 + (BeamShape is null ? 0 : BeamShape.Shape.GetHashCode());
             }
         }
 
@@ -490,11 +491,18 @@ namespace LADRlib.Data
             {
                 return false;
             }
-            // BeamShape is compared by reference, not by value. Clone copies the reference, so a
-            // clone still passes this test.
+            // BeamShape is compared by value, so a separate beam with the same shape and corners,
+            // such as one read back from XML, still passes this test.
             if (!ReferenceEquals(BeamShape, OtherMappingExtras.BeamShape))
             {
-                return false;
+                if (BeamShape is null || OtherMappingExtras.BeamShape is null)
+                {
+                    return false;
+                }
+                if (BeamShape.Shape != OtherMappingExtras.BeamShape.Shape || !BeamShape.PolygonVertices.SequenceEqual(OtherMappingExtras.BeamShape.PolygonVertices))
+                {
+                    return false;
+                }
             }
 
             return true;
