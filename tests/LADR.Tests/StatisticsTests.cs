@@ -115,6 +115,58 @@ namespace LADR.Tests
             Assert.Equal(380, DL.GetStats(Span).Stats_Counts.Mean, Tol);
         }
 
+        [Fact]
+        public void RemovingFromAnEmptiedListDoesNothing()
+        {
+            DataList DL = MakeList();
+            DL.Remove(new TimePeriod(0, 20));
+            Assert.Empty(DL.MassData);
+            DL.Remove(new TimePeriod(0, 20));
+            Assert.Empty(DL.MassData);
+        }
+
+        [Fact]
+        public void AutoViewDataOfAnEmptiedListIsEmpty()
+        {
+            DataList DL = new DataList();
+            DL.CreateDataViewIndex("Cleaned");
+            Assert.Empty(DL.GetViewData(new DataViewKey("Cleaned", DataViewOption.ViewAuto), 0, 10));
+        }
+
+        [Fact]
+        public void CollatedSpanDataLeavesOutInvalidReadingsInStep()
+        {
+            DataList DL = MakeList();
+            DL.MassData[1].Counts = new Value(double.NaN);
+            DL.GetData(new List<TimePeriod> { new TimePeriod(0.5, 5.5) }, out List<double> Counts, out List<double> CPS, out List<double> Times);
+            Assert.Equal(new List<double> { 100, 900, 400, 100 }, Counts);
+            Assert.Equal(Counts, CPS);
+            Assert.Equal(new List<double> { 1, 3, 4, 5 }, Times);
+        }
+
+        [Fact]
+        public void FilteringOutReadingsRenewsTheListsCaches()
+        {
+            DataList DL = MakeList();
+            Assert.Equal(13, DL.DataCounts.Count);
+            Assert.Equal(900, DL.GetMaxMinStats().MaxCounts);
+            DL.FilterDataPoints(FilterOn.Counts, new FilterParams(0, 200, FilterType.HighPass), true, null, out DataList Removed);
+            Assert.Equal(3, Removed.Count);
+            Assert.Equal(10, DL.DataCounts.Count);
+            Assert.Equal(10, DL.DataTimepoints.Count);
+            Assert.Equal(100, DL.GetMaxMinStats().MaxCounts);
+        }
+
+        [Fact]
+        public void FlatRowsShowEachReadingsTime()
+        {
+            DataSet DS = new DataSet();
+            DS.Masses.Add(MakeList());
+            FlatDataRow Row = DS.Collapse(0.5, 3.5).Find(R => R.ProjectSweepNumber == 2);
+            Assert.Equal("400", Row.AspectGetCounts(0));
+            Assert.Equal("2", Row.AspectGetTimePoint(0));
+        }
+
         private static NormDataPoint Point(long Sweep, double RawA, double B)
         {
             NormDataPointTerm A = new NormDataPointTerm(1, 1) { Raw_CPS = RawA };

@@ -663,7 +663,7 @@ namespace LADRlib.Data
         /// <param name="Span">Time period to remove all data points from.</param>
         public void Remove(TimePeriod Span)
         {
-            if (MassData == null) { return; }
+            if (MassData == null || MassData.Count <= 0) { return; }
             // The search can return indexes just outside the span because Next and Prev fall back
             // to the other side. Every candidate is therefore checked again with Span.Contains
             // before it is removed.
@@ -1074,19 +1074,16 @@ namespace LADRlib.Data
                 for (int cnt = 0; cnt < Spans.Count; cnt++)
                 {
                     TimePeriod Span = Spans[cnt];
-                    List<Value> Counts;
-                    List<Value> CPS;
-                    List<Value> TimePoints;
-                    this.GetDataCounts(Span.StartTime, Span.EndTime, out Counts, out CPS, out TimePoints);
-                    // Loops over Counts but indexes CPS and TimePoints with the same w.
-                    // GetDataCounts adds to Counts and CPS only when each value is valid, so the
-                    // three lists stay aligned only when every point in the span has valid counts
-                    // and CPS.
-                    for (int w = 0; w < Counts.Count; w++)
+                    // A point with invalid counts or CPS is left out of all three lists, so the
+                    // lists stay aligned: the same index is the same point in each.
+                    foreach (DataPoint DP in this.GetData(Span.StartTime, Span.EndTime))
                     {
-                        CollatedCounts.Add(Counts[w].Number);
-                        CollatedCPS.Add(CPS[w].Number);
-                        CollatedTimePoints.Add(TimePoints[w].Number);
+                        if (DP.Counts.IsValid() && DP.GetCPS().IsValid())
+                        {
+                            CollatedCounts.Add(DP.Counts.Number);
+                            CollatedCPS.Add(DP.GetCPS().Number);
+                            CollatedTimePoints.Add(DP.TimePoint);
+                        }
                     }
                 }
             }
@@ -1269,10 +1266,10 @@ namespace LADRlib.Data
                         FilteredDataList.Add(MassData[w].Clone());
                         if (RemoveDataPoints)
                         {
-                            // Removing points here does not call ClearCaches, so cached counts,
-                            // time points and stats still describe the data from before the
-                            // filter.
+                            // The caches are cleared with each removal, so cached counts, time
+                            // points and stats never describe the data from before the filter.
                             MassData.RemoveAt(w);
+                            ClearCaches();
                         }
                     }
                 }
@@ -1329,10 +1326,9 @@ namespace LADRlib.Data
         public bool AnyDataViewPresent(string ViewKey, TimePeriod aTP)
         {
             int idx = GetDataViewIndex(ViewKey);
-            if (idx < 0) { return false; }
+            if (idx < 0 || MassData.Count <= 0) { return false; }
             // Both ends are looked up with ClosestNext, so the scan covers the points nearest each
-            // end of aTP and may include one just outside the period. A -1 from an empty list
-            // skips the loop only while s is also -1.
+            // end of aTP and may include one just outside the period.
             int s = SearchForDataPointIndex(aTP.StartTime, DataPointSearch.ClosestNext);
             int e = SearchForDataPointIndex(aTP.EndTime, DataPointSearch.ClosestNext);
             for (int i = e; i >= s; i--)
