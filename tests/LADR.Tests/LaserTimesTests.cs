@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LADRlib;
 using LADRlib.Chem;
@@ -55,6 +56,19 @@ namespace LADR.Tests
             // The default fixed rise time of 3 s.
             Assert.Equal(new[] { 13.25 }, Pr.LaserTimes.StableSignalTimes);
             Assert.True(Pr.LaserTimes.AutomaticallyDetermined);
+        }
+
+        /// <summary>
+        /// A period whose end differs by a rounding error compares equal, and so finds the same
+        /// entry of a dictionary keyed by period.
+        /// </summary>
+        [Fact]
+        public void APeriodEqualWithinTheTimingPrecisionFindsTheSameKey()
+        {
+            var Lookup = new Dictionary<TimePeriod, int> { { new TimePeriod(0, 0.3), 1 } };
+            TimePeriod Summed = new TimePeriod(0, 0.1 + 0.2);
+            Assert.True(Summed.Equals(new TimePeriod(0, 0.3)));
+            Assert.True(Lookup.ContainsKey(Summed));
         }
     }
 }

@@ -349,10 +349,11 @@ namespace LADRlib.MathLib
         public override int GetHashCode()
         {
             // Both fields are mixed with 17/31 so that swapped start and end values hash
-            // differently.
+            // differently. Each is rounded to steps of the TimePointComparison precision first,
+            // so periods that differ by a rounding error, and compare equal, hash alike.
             int hash = 17;
-            hash = hash * 31 + this.StartTime.GetHashCode();
-            hash = hash * 31 + this.EndTime.GetHashCode();
+            hash = hash * 31 + Math.Round(this.StartTime / TimePointComparison.DefaultTimingPrecision).GetHashCode();
+            hash = hash * 31 + Math.Round(this.EndTime / TimePointComparison.DefaultTimingPrecision).GetHashCode();
             return hash;
         }
         
