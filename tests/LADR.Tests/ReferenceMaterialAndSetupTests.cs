@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -114,6 +115,21 @@ namespace LADR.Tests
             Assert.Equal(3, QS.Applicability.CompInclusiveRules.Count);
             CompApplicabilityRule Al = QS.Applicability.CompInclusiveRules.Single(R => R.Components.Single() == ElementSymbol.Al);
             Assert.Equal(2 * IsotopeHelper.GetMolarMass(ElementSymbol.Al) / Total * 100, (Al.LowerLimit + Al.UpperLimit) / 2, 6);
+        }
+
+        [Fact]
+        public void AFormulaToleranceIsInPercentOfEachComponent()
+        {
+            // Forsterite Mg2SiO4 with Mg at 0.25 of 2/7 atoms (12.5 % low) and O 6.25 % high: a
+            // mean deviation of 6.25 %.
+            var Composition = new List<MineralNormConcentration>
+            {
+                new MineralNormConcentration(ElementSymbol.Mg, 0.25, ConcentrationType.MolFraction),
+                new MineralNormConcentration(ElementSymbol.Si, 1.0 / 7, ConcentrationType.MolFraction),
+                new MineralNormConcentration(ElementSymbol.O, 0.75 - 1.0 / 7, ConcentrationType.MolFraction),
+            };
+            Assert.True(MineralNorm.NormToFormula(Composition, "Mg2SiO4", 10));
+            Assert.False(MineralNorm.NormToFormula(Composition, "Mg2SiO4", 5));
         }
     }
 }

@@ -47,10 +47,9 @@ namespace LADRlib.Chem
 
     public Double ComputeDeviation()
     {
-      // The target terms cancel, so this equals |remaining| × 100. Example: target 0.4,
-      // accumulated 0.3 gives 10. A zero target gives NaN.
-      return Math.Abs(MolFractionRemaining) / TargetMolFraction * 100 *
-        TargetMolFraction;
+      // The remaining mol fraction in percent of the target. Example: target 0.4,
+      // accumulated 0.3 gives 25. A zero target divides by zero.
+      return Math.Abs(MolFractionRemaining) / TargetMolFraction * 100;
     }
 
     public double MolFractionRemaining
