@@ -38,5 +38,19 @@ namespace LADR.Tests
             Assert.Equal(LookAndFeel.Green, N1.BackColour);
             Assert.Equal(TreeViewNodeShape.Circle, N3a.Children[1].Shape);
         }
+
+        /// <summary>
+        /// Gas blank reading counts as a step curve, 20 from 0 s and 50 from 10 s: a scaled copy
+        /// leaves the original's steps alone.
+        /// </summary>
+        [Fact]
+        public void AScaledCopyOfAStepCurveLeavesTheOriginal()
+        {
+            Equation Counts = new Equation(new DiscontinuousEquation(new[] { 0.0, 10.0 }, new[] { new Equation(20), new Equation(50) }));
+            Equation Copy = Counts.Clone();
+            Copy.ScaleInPlace(2);
+            Assert.Equal(100, Copy.Compute(15));
+            Assert.Equal(50, Counts.Compute(15));
+        }
     }
 }

@@ -49,8 +49,8 @@ namespace LADRlib.MathLib
         }
 
         /// <summary>
-        /// The arrays are new, but the Equation entries are copied by reference, so the clone and
-        /// the original share their pieces and scaling one scales both.
+        /// The arrays are new and each Equation entry is cloned, so scaling the clone leaves the
+        /// original as it was.
         /// </summary>
         public DiscontinuousEquation Clone()
         {
@@ -62,8 +62,7 @@ namespace LADRlib.MathLib
             }
             if (Eqns != null)
             {
-                NewObj.Eqns = new Equation[Eqns.Length];
-                Eqns.CopyTo(NewObj.Eqns, 0);
+                NewObj.Eqns = Array.ConvertAll(Eqns, E => E?.Clone());
             }
             return NewObj;
         }

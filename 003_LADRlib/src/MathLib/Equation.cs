@@ -98,8 +98,7 @@ namespace LADRlib.MathLib
         }
 
         /// <summary>
-        /// Deep copy that goes through each member's own Clone; a Discontinuous clone still shares
-        /// its pieces, as DiscontinuousEquation.Clone shows.
+        /// Deep copy that goes through each member's own Clone.
         /// </summary>
         public Equation Clone()
         {
