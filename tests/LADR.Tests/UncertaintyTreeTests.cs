@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using LADRlib.Chem;
 using LADRlib.MathLib;
+using LADRlib.SRM;
 using LorsaNor;
 using LorsaNor.Controls;
 using Xunit;
@@ -51,6 +53,19 @@ namespace LADR.Tests
             Copy.ScaleInPlace(2);
             Assert.Equal(100, Copy.Compute(15));
             Assert.Equal(50, Counts.Compute(15));
+        }
+
+        /// <summary>
+        /// A reference material's ppm cell given text that is no number keeps its value.
+        /// </summary>
+        [Fact]
+        public void TextThatIsNoNumberLeavesTheValueAndItsUncertainty()
+        {
+            Composition Zr = new Composition(ElementSymbol.Zr, 1000, 10);
+            Assert.False(new Value().Parse("n/a"));
+            Zr.AspectPPM = "n/a";
+            Assert.Equal(1000, Zr.PPM.Number, 6);
+            Assert.Equal(10, Zr.PPM.Error.PositiveError, 6);
         }
     }
 }

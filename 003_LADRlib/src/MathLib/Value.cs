@@ -198,7 +198,8 @@ namespace LADRlib.MathLib
         public bool Parse(string inString)
         {
             // Parsing happens into a throwaway instance, so this one is never changed. The result
-            // is false only when Set throws, for example on a null string.
+            // is false when Set throws, for example on a null string, or when the text gives no
+            // valid value.
             Value result = new Value();
             try
             {
@@ -208,7 +209,7 @@ namespace LADRlib.MathLib
             {
                 return false;
             }
-            return true;
+            return result.IsValid();
         }
         public void Set(string inString)
         {
