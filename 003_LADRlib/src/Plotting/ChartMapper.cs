@@ -644,10 +644,12 @@ namespace LADRlib.Plotting
                         return CalculateLogMinorTicks(MinY, MaxY);
                     }
                     //See if we need to do a split range
-                    if (MaxY > ClosestValueToZero * 2)
+                    // The ticks are made for the larger side and mirrored; those off the chart go.
+                    double Extent = Math.Max(MaxY, -MinY);
+                    if (Extent > ClosestValueToZero * 2)
                     {
                         //Range is big enough to split
-                        List<double> Upper = CalculateLogMinorTicks(ClosestValueToZero, MaxY);
+                        List<double> Upper = CalculateLogMinorTicks(ClosestValueToZero, Extent);
                         AllMinorTicks = new List<double>(Upper);
                         AllMinorTicks.Add(0);
                         if (MinY < 0)
@@ -663,7 +665,7 @@ namespace LADRlib.Plotting
                     } else
                     {
                         //Range is small, just skip the log part
-                        List<double> Upper = CalculateLinearMinorTicks(0, MaxY); 
+                        List<double> Upper = CalculateLinearMinorTicks(0, Extent); 
                         AllMinorTicks = new List<double>(Upper);
                         AllMinorTicks.Add(0);
                         if (MinY < 0)
@@ -675,6 +677,7 @@ namespace LADRlib.Plotting
                         }
                         AllMinorTicks.Sort();
                     }
+                    AllMinorTicks.RemoveAll(Y => Y < MinY || Y > MaxY);
                     break;
                 case ChartAxisType.Linear:
                 default:
@@ -698,14 +701,16 @@ namespace LADRlib.Plotting
                     }
                     //See if we need to do a split range
                     List<double> Upper;
-                    if (MaxY > ClosestValueToZero * 2)
+                    // The ticks are made for the larger side and mirrored; those off the chart go.
+                    double Extent = Math.Max(MaxY, -MinY);
+                    if (Extent > ClosestValueToZero * 2)
                     {
                         //Range is big enough to split
-                        Upper = CalculateLogMajorTicks(ClosestValueToZero, MaxY);
+                        Upper = CalculateLogMajorTicks(ClosestValueToZero, Extent);
                     } else
                     {
                         //Range is small, just skip the log part
-                        Upper = CalculateLinearMajorTicks(0, MaxY);
+                        Upper = CalculateLinearMajorTicks(0, Extent);
                     }
                     List<double> ReturnList = new List<double> (Upper);
                     ReturnList.Add(0);
@@ -716,6 +721,7 @@ namespace LADRlib.Plotting
                             if (X < Math.Abs(MinY)) { ReturnList.Add(-X); }
                         }
                     }
+                    ReturnList.RemoveAll(Y => Y < MinY || Y > MaxY);
                     ReturnList.Sort();
                     return ReturnList;
                 case ChartAxisType.Linear:
