@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using LADRlib.Chem;
 using LADRlib.MathLib;
+using LADRlib.SRM;
 using LorsaNor;
 using LorsaNor.Controls;
 using Xunit;
@@ -37,6 +39,33 @@ namespace LADR.Tests
             TreeViewNode N1 = N3a.Children[0].Children[0];
             Assert.Equal(LookAndFeel.Green, N1.BackColour);
             Assert.Equal(TreeViewNodeShape.Circle, N3a.Children[1].Shape);
+        }
+
+        /// <summary>
+        /// Gas blank reading counts as a step curve, 20 from 0 s and 50 from 10 s: a scaled copy
+        /// leaves the original's steps alone.
+        /// </summary>
+        [Fact]
+        public void AScaledCopyOfAStepCurveLeavesTheOriginal()
+        {
+            Equation Counts = new Equation(new DiscontinuousEquation(new[] { 0.0, 10.0 }, new[] { new Equation(20), new Equation(50) }));
+            Equation Copy = Counts.Clone();
+            Copy.ScaleInPlace(2);
+            Assert.Equal(100, Copy.Compute(15));
+            Assert.Equal(50, Counts.Compute(15));
+        }
+
+        /// <summary>
+        /// A reference material's ppm cell given text that is no number keeps its value.
+        /// </summary>
+        [Fact]
+        public void TextThatIsNoNumberLeavesTheValueAndItsUncertainty()
+        {
+            Composition Zr = new Composition(ElementSymbol.Zr, 1000, 10);
+            Assert.False(new Value().Parse("n/a"));
+            Zr.AspectPPM = "n/a";
+            Assert.Equal(1000, Zr.PPM.Number, 6);
+            Assert.Equal(10, Zr.PPM.Error.PositiveError, 6);
         }
     }
 }
