@@ -8,6 +8,7 @@ using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
+using LADRlib.Processing.CleanUp;
 using LADRlib.SRM;
 using Xunit;
 
@@ -175,6 +176,20 @@ namespace LADR.Tests
 
             Assert.True(Pr.CreateAutoCalibrations(null, out string Error), Error);
             Assert.Equal(3, Pr.Calibrations.CalibrationList.Count);
+        }
+
+        [Fact]
+        public void RawCleanUpLeavesASpanOfTwoSweepsAsItIs()
+        {
+            Project Pr = ProjectManager.New(ProfileManager.New());
+            AddData(Pr);
+
+            // 21-22 s holds the two sweeps at 21.25 and 21.75 s, too few for the version 2 clean-up.
+            DataList Span = Pr.ProjectData.GetMassDataList(Sr88).ExtractMassDataList(21, 22, null);
+            Assert.Equal(2, Span.Count);
+            double First = Span.MassData[0].Counts.Number;
+            Pr.CleanUpRawData(Span, CleanUpSignalOptionFactory.NewRawVersion2(3, 1.0, 1.5, null));
+            Assert.Equal(First, Span.MassData[0].Counts.Number);
         }
 
         [Fact]

@@ -341,6 +341,8 @@ namespace LADRlib.Processing.CleanUp
 
     public static void CleanUpRawData_v2(DataList SourceDataInCounts, int NumPasses, double SignalCleanUpThreshold, double MinSignalError, List<double> SmoothingBreakPoints = null)
     {
+      if (SourceDataInCounts.Count < 3) return;
+
       // The PSD list is built over all points before segmentation, so it is indexed by absolute
       // position and not by position within a segment.
       List<double> CountsPSD = new List<double>();
