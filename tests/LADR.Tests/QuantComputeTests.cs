@@ -9,6 +9,7 @@ using LADRlib.Data;
 using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.Processing.CleanUp;
+using LADRlib.Processing.DownHoleFract;
 using LADRlib.SRM;
 using Xunit;
 
@@ -176,6 +177,33 @@ namespace LADR.Tests
 
             Assert.True(Pr.CreateAutoCalibrations(null, out string Error), Error);
             Assert.Equal(3, Pr.Calibrations.CalibrationList.Count);
+        }
+
+        [Fact]
+        public void QuantifiedRatioTakesTheDownHoleModelOfTheSampleSpotSize()
+        {
+            Project Pr = MakeProject(QuantCalcType.IS, null, out QuantSetup QS, out AnalysisLogEntry Analysis);
+
+            // Sr88/Ca43 quantified as a ratio with down-hole correction, models grouped by spot size.
+            // The unknown (laser at 60 s) is ablated at 50 µm; the first model stored is for 100 µm
+            // and valid 0-5 s after the laser, the one for 50 µm 1-10 s.
+            QS.EnableQuantRatios = true;
+            QS.RatiosToQuantify.ApplyDownHoleCorrections = true;
+            QS.RatiosToQuantify.LaserParamsMask.CompareSpotSize = true;
+            QS.RatiosToQuantify.Ratios.Add(new QuantifiedRatio { MassRatio = new IsotopeRatio(Sr88, Ca43) });
+            LogBookEntry Sample = Pr.LogBookLedger.Log[1];
+            Sample.LaserParameters.SpotSize = 50;
+            Pr.LaserTimes.AerosolArrivalTimes.Add(60);
+            foreach (double Spot in new double[] { 100, 50 })
+            {
+                DownHoleFractModel Model = new DownHoleFractModel(FractCorrModel.MiddleNormPoly3, Sr88, Ca43, "STD1", QS.UniqueName, QuantificationPurpose.QuantifiedRatios, new LaserParams { SpotSize = Spot });
+                Model.CalibrationSamples.Add(new DownHoleFractSample { SourceTimeperiod = Spot == 50 ? new TimePeriod(21, 30) : new TimePeriod(20, 25), TimeOffset = 20 });
+                Pr.DownHoleFractModels.Models.Add(Model);
+            }
+
+            TimePeriod Valid = Pr.GetModelValidityPeriodRelativeToLaserTime(Sample, QS.UniqueName, Sr88, Ca43, QuantificationPurpose.QuantifiedRatios);
+            Assert.Equal(61, Valid.StartTime, 6);
+            Assert.Equal(70, Valid.EndTime, 6);
         }
 
         [Fact]

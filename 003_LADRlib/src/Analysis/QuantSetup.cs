@@ -292,10 +292,10 @@ namespace LADRlib.Analysis
                     return this.UPbDatingOptions.DownHoleFractLaserParamsMask;                    
                 case QuantificationPurpose.QuantifiedRatios:
                     QuantifiedRatio QR = RatiosToQuantify.GetRatio(MassRatioKey);
-                    // A quantified ratio returns the None mask when ApplyDownHoleCorrections is
-                    // true, which is the opposite sense of the trace branch. Keep this in step
-                    // with GetCalibrationsParamsMask.
-                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
+                    // As in the trace branch, a quantified ratio gets its mask only while
+                    // ApplyDownHoleCorrections is on. Keep this in step with
+                    // GetCalibrationsParamsMask.
+                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || !RatiosToQuantify.ApplyDownHoleCorrections)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
@@ -335,7 +335,7 @@ namespace LADRlib.Analysis
                     return this.UPbDatingOptions.DownHoleFractLaserParamsMask;                   
                 case QuantificationPurpose.QuantifiedRatios:
                     QuantifiedRatio QR = RatiosToQuantify.GetRatio(MassRatioKey);
-                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || RatiosToQuantify.ApplyDownHoleCorrections)
+                    if (QR == null || QR.DownHoleModel == Processing.DownHoleFract.FractCorrModel.None || !RatiosToQuantify.ApplyDownHoleCorrections)
                     {
                         return new LaserParamsMask(LaserParamsMaskMatching.None);
                     }
