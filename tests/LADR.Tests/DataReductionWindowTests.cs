@@ -12,8 +12,10 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.SRM;
 using LorsaNor;
+using LorsaNor.AnalysisLog;
 using LorsaNor.Backgrounds;
 using LorsaNor.Calibrations;
+using LorsaNor.Helpers;
 using LorsaNor.Results;
 using Xunit;
 
@@ -258,6 +260,30 @@ namespace LADR.Tests
                 });
                 UI.Call(Main, "btnResults_Click", null, EventArgs.Empty);
                 Window.Verify();
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void UncertaintyTypedForAnUnknownWithNoInternalStandardYetIsKeptAsItsUncertainty()
+        {
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                Main.FormProject.AnalysisLog.AnalysisList[1].InternalStandardCompositions.Clear();
+                using (InternalStandardsForm F = new InternalStandardsForm(Main.FormProfile, Main.FormProject))
+                {
+                    F.Show();
+                    InternalStandardPanel Values = UI.Field<InternalStandardPanel>(F, "internalStandardPanel1");
+                    ClickItem(Values, "tsbToggleErrorColumns");
+                    ObjectListViewWithTracker Table = UI.Field<ObjectListViewWithTracker>(Values, "olvAnalysisLog");
+                    int Column = Table.Columns.Cast<ColumnHeader>().ToList().FindIndex(C => C.Text == new Isotope(ElementSymbol.Ca, 43).ToString() + "±");
+                    Table.Selection.Start(Column, 1);
+                    Table.Paste("0.5");
+
+                    Value Typed = F.FormProject.AnalysisLog.AnalysisList[1].GetInternalStandardComposition(ElementSymbol.Ca).WeightPercent;
+                    Assert.Equal(0, Typed.Number);
+                    Assert.Equal(0.5, Typed.GetAbsoluteError().PositiveError, 6);
+                }
                 Main.Close();
             }
         }

@@ -571,7 +571,8 @@ namespace LorsaNor.AnalysisLog
                         var _TheIS = TheAnalysisObject.GetInternalStandardComposition(aMass.Symbol);
                         if (_TheIS == null)
                         {
-                            var _TheIS2 = new Composition(aMass, _NewValue, this.DisplayType);
+                            var _TheIS2 = new Composition(aMass);
+                            _TheIS2.SetCompositionError(_NewValue, this.DisplayType);
                             TheAnalysisObject.SetInternalStandardComposition(_TheIS2);
                         }
                         else
