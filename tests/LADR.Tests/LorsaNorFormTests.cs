@@ -116,6 +116,23 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void AnActivityCoverLiesAboveTheControlItCovers()
+        {
+            using (var Form = new ImagesReviewForm(WorkingProfile, WorkingProject))
+            {
+                Form.Show();
+                Control Covered = Form.Controls[0];
+                var Cover = new ActivityCover();
+                Cover.Cover(Covered, "testing");
+
+                Assert.Same(Form, Cover.Parent);
+                Assert.True(Form.Controls.GetChildIndex(Cover) < Form.Controls.GetChildIndex(Covered));
+                Cover.UnCover();
+                Form.Close();
+            }
+        }
+
+        [Fact]
         public void TheAbortButtonStopsTheWorkAndTheFormStaysOpenUntilItHasStopped()
         {
             using (var Form = new ImagesReviewForm(WorkingProfile, WorkingProject))

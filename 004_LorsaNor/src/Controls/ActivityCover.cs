@@ -31,6 +31,7 @@ namespace LorsaNor.Controls
                 if (Parent!=null)
                 {
                     Parent.Controls.Add(this);
+                    this.BringToFront();
                 }
             }
 
