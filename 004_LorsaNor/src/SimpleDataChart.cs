@@ -1750,9 +1750,9 @@ namespace LorsaNor
                                     if (cal.TimeValidity.ValidForTimePeriod(timePeriod))
                                     {
                                         var SampleDetails = ChartProject.LogBookLedger.GetContainingSample(timePeriod);
-                                        // SampleDetails is used without a null check here, unlike
+                                        // A span that lies in no log book sample gets no box, as in
                                         // the earlier loops.
-                                        if (SampleDetails.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CalibrationStandard))
+                                        if (SampleDetails != null && SampleDetails.LogBookEntryType.IsA(LADRlib.LogBook.SampleType.CalibrationStandard))
                                         {
                                             if (cal.StandardReferenceMaterial == SampleDetails.SRMName)
                                             {

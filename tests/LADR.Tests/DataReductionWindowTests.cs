@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -193,6 +194,30 @@ namespace LADR.Tests
 
                 Assert.Equal(3, Main.FormProject.Calibrations.CalibrationList.Count);
                 Assert.True(Main.FormProject.ValidateProject().ReadyToCompute, Main.FormProject.ValidateProject().ReadyToCompute_Problem);
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void CalibrationChartOfAMassDrawsWhenAWorkingSpanLiesInNoLogBookSample()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                // The standard's log book row truncated to its first 8 s after the calibrations
+                // were made, so its calibration working span lies in no sample.
+                Project P = Main.FormProject;
+                LogBookEntry Std = P.LogBookLedger.Log.Single(E => E.SRMName == "RM1");
+                Std.UpdateSampleSpan(new TimePeriod(Std.SampleSpan.StartTime, Std.SampleSpan.StartTime + 8));
+                P.LogBookLedger.ClearCaches();
+                Assert.Null(P.LogBookLedger.GetContainingSample(P.Calibrations.WorkingTimeSpans[0]));
+
+                // The chart as the calibrations window's mass view sets it up.
+                SimpleDataChart Chart = new SimpleDataChart { Size = new Size(600, 400) };
+                Chart.InitControl(Main.FormProfile, P);
+                Chart.SetChartFunction(ChartFunction.AssessCalibrations);
+                Chart.SetCalibrationViewSingleRatioMultiCalibrations(P.QuantificationSetups.QuantSetups[0], new MassRatioResultKey(Sr88), null);
+                using (Bitmap Picture = new Bitmap(Chart.Width, Chart.Height))
+                    Chart.DrawToBitmap(Picture, new Rectangle(0, 0, Chart.Width, Chart.Height));
                 Main.Close();
             }
         }
