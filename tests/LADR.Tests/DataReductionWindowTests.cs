@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,8 +13,10 @@ using LADRlib.LogBook;
 using LADRlib.MathLib;
 using LADRlib.SRM;
 using LorsaNor;
+using LorsaNor.AnalysisLog;
 using LorsaNor.Backgrounds;
 using LorsaNor.Calibrations;
+using LorsaNor.Helpers;
 using LorsaNor.Results;
 using Xunit;
 
@@ -196,6 +199,30 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void CalibrationChartOfAMassDrawsWhenAWorkingSpanLiesInNoLogBookSample()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                // The standard's log book row truncated to its first 8 s after the calibrations
+                // were made, so its calibration working span lies in no sample.
+                Project P = Main.FormProject;
+                LogBookEntry Std = P.LogBookLedger.Log.Single(E => E.SRMName == "RM1");
+                Std.UpdateSampleSpan(new TimePeriod(Std.SampleSpan.StartTime, Std.SampleSpan.StartTime + 8));
+                P.LogBookLedger.ClearCaches();
+                Assert.Null(P.LogBookLedger.GetContainingSample(P.Calibrations.WorkingTimeSpans[0]));
+
+                // The chart as the calibrations window's mass view sets it up.
+                SimpleDataChart Chart = new SimpleDataChart { Size = new Size(600, 400) };
+                Chart.InitControl(Main.FormProfile, P);
+                Chart.SetChartFunction(ChartFunction.AssessCalibrations);
+                Chart.SetCalibrationViewSingleRatioMultiCalibrations(P.QuantificationSetups.QuantSetups[0], new MassRatioResultKey(Sr88), null);
+                using (Bitmap Picture = new Bitmap(Chart.Width, Chart.Height))
+                    Chart.DrawToBitmap(Picture, new Rectangle(0, 0, Chart.Width, Chart.Height));
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void SavingCalibrationsWithNoCurvesAsksFirst()
         {
             using (LADRMainForm Main = OpenProject(true, false))
@@ -258,6 +285,30 @@ namespace LADR.Tests
                 });
                 UI.Call(Main, "btnResults_Click", null, EventArgs.Empty);
                 Window.Verify();
+                Main.Close();
+            }
+        }
+
+        [Fact]
+        public void UncertaintyTypedForAnUnknownWithNoInternalStandardYetIsKeptAsItsUncertainty()
+        {
+            using (LADRMainForm Main = OpenProject(false, false))
+            {
+                Main.FormProject.AnalysisLog.AnalysisList[1].InternalStandardCompositions.Clear();
+                using (InternalStandardsForm F = new InternalStandardsForm(Main.FormProfile, Main.FormProject))
+                {
+                    F.Show();
+                    InternalStandardPanel Values = UI.Field<InternalStandardPanel>(F, "internalStandardPanel1");
+                    ClickItem(Values, "tsbToggleErrorColumns");
+                    ObjectListViewWithTracker Table = UI.Field<ObjectListViewWithTracker>(Values, "olvAnalysisLog");
+                    int Column = Table.Columns.Cast<ColumnHeader>().ToList().FindIndex(C => C.Text == new Isotope(ElementSymbol.Ca, 43).ToString() + "±");
+                    Table.Selection.Start(Column, 1);
+                    Table.Paste("0.5");
+
+                    Value Typed = F.FormProject.AnalysisLog.AnalysisList[1].GetInternalStandardComposition(ElementSymbol.Ca).WeightPercent;
+                    Assert.Equal(0, Typed.Number);
+                    Assert.Equal(0.5, Typed.GetAbsoluteError().PositiveError, 6);
+                }
                 Main.Close();
             }
         }
