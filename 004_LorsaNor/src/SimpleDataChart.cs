@@ -357,11 +357,11 @@ namespace LorsaNor
                                         break;
                                     }
 
-                                    // A period outside the visible X range ends the loop for this
-                                    // background, which skips every later period of it as well.
+                                    // A period outside the visible X range is skipped; later periods
+                                    // of this background are still plotted.
                                     if (!new TimePeriod(MinX, MaxX).Intersects(tp))
                                     {
-                                        break;
+                                        continue;
                                     }
 
                                     // Plot our background
@@ -1556,8 +1556,8 @@ namespace LorsaNor
                                 foreach (var tp in cal.TimeValidity.GetApplicableTimePeriods())
                                 {
                                     // The same 4 px sampling is used as for backgrounds; a
-                                    // negative step or a period off screen ends the loop for this
-                                    // calibration.
+                                    // negative step ends the loop for this calibration, and a
+                                    // period off screen is skipped.
                                     var ChartXAxisMinStepsize = this.MapChartXToDataPointX(4) - this.MapChartXToDataPointX(0);
 
                                     if (ChartXAxisMinStepsize < 0)
@@ -1567,7 +1567,7 @@ namespace LorsaNor
 
                                     if (!new TimePeriod(MinX, MaxX).Intersects(tp))
                                     {
-                                        break;
+                                        continue;
                                     }
 
                                     // Plot our calibration
@@ -1873,8 +1873,11 @@ namespace LorsaNor
 
                 for (var i = 0; i < AllFileMetaData2.Count - 1; i++)
                 {
-                    var temp = AllFileMetaData2[i].Span.EndTime + (AllFileMetaData2[i + 1].Span.StartTime - AllFileMetaData2[i].Span.EndTime) / 2;
-                    PotentialFileEntryBreakPoint.Add(temp);
+                    if (!(AllFileMetaData2[i].Span == null) && !(AllFileMetaData2[i + 1].Span == null))
+                    {
+                        var temp = AllFileMetaData2[i].Span.EndTime + (AllFileMetaData2[i + 1].Span.StartTime - AllFileMetaData2[i].Span.EndTime) / 2;
+                        PotentialFileEntryBreakPoint.Add(temp);
+                    }
                 }
 
                 PotentialFileEntryBreakPoint.Sort();
@@ -2198,8 +2201,8 @@ namespace LorsaNor
 
                 for (var i = 0; i < AllFileMetaData2.Count - 1; i++)
                 {
-                    // Spans that are null are skipped here, whereas the ratio and ancillary break
-                    // lists read Span without this check.
+                    // Spans that are null are skipped here, as in the ratio and ancillary break
+                    // lists.
                     if (!(AllFileMetaData2[i].Span == null) && !(AllFileMetaData2[i + 1].Span == null))
                     {
                         var temp = AllFileMetaData2[i].Span.EndTime + (AllFileMetaData2[i + 1].Span.StartTime - AllFileMetaData2[i].Span.EndTime) / 2;
@@ -2657,8 +2660,11 @@ namespace LorsaNor
 
                 for (var i = 0; i < AllFileMetaData2.Count - 1; i++)
                 {
-                    var temp = AllFileMetaData2[i].Span.EndTime + (AllFileMetaData2[i + 1].Span.StartTime - AllFileMetaData2[i].Span.EndTime) / 2;
-                    PotentialFileEntryBreakPoint.Add(temp);
+                    if (!(AllFileMetaData2[i].Span == null) && !(AllFileMetaData2[i + 1].Span == null))
+                    {
+                        var temp = AllFileMetaData2[i].Span.EndTime + (AllFileMetaData2[i + 1].Span.StartTime - AllFileMetaData2[i].Span.EndTime) / 2;
+                        PotentialFileEntryBreakPoint.Add(temp);
+                    }
                 }
 
                 PotentialFileEntryBreakPoint.Sort();

@@ -223,6 +223,27 @@ namespace LADR.Tests
         }
 
         [Fact]
+        public void ACalibrationIsDrawnOverItsPeriodInViewAfterOneLeftOfTheView()
+        {
+            using (LADRMainForm Main = OpenProject(true, true))
+            {
+                // The calibration of Sr88 made valid over the first second and the second half of
+                // the project, viewed from 2 s on as the calibrations window's mass view shows it.
+                Project P = Main.FormProject;
+                SimpleDataChart Chart = new SimpleDataChart { Size = new Size(600, 400) };
+                Chart.InitControl(Main.FormProfile, P);
+                Chart.SetChartFunction(ChartFunction.AssessCalibrations);
+                Chart.SetCalibrationViewSingleRatioMultiCalibrations(P.QuantificationSetups.QuantSetups[0], new MassRatioResultKey(Sr88), null);
+                TimePeriod Whole = P.ProjectData.TimeSpan;
+                UI.Field<List<LADRlib.Calibration.CalibrationObject>>(Chart, "CurrentCalibrations")[0].TimeValidity.SetTimePeriods(new List<TimePeriod> { new TimePeriod(Whole.StartTime, Whole.StartTime + 1), new TimePeriod(Whole.MidPoint, Whole.EndTime) });
+                Chart.SetTimeRange(new TimePeriod(Whole.StartTime + 2, Whole.EndTime), true);
+
+                Assert.Contains(UI.Field<List<PlotElement>>(Chart, "PlotOverlay"), E => E is PlotTrace && ((PlotTrace)E).Points.Length > 0);
+                Main.Close();
+            }
+        }
+
+        [Fact]
         public void SavingCalibrationsWithNoCurvesAsksFirst()
         {
             using (LADRMainForm Main = OpenProject(true, false))

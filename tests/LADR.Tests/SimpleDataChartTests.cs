@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using LADRlib;
+using LADRlib.Background;
 using LADRlib.Chem;
 using LADRlib.Data;
 using LADRlib.MathLib;
+using LADRlib.Misc;
 using LorsaNor;
 using LorsaNor.Helpers;
 using Xunit;
@@ -133,6 +136,52 @@ namespace LADR.Tests
             Assert.Equal(6, Edit.OldTimeperiodValue.EndTime);
             Assert.Equal(4, Edit.NewTimeperiodValue.StartTime);
             Assert.Equal(7.5, Edit.NewTimeperiodValue.EndTime, 1);
+        }
+
+        private static void Draw(SimpleDataChart Chart)
+        {
+            using (Bitmap Picture = new Bitmap(Chart.Width, Chart.Height))
+                Chart.DrawToBitmap(Picture, new Rectangle(0, 0, Chart.Width, Chart.Height));
+        }
+
+        [Fact]
+        public void ABackgroundIsDrawnOverItsPeriodInViewAfterOneLeftOfTheView()
+        {
+            // A gas blank fitted over 0 to 1 s and valid there and again from 5 to 9 s, viewed from
+            // 2 to 10 s as the gas blank review shows it.
+            Project P = MakeProject();
+            BackgroundObject Blank = new BackgroundObject(new Colour(Color.Red)) { Mass = Cu63, UniqueName = "Blank1" };
+            Blank.AddIntegrationPeriod(new TimePeriod(0, 1));
+            Blank.TimeValidity.SetTimePeriods(new List<TimePeriod> { new TimePeriod(0, 1), new TimePeriod(5, 9) });
+            P.Backgrounds.BackgroundList.Add(Blank);
+            SimpleDataChart Chart = MakeChart(P);
+            Chart.SetChartFunction(ChartFunction.AssessBackgrounds);
+            Chart.SetBackgroundViewSingleMassMultiBackgrounds(new List<BackgroundObject> { Blank }, Cu63, ChartBackgroundScaling.FullSignalRange);
+            Chart.SetTimeRange(new TimePeriod(2, 10), true);
+            Draw(Chart);
+
+            Assert.Contains(UI.Field<List<PlotElement>>(Chart, "PlotOverlay"), E => E is PlotTrace && ((PlotTrace)E).Points.Length > 0);
+        }
+
+        [Fact]
+        public void RatiosAndAncillaryDataAreDrawnWhenAFileEntryHasNoSpan()
+        {
+            // Two file entries, the second saved with no span, and one ancillary channel, browsed
+            // as ratios.
+            Project P = MakeProject();
+            P.GetAllFileEntryMetaDataEntries().Add(new FileEntryMetaData { FileName = "a.csv", Span = new TimePeriod(0, 10) });
+            P.GetAllFileEntryMetaDataEntries().Add(new FileEntryMetaData { FileName = "b.csv" });
+            AncillaryDataList Channel = new AncillaryDataList { KEY = "TIC", Label = "TIC" };
+            for (int i = 0; i <= 10; i++)
+                Channel.Data.Add(new AncillaryDataPoint { TimePoint = i, Reading = new Value(i * 10.0) });
+            P.AncillaryData.Data.Add(Channel);
+
+            SimpleDataChart Chart = MakeChart(P);
+            Chart.SetChartFunction(ChartFunction.BrowseRatios);
+            Chart.SetTimeRange(new TimePeriod(0, 10), true);
+            Chart.SetShowAncillaryChartAndUpdate(true);
+            Draw(Chart);
+            Assert.NotEmpty(UI.Field<List<PlotTrace>>(Chart, "AncillaryPlotTraceCache"));
         }
     }
 }
