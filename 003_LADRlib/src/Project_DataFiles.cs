@@ -422,13 +422,15 @@ namespace LADRlib
         }
 
         /// <summary>
-        /// The times halfway between the end of each file entry and the start of the next.
+        /// The times halfway between the end of each file entry and the start of the next; an
+        /// entry with no span gives none.
         /// </summary>
         public List<double> GetDataFileBreakPoints()
         {
             List<double> BreakPoints = new List<double>();
             for (int i = 0; i < DataFileMetaData.Count - 1; i++)
             {
+                if (DataFileMetaData[i].Span == null || DataFileMetaData[i + 1].Span == null) { continue; }
                 BreakPoints.Add(DataFileMetaData[i].Span.EndTime + (DataFileMetaData[i + 1].Span.StartTime - DataFileMetaData[i].Span.EndTime) / 2);
             }
             return BreakPoints;

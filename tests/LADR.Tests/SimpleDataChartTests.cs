@@ -182,6 +182,8 @@ namespace LADR.Tests
             Chart.SetShowAncillaryChartAndUpdate(true);
             Draw(Chart);
             Assert.NotEmpty(UI.Field<List<PlotTrace>>(Chart, "AncillaryPlotTraceCache"));
+            // The project's own break list, which the sweep-time options read, skips it as well.
+            Assert.Empty(P.GetDataFileBreakPoints());
         }
     }
 }
